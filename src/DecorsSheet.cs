@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DecorsSheet : MonoBehaviour
+{
+
+    public Texture m_TextureLevel;
+}

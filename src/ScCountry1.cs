@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to ScTetriBlock.
+/// </summary>
+public class ScCountry1 : ScTetriBlock {
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to ScTetriBlock.
+/// </summary>
+public class ScCountry2 : ScTetriBlock {
+}

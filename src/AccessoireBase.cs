@@ -69,7 +69,7 @@ public class AccessoireBase : MonoBehaviour , IConfigurable
 		};
 	}
 
-	protected void SetPhysics( bool _IsKinematic , bool _collider )
+	protected void SetPhysics( bool _IsKinematic = false , bool _collider = true )
 	{
 		GetComponent<Rigidbody>().isKinematic = _IsKinematic;
 		GetComponent<Rigidbody>().useGravity = !_IsKinematic;

@@ -108,7 +108,7 @@ public class AccessoireNums : AccessoireBase, IConfigurable
         Vector3 offset = Vector3.zero;
 
         //On calcule l'offset pour le clicker entre deux unité
-        if (_item.m_NumType == NumFactory.NumType.Generic)
+        if (_item.m_NumType == NumFactory.NumType.BLOC)
         {
             float bottom = _item.transform.position.y + _item.m_Value / 2f;
 
@@ -150,7 +150,7 @@ public class AccessoireNums : AccessoireBase, IConfigurable
         if (m_LTypeCompatibilites.Count == 0 || m_LTypeCompatibilites.Contains(_itm.m_NumType))
         {
             //Si le nombre est generic on regarde sa valeur
-            if (_itm.m_NumType == NumFactory.NumType.Generic)
+            if (_itm.m_NumType == NumFactory.NumType.BLOC)
             {
                 if (m_MinSize > 0 && m_Num.m_Value < m_MinSize)
                 {

@@ -13,7 +13,7 @@ public class ActionPlaySound : ActionBase
 	public AudioSource m_SoundSource = null;
 	bool m_Started = false;
 
-	public ActionPlaySound(string _SoundName,float _Volume,float _WaitLength)
+	public ActionPlaySound(string _SoundName,float _Volume=1,float _WaitLength=0)
     {
 		m_SoundName = _SoundName;
 		m_WaitLength = _WaitLength;

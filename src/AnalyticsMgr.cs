@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZalbeDor_Statistic;
 using UnityEngine.SceneManagement;
 
 public class AnalyticsMgr

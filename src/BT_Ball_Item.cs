@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SampleClassLibrary;
 using System;
 using System.Xml.Serialization;
 using System.IO;

@@ -10,7 +10,7 @@ public class BT_Language : Touchable {
     /// Only takes effect when touched; for French it is overwritten with the saved region whenever
     /// the button is active.
     /// </summary>
-    public TextMgr.SubLanguage m_SubLanguage = TextMgr.SubLanguage.France;
+    public TextMgr.SubLanguage m_SubLanguage = TextMgr.SubLanguage.None;
 
     [SerializeField]
     private SpriteRenderer m_Sprt = null;
@@ -70,7 +70,7 @@ public class BT_Language : Touchable {
                 m_TxtRegion1.color = Color.black;
                 m_TxtRegion2.color = Color.black;
                 m_TxtRegion3.color = Color.black;
-                if (m_SubLanguage == TextMgr.SubLanguage.France)
+                if (m_SubLanguage == TextMgr.SubLanguage.None)
                 {
                     // Region 1 is France, region 2 Belgium, region 3 any other region.
                     m_TxtRegion1.color = Color.white;

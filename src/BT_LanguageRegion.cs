@@ -7,7 +7,7 @@ public class BT_LanguageRegion : Touchable {
 
 
     [SerializeField]
-    private TextMgr.SubLanguage m_SubLang = TextMgr.SubLanguage.France;
+    private TextMgr.SubLanguage m_SubLang = TextMgr.SubLanguage.None;
 
     public void FixedUpdate()
     {

@@ -220,7 +220,7 @@ public class BT_TetriBlock_Item : BT_Generic_Item
 		ShowParticulesSlice (SlicePos + new Vector3 (0, firstpart, 0));
 
 		// Slice
-		Act_CreateNumbList CreateNewNumbers = new Act_CreateNumbList (SlicedParts, SlicePos, JoinedFromTetri, TetriFrom, OldTarget.m_TenPow);
+		Act_CreateNumbList CreateNewNumbers = new Act_CreateNumbList (SlicedParts, SlicePos, JoinedFromTetri, TetriFrom, OldTarget.m_TenPow, false);
 		NumSceneDirectoryServices.m_Instance.m_ActionMgr.Add (CreateNewNumbers);
 
 		if (FromTetriTo)

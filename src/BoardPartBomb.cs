@@ -28,7 +28,7 @@ public class BoardPartBomb : BoardPartBase
         // alternate sides; even indices go left.
         for (int i = 0; i < tt; i++)
         {
-            BT_TetriBlock_Item b = Act_CreateNumb.Action(1, v + new Vector3(0, 1 + i * 1.05f, 0));
+            BT_TetriBlock_Item b = Act_CreateNumb.Action(1, v + new Vector3(0, 1 + i * 1.05f, 0), 0);
             int val = 1;
             if (i % 2 == 0)
             {

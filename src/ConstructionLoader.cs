@@ -24,7 +24,7 @@ public class ConstructionLoader : MonoBehaviour {
 	{
 		// Offsets to the centre of the half-unit cell. The result is PositionIsFree, so true means
 		// the cell is still empty, despite the method name.
-		return NumSceneDirectoryServices.m_Instance.m_StoneMgr.PositionIsFree( p+new Vector3( 0.25f , 0.25f , 0.0f ) );
+		return NumSceneDirectoryServices.m_Instance.m_StoneMgr.PositionIsFree( p+new Vector3( 0.25f , 0.25f , 0.0f ), 1, false, null );
 	}
 
 	/// <summary>

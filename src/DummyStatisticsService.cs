@@ -1,5 +1,4 @@
 using System;
-using VALROVIA_SimpleLog;
 
 /// <summary>
 /// Sends nothing anywhere; every notification is only written to the debug log with a "STATS:"

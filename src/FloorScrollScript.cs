@@ -158,7 +158,7 @@ public class FloorScrollScript : MonoBehaviour {
         if(SceneManager.GetActiveScene().name.Contains("_Pyramid") || SceneManager.GetActiveScene().name.Contains("Moss") || SceneManager.GetActiveScene().name.Contains("Ice")) {
             // The next level is chosen only once a fade in has finished, so the exit is not
             // triggered mid-fade.
-            if(Fade.Instance.m_FadeType == Fade.eFadeType.In && Fade.Instance.m_StartTime == -1f) {
+            if(Fade.Instance.m_FadeType == Fade.FadeType.In && Fade.Instance.m_StartTime == -1f) {
                 if(Camera.main.transform.position.x > GameObject.Find("Max2").transform.position.x) {
                     // CurrentMapX modulo 3 picks the scene variant, for example 4 gives the "_2"
                     // scene; CurrentMapZ 0 and 1 pick Pyramid and Moss, any other value Ice.

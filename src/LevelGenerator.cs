@@ -660,7 +660,7 @@ public partial class LevelGenerator
 				{
 					// Ball receptors get random extra height 2..5 and a wider spacing of 2.2.
 					m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-				                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (7 + x - i * 2.2f, rY + UnityEngine.Random.Range (2, 6)), "NeededNumb", randGroups[i]));
+				                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (7 + x - i * 2.2f, rY + UnityEngine.Random.Range (2, 6)), "NeededNumb", randGroups[i]));
 				}
 			}
 			else
@@ -1330,7 +1330,7 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BLOC, new Vector3(-7, 2.4f),3, false);
 		CreateNum(NumFactory.NumType.BLOC, new Vector3(-5, 2.4f),4, false);
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (0, rY), "NeededNumb", 7));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (0, rY), "NeededNumb", 7));
 	}
 
 	void Lvl_TutoTenAppearing(float x = 0)
@@ -1561,17 +1561,17 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 3, new Vector3(0, 10));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-8, rY), "NeededNumb", 2));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-8, rY), "NeededNumb", 2));
 		
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-4, rY), "NeededNumb", 2));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-4, rY), "NeededNumb", 2));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 3));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 3));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 2));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 2));
 	}
 
 	void Lvl_AdditionBall03(float x = 0)
@@ -1585,13 +1585,13 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 4444, new Vector3(3, 10));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-8, rY + 4), "NeededNumb", 4444));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-8, rY + 4), "NeededNumb", 4444));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (0, rY), "NeededNumb", 4));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (0, rY), "NeededNumb", 4));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 4));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 4));
 	}
 
 	void Lvl_AdditionBall04(float x = 0)
@@ -1606,19 +1606,19 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 9, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-8, rY), "NeededNumb", 5));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-8, rY), "NeededNumb", 5));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-4, rY), "NeededNumb", 6));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-4, rY), "NeededNumb", 6));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (0, rY), "NeededNumb", 7));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (0, rY), "NeededNumb", 7));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 8));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 8));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 9));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 9));
 	}
 
 	void Lvl_AdditionBall05(float x = 0)
@@ -1631,10 +1631,10 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 58, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-5, rY + 4), "NeededNumb", 50));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-5, rY + 4), "NeededNumb", 50));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 8));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 8));
 	}
 
 	void Lvl_AdditionBall06(float x = 0)
@@ -1645,10 +1645,10 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 36, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-5, rY), "NeededNumb", 30));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-5, rY), "NeededNumb", 30));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (4, rY + 4), "NeededNumb", 6));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (4, rY + 4), "NeededNumb", 6));
 		
 	}
 
@@ -1661,16 +1661,16 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 89, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-8, rY + 2), "NeededNumb", 20));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-8, rY + 2), "NeededNumb", 20));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-4, rY), "NeededNumb", 5));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-4, rY), "NeededNumb", 5));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (0, rY + 2), "NeededNumb", 80));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (0, rY + 2), "NeededNumb", 80));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 9));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 9));
 	}
 
 	void Lvl_AdditionBall08(float x = 0)
@@ -1681,16 +1681,16 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 8236, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-8, rY + 3), "NeededNumb", 8000));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-8, rY + 3), "NeededNumb", 8000));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-4, rY + 2), "NeededNumb", 200));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-4, rY + 2), "NeededNumb", 200));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (0, rY + 1), "NeededNumb", 30));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (0, rY + 1), "NeededNumb", 30));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 6));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", 6));
 	}
 
 	void Lvl_AdditionBall09(float x = 0)
@@ -1701,16 +1701,16 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 9999, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-8, rY + 4), "NeededNumb", 9000));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-8, rY + 4), "NeededNumb", 9000));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-6, rY + 3), "NeededNumb", 900));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-6, rY + 3), "NeededNumb", 900));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (6, rY + 2), "NeededNumb", 90));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (6, rY + 2), "NeededNumb", 90));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (12, rY + 1), "NeededNumb", 9));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (12, rY + 1), "NeededNumb", 9));
 	}
 
 	void Lvl_AdditionBall10(float x = 0)
@@ -1724,7 +1724,7 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 1, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-8, rY + 4), "NeededNumb", 2));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-8, rY + 4), "NeededNumb", 2));
 	}
 	
 	void Lvl_AdditionBall11(float x = 0)
@@ -1738,7 +1738,7 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 3, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-12, rY + 4), "NeededNumb", 5));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-12, rY + 4), "NeededNumb", 5));
 	}
 
 	void Lvl_AdditionBall12(float x = 0)
@@ -1752,7 +1752,7 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 4, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (3, rY + 4), "NeededNumb", 10));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (3, rY + 4), "NeededNumb", 10));
 	}
 
 	void Lvl_AdditionBall13(float x = 0)
@@ -1765,10 +1765,10 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 7, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-4, rY + 1), "NeededNumb", 10));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-4, rY + 1), "NeededNumb", 10));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (4, rY + 1), "NeededNumb", 8));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (4, rY + 1), "NeededNumb", 8));
 	}
 
 	void Lvl_AdditionBall14(float x = 0)
@@ -1786,7 +1786,7 @@ public partial class LevelGenerator
 		
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-1, rY + 2), "NeededNumb", 70));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-1, rY + 2), "NeededNumb", 70));
 	}
 
 	void Lvl_AdditionBall15(float x = 0)
@@ -1802,7 +1802,7 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 2, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-5, rY + 1), "NeededNumb", 5432));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-5, rY + 1), "NeededNumb", 5432));
 	}
 
 	void Lvl_AdditionBall16(float x = 0)
@@ -1816,10 +1816,10 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 5, GetRandomPosForBall());
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-5, rY + 4), "NeededNumb", 9070));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-5, rY + 4), "NeededNumb", 9070));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (3, rY + 3), "NeededNumb", 805));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (3, rY + 3), "NeededNumb", 805));
 	}
 
 	void Lvl_AdditionBall17(float x = 0)
@@ -1831,10 +1831,10 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BLOC, new Vector3(0, 2.4f), 9, false);
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-8, rY + 4), "NeededNumb", 5));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-8, rY + 4), "NeededNumb", 5));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (6, rY + 4), "NeededNumb", 3));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (6, rY + 4), "NeededNumb", 3));
 	}
 
 	void Lvl_AdditionBall18(float x = 0)
@@ -1846,7 +1846,7 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 5678, new Vector3(2, 7));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-7, rY + 3), "NeededNumb", 6912));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-7, rY + 3), "NeededNumb", 6912));
 	}
 
 	void Lvl_TutoWritingRandom(float x = 0)
@@ -1859,7 +1859,7 @@ public partial class LevelGenerator
 		int xNum = UnityEngine.Random.Range (1, 10);
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (7, rY + 4), "NeededNumb", xNum, "TenPow", 0));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (7, rY + 4), "NeededNumb", xNum, "TenPow", 0));
 		
 		GameObject writingPath = (GameObject)Resources.Load("Prefab/WritingPath");
 		GameObject writingFillRods =(GameObject)GameObject.Instantiate(writingPath,new Vector3(-1.6f, 9, -7),Quaternion.identity);
@@ -1930,16 +1930,16 @@ public partial class LevelGenerator
 		ToolBoxMgr.GetToolBox ("ToolBoxRight").SetCurrentTool (ToolBox.ToolBoxType.PorteOsmose);
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (0.5f, rY + 2), "NeededNumb", 5));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (0.5f, rY + 2), "NeededNumb", 5));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (3, rY + 2), "NeededNumb", 6));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (3, rY + 2), "NeededNumb", 6));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (5.5f, rY + 2), "NeededNumb", 7));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (5.5f, rY + 2), "NeededNumb", 7));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (8, rY + 2), "NeededNumb", 8));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (8, rY + 2), "NeededNumb", 8));
 	}
 
 	void Lvl_OrderingInf10AllRep02(float x = 0)
@@ -1949,25 +1949,25 @@ public partial class LevelGenerator
 		ToolBoxMgr.GetToolBox ("ToolBoxLeft").SetCurrentTool (ToolBox.ToolBoxType.Write);
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-8, rY + 1), "NeededNumb", 1));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-8, rY + 1), "NeededNumb", 1));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-5.5f, rY + 1), "NeededNumb", 2));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-5.5f, rY + 1), "NeededNumb", 2));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-3, rY + 1), "NeededNumb", 3));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-3, rY + 1), "NeededNumb", 3));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-0.5f, rY + 1), "NeededNumb", 4));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-0.5f, rY + 1), "NeededNumb", 4));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (2, rY + 1), "NeededNumb", 5));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (2, rY + 1), "NeededNumb", 5));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (4.5f, rY + 1), "NeededNumb", 6));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (4.5f, rY + 1), "NeededNumb", 6));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (7, rY + 1), "NeededNumb", 7));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (7, rY + 1), "NeededNumb", 7));
 	}
 
 	void Lvl_TutoWritingRandomWithPaths_UpTo20(float x = 0)
@@ -1980,7 +1980,7 @@ public partial class LevelGenerator
 		int xNum = UnityEngine.Random.Range (10, 21);
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (7, rY + 4), "NeededNumb", xNum));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (7, rY + 4), "NeededNumb", xNum));
 
 		GameObject writingPath = (GameObject)Resources.Load("Prefab/WritingPath");
 		GameObject writingFillBalls1 =(GameObject)GameObject.Instantiate(writingPath,new Vector3(-1.6f, 9, -7),Quaternion.identity);
@@ -2002,7 +2002,7 @@ public partial class LevelGenerator
 		int xNum = UnityEngine.Random.Range (10, 21);
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (7, rY + 4), "NeededNumb", xNum));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (7, rY + 4), "NeededNumb", xNum));
 	}
 
 	void Lvl_Ordering01_UpTo20(float x = 0)
@@ -2019,16 +2019,16 @@ public partial class LevelGenerator
 		}
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-2, rY), "NeededNumb", randomStarter));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-2, rY), "NeededNumb", randomStarter));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (1, rY), "NeededNumb", randomStarter + 1));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (1, rY), "NeededNumb", randomStarter + 1));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", randomStarter + 2));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (4, rY), "NeededNumb", randomStarter + 2));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (7, rY), "NeededNumb", randomStarter + 3));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (7, rY), "NeededNumb", randomStarter + 3));
 	}
 
 	void Lvl_VerticallyWrittenAdditionBalls(float x = 0)
@@ -2534,7 +2534,7 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 1, new Vector3(2, 7));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 1));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 1));
 	}
 	
 	void Lvl_TeacherTuto_BallsEating(float x = 0)
@@ -2550,7 +2550,7 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 2, new Vector3(3, 8));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 6));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 6));
 	}
 	
 	void Lvl_TeacherTuto_BallsVomiting(float x = 0)
@@ -2565,10 +2565,10 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 4, new Vector3(4, 10));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 1));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 1));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (5, rY), "NeededNumb", 3));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (5, rY), "NeededNumb", 3));
 	}
 	
 	void Lvl_TeacherTuto_BallsSticking(float x = 0)
@@ -2583,7 +2583,7 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 10, new Vector3(1, 7));
 		CreateNum(NumFactory.NumType.BALL, 3, new Vector3(3, 10));
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (7, rY), "NeededNumb", 13));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (7, rY), "NeededNumb", 13));
 	}
 
 	void Lvl_TeacherTuto_BallsSlicing(float x = 0)
@@ -2598,10 +2598,10 @@ public partial class LevelGenerator
 		CreateNum(NumFactory.NumType.BALL, 13, new Vector3(2.5f, 10));
 		
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (5, rY), "NeededNumb", 10));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (5, rY), "NeededNumb", 10));
 
 		m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-		                                                                      .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 3));
+		                                                                      .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (8, rY), "NeededNumb", 3));
 	}
 	
 	public void Lvl_World_Trampoline(float x)
@@ -2761,22 +2761,22 @@ public partial class LevelGenerator
 		if(numTab[0] != 0)
 		{
 			m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-			                           .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (6, rY), "NeededNumb", numTab[0]));
+			                           .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (6, rY), "NeededNumb", numTab[0]));
 		}
 		if(numTab.Length > 1 && numTab[1] != 0)
 		{
 			m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-			                           .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (2, rY), "NeededNumb", numTab[1] * 10, "TenPow", 1));
+			                           .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (2, rY), "NeededNumb", numTab[1] * 10, "TenPow", 1));
 		}
 		if(numTab.Length > 2 && numTab[2] != 0)
 		{
 			m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-			                           .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-2, rY), "NeededNumb", numTab[2] * 100, "TenPow", 2));
+			                           .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-2, rY), "NeededNumb", numTab[2] * 100, "TenPow", 2));
 		}
 		if(numTab.Length > 3 && numTab[3] != 0)
 		{
 			m_NSDS.m_DesignFactory.FindOrInstantiate (new ReceptorConfig ()
-			                           .SetAttributes("RType", (int)ReceptorConfig.RecepType.BALL, "Position", new Vector3 (-6, rY), "NeededNumb", numTab[3] * 1000, "TenPow", 3));
+			                           .SetAttributes("RType", (int)ReceptorBase.ReceptorType.BALL, "Position", new Vector3 (-6, rY), "NeededNumb", numTab[3] * 1000, "TenPow", 3));
 		}
 
 		numTab = MathUtil.GetArrayFromNumber(i);

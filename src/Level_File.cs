@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SampleClassLibrary;
 using System.Xml.Serialization;
 using System.Xml;
 using System.IO;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SharpLogTrack;
 
 public class MovableItem : Touchable {
 

@@ -1,5 +1,3 @@
-using GameLib.Alarm;
-using MonsterLove.Collections;
 using UnityEngine;
 
 public class NumSceneDirectoryServices : MonoBehaviour

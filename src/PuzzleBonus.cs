@@ -108,7 +108,7 @@ public class PuzzleBonus : MonoBehaviour
         m_ActMgr.Start();
 
         // Création du bonus.        
-        if(m_PzlPce.GetDisplayType() == PuzzlePiece.DisplayType.Body || m_PzlPce.GetDisplayType() == PuzzlePiece.DisplayType.PtValue)
+        if(m_PzlPce.GetDisplayType() == PuzzlePiece.DisplayType.None || m_PzlPce.GetDisplayType() == PuzzlePiece.DisplayType.PtValue)
         {
             m_Displayer = (GameObject)GameObject.Instantiate(m_DisplayerPrefabRod);
         }
@@ -235,7 +235,7 @@ public class PuzzleBonus : MonoBehaviour
         transform.position = m_PzlPce.transform.position;
 
         // Calcul les valeurs en fonction de l'orientation pour le point d'interrogation.
-        if (dt == PuzzlePiece.DisplayType.Body || dt == PuzzlePiece.DisplayType.PtValue)
+        if (dt == PuzzlePiece.DisplayType.None || dt == PuzzlePiece.DisplayType.PtValue)
         {
             // Resize le raté en fonction de l'échelle.
             m_Displayer.transform.localScale = new Vector3(1.0f, m_PzlPce.Value, 1.0f);

@@ -1,4 +1,3 @@
-using DataStructures.Knowledge;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -62,12 +62,12 @@ public class SpaceBG_StateZoom2 : MonoBehaviour {
 		
 		if (Input.GetAxis("Mouse ScrollWheel") != 0) /* Zoom with mouse */
 		{
-			float target = Camera.main.orthographicSize - Input.GetAxis("Mouse ScrollWheel");
+			float targetSize = Camera.main.orthographicSize - Input.GetAxis("Mouse ScrollWheel");
 			// Wheel steps that would leave the range 8 to GetMaxCamSize are dropped entirely
 			// rather than clamped.
-			if (target >= 8 && target <= ScrollScript.Instance.GetMaxCamSize()) {
-				m_ZoomReal = target;
-				m_ZoomTarget = target;
+			if (targetSize >= 8 && targetSize <= ScrollScript.Instance.GetMaxCamSize()) {
+				m_ZoomReal = targetSize;
+				m_ZoomTarget = targetSize;
 				Camera.main.orthographicSize = m_ZoomReal;
 			}
 			return ;

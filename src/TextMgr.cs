@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 
 using UnityEngine;
-using VALROVIA.Text.Parser;
 
 // Responsable du chargement des texts
 public class TextMgr

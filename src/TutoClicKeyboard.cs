@@ -37,7 +37,7 @@ public class TutoClicKeyboard : MonoBehaviour
 	{
 		// With no input style there is no keyboard to point at, so the action manager is not even
 		// updated.
-		if(NewPerso.Instance.m_InputStyle == NewPerso.InputStyle.NoInput)
+		if(NewPerso.Instance.m_InputStyle == NewPerso.InputStyle.MultiTouch)
 			return;
 
 		GameObject t_Targeted = null;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AA.Persistence;
 using uPromise;
 using System.Linq;
 using System.Collections;

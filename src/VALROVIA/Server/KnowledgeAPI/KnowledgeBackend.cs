@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using AA.Util;
 using uPromise;
 using VALROVIA.Server.BackendAPI;
 using VALROVIA.Server.Util;

@@ -1,0 +1,7 @@
+/// <summary>
+/// Nothing is called through this interface; NumSceneDirectoryServices only holds ConfigSerializor
+/// instances under it.
+/// </summary>
+public interface IConfigSerializor
+{
+}

@@ -1,0 +1,4 @@
+public interface IFactory<T>
+{
+    T FindOrInstantiate(IConfig _config);
+}

@@ -1,0 +1,4 @@
+public interface IMatcherConfig
+{
+    bool Match(IConfig _conf1, IConfig _conf2);
+}

@@ -1,0 +1,7 @@
+namespace VALROVIA.IO
+{
+    public interface IEncoder
+    {
+        byte[] Encode(string Data);
+    }
+}

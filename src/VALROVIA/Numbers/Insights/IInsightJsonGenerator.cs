@@ -1,0 +1,7 @@
+namespace VALROVIA.Numbers.Insights
+{
+    public interface IInsightJsonGenerator
+    {
+        string GenerateJsonForReport();
+    }
+}

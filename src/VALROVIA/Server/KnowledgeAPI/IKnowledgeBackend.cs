@@ -1,0 +1,9 @@
+using uPromise;
+
+namespace VALROVIA.Server.KnowledgeAPI
+{
+    public interface IKnowledgeBackend
+    {
+        Promise<StorageStatus> StoreKnowledge(string json);
+    }
+}

@@ -1,0 +1,5 @@
+namespace VALROVIA.Store {
+    public interface IAppConfigService {
+        AppConfig GetAppConfig();
+    }
+}

@@ -1,0 +1,7 @@
+namespace VALROVIA.Util
+{
+    public interface ITimeService
+    {
+        long NowInSeconds();
+    }
+}

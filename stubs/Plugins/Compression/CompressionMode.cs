@@ -1,0 +1,10 @@
+// Stand-in for Unity.IO.Compression (a port of System.IO.Compression for Unity), written from
+// src's caller (VALROVIA/IO/GZipEncoder.cs).
+namespace Unity.IO.Compression
+{
+    public enum CompressionMode
+    {
+        Decompress = 0,
+        Compress = 1
+    }
+}

@@ -59,13 +59,15 @@ namespace UnityEngine
         {
         }
 
-        // New pixels are transparent black.
+        // New pixels are transparent black (opaque black in RGB24, which has no alpha).
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             m_Width = Math.Max(0, width);
             m_Height = Math.Max(0, height);
             m_Format = textureFormat;
             m_Pixels = new Color[m_Width * m_Height];
+            if (m_Format == TextureFormat.RGB24)
+                Array.Fill(m_Pixels, new Color(0f, 0f, 0f, 1f));
         }
 
         public Color GetPixel(int x, int y)

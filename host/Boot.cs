@@ -42,9 +42,18 @@ public static class Boot
 		return loader;
 	}
 
+	// The addresses the code names for crash reports and its FTP hosts: settings, pointing at this machine.
+	public static void PointAddressesHere()
+	{
+		VALROVIA.CrashLog.ErrorReporterInit.ReportServer = ServerUrl;
+		FtpMgr.m_FtpLocal = FtpMgr.m_FtpWeb = Environment.GetEnvironmentVariable("NUMBERS_FTP") ?? "127.0.0.1";
+		FtpMgr2.m_SiteName = Environment.GetEnvironmentVariable("NUMBERS_FTP_UPLOAD") ?? "ftp://127.0.0.1";
+	}
+
 	public static void Start(string runFolder)
 	{
 		EngineHost.Reset(runFolder);
+		PointAddressesHere();
 		PlaceBootLoader(MakeGameMgrPrefab());
 	}
 }

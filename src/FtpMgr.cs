@@ -13,8 +13,9 @@ public class FtpMgr : MonoBehaviour {
 	public bool m_AutoComputeIsLocal = false;
 	static bool m_IsLocalComputed = false;
 	public static bool m_IsLocal = true;
-	string m_FtpLocal= "192.168.0.15";
-	string m_FtpWeb = "203.0.113.10";
+	// The two FTP hosts ("host" or "host:port"); the host may point them elsewhere.
+	public static string m_FtpLocal= "192.168.0.15";
+	public static string m_FtpWeb = "203.0.113.10";
 	
 	public string m_User = "YOUR_FTP_USER";
 	public string m_PassWord = "YOUR_FTP_PASSWORD";

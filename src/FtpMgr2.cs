@@ -15,7 +15,8 @@ public class FtpMgr2 : MonoBehaviour {
 
 	}
 
-	static string m_SiteName = "ftp://upload.example";
+	// The upload site; the host may point it elsewhere.
+	public static string m_SiteName = "ftp://upload.example";
 	static string m_UserName = "<FTP_USERNAME>";
 	static string m_Passwd = "<FTP_PASSWORD>";
 

@@ -70,6 +70,9 @@ public class GameMgr : MonoBehaviour
 		m_AppInfoMgr = new AppInfoMgr(m_DataStorer, m_SlotMgr);
 		m_AnalyticsMgr = new AnalyticsMgr();
 
+		// Exceptions logged from here on are reported with the game, version and user id.
+		VALROVIA.CrashLog.ErrorReporterInit.Init(new VALROVIA.CrashLog.GameInfoService(), new JsonSerializor());
+
 
         
         m_FakeKnowledgeBackend = new VALROVIA.Server.KnowledgeAPI.FakeKnowledgeBackend(this);

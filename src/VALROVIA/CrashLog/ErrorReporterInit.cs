@@ -13,6 +13,8 @@ namespace VALROVIA.CrashLog
     {
         private static GameObject LoggingCoroutineObject;
         private static ErrorReporterRunner Runner;
+        // Where crash reports are posted (report_bug or report_bug_staging below it); the host may point it elsewhere.
+        public static string ReportServer = "http://reports.example";
 
 
         public static bool IsInitialized()

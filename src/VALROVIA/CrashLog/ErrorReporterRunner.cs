@@ -22,8 +22,8 @@ namespace VALROVIA.CrashLog
         private float minTimeBetweenReports = 15;
 
         private string postURL;
-        string staging_postURL = "http://reports.example/report_bug_staging";
-        string prod_postURL = "http://reports.example/report_bug";
+        string staging_postURL = ErrorReporterInit.ReportServer + "/report_bug_staging";
+        string prod_postURL = ErrorReporterInit.ReportServer + "/report_bug";
         private System.Text.Encoding encoding = new System.Text.UTF8Encoding();
 
 

@@ -169,4 +169,117 @@ public class ServerJobTests
 			Assert.Empty(kit.Exceptions);
 		}
 	}
+
+	[Fact]
+	public void J17_KnowledgeUpload_SlotCountsReachTheServer()
+	{
+		using (var kit = new ServerTestKit())
+		{
+			GameMgr mgr = kit.Boot();
+			Camera();
+			SlotMgr slots = mgr.m_SlotMgr;
+			// The player of slot 1 adds 3+4 twice, draws a 7 and starts a puzzle; slot 0 only draws a 7 (nothing started).
+			slots.SetCurrentSlot(0);
+			((KnowledgeArrayI)slots.CurrentSlot_GetKnowledge("HasDrawnNumber")).Increase(6);
+			slots.SaveDataCurrentSlot();
+			slots.SetCurrentSlot(1);
+			var add = (KnowledgeArray2I)slots.CurrentSlot_GetKnowledge("Addition");
+			add.Increase(2, 3);
+			add.Increase(2, 3);
+			((KnowledgeArrayI)slots.CurrentSlot_GetKnowledge("HasDrawnNumber")).Increase(6);
+			slots.CurrentSlot_StartPuzzle();
+			var status = new BT_ListPuzzle.LevelStatus { m_Filename = "Pz01", m_IsWIP = true, m_NbrStars = 2 };
+			BT_ListPuzzle.SaveStatusInputList(BT_ListPuzzle.LevelStatus.GameType.Puzzle, new System.Collections.Generic.List<BT_ListPuzzle.LevelStatus> { status });
+			slots.SaveDataCurrentSlot();
+			mgr.m_AppInfoMgr.SetCurrentUserID("42");
+
+			// The app info manager's timing: the first upload a minute after the start, none before.
+			EngineHost.RunSeconds(55f);
+			Assert.Empty(kit.Server.Knowledge);
+			RunUntil(() => kit.Server.Knowledge.Count == 1);
+			RunUntil(() => mgr.m_KnowledgeDataSender.m_LastSendingWasSuccess);
+
+			using (var doc = System.Text.Json.JsonDocument.Parse(kit.Server.Knowledge[0]))
+			{
+				var root = doc.RootElement;
+				Assert.Equal("42", root.GetProperty("user_id").GetString());
+				Assert.Equal(1, root.GetProperty("profiles").GetArrayLength());
+				var p = root.GetProperty("profiles")[0];
+				Assert.Equal(1, p.GetProperty("slot_id").GetInt32());
+				Assert.Equal(2, p.GetProperty("additions")[2][3].GetInt32());
+				Assert.Equal(1, p.GetProperty("number_drawn")[6].GetInt32());
+				Assert.Equal(1, p.GetProperty("levels_started").GetInt32());
+				var pz = p.GetProperty("puzzles")[0];
+				Assert.Equal("Pz01", pz.GetProperty("level_name").GetString());
+				Assert.Equal(1, pz.GetProperty("game_status").GetInt32()); // work in progress: started
+			}
+
+			// The send-data button starts the same upload.
+			Place<BT_SendData>(Button("SendData", null, Vector3.zero));
+			EngineHost.Frame();
+			Click(Vector3.zero);
+			RunUntil(() => kit.Server.Knowledge.Count == 2);
+			Assert.Contains("\"user_id\":\"42\"", kit.Server.Knowledge[1]);
+			Assert.Empty(kit.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void J19_CrashReport_OneReportPerFifteenSeconds()
+	{
+		using (var kit = new ServerTestKit())
+		{
+			GameMgr mgr = kit.Boot();
+			Camera();
+			mgr.m_AppInfoMgr.SetCurrentUserID("42");
+			Place<BT_TestCrash>(Button("TestCrash", null, Vector3.zero));
+			EngineHost.Frame();
+
+			// The test-crash button throws; the exception logged goes to the server with the game's identity.
+			Click(Vector3.zero);
+			Assert.Equal(new[] { "Test crash" }, kit.Exceptions.ConvertAll(e => e.Substring(e.IndexOf(':') + 2)));
+			RunUntil(() => kit.Server.CrashReports.Count == 1);
+			using (var doc = System.Text.Json.JsonDocument.Parse(kit.Server.CrashReports[0]))
+			{
+				var r = doc.RootElement;
+				Assert.Equal("Numbers", r.GetProperty("Game").GetString());
+				Assert.Equal("1.0.0.1", r.GetProperty("Version").GetString());
+				Assert.Equal("42", r.GetProperty("UserID").GetString());
+				Assert.Contains("Test crash", r.GetProperty("Condition").GetString());
+				Assert.True(r.GetProperty("SystemInfo").GetProperty("processorCount").GetInt32() > 0);
+			}
+
+			// A second crash within 15 seconds is dropped; one after them, in the next scene, is sent.
+			EngineHost.RunSeconds(10f);
+			Click(Vector3.zero);
+			EngineHost.RunSeconds(1f);
+			System.Threading.Thread.Sleep(300);
+			EngineHost.Frame();
+			Assert.Single(kit.Server.CrashReports);
+			EngineHost.RegisterScene("ScIntro", () => { Camera(); Place<BT_TestCrash>(Button("TestCrash", null, Vector3.zero)); });
+			Application.LoadLevel("ScIntro");
+			EngineHost.RunSeconds(5f);
+			Click(Vector3.zero);
+			RunUntil(() => kit.Server.CrashReports.Count == 2);
+			Assert.Equal(3, kit.Exceptions.Count);
+		}
+	}
+
+	[Fact]
+	public void J19_CrashReporterScript_HandsLogsToThePluginRunner()
+	{
+		using (var kit = new ServerTestKit())
+		{
+			kit.Boot();
+			Place<CrashReporterScript>(Go("CrashReporter"), c => Field(c, "appID", "numbers-app"));
+			EngineHost.Frame();
+			var runner = UnityEngine.Object.FindObjectOfType<UnityEngine.CrashLog.LoggingCoroutineRunner>();
+			Assert.Equal("1.0.0.1", runner.Version);
+			Assert.Equal("Ignored", runner.UserId);
+			runner.Url = kit.Server.Url + "/report_bug_plugin";
+			Debug.LogException(new System.Exception("Boom!"));
+			RunUntil(() => kit.Server.CrashReports.Exists(r => r.Contains("Boom")));
+			Assert.Contains("projectId=numbers-app", kit.Server.CrashReports.Find(r => r.Contains("Boom")));
+		}
+	}
 }

@@ -51,6 +51,9 @@ namespace VALROVIA.CrashLog
 
 
 
+            // Kept across scene loads, so reports go on after the first scene.
+            Object.DontDestroyOnLoad(LoggingCoroutineObject);
+
             Runner = LoggingCoroutineObject.GetComponent<ErrorReporterRunner>();
             Runner.GameInfo = GameInfo;
             Runner.Json = Json;

@@ -282,4 +282,73 @@ public class ServerJobTests
 			Assert.Contains("projectId=numbers-app", kit.Server.CrashReports.Find(r => r.Contains("Boom")));
 		}
 	}
+
+	// A 3x2 runner level image: top row red, blue, white; bottom row black.
+	const string LevelPng = "iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAYAAACddGYaAAAAFElEQVR42mP4z8AAQmDAwADmQDAAoHkK9pQ/PTUAAAAASUVORK5CYII=";
+
+	[Fact]
+	public void J20_Ftp_ListDownloadUploadAndNumsPhp()
+	{
+		using (var kit = new ServerTestKit())
+		{
+			// The level host's folder and the upload site's folder, each served by its own FTP server with the code's users.
+			string levels = TestRun.NewFolder(), uploads = TestRun.NewFolder();
+			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(levels, "web/Runner"));
+			System.IO.File.WriteAllBytes(System.IO.Path.Combine(levels, "web/Runner/city_2.png"), Convert.FromBase64String(LevelPng));
+			System.IO.File.WriteAllText(System.IO.Path.Combine(levels, "web/Runner/readme.txt"), "runner levels");
+			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(uploads, "NumberInfo"));
+			kit.SetEnv("NUMBERS_FTP", kit.StartFtp(levels, "YOUR_FTP_USER", "YOUR_FTP_PASSWORD"));
+			kit.SetEnv("NUMBERS_FTP_UPLOAD", "ftp://" + kit.StartFtp(uploads, "<FTP_USERNAME>", "<FTP_PASSWORD>"));
+			GameMgr mgr = kit.Boot();
+			Camera();
+			RunUntil(() => mgr.m_FtpMgr.IsLocalComputed());
+
+			// List and download.
+			var names = mgr.m_FtpMgr.GetFileList("web/Runner/");
+			names.Sort();
+			Assert.Equal(new[] { "city_2.png", "readme.txt" }, names);
+			Assert.Equal("runner levels", mgr.m_FtpMgr.DownLoadData("web/Runner/readme.txt"));
+
+			// The runner's download button brings the PNG level into the level bank, decoded.
+			int before = mgr.m_LvlBk.GetNbrLevel();
+			GameObject picto = Button("Difficulty", null, new Vector3(0, 3, 0));
+			Place<RunnerLevelGenerator>(Go("RunnerLevelGenerator"), g =>
+			{
+				g.m_PictoDifficulty = picto;
+				for (int i = 0; i < 4; i++) g.m_LMatStar.Add(new Material((Shader)null));
+			});
+			Place<StartDownloadFtpFiles>(Button("Download", null, Vector3.zero));
+			EngineHost.Frame();
+			Click(Vector3.zero);
+			RunUntil(() => mgr.m_LvlBk.GetNbrLevel() == before + 1);
+			string name = mgr.m_LvlBk.GetName(before);
+			Assert.EndsWith("/web/Runner/city_2.png", name);
+			RN_Level level = mgr.m_LvlBk.GetLevel(name);
+			Assert.Equal(3, level.m_TexLevel.width);
+			Assert.Equal(Color.red, level.m_TexLevel.GetPixel(0, 1));
+			Assert.Equal(Color.black, level.m_TexLevel.GetPixel(2, 0));
+
+			// The knowledge report goes up by FTP: the plain report, then the gzip one holding the insights JSON.
+			mgr.m_AppInfoMgr.SetCurrentUserID("42");
+			mgr.m_SlotMgr.CurrentSlot_StartPuzzle();
+			BT_ListPuzzle.SaveStatusInputList(BT_ListPuzzle.LevelStatus.GameType.Puzzle, new System.Collections.Generic.List<BT_ListPuzzle.LevelStatus> { new BT_ListPuzzle.LevelStatus { m_Filename = "Pz01" } });
+			mgr.m_SlotMgr.SaveDataCurrentSlot();
+			new FTPSendKnowledgeData().SendData();
+			string[] sent = System.IO.Directory.GetFiles(System.IO.Path.Combine(uploads, "NumberInfo"));
+			Array.Sort(sent);
+			Assert.Equal(2, sent.Length);
+			Assert.Matches(@"42_\d{8}_\d{4}\.json$", sent[0]);
+			Assert.Equal(sent[0] + ".gz", sent[1]);
+			using (var gz = new System.IO.Compression.GZipStream(System.IO.File.OpenRead(sent[1]), System.IO.Compression.CompressionMode.Decompress))
+			using (var doc = System.Text.Json.JsonDocument.Parse(gz))
+				Assert.Equal("Pz01", doc.RootElement.GetProperty("profiles")[0].GetProperty("puzzles")[0].GetProperty("level_name").GetString());
+
+			// nums.php is posted to the FTP host's web server: here the FTP host setting points at the server stand-in.
+			FtpMgr.m_FtpLocal = kit.Server.Url.Substring("http://".Length);
+			mgr.m_FtpMgr.SendData("nums=1,2,3");
+			RunUntil(() => kit.Server.NumsPosts.Count == 1);
+			Assert.Equal("nums=1,2,3", kit.Server.NumsPosts[0]);
+			Assert.Empty(kit.Exceptions);
+		}
+	}
 }

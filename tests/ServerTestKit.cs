@@ -38,11 +38,11 @@ public sealed class ServerTestKit : IDisposable
 		return mgr;
 	}
 
-	// Debian's pyftpdlib on a free port, serving the folder to one user with write rights; "host:port" back.
+	// Debian's pyftpdlib (under the system python3) on a free port, serving the folder to one user with write rights; "host:port" back.
 	public string StartFtp(string dir, string user, string pass)
 	{
 		int port = FreePort();
-		var psi = new ProcessStartInfo("python3", "-m pyftpdlib -i 127.0.0.1 -p " + port + " -d " + dir + " -u " + user + " -P " + pass + " -w")
+		var psi = new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p " + port + " -d " + dir + " -u " + user + " -P " + pass + " -w")
 		{ RedirectStandardError = true, RedirectStandardOutput = true };
 		Process p = Process.Start(psi);
 		p.ErrorDataReceived += (s, e) => { };

@@ -53,6 +53,29 @@ public class ServerJobTests
 		return ((TextMesh)typeof(ErrorMessageBox).GetField("m_Text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box)).text;
 	}
 
+	// The log-in panel of the market menu, opened as its button does, with the log-in button at the centre.
+	static BTIM_Login LoginScene(out GameObject loginPanel)
+	{
+		Camera();
+		RegisterLoading("ScIntroPuzzle");
+		GameObject createPanel;
+		MenuMarketMgr menu = Menu(out loginPanel, out createPanel);
+		GameObject form = Go("AccountLogin", loginPanel);
+		InputField email = Input("Email", form), pass = Input("Password", form);
+		Place<Pn_AccountLogin>(form, p => { p.m_TextName = email; p.m_TextPass = pass; });
+		ErrorMessageBox box = ErrorBox(form);
+		Spinner spin = Spin(form);
+		BTIM_Login button = Place<BTIM_Login>(Button("Login", form, Vector3.zero), b =>
+		{
+			b.m_Email = email; b.m_PassWord = pass; b.m_ErrorMessage = box; b.m_Spin = spin;
+			Field(b, "m_Render", Button("Render", b.gameObject, Vector3.zero));
+		});
+		EngineHost.RunFrames(2);
+		menu.OpenLogin();
+		EngineHost.Frame();
+		return button;
+	}
+
 	[Fact]
 	public void J12_LogIn_WithTypedEmailAndPassword()
 	{
@@ -60,23 +83,10 @@ public class ServerJobTests
 		{
 			kit.Server.AddAccount("parent@example.com", "secret1");
 			GameMgr mgr = kit.Boot();
-			Camera();
-			RegisterLoading("ScIntroPuzzle");
-			GameObject loginPanel, createPanel;
-			MenuMarketMgr menu = Menu(out loginPanel, out createPanel);
-			GameObject form = Go("AccountLogin", loginPanel);
-			InputField email = Input("Email", form), pass = Input("Password", form);
-			Place<Pn_AccountLogin>(form, p => { p.m_TextName = email; p.m_TextPass = pass; });
-			ErrorMessageBox box = ErrorBox(form);
-			Spinner spin = Spin(form);
-			BTIM_Login button = Place<BTIM_Login>(Button("Login", form, Vector3.zero), b =>
-			{
-				b.m_Email = email; b.m_PassWord = pass; b.m_ErrorMessage = box; b.m_Spin = spin;
-				Field(b, "m_Render", Button("Render", b.gameObject, Vector3.zero));
-			});
-			EngineHost.RunFrames(2);
-			menu.OpenLogin();
-			EngineHost.Frame();
+			GameObject loginPanel;
+			BTIM_Login button = LoginScene(out loginPanel);
+			InputField email = button.m_Email, pass = button.m_PassWord;
+			ErrorMessageBox box = button.m_ErrorMessage;
 
 			// Empty fields: the button is greyed and says so, no request.
 			Click(Vector3.zero);
@@ -278,8 +288,8 @@ public class ServerJobTests
 			Assert.Equal("Ignored", runner.UserId);
 			runner.Url = kit.Server.Url + "/report_bug_plugin";
 			Debug.LogException(new System.Exception("Boom!"));
-			RunUntil(() => kit.Server.CrashReports.Exists(r => r.Contains("Boom")));
-			Assert.Contains("projectId=numbers-app", kit.Server.CrashReports.Find(r => r.Contains("Boom")));
+			// (The game's own reporter sends it too, as JSON; the plugin runner's post is a form.)
+			RunUntil(() => kit.Server.CrashReports.Exists(r => r.Contains("projectId=numbers-app") && r.Contains("type=Exception") && r.Contains("Boom")));
 		}
 	}
 
@@ -349,6 +359,35 @@ public class ServerJobTests
 			RunUntil(() => kit.Server.NumsPosts.Count == 1);
 			Assert.Equal("nums=1,2,3", kit.Server.NumsPosts[0]);
 			Assert.Empty(kit.Exceptions);
+		}
+	}
+
+	[Fact]
+	public void ServerUnreachable_LogInSaysConnectionFailed_UploadFailsQuietly()
+	{
+		using (var kit = new ServerTestKit())
+		{
+			kit.SetEnv("NUMBERS_SERVER", "http://127.0.0.1:1");
+			GameMgr mgr = kit.Boot();
+			GameObject loginPanel;
+			BTIM_Login button = LoginScene(out loginPanel);
+			button.m_Email.text = "parent@example.com";
+			button.m_PassWord.text = "secret1";
+			EngineHost.Frame();
+			Click(Vector3.zero);
+			RunUntil(() => button.m_ErrorMessage.IsShowing);
+			Assert.Equal(TextMgr.Get("ErrorMessage.ConnectionServerFailed"), Shown(button.m_ErrorMessage));
+			Assert.True(loginPanel.activeSelf);
+
+			// A knowledge upload that cannot reach the server is logged as an error and marked failed.
+			mgr.m_AppInfoMgr.SetCurrentUserID("42");
+			mgr.m_SlotMgr.CurrentSlot_StartPuzzle();
+			BT_ListPuzzle.SaveStatusInputList(BT_ListPuzzle.LevelStatus.GameType.Puzzle, new System.Collections.Generic.List<BT_ListPuzzle.LevelStatus> { new BT_ListPuzzle.LevelStatus { m_Filename = "Pz01" } });
+			mgr.m_SlotMgr.SaveDataCurrentSlot();
+			mgr.m_KnowledgeDataSender.SendData();
+			RunUntil(() => kit.Errors.Contains("Knowledge storage failed with CONNECTION_FAILED"));
+			Assert.False(mgr.m_KnowledgeDataSender.m_LastSendingWasSuccess);
+			Assert.Single(kit.Exceptions, e => e.Contains("StatusCode: -1"));
 		}
 	}
 }

@@ -14,7 +14,7 @@ using Xunit;
 public sealed class ServerTestKit : IDisposable
 {
 	public readonly NumbersServer Server;
-	public readonly List<string> Exceptions = new List<string>();
+	public readonly List<string> Exceptions = new List<string>(), Errors = new List<string>();
 	readonly List<Process> m_Ftp = new List<Process>();
 	readonly Dictionary<string, string> m_OldEnv = new Dictionary<string, string>();
 
@@ -34,7 +34,11 @@ public sealed class ServerTestKit : IDisposable
 	public GameMgr Boot()
 	{
 		GameMgr mgr = TestRun.Boot();
-		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Exception) Exceptions.Add(c); };
+		Application.logMessageReceived += (c, s, t) =>
+		{
+			if (t == LogType.Exception) Exceptions.Add(c);
+			if (t == LogType.Error) Errors.Add(c);
+		};
 		return mgr;
 	}
 

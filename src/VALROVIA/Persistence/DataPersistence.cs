@@ -21,8 +21,7 @@ namespace VALROVIA.Persistence
         }
 		
 		/// <summary>
-		/// Shared instance behind the static SaveData and LoadData. It loads its key list when the
-		/// class initialises.
+		/// Shared instance behind the static SaveData and LoadData.
 		/// </summary>
 		private static DataPersistence m_Instance = new DataPersistence("VALROVIA_DATA/");
 		public static void SaveData(string path, string data)
@@ -40,6 +39,8 @@ namespace VALROVIA.Persistence
         public void SetString(string _key, string _value)
         {
             PlayerPrefs.SetString(Prefix(_key), _value);
+            // Other instances on the same prefix write the same key list, so it is read back first.
+            LoadKeys();
             // Keys containing "+" would be split apart when the list is loaded again.
             if (!m_LKeys.Contains(_key))
             {
@@ -62,6 +63,7 @@ namespace VALROVIA.Persistence
         {
             if (HasKey(_key))
             {
+                LoadKeys();
                 PlayerPrefs.DeleteKey(Prefix(_key));
                 m_LKeys.Remove(_key);
                 SaveKeys();
@@ -79,6 +81,7 @@ namespace VALROVIA.Persistence
         public List<string> GetAllKeys()
         {
             List<string> retKeys = new List<string>();
+            LoadKeys();
             retKeys.AddRange(m_LKeys);
             return retKeys;
         }
@@ -98,9 +101,9 @@ namespace VALROVIA.Persistence
 
         private void LoadKeys()
         {
+            m_LKeys.Clear();
             if(PlayerPrefs.HasKey(Prefix(m_KeyPrefixRepo)))
             {
-                m_LKeys.Clear();
 
                 string cutKeys = PlayerPrefs.GetString(Prefix(m_KeyPrefixRepo));
                 // An empty stored list splits into one empty key.

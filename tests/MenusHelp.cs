@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// What the menu tests place as their scenes would hold, and the player's taps. Not game code.
+public static class MenusHelp
+{
+	public static readonly List<string> Errors = new List<string>();
+
+	// The start in a folder (a new one unless given), listening for exception logs from the first frame.
+	public static GameMgr Boot(string folder = null)
+	{
+		global::Boot.Start(folder ?? TestRun.NewFolder());
+		Errors.Clear();
+		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Exception || t == LogType.Error) Errors.Add(c); };
+		EngineHost.RunFrames(2);
+		return GameMgr.m_Instance;
+	}
+
+	public static void NoErrors()
+	{
+		Assert.True(Errors.Count == 0, string.Join("\n", Errors));
+	}
+
+	// Sets an inspector field (public or [SerializeField] private) as the scene file would.
+	public static void Set(object o, string field, object value)
+	{
+		for (Type t = o.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f != null) { f.SetValue(o, value); return; }
+		}
+		throw new ArgumentException(field);
+	}
+
+	public static GameObject Go(string name, GameObject parent = null, Vector3 pos = default(Vector3))
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent.transform, false);
+		go.transform.position = pos;
+		return go;
+	}
+
+	// A component placed as in a scene: the object inactive while its fields are set, then activated.
+	public static T Place<T>(string name, Vector3 pos, Action<T> fields = null, GameObject parent = null, bool collider = true) where T : Component
+	{
+		GameObject go = Go(name, parent, pos);
+		go.SetActive(false);
+		if (collider) go.AddComponent<BoxCollider>();
+		T c = go.AddComponent<T>();
+		if (fields != null) fields(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	public static Camera MainCamera()
+	{
+		GameObject go = new GameObject("Main Camera");
+		go.tag = "MainCamera";
+		go.transform.position = new Vector3(0, 0, -10);
+		Camera cam = go.AddComponent<Camera>();
+		cam.orthographic = true;
+		return cam;
+	}
+
+	static void At(GameObject go)
+	{
+		Input.SetMousePosition(Camera.main.WorldToScreenPoint(go.transform.position));
+	}
+
+	public static void Press(GameObject go) { At(go); Input.SetMouseButton(0, true); EngineHost.Frame(); }
+
+	public static void Release() { Input.SetMouseButton(0, false); EngineHost.Frame(); }
+
+	// A tap on the object: press, release, then a frame for what it started.
+	public static void Tap(GameObject go) { Press(go); Release(); EngineHost.Frame(); }
+
+	// Moves the held mouse by dy pixels up the screen over a few frames.
+	public static void Drag(float dy)
+	{
+		Vector3 p = Input.mousePosition;
+		for (int i = 1; i <= 4; i++) { Input.SetMousePosition(p + new Vector3(0, dy * i / 4, 0)); EngineHost.Frame(); }
+	}
+
+	// The fade prefab and loading scene ScLoading.LoadLevel goes through, and the named scenes
+	// (a camera plus what build adds).
+	public static void Scenes(params string[] names)
+	{
+		Loaded = null;
+		GameObject fade = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
+		GameObject shield = Go("Bouclier", fade);
+		shield.AddComponent<MeshRenderer>();
+		fade.AddComponent<Animation>();
+		fade.AddComponent<GOLoader>().m_Bouclier = shield;
+		EngineHost.RegisterScene("ScLoading", () => { MainCamera(); Go("Loading").AddComponent<ScLoading>(); });
+		foreach (string n in names) EngineHost.RegisterScene(n, () => { MainCamera(); Loaded = n; });
+	}
+
+	public static string Loaded;
+
+	public static void RunUntilLoaded(string scene)
+	{
+		for (int i = 0; i < 1000 && Loaded != scene; i++) EngineHost.Frame();
+		Assert.Equal(scene, Loaded);
+	}
+}

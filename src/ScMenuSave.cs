@@ -63,7 +63,6 @@ public class ScMenuSave : MonoBehaviour
         m_CurrentSaveShown = 0;
 
         Inst = this;
-        m_MultiTouchMgr2.ManualStart();
 
         // Must run after LoadData, since the images are matched to m_LSaveInfo by index.
         GenerateSlotImages();
@@ -129,7 +128,6 @@ public class ScMenuSave : MonoBehaviour
 
     private void Update()
     {
-        m_MultiTouchMgr2.ManualUpdate();
     }
 
     #endregion

@@ -100,6 +100,14 @@ public static class MenusHelp
 
 	public static string Loaded;
 
+	// Runs until that scene is loaded and the fade is over.
+	public static void WaitScene(string scene)
+	{
+		for (int i = 0; i < 1000 && (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != scene || UnityEngine.Object.FindObjectOfType<GOLoader>() != null); i++)
+			EngineHost.Frame();
+		Assert.Equal(scene, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
 	public static void RunUntilLoaded(string scene)
 	{
 		for (int i = 0; i < 1000 && Loaded != scene; i++) EngineHost.Frame();

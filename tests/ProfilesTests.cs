@@ -122,4 +122,93 @@ public class ProfilesTests
 		Assert.Contains("ScWorld2.xml", mgr.m_DataStorer.GetAllKeys());
 		NoErrors();
 	}
+
+	// The save menu as its scene holds it: the shown save (Save1, opens it), Save2, the new-game
+	// button, the two arrows and the trash.
+	static void SaveMenuScene()
+	{
+		MainCamera();
+		TextMesh info = Go("Info").AddComponent<TextMesh>();
+		ScMenuSave menu = Place<ScMenuSave>("ScMenuSave", Vector3.zero, m => Set(m, "m_TextInfo", info), null, false);
+		GameObject save1 = Go("Save1", null, new Vector3(0, 0, 0));
+		save1.AddComponent<SpriteRenderer>();
+		save1.AddComponent<BoxCollider>();
+		save1.AddComponent<BT_OpenSave>();
+		Go("Save2");
+		Place<BT_NewGame>("NewGameButton", new Vector3(0, 1, 0), b => { Set(b, "m_MenuSave", menu); Set(b, "m_Txt", Go("NewGameText").AddComponent<TextMesh>()); });
+		foreach (int dir in new[] { -1, 1 })
+			Place<BT_SaveNext>("Arrow" + dir, new Vector3(dir * 3, 0, 0), a => { a.m_Direction = dir; a.gameObject.AddComponent<SpriteRenderer>(); a.gameObject.AddComponent<SphereCollider>(); }, null, false);
+		Place<BT_TrashSlot>("Trash", new Vector3(0, -3, 0));
+	}
+
+	// The dragon scene with its save and load of the "Dragon" file and one prop (a rock) under World.
+	static void DragonScene()
+	{
+		MainCamera();
+		GameObject world = Go("World");
+		Object.Instantiate(Resources.Load("Prefab/Rock") as GameObject).transform.SetParent(world.transform);
+		Place<AutoSaveScene>("AutoSave", Vector3.zero, a => Set(a, "m_FileName", "Dragon"), null, false);
+		Place<AutoLoadScene>("AutoLoad", Vector3.zero, a => { Set(a, "m_FilesName", new List<string> { "Dragon" }); Set(a, "m_AutoLoad", true); Set(a, "m_LGoToClean", new List<GameObject> { world }); }, null, false);
+	}
+
+	static Props Rock() { return Object.FindObjectOfType<Props>(); }
+
+	[Fact]
+	public void SaveSlots()
+	{
+		GameMgr mgr = Boot();
+		Scenes();
+		EngineHost.CreatePrefab("Prefab/Rock").AddComponent<Props>();
+		EngineHost.RegisterScene("ScMenuSave", SaveMenuScene);
+		EngineHost.RegisterScene("ScPreSchool_Dragon", DragonScene);
+		try
+		{
+			SaveMenuScene();
+			EngineHost.Frame();
+			Assert.Equal("Save00", GameObject.Find("NewGameText").GetComponent<TextMesh>().text);
+			Assert.False(GameObject.Find("Arrow1").GetComponent<SpriteRenderer>().enabled);
+
+			// A new game: a save is made and the dragon scene opens on it; the rock is moved, then the
+			// level is left for the menu, which saves the scene into the slot.
+			Tap(GameObject.Find("NewGameButton"));
+			WaitScene("ScPreSchool_Dragon");
+			Assert.Equal(0, ScMenuSave.m_CurrentSaveTarget);
+			Rock().transform.position = new Vector3(5, 1, 0);
+			ScLoading.LoadLevel("ScMenuSave");
+			WaitScene("ScMenuSave");
+			Assert.True(mgr.m_DataStorer.HasKey("SaveSlot_00/Dragon"));
+			Assert.Single(ScMenuSave.Inst.m_LSaveInfo);
+			Assert.StartsWith("Save00", GameObject.Find("Info").GetComponent<TextMesh>().text);
+
+			// The arrows move to the new-game place and back.
+			Tap(GameObject.Find("Arrow1"));
+			Assert.Equal(1, ScMenuSave.Inst.m_CurrentSaveShown);
+			Assert.True(GameObject.Find("NewGameButton") != null);
+			Tap(GameObject.Find("Arrow-1"));
+			Assert.Equal(0, ScMenuSave.Inst.m_CurrentSaveShown);
+
+			// Opening the save brings the moved rock back in place of the scene's own.
+			Tap(GameObject.Find("Save1"));
+			WaitScene("ScPreSchool_Dragon");
+			Assert.Single(Object.FindObjectsOfType<Props>());
+			Assert.Equal(new Vector3(5, 1, 0), Rock().transform.position);
+			Assert.Equal("World", Rock().transform.parent.name);
+			Assert.Equal("Rock", Rock().name);
+
+			// Back in the menu, the trash deletes the save and what it held.
+			ScLoading.LoadLevel("ScMenuSave");
+			WaitScene("ScMenuSave");
+			Tap(GameObject.Find("Trash"));
+			Assert.Empty(ScMenuSave.Inst.m_LSaveInfo);
+			Assert.False(mgr.m_DataStorer.HasKey("SaveSlot_00/Dragon"));
+			Assert.True(GameObject.Find("NewGameButton").activeSelf);
+			NoErrors();
+		}
+		finally
+		{
+			ScLoading.m_OnLevelExit = null;
+			ScMenuSave.m_CurrentSaveTarget = -1;
+			ScMenuSave.Inst = null;
+		}
+	}
 }

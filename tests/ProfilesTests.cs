@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -35,11 +36,13 @@ public class ProfilesTests
 		return sc;
 	}
 
+	// The top one (last sibling) when several answer for the same player.
 	static BT_ChoosePlayer PlayerButton(int i)
 	{
+		BT_ChoosePlayer found = null;
 		foreach (BT_ChoosePlayer b in GameObject.Find("ScChooseProfil").GetComponent<ScChooseProfil>().m_Button1.transform.parent.GetComponentsInChildren<BT_ChoosePlayer>(true))
-			if (b.m_Player == i) return b;
-		return null;
+			if (b.m_Player == i) found = b;
+		return found;
 	}
 
 	static string Label(BT_ChoosePlayer b) { return b.transform.GetChild(0).GetComponent<Text>().text; }
@@ -92,6 +95,56 @@ public class ProfilesTests
 		Assert.Equal("Player2", Label(PlayerButton(1)));
 		Assert.False(sc.m_IsTutoDone.isOn);
 		Assert.False(mgr.m_SlotMgr.IsSlotOpen(1));
+		NoErrors();
+	}
+
+	// The two wipes: BT_DestroyAllPlayer after its question resets every player; BT_DEleteAll (a
+	// click) erases every stored thing, app info included, so the next start is a first opening.
+	[Fact]
+	public void PlayerDataWipe()
+	{
+		string folder = TestRun.NewFolder();
+		GameMgr mgr = Boot(folder);
+		ScChooseProfil sc = ProfileScreen();
+		mgr.m_SlotMgr.SetCurrentSlot(3);
+		mgr.m_SlotMgr.CurrentSlot_SetPlayerName("Cy");
+		mgr.m_SlotMgr.CurrentSlot_SetOpen(true);
+		Form_Question form = Place<Form_Question>("Question", Vector3.zero, f =>
+		{
+			f.m_Text = Go("T", f.gameObject).AddComponent<Text>();
+			f.m_TextAnswer0 = Go("A0", f.gameObject).AddComponent<Text>();
+			f.m_TextAnswer1 = Go("A1", f.gameObject).AddComponent<Text>();
+		}, null, false);
+		Assert.False(form.gameObject.activeSelf);
+		BT_DestroyAllPlayer destroy = Place<BT_DestroyAllPlayer>("DestroyAll", Vector3.zero, d => { d.m_Question = form; d.m_ChooseProfilPannel = sc; });
+
+		destroy.Clic();
+		Assert.True(form.gameObject.activeSelf);
+		Assert.Equal("Yes", form.m_TextAnswer0.text);
+		form.OnClicButtonAnswer(1);
+		Assert.Equal("Cy", mgr.m_SlotMgr.GetSlotPlayerName(3));
+		destroy.Clic();
+		form.OnClicButtonAnswer(0);
+		Assert.False(form.gameObject.activeSelf);
+		Assert.Equal("Player4", mgr.m_SlotMgr.GetSlotPlayerName(3));
+		Assert.False(mgr.m_SlotMgr.OneSlotOpen());
+		Assert.Equal("Player4", Label(PlayerButton(3)));
+
+		mgr.m_SlotMgr.CurrentSlot_SetPlayerName("Dee");
+		mgr.m_AppInfoMgr.SetCurrentUserID("u-1");
+		string device = mgr.m_AppInfoMgr.DeviceID;
+		BT_DEleteAll wipe = Place<BT_DEleteAll>("DeleteAll", new Vector3(2, 2, 0));
+		Tap(wipe.gameObject);
+		Assert.Equal("Player4", mgr.m_SlotMgr.GetSlotPlayerName(3));
+		Assert.Equal("", mgr.m_AppInfoMgr.CurrentUserID);
+		Assert.NotEqual(device, mgr.m_AppInfoMgr.DeviceID);
+		Assert.False(mgr.m_DataStorer.HasKey("AppInfos/CurrentUserID"));
+		NoErrors();
+		EngineHost.Quit();
+
+		mgr = Boot(folder);
+		Assert.True(mgr.m_AppInfoMgr.m_FirstOpeningOnThisDevice);
+		Assert.Equal("Player4", mgr.m_SlotMgr.GetSlotPlayerName(3));
 		NoErrors();
 	}
 
@@ -210,5 +263,75 @@ public class ProfilesTests
 			ScMenuSave.m_CurrentSaveTarget = -1;
 			ScMenuSave.Inst = null;
 		}
+	}
+
+	// An accessory prefab as built: a trigger and a physics collider, a body that stays put.
+	static void HatPrefab(string path)
+	{
+		GameObject hat = EngineHost.CreatePrefab(path);
+		hat.AddComponent<BoxCollider>().isTrigger = true;
+		hat.AddComponent<BoxCollider>();
+		hat.AddComponent<Rigidbody>().useGravity = false;
+		hat.AddComponent<Accessoire>();
+	}
+
+	static T New<T>(string prefab, GameObject parent, Vector3 pos) where T : Component
+	{
+		GameObject go = Object.Instantiate(Resources.Load(prefab) as GameObject);
+		if (parent != null) go.transform.SetParent(parent.transform);
+		go.transform.position = pos;
+		return go.GetComponent<T>();
+	}
+
+	[Fact]
+	public void SceneSaveAndRestoreByConfigs()
+	{
+		Boot();
+		MainCamera();
+		EngineHost.CreatePrefab("Prefab/Rock").AddComponent<Props>();
+		EngineHost.CreatePrefab("Prefab/Sun").AddComponent<Props>().m_UniqueInstance = true;
+		HatPrefab("AccessoiresNooms/Hat");
+		HatPrefab("Accessoires/Hat");
+		GameObject world = Go("World");
+		GameObject shelf = Go("Shelf", world);
+		NumSceneDirectoryServices nsds = Place<NumSceneDirectoryServices>("NSDS", Vector3.zero, null, null, false);
+		Props rock = New<Props>("Prefab/Rock", shelf, new Vector3(1, 2, 0));
+		Props sun = New<Props>("Prefab/Sun", null, new Vector3(0, 5, 0));
+		sun.name = "Sun";
+		Accessoire hat = New<Accessoire>("AccessoiresNooms/Hat", null, new Vector3(-2, 1, 0));
+		EngineHost.Frame();
+		Assert.Same(world.transform, hat.transform.parent);
+
+		// The scene's configurables to JSON; the rock and hat go, the sun moves; all come back as they were.
+		ConfigSerializor ser = (ConfigSerializor)nsds.m_ConfigSerializorDesgin;
+		string json = ser.SerializeScene();
+		Object.DestroyImmediate(rock.gameObject);
+		Object.DestroyImmediate(hat.gameObject);
+		sun.transform.position = new Vector3(9, 9, 0);
+		List<IConfigurable> back = ser.Populate(json);
+		Assert.Equal(3, back.Count);
+		Props rock2 = Object.FindObjectsOfType<Props>().Single(p => p.name == "Rock");
+		Assert.Equal(new Vector3(1, 2, 0), rock2.transform.position);
+		Assert.Same(shelf.transform, rock2.transform.parent);
+		Assert.Single(Object.FindObjectsOfType<Props>(), p => p.name == "Sun");
+		Assert.Equal(new Vector3(0, 5, 0), sun.transform.position);
+		Accessoire hat2 = Object.FindObjectOfType<Accessoire>();
+		Assert.Equal("Hat", hat2.name);
+		Assert.Equal(new Vector3(-2, 1, 0), hat2.transform.position);
+		Assert.Same(world.transform, hat2.transform.parent);
+		Assert.Null(ser.Populate("null"));
+
+		// The level file: the world's accessories saved, gone, and loaded back at their places.
+		Level_File.GetWorld();
+		Level_File.Sauvegarder("ScWorld.xml");
+		Object.DestroyImmediate(hat2.gameObject);
+		Level_File.m_Level = new File_Level();
+		Level_File.Charger("ScWorld.xml");
+		Level_File.SetWorld();
+		EngineHost.Frame();
+		Accessoire hat3 = Object.FindObjectOfType<Accessoire>();
+		Assert.Equal(new Vector3(-2, 1, 0), hat3.transform.position);
+		Assert.Equal("Hat", hat3.name.Replace("(Clone)", ""));
+		NoErrors();
 	}
 }

@@ -205,6 +205,15 @@ namespace UnityEngine
             }
         }
 
+        // The app in the background for that many seconds: paused, no frames run, and only the
+        // real clock (Time.realtimeSinceStartup) goes on; then resumed.
+        public static void Away(float seconds)
+        {
+            Pause(true);
+            Time.s_AwayTime += seconds;
+            Pause(false);
+        }
+
         // OnApplicationQuit to every active script, then every object goes (OnDisable,
         // OnDestroy) and PlayerPrefs are saved.
         public static void Quit()

@@ -11,6 +11,7 @@ namespace UnityEngine
         internal static double s_FixedTime;
         internal static double s_UnscaledTime;
         internal static double s_LevelLoadTime;
+        internal static double s_AwayTime;
         internal static float s_DeltaTime;
         internal static float s_UnscaledDeltaTime;
         internal static float s_FixedDeltaTime = FrameStep;
@@ -20,7 +21,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Time = s_FixedTime = s_UnscaledTime = s_LevelLoadTime = 0.0;
+            s_Time = s_FixedTime = s_UnscaledTime = s_LevelLoadTime = s_AwayTime = 0.0;
             s_DeltaTime = s_UnscaledDeltaTime = 0f;
             s_FixedDeltaTime = FrameStep;
             s_TimeScale = 1f;
@@ -49,8 +50,9 @@ namespace UnityEngine
 
         public static int frameCount { get { return s_FrameCount; } }
 
-        // Simulated too: the unscaled time of the frames run so far.
-        public static float realtimeSinceStartup { get { return (float)s_UnscaledTime; } }
+        // Simulated too: the unscaled time of the frames run so far, plus the time the app spent
+        // in the background (EngineHost.Away), which only this clock counts, as in the engine.
+        public static float realtimeSinceStartup { get { return (float)(s_UnscaledTime + s_AwayTime); } }
 
         public static float unscaledTime { get { return (float)s_UnscaledTime; } }
 

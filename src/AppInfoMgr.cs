@@ -148,7 +148,8 @@ public class AppInfoMgr
 
     public void Update()
     {
-        this.m_LastCurrentTime = Time.time;
+        // The real clock, which goes on while the app is in the background; Time.time does not.
+        this.m_LastCurrentTime = Time.realtimeSinceStartup;
 
         if (this.SessionIsJustStarting) {
             // A session is counted only after one minute of play, so very short openings do not
@@ -156,6 +157,8 @@ public class AppInfoMgr
             if (Time.time > this.m_LastStartTime + 60) { // It has been more than one minute
                 m_NbPlaySession++;
                 this.SessionIsJustStarting = false;
+                this.m_GameIsJustStarting = false;
+                this.SaveData();
                 GameMgr.m_Instance.m_AnalyticsMgr.SendEvent("Session:Nb" + m_NbPlaySession);
             }
         }
@@ -185,9 +188,9 @@ public class AppInfoMgr
     {
         this.m_LastStartTime = Time.time;
         
-        // After more than an hour paused, a new session begins; the very first resume never
-        // counts.
-        if (!this.m_GameIsJustStarting && Time.time - m_LastCurrentTime > 3600)
+        // After more than an hour paused, a new session begins; a resume before the first session
+        // was counted never counts.
+        if (!this.m_GameIsJustStarting && Time.realtimeSinceStartup - m_LastCurrentTime > 3600)
         {
             this.SessionIsJustStarting = true;
         }

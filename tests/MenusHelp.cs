@@ -14,7 +14,11 @@ public static class MenusHelp
 	{
 		global::Boot.Start(folder ?? TestRun.NewFolder());
 		Errors.Clear();
-		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Exception || t == LogType.Error) Errors.Add(c); };
+		// The sound prefab every played sound is made from.
+		GameObject sound = EngineHost.CreatePrefab("Prefab/Sound");
+		sound.AddComponent<AudioSource>();
+		sound.AddComponent<TimedAutodestroy>();
+		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Exception || t == LogType.Error) Errors.Add(c + "\n" + s); };
 		EngineHost.RunFrames(2);
 		return GameMgr.m_Instance;
 	}

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static MenusHelp;
 
@@ -66,7 +67,7 @@ public class MarketTests
 
 		// The hold gate: a 2 s hold and release closes it unopened; a full hold opens once.
 		AgeGatePopUp hold = HoldGate();
-		AgeGateLocker locker = Place<AgeGateLocker>("Locker", new Vector3(4, 4, 2), l => l.m_AgeGate = hold);
+		AgeGateLocker locker = Place<AgeGateLocker>("Locker", new Vector3(0, 4.2f, 2), l => l.m_AgeGate = hold);
 		GameObject zone = hold.gameObject;
 		hold.Open(() => opened++, "Test");
 		Press(zone);
@@ -134,6 +135,212 @@ public class MarketTests
 		EngineHost.Frame();
 		Assert.False(num.IsOpened);
 		Assert.Equal(2, opened);
+		NoErrors();
+	}
+
+	static ErrorMessageBox ErrorBox(GameObject parent)
+	{
+		GameObject go = Go("Error", parent);
+		go.SetActive(false);
+		ErrorMessageBox box = go.AddComponent<ErrorMessageBox>();
+		Set(box, "m_Root", Go("ErrorRoot", go));
+		Set(box, "m_Text", Go("ErrorText", go).AddComponent<TextMesh>());
+		go.SetActive(true);
+		return box;
+	}
+
+	static GameObject Panel(string name)
+	{
+		GameObject go = Go(name);
+		go.SetActive(false);
+		return go;
+	}
+
+	// A button placed inactive in a panel (as the scene holds it), fields set, then the panel's own state kept.
+	static T Button<T>(string name, GameObject panel, Vector3 pos, System.Action<T> fields = null) where T : Touchable
+	{
+		bool on = panel.activeSelf;
+		panel.SetActive(false);
+		T b = Place<T>(name, pos, fields, panel);
+		b.gameObject.AddComponent<MeshRenderer>();
+		panel.SetActive(on);
+		return b;
+	}
+
+	// The market scene: the play button, the hold gate, the profile panel (name, year panel), the
+	// e-mail panel (account proposal, skip with its confirmation, e-mail form), the login panel.
+	static void MarketScene()
+	{
+		MainCamera();
+		Go("InitPanel").AddComponent<InitPanel>();
+		AgeGatePopUp gate = HoldGate();
+		GameObject mgrGo = Go("MenuMarketMgr");
+		mgrGo.SetActive(false);
+		MenuMarketMgr mm = mgrGo.AddComponent<MenuMarketMgr>();
+		Set(mm, "m_AgeGate", gate);
+		foreach (string f in new[] { "m_PanelProposeAccount", "m_PanelLogin", "m_PanelCreate", "m_PanelCreateConfirm", "m_PanelSlotInit", "m_PanelLoginPro", "m_ProAssets", "m_Internet" })
+			Set(mm, f, Panel(f));
+		mm.m_PlayButton = Button<BTIM_IntroStartGame>("Play", Go("PlayRoot"), new Vector3(0, -4, 0)).gameObject;
+
+		// The profile panel with its year panel.
+		GameObject slot = mm.m_PanelSlotInit;
+		InputField name = Go("Name", slot).AddComponent<InputField>();
+		GameObject year = Go("YearPanel", slot);
+		Pn_ModifProfil profile = Place<Pn_ModifProfil>("ModifProfil", Vector3.zero, p => { Set(p, "m_TextName", name); Set(p, "m_TextYear", Go("Year", slot).AddComponent<TextMesh>()); }, slot, false);
+		Button<BTIM_CloseYearPannel>("CloseYear", year, new Vector3(-3, 4, 0), b => b.m_YearPannel = year);
+		GameObject okRender = Go("OkRender", slot);
+		okRender.AddComponent<MeshRenderer>();
+		Button<BTIM_OKProfile>("OkProfile", profile.gameObject, new Vector3(3, -4, 0), b => { b.gameObject.AddComponent<Animator>(); Set(b, "m_InputName", name); Set(b, "m_Render", okRender); Set(b, "m_Error", ErrorBox(slot)); });
+
+		// The e-mail panel.
+		GameObject create = mm.m_PanelCreate;
+		GameObject confirm = Go("ConfirmSkip", create);
+		ErrorMessageBox error = ErrorBox(create);
+		Button<BTIM_SkipAccountNo>("SkipNo", confirm, new Vector3(-2, 2, 0), b => b.m_ErrorMessage = error);
+		Button<BTIM_SkipAccountYes>("SkipYes", confirm, new Vector3(2, 2, 0));
+		confirm.SetActive(false);
+		Button<BTIM_SkipAccountOpen>("SkipOpen", create, new Vector3(3, 4, 0), b => Set(b, "m_ConfirmationWindow", confirm));
+		InputField mail = Go("Mail", create).AddComponent<InputField>();
+		GameObject eulaTick = Go("Tick", create);
+		eulaTick.SetActive(false);
+		GameObject enterMail = Go("EnterMail", create);
+		enterMail.AddComponent<Animator>();
+		GameObject createProfile = Go("CreateProfile", create);
+		createProfile.SetActive(false);
+		BT_Eula_CheckBox eula = Place<BT_Eula_CheckBox>("Eula", new Vector3(-3, -2, 0), e => e.m_CheckedPicture = eulaTick, create);
+		Button<BTIM_OKMail>("OkMail", create, new Vector3(3, -2, 0), b =>
+		{
+			b.gameObject.AddComponent<Animator>();
+			Set(b, "m_EnterEmail", enterMail);
+			Set(b, "m_CreateProfil", createProfile);
+			b.m_IFieldEMail = mail;
+			b.m_IFieldPass = Go("Pass", create).AddComponent<InputField>();
+			b.m_IFieldConfPass = Go("Pass2", create).AddComponent<InputField>();
+			b.m_eula = eula;
+		});
+		InputField login = Go("LoginMail", mm.m_PanelLogin).AddComponent<InputField>();
+		Button<BT_AlreadyHaveAnAccount>("HaveAccount", create, new Vector3(-3, -4, 0), b => { Set(b, "m_CreateAccountText", mail); Set(b, "m_LogginText", login); });
+		Button<BT_CreateAccount>("CreateAccount", mm.m_PanelLogin, new Vector3(-3, -4, 0), b => { b.m_Login = mm.m_PanelLogin; b.m_Create = create; });
+
+		// Account proposal and skip buttons of the intro page.
+		GameObject page = Go("Page");
+		Button<BT_ProposeAccount>("ProposeAccount", page, new Vector3(-1.5f, -4.5f, 0), b => b.m_AgeGate = gate);
+		Button<BT_SkipAccountNow>("SkipNow", page, new Vector3(1.5f, -4.5f, 0));
+		mgrGo.SetActive(true);
+	}
+
+	static void Hold(AgeGatePopUp gate)
+	{
+		Press(gate.gameObject);
+		EngineHost.RunSeconds(3.2f);
+		Release();
+	}
+
+	static MenuMarketMgr Market { get { return MenuMarketMgr.Instance; } }
+
+	[Fact]
+	public void MarketIntroWithoutAnAccount()
+	{
+		GameMgr mgr = Boot();
+		Scenes("ScIntroPuzzle");
+		EngineHost.RegisterScene("ScIntroMarket", MarketScene);
+		mgr.m_SlotMgr.SetCurrentSlot(0);
+		MainCamera();
+		Text info = null;
+		ScIntroScenario intro = Place<ScIntroScenario>("ScIntroScenario", Vector3.zero, i => Set(i, "m_TextInfo", info = Go("Info").AddComponent<Text>()), null, false);
+		EngineHost.Frame();
+		Assert.Equal("CurrentPlayer : Player1", info.text);
+
+		// First opening: on to the market, where Play goes through the parent gate to the profile panel.
+		intro.StartGame(true);
+		WaitScene("ScIntroMarket");
+		Assert.True(mgr.m_AppInfoMgr.m_FirstOpeningOnThisDevice);
+		Assert.Equal("", mgr.m_AppInfoMgr.m_MailOfParent);
+		Assert.True(Market.m_NeedToCreateSlot);
+		Tap(GameObject.Find("Play"));
+		Assert.True(AgeGatePopUp.Instance.IsOpened);
+		Assert.False(Market.m_PanelSlotInit.activeSelf);
+		Hold(AgeGatePopUp.Instance);
+		Assert.True(Market.m_PanelSlotInit.activeSelf);
+
+		// The profile: an age picked in the year panel, which closes, then a name and OK.
+		Pn_ModifProfil profile = Object.FindObjectOfType<Pn_ModifProfil>();
+		profile.SetYear(6);
+		Tap(GameObject.Find("CloseYear"));
+		Assert.False(GameObject.Find("YearPanel") != null);
+		Tap(GameObject.Find("OkProfile"));
+		Assert.True(Market.m_PanelSlotInit.activeSelf);
+		GameObject.Find("Name").GetComponent<InputField>().text = "Zoe";
+		EngineHost.Frame();
+		Tap(GameObject.Find("OkProfile"));
+		Assert.Equal("Zoe", mgr.m_SlotMgr.CurrentSlot_GetPlayerName());
+		Assert.True(mgr.m_SlotMgr.CurrentSlot_IsOpen());
+		Assert.Equal(System.DateTime.Now.Year - 6, mgr.m_SlotMgr.CurrentSlot_GetPlayerBirthYear());
+
+		// The account is proposed; skipping asks first, "yes" keeps the proposal, "no" goes to the game.
+		Assert.True(Market.m_PanelCreate.activeSelf);
+		Tap(GameObject.Find("SkipOpen"));
+		Assert.True(GameObject.Find("ConfirmSkip") != null);
+		Tap(GameObject.Find("SkipYes"));
+		Assert.True(GameObject.Find("ConfirmSkip") == null);
+		Assert.True(Market.m_PanelCreate.activeSelf);
+		Tap(GameObject.Find("SkipOpen"));
+		Tap(GameObject.Find("SkipNo"));
+		WaitScene("ScIntroPuzzle");
+		Assert.Equal("", mgr.m_AppInfoMgr.CurrentUserID);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AccountProposalButtonsAndLogOut()
+	{
+		GameMgr mgr = Boot();
+		mgr.m_SlotMgr.CurrentSlot_SetOpen(true);
+		Scenes("ScIntroPuzzle");
+		EngineHost.RegisterScene("ScIntroMarket", MarketScene);
+		MainCamera();
+		Place<ScIntroScenario>("ScIntroScenario", Vector3.zero, i => Set(i, "m_TextInfo", Go("Info").AddComponent<Text>()), null, false).StartGame(false);
+		WaitScene("ScIntroMarket");
+		Assert.Equal("parent@studio.example", mgr.m_AppInfoMgr.m_MailOfParent);
+		Assert.False(Market.m_NeedToCreateSlot);
+
+		// The proposal behind the gate; the e-mail form needs the terms ticked and matching passwords.
+		Tap(GameObject.Find("ProposeAccount"));
+		Assert.False(Market.m_PanelCreate.activeSelf);
+		Hold(AgeGatePopUp.Instance);
+		Assert.True(Market.m_PanelCreate.activeSelf);
+		GameObject.Find("Mail").GetComponent<InputField>().text = "p@example.org";
+		Tap(GameObject.Find("OkMail"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("", Market.m_InputedEmail);
+		Tap(GameObject.Find("Eula"));
+		Tap(GameObject.Find("OkMail"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("p@example.org", Market.m_InputedEmail);
+		Assert.True(GameObject.Find("CreateProfile") != null);
+		Assert.True(GameObject.Find("EnterMail").GetComponent<Animator>().GetBool("Cacher"));
+
+		// Already an account: the login panel with the address carried over; back to creating one.
+		Tap(GameObject.Find("HaveAccount"));
+		Assert.True(Market.m_PanelLogin.activeSelf);
+		Assert.Equal("p@example.org", GameObject.Find("LoginMail").GetComponent<InputField>().text);
+		Tap(GameObject.Find("CreateAccount"));
+		Assert.False(Market.m_PanelLogin.activeSelf);
+		Assert.True(Market.m_PanelCreate.activeSelf);
+
+		// Skip the account now: on to the game.
+		Market.m_PanelCreate.SetActive(false);
+		Tap(GameObject.Find("SkipNow"));
+		WaitScene("ScIntroPuzzle");
+
+		// Log out: the user and everything stored go, and the market opens again.
+		mgr.m_AppInfoMgr.SetCurrentUserID("uid-9");
+		Place<BT_Unlog>("Unlog", new Vector3(0, 0, 0));
+		Tap(GameObject.Find("Unlog"));
+		WaitScene("ScIntroMarket");
+		Assert.Equal("", mgr.m_AppInfoMgr.CurrentUserID);
+		Assert.False(mgr.m_DataStorer.HasKey("AppInfos/CurrentUserID"));
+		Assert.True(Market.m_PanelCreate.activeSelf == false && Market.m_PlayButton.activeSelf);
 		NoErrors();
 	}
 }

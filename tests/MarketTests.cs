@@ -1,16 +1,17 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using VALROVIA.Store;
 using Xunit;
 using static MenusHelp;
 
 // J14 market intro without an account, J15 parent gate, J16 parents' corner and store.
 public class MarketTests
 {
-	// The hold gate as its prefab holds it: a panel to hold (collider, renderer, touchable).
+	// The hold gate as its prefab holds it: a panel to hold (collider, renderer, touchable), in front.
 	public static AgeGatePopUp HoldGate()
 	{
-		GameObject gate = Go("AgeGate", null, new Vector3(0, 0, 1));
+		GameObject gate = Go("AgeGate", null, new Vector3(0, 0, -1));
 		gate.SetActive(false);
 		gate.AddComponent<BoxCollider>().size = new Vector3(6, 6, 0.1f);
 		gate.AddComponent<MeshRenderer>();
@@ -341,6 +342,157 @@ public class MarketTests
 		Assert.Equal("", mgr.m_AppInfoMgr.CurrentUserID);
 		Assert.False(mgr.m_DataStorer.HasKey("AppInfos/CurrentUserID"));
 		Assert.True(Market.m_PanelCreate.activeSelf == false && Market.m_PlayButton.activeSelf);
+		NoErrors();
+	}
+
+	// The parents' corner: an open button, the zone with two tabs and their pages, the close button,
+	// the rate button; the second page holds the offers carousel (three offers, the first with a buy
+	// button for another app behind the gate), its arrows and drag zone.
+	static AddPannel ParentsCorner(AgeGatePopUp gate, AppConfig other)
+	{
+		Screen.SetResolution(768, 1024, true);
+		GameObject zone = Go("ParentsZone");
+		zone.SetActive(false);
+		Place<BT_OpenPanel>("OpenParents", new Vector3(0, -4.5f, 0), b => b.m_Panel = zone);
+		Pn_ParentZone pz = zone.AddComponent<Pn_ParentZone>();
+		for (int i = 1; i <= 2; i++)
+		{
+			GameObject page = Go("Onglet" + i, zone);
+			page.SetActive(i == 1);
+			BT_OngletParentCorner tab = Button<BT_OngletParentCorner>("bouton" + i, zone, new Vector3(2 * i - 5, 4, 0), t => { t.gameObject.AddComponent<Animator>(); t.m_Page = page; });
+			pz.m_lBT.Add(tab);
+		}
+		GameObject hidden = Go("HiddenByBuyPage", zone);
+		Place<BT_EnablerSwitcher>("Switcher", new Vector3(0, 0, 5), e => e.m_LGo.Add(hidden), zone, false);
+		Place<BT_CloseGameObject>("Close", new Vector3(3, 4, 0), c => c.m_ToClose = zone, zone);
+		Button<BT_RateApp>("Rate", zone, new Vector3(1, 4, 0));
+		GameObject store = zone.transform.Find("Onglet2").gameObject;
+		GameObject root = Go("Carousel", store);
+		root.SetActive(false);
+		List<BT_AddPannel> offers = new List<BT_AddPannel>();
+		for (int i = 0; i < 3; i++)
+		{
+			BT_AddPannel offer = Go("Offer" + i, root).AddComponent<BT_AddPannel>();
+			offer.m_Root = Go("Root", offer.gameObject);
+			offer.m_Root.AddComponent<SpriteRenderer>();
+			offers.Add(offer);
+		}
+		Place<BT_BuyApp>("Buy", Vector3.zero, b => { b.m_AppConf = other; b.m_AgaGate = gate; }, offers[0].gameObject);
+		AddPannel carousel = root.AddComponent<AddPannel>();
+		carousel.m_LBtAdd = offers;
+		carousel.m_LBtAddLeft = new List<BT_AddPannel>();
+		carousel.m_LBtAddRight = new List<BT_AddPannel>();
+		Set(carousel, "m_Center", Go("Center", root, Vector3.zero));
+		Set(carousel, "m_Left", Go("Left", root, new Vector3(-2, 1, 1)));
+		Set(carousel, "m_Right", Go("Right", root, new Vector3(2, 1, 1)));
+		for (int sens = -1; sens <= 1; sens += 2)
+		{
+			int d = sens;
+			Set(carousel, sens < 0 ? "m_BTLeft" : "m_BTRight", Place<BT_AddNextPrec>("Arrow" + sens, new Vector3(3 * sens, -3, 0), a => { a.m_Ctrl = carousel; a.m_Sens = d; }, root).gameObject);
+		}
+		Touchable dragZone = Place<Touchable>("DragZone", new Vector3(0, -1, 3), null, root);
+		dragZone.GetComponent<BoxCollider>().size = new Vector3(5, 3, 0.1f);
+		Place<AddPanel_Drag>("Drag", Vector3.zero, d => { d.m_Tch = dragZone; d.m_Ctrl = carousel; d.m_Sens = 1; }, root, false);
+		root.SetActive(true);
+		return carousel;
+	}
+
+	static string Centre(AddPannel c) { EngineHost.RunSeconds(0.5f); return c.m_Current.name; }
+
+	[Fact]
+	public void ParentsCornerAndStore()
+	{
+		GameMgr mgr = Boot();
+		EngineHost.Platform = RuntimePlatform.OSXPlayer;
+		MainCamera();
+		AgeGatePopUp gate = HoldGate();
+		AppConfig other = ScriptableObject.CreateInstance<AppConfig>();
+		other.m_AppName = "OtherApp";
+		other.m_AppIdOSX = "123";
+		AddPannel carousel = ParentsCorner(gate, other);
+		GameObject zone = GameObject.Find("OpenParents").GetComponent<BT_OpenPanel>().m_Panel;
+		EngineHost.Frame();
+
+		// Opened, the second tab shows the store page (buy mode). Its offers: tapped arrows step to
+		// the next and previous offer, the end stays put; drags up and down step too.
+		Tap(GameObject.Find("OpenParents"));
+		Tap(GameObject.Find("bouton2"));
+		Assert.True(GameObject.Find("Onglet1") == null);
+		Assert.True(GameObject.Find("bouton2").GetComponent<Animator>().GetBool("Active"));
+		Assert.True(BT_CloseGameObject.Instance.BuyMode);
+		Assert.Equal("Offer0", carousel.m_Current.name);
+		Tap(GameObject.Find("Arrow1"));
+		Assert.Equal("Offer1", Centre(carousel));
+		Tap(GameObject.Find("Arrow1"));
+		Assert.Equal("Offer2", Centre(carousel));
+		Assert.Equal(new[] { "Offer1", "Offer0" }, carousel.m_LBtAddLeft.ConvertAll(b => b.name));
+		Tap(GameObject.Find("Arrow1"));
+		Assert.Equal("Offer2", Centre(carousel));
+		Tap(GameObject.Find("Arrow-1"));
+		Assert.Equal("Offer1", Centre(carousel));
+		Press(GameObject.Find("DragZone"));
+		Drag(-100);
+		Release();
+		Assert.Equal("Offer0", Centre(carousel));
+		Assert.Equal(new Vector3(0, 0, 0), carousel.m_Current.transform.position);
+		Press(GameObject.Find("Arrow1"));
+		Drag(100);
+		Release();
+		Assert.Equal("Offer1", Centre(carousel));
+		Tap(GameObject.Find("Arrow-1"));
+		Assert.Equal("Offer0", Centre(carousel));
+
+		// Buying the other app: the gate first, then its store page; rating opens this app's page.
+		Assert.Null(EngineHost.LastOpenedUrl);
+		Tap(GameObject.Find("Buy"));
+		Assert.True(gate.IsOpened);
+		Assert.Null(EngineHost.LastOpenedUrl);
+		Press(gate.gameObject);
+		EngineHost.RunSeconds(3.2f);
+		Release();
+		Assert.StartsWith("macappstore://", EngineHost.LastOpenedUrl);
+		Assert.EndsWith("/app/id123", EngineHost.LastOpenedUrl);
+		Tap(GameObject.Find("Rate"));
+		Assert.EndsWith("/app/id" + mgr.m_AppConfService.GetAppConfig().GetAppIdOSX(), EngineHost.LastOpenedUrl);
+
+		// Close goes back to tab 1 (out of buy mode), then closes the corner.
+		Tap(GameObject.Find("Close"));
+		Assert.True(GameObject.Find("Onglet1") != null);
+		Assert.True(GameObject.Find("Onglet2") == null);
+		Assert.False(GameObject.Find("bouton2").GetComponent<Animator>().GetBool("Active"));
+		Assert.True(GameObject.Find("HiddenByBuyPage") != null);
+		Tap(GameObject.Find("Close"));
+		Assert.False(zone.activeSelf);
+
+		// A link button opens its address; the Facebook stand-in is initialised once, the app
+		// activated on each scene's start.
+		OpenURL link = Place<OpenURL>("Link", new Vector3(-1.5f, -4.5f, 0));
+		Tap(link.gameObject);
+		Assert.Equal(link.m_URL, EngineHost.LastOpenedUrl);
+		int activations = Facebook.Unity.FB.ActivateAppCount;
+		Go("FB1").AddComponent<VALROVIA.FacebookSDKIntegration>();
+		Go("FB2").AddComponent<VALROVIA.FacebookSDKIntegration>();
+		Assert.True(Facebook.Unity.FB.IsInitialized);
+		Assert.Equal(activations + 2, Facebook.Unity.FB.ActivateAppCount);
+		NoErrors();
+	}
+
+	// On a platform without a store the buy button hides its offer and rating opens nothing.
+	[Fact]
+	public void NoStoreNoBuyOffer()
+	{
+		GameMgr mgr = Boot();
+		MainCamera();
+		AppConfig other = ScriptableObject.CreateInstance<AppConfig>();
+		other.m_AppIdOSX = "123";
+		Assert.False(mgr.m_RateApp.CanBuyApp(other));
+		AddPannel carousel = ParentsCorner(HoldGate(), other);
+		EngineHost.Frame();
+		Tap(GameObject.Find("OpenParents"));
+		Tap(GameObject.Find("bouton2"));
+		Assert.False(carousel.m_LBtAdd.Find(b => b.name == "Offer0").gameObject.activeSelf);
+		Tap(GameObject.Find("Rate"));
+		Assert.Null(EngineHost.LastOpenedUrl);
 		NoErrors();
 	}
 }

@@ -148,6 +148,115 @@ public class ProfilesTests
 		NoErrors();
 	}
 
+	// The in-game player panels: the bubble menu (its bubbles only covered or not), the window of
+	// the four players, the edit window (name, OK, restart with its confirmation).
+	static OnePlayerChoice[] PlayerPanels()
+	{
+		MainCamera();
+		GameObject menuGo = Go("MenuBubble");
+		menuGo.SetActive(false);
+		MenuBubble menu = menuGo.AddComponent<MenuBubble>();
+		GameObject bubbles = Go("Bubbles", menuGo);
+		bubbles.SetActive(false);
+		foreach (string f in new[] { "m_BblPuzzle", "m_BblBiggerZ", "m_BblProfil", "m_BblParents", "m_BblRunner", "m_BblGoose" })
+		{
+			BubbleChild b = Go(f, bubbles).AddComponent<BubbleChild>();
+			Set(b, "m_Cache", Go("Cache", b.gameObject));
+			Set(menu, f, b);
+		}
+		TextMesh bubbleName = Go("BubbleName", menuGo).AddComponent<TextMesh>();
+		Set(menu, "m_PlayerName", bubbleName);
+		Set(menu, "m_EditText", Go("EditText", menuGo));
+		Set(menu, "m_EditIcone", Go("EditIcon", menuGo));
+		menuGo.SetActive(true);
+
+		GameObject edit = Go("EditWindow");
+		edit.SetActive(false);
+		Pn_ModifProfil profile = Place<Pn_ModifProfil>("EditPanel", Vector3.zero, p =>
+		{
+			Set(p, "m_TextName", Go("Name", p.gameObject).AddComponent<InputField>());
+			Set(p, "m_TextYear", Go("Year", p.gameObject).AddComponent<TextMesh>());
+			Set(p, "m_TextMeshNameInBubble", bubbleName);
+		}, edit, false);
+		Place<BT_OKProfil>("OK", new Vector3(2, -3, 0), b => Set(b, "m_PannelProfil", profile), profile.gameObject);
+		GameObject confirm = Go("ConfirmRestart", profile.gameObject);
+		Place<BT_ConfirmRestart>("Yes", new Vector3(-2, 0, 0), b => { Set(b, "m_ConfirmPannel", confirm); Set(b, "m_IsYes", true); }, confirm);
+		confirm.SetActive(false);
+		Place<BT_RestartPlayer>("Restart", new Vector3(-2, -3, 0), b => Set(b, "m_ConfirmPannel", confirm), profile.gameObject);
+
+		GameObject choose = Go("ChoosePlayer");
+		choose.SetActive(false);
+		OnePlayerChoice[] choices = new OnePlayerChoice[4];
+		for (int i = 0; i < 4; i++)
+		{
+			int slot = i;
+			choices[i] = Place<OnePlayerChoice>("Choice" + i, new Vector3(2 * i - 3, 2, 0), c =>
+			{
+				Set(c, "m_CreatePlayer", Go("Create", c.gameObject));
+				Set(c, "m_ExistingPlayer", Go("Existing", c.gameObject));
+				Set(c, "m_PlayerName", Go("Label", c.gameObject).AddComponent<TextMesh>());
+				Set(c, "m_NumSlot", slot);
+				Set(c, "m_TextMeshNameInBubble", bubbleName);
+				Set(c, "m_WinToClose1", choose);
+				Set(c, "m_WinToClose2", Go("Other"));
+				Set(c, "m_WinToOpen1", edit);
+				Set(c, "m_MenuB", menu);
+			}, choose);
+		}
+		Place<BT_EditPlayer>("Edit0", new Vector3(-3, 0, 0), b => b.m_PlayerChoice = choices[0], choose);
+		Place<Pn_PlayerChoice>("Players", Vector3.zero, p => Set(p, "m_APlayerChoice", choices), choose, false);
+		EngineHost.Frame();
+		return choices;
+	}
+
+	[Fact]
+	public void InGamePlayerPanels()
+	{
+		GameMgr mgr = Boot();
+		Scenes("ScIntroPuzzle");
+		SlotMgr slots = mgr.m_SlotMgr;
+		slots.SetCurrentSlot(0);
+		slots.CurrentSlot_SetPlayerName("Ann");
+		slots.CurrentSlot_SetOpen(true);
+		slots.CurrentSlot_SetHasPlayPuzzle(true);
+		slots.CurrentSlot_SetPlayerBirth(1, 2019);
+		OnePlayerChoice[] choices = PlayerPanels();
+
+		// The four players: Ann shown, the others offered to create. Ann edited, restarted (name and
+		// birth kept, progress gone), then OK goes back to the intro.
+		GameObject choose = choices[0].transform.parent.gameObject;
+		choose.SetActive(true);
+		Assert.Equal("Ann", choices[0].transform.Find("Label").GetComponent<TextMesh>().text);
+		Assert.True(choices[1].transform.Find("Create").gameObject.activeSelf);
+		Tap(GameObject.Find("Edit0"));
+		Assert.False(choose.activeSelf);
+		Assert.Equal("Ann", GameObject.Find("Name").GetComponent<InputField>().text);
+		Assert.Equal("2019", GameObject.Find("Year").GetComponent<TextMesh>().text);
+		Tap(GameObject.Find("Restart"));
+		Tap(GameObject.Find("Yes"));
+		Assert.True(GameObject.Find("ConfirmRestart") == null);
+		Assert.False(slots.CurrentSlot_HasPlayPuzzle());
+		Assert.Equal("Ann", slots.CurrentSlot_GetPlayerName());
+		Assert.Equal(2019, slots.CurrentSlot_GetPlayerBirthYear());
+		Tap(GameObject.Find("OK"));
+		WaitScene("ScIntroPuzzle");
+		Assert.True(slots.IsSlotOpen(0));
+
+		// A new player in the third place: named, OK'd, opened; the bubble shows the name.
+		choices = PlayerPanels();
+		choices[0].transform.parent.gameObject.SetActive(true);
+		Tap(choices[2].gameObject);
+		Assert.Equal(2, slots.GetCurrentPlayerIndex());
+		Assert.Equal("", GameObject.Find("Name").GetComponent<InputField>().text);
+		GameObject.Find("Name").GetComponent<InputField>().text = "Ben";
+		Tap(GameObject.Find("OK"));
+		Assert.Equal("Ben", slots.GetSlotPlayerName(2));
+		Assert.True(slots.IsSlotOpen(2));
+		Assert.Equal("Ben", GameObject.Find("BubbleName").GetComponent<TextMesh>().text);
+		WaitScene("ScIntroPuzzle");
+		NoErrors();
+	}
+
 	// A deleted player's progress (the keys under Slot_N/) must go with her, even when another
 	// DataPersistence on the same prefs (the level file's, the save menu's) wrote the key index last.
 	[Fact]

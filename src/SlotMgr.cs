@@ -117,7 +117,8 @@ public class SlotMgr
             //on sauvegarde ces choses là comme séparée pour l'instant
             m_DataStorer.DeleteKey(m_SlotDataPath);
             // Runs before the trim to four, so a list longer than four still writes the keys for 0
-            // to 3 from its first four entries.
+            // to 3 from its first four entries; a shorter list is padded first.
+            CompleteListWithDefaultSlot();
             SaveData();
 
             if (m_LSlot.Count > 4)

@@ -257,6 +257,27 @@ public class ProfilesTests
 		NoErrors();
 	}
 
+	// Players kept in the older layout (one list under Slot_Infos) are moved to one key each, the
+	// list padded to four players.
+	[Fact]
+	public void OlderProfileListIsMovedToOneKeyPerPlayer()
+	{
+		string folder = TestRun.NewFolder();
+		Boot(folder);
+		var old = new List<SlotMgr.SlotInfo> { new SlotMgr.SlotInfo { m_PlayerName = "Old1" }, new SlotMgr.SlotInfo { m_PlayerName = "Old2", m_SlotIsOpen = true } };
+		GameMgr.m_Instance.m_DataStorer.SetString("Slot_Infos", new VALROVIA.Persistence.JsonSerializor().Serialize(old));
+		EngineHost.Quit();
+
+		GameMgr mgr = Boot(folder);
+		Assert.Equal(4, mgr.m_SlotMgr.GetNbSlot());
+		Assert.Equal("Old2", mgr.m_SlotMgr.GetSlotPlayerName(1));
+		Assert.True(mgr.m_SlotMgr.IsSlotOpen(1));
+		Assert.Equal("Player3", mgr.m_SlotMgr.GetSlotPlayerName(2));
+		Assert.False(mgr.m_DataStorer.HasKey("Slot_Infos"));
+		Assert.True(mgr.m_DataStorer.HasKey("Slot_Infos3"));
+		NoErrors();
+	}
+
 	// A deleted player's progress (the keys under Slot_N/) must go with her, even when another
 	// DataPersistence on the same prefs (the level file's, the save menu's) wrote the key index last.
 	[Fact]

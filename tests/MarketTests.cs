@@ -201,6 +201,8 @@ public class MarketTests
 		Button<BTIM_SkipAccountYes>("SkipYes", confirm, new Vector3(2, 2, 0));
 		confirm.SetActive(false);
 		Button<BTIM_SkipAccountOpen>("SkipOpen", create, new Vector3(3, 4, 0), b => Set(b, "m_ConfirmationWindow", confirm));
+		TextMesh proposeText = Go("ProposeText", create).AddComponent<TextMesh>();
+		Place<IM_SetProposeAccountText>("Propose", Vector3.zero, t => Set(t, "m_TextPanel", proposeText), create, false);
 		InputField mail = Go("Mail", create).AddComponent<InputField>();
 		GameObject eulaTick = Go("Tick", create);
 		eulaTick.SetActive(false);
@@ -278,8 +280,10 @@ public class MarketTests
 		Assert.True(mgr.m_SlotMgr.CurrentSlot_IsOpen());
 		Assert.Equal(System.DateTime.Now.Year - 6, mgr.m_SlotMgr.CurrentSlot_GetPlayerBirthYear());
 
-		// The account is proposed; skipping asks first, "yes" keeps the proposal, "no" goes to the game.
+		// The account is proposed (for Zoe); skipping asks first, "yes" keeps the proposal, "no"
+		// goes to the game.
 		Assert.True(Market.m_PanelCreate.activeSelf);
+		Assert.Contains(">Zoe<", GameObject.Find("ProposeText").GetComponent<TextMesh>().text);
 		Tap(GameObject.Find("SkipOpen"));
 		Assert.True(GameObject.Find("ConfirmSkip") != null);
 		Tap(GameObject.Find("SkipYes"));

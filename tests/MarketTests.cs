@@ -366,6 +366,8 @@ public class MarketTests
 			BT_OngletParentCorner tab = Button<BT_OngletParentCorner>("bouton" + i, zone, new Vector3(2 * i - 5, 4, 0), t => { t.gameObject.AddComponent<Animator>(); t.m_Page = page; });
 			pz.m_lBT.Add(tab);
 		}
+		GameObject help = Go("Help", zone.transform.Find("Onglet1").gameObject);
+		Place<BT_CloseParent>("CloseHelp", new Vector3(0, -2, 0), null, help);
 		GameObject hidden = Go("HiddenByBuyPage", zone);
 		Place<BT_EnablerSwitcher>("Switcher", new Vector3(0, 0, 5), e => e.m_LGo.Add(hidden), zone, false);
 		Place<BT_CloseGameObject>("Close", new Vector3(3, 4, 0), c => c.m_ToClose = zone, zone);
@@ -459,12 +461,14 @@ public class MarketTests
 		Tap(GameObject.Find("Rate"));
 		Assert.EndsWith("/app/id" + mgr.m_AppConfService.GetAppConfig().GetAppIdOSX(), EngineHost.LastOpenedUrl);
 
-		// Close goes back to tab 1 (out of buy mode), then closes the corner.
+		// Close goes back to tab 1 (out of buy mode); its help popup closes; then the corner closes.
 		Tap(GameObject.Find("Close"));
 		Assert.True(GameObject.Find("Onglet1") != null);
 		Assert.True(GameObject.Find("Onglet2") == null);
 		Assert.False(GameObject.Find("bouton2").GetComponent<Animator>().GetBool("Active"));
 		Assert.True(GameObject.Find("HiddenByBuyPage") != null);
+		Tap(GameObject.Find("CloseHelp"));
+		Assert.True(GameObject.Find("Help") == null);
 		Tap(GameObject.Find("Close"));
 		Assert.False(zone.activeSelf);
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Replays the series m_NbLoop times; the base series is expected to rewind itself once it
-/// completes.
+/// Replays the series m_NbLoop times: the base series rewinds itself (StartAction) while passes
+/// remain.
 /// </summary>
 public class ActionLoop : ActionSerie{
     //Play this serie NOLoop times
@@ -12,26 +12,17 @@ public class ActionLoop : ActionSerie{
 
     public ActionLoop(int _NbLoop){
         m_NbLoop = _NbLoop;
+        m_CurrentLoop = -1;
     }
 
     public override void StartAction(){
         base.StartAction();
-        m_CurrentLoop = 0;
+        // Counts the passes started, the first one included.
+        m_CurrentLoop++;
     }
 
     public override bool Update_LL(){
-        bool t_bool = base.Update_LL();
-
-        if(t_bool)
-            return true;
-
-        m_CurrentLoop++;
-
-        // Counts completed passes; with m_NbLoop 0 or less this equality is never met, so it loops
-        // forever.
-        if(m_CurrentLoop == m_NbLoop)
-            return false;
-
-        return true;
+        m_IsLooping = m_CurrentLoop + 1 < m_NbLoop;
+        return base.Update_LL();
     }
 }

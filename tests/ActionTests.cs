@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using static PlatformScene;
+
+public class ActionTests
+{
+	// Penner's curves for the samples (t from 0 to d, from b by c).
+	static float QuadIn(float t, float b, float c, float d) { t /= d; return c * t * t + b; }
+	static float CubicOut(float t, float b, float c, float d) { t = t / d - 1; return c * (t * t * t + 1) + b; }
+
+	[Fact]
+	public void J4_SerieParallelWaitLoopReachEachValueAlongItsCurveOnTheSceneActionMgr()
+	{
+		TestRun.Boot();
+		List<string> exceptions = WatchExceptions();
+		NumSceneDirectoryServices dir = Place<NumSceneDirectoryServices>("NumSceneDirectoryServices");
+		EngineHost.Frame();
+
+		List<string> order = new List<string>();
+		List<float[]> xs = new List<float[]>();
+		List<float[]> vs = new List<float[]>();
+		float delegateTime = 0, endTime = 0;
+
+		ActionSerie serie = new ActionSerie();
+		ActionInterpolate up = null;
+		up = new ActionInterpolate(InterpolateFct.Equations.QuadEaseIn, 0, 10, 1f, () => xs.Add(new[] { Time.time, up.GetValue() }));
+		serie.AddAction(up);
+		ActionDelegate said = new ActionDelegate();
+		said.StartActionEvent += () => { order.Add("delegate"); delegateTime = Time.time; };
+		serie.AddAction(said);
+		ActionInterpolateVec3 move = null;
+		move = new ActionInterpolateVec3(InterpolateFct.Equations.CubicEaseOut, Vector3.zero, new Vector3(4, 8, 0), 0.5f,
+			() => vs.Add(new[] { Time.time, move.GetValue().x, move.GetValue().y }));
+		serie.AddAction(move);
+		float inserted = 0;
+		serie.AddAction(new ActionInsertAction(() =>
+		{
+			order.Add("insert");
+			ActionInterpolate more = null;
+			more = new ActionInterpolate(InterpolateFct.Equations.Linear, 10, 20, 0.5f, () => inserted = more.GetValue());
+			return more;
+		}));
+
+		ActionCounter.Counter counter = new ActionCounter.Counter();
+		ActionLoop loop = new ActionLoop(3);
+		loop.AddAction(new ActionCounter(true, counter));
+		loop.AddAction(new ActionWait(0.2f));
+
+		ActionParallel all = new ActionParallel();
+		all.AddAction(serie);
+		all.AddAction(new ActionWait(2.5f));
+		all.AddAction(loop);
+		ActionSerie root = new ActionSerie();
+		root.AddAction(all);
+		ActionDelegate last = new ActionDelegate();
+		last.StartActionEvent += () => { order.Add("end"); endTime = Time.time; };
+		root.AddAction(last);
+
+		float t0 = Time.time;
+		dir.m_ActionMgr.Add(root);
+		Assert.True(RunUntil(() => dir.m_ActionMgr.GetNbAction() == 0, 200));
+
+		// The quad ease-in sample by sample, and its end value at its end time.
+		foreach (float[] s in xs)
+			if (s[0] - t0 < 1f - 1e-4f) Assert.Equal(QuadIn(s[0] - t0, 0, 10, 1), s[1], 3);
+		Assert.Equal(10f, xs[xs.Count - 1][1]);
+		Assert.InRange(xs[xs.Count - 1][0] - t0, 1f - 1e-4f, 1.02f + 1e-4f);
+		Assert.Contains(xs, s => Math.Abs(s[0] - t0 - 0.5f) < 1e-3f && Math.Abs(s[1] - 2.5f) < 1e-3f);
+
+		// The vector follows the cubic ease-out on each axis from the frame after the delegate.
+		float tv = delegateTime + 0.02f;
+		foreach (float[] s in vs)
+			if (s[0] - tv < 0.5f - 1e-4f)
+			{
+				Assert.Equal(CubicOut(s[0] - tv, 0, 4, 0.5f), s[1], 3);
+				Assert.Equal(CubicOut(s[0] - tv, 0, 8, 0.5f), s[2], 3);
+			}
+		Assert.Equal(new[] { 4f, 8f }, new[] { vs[vs.Count - 1][1], vs[vs.Count - 1][2] });
+		Assert.Contains(vs, s => Math.Abs(s[0] - tv - 0.3f) < 1e-3f && Math.Abs(s[1] - 3.744f) < 1e-3f);
+
+		// The inserted action was built when its turn came; the whole waits for the 2.5 s wait.
+		Assert.Equal(new[] { "delegate", "insert", "end" }, order);
+		Assert.Equal(20f, inserted);
+		Assert.InRange(endTime - t0, 2.5f, 2.58f);
+		// The loop played its series three times.
+		Assert.Equal(3, counter.m_Value);
+		NoExceptions(exceptions);
+	}
+
+	[Fact]
+	public void J4_TutorialHandAppearsMovesToItsTargetClicksAndGoes()
+	{
+		TestRun.Boot();
+		List<string> exceptions = WatchExceptions();
+		MainCamera();
+		GameObject hand = new GameObject("Hand");
+		hand.transform.position = new Vector3(0, -4, 0);
+		Animator anim = hand.AddComponent<Animator>();
+		GameObject target = new GameObject("Noom");
+		target.transform.position = new Vector3(3, 0.5f, 0);
+		TouchableRetention retention = Place<TouchableRetention>("Retention");
+		TutoClicFirstNoom tuto = Place<TutoClicFirstNoom>("Tuto", t =>
+		{
+			t.m_Hand = hand;
+			t.m_Target = target;
+			t.m_TR = retention;
+		});
+		EngineHost.Frame();
+		Assert.Equal(LayerMask.NameToLayer("Front"), hand.layer);
+
+		tuto.Activate();
+		Assert.True(anim.GetBool("Apparition"));
+		EngineHost.RunSeconds(5.5f);
+		Assert.Equal(new Vector3(0, -4, 0), hand.transform.position);
+		// 5 units at 10 units a second: half way after a quarter second, there after half a second.
+		EngineHost.RunSeconds(0.3f);
+		Assert.InRange(hand.transform.position.x, 0.5f, 2.5f);
+		Assert.Equal(hand.transform.position.x * 4f / 3f - 4f, hand.transform.position.y, 3);
+		EngineHost.RunSeconds(0.3f);
+		Assert.Equal(new Vector3(3, 0, 0), hand.transform.position);
+
+		// The click waits for the animator to enter the click state and to leave it.
+		Assert.True(anim.GetBool("ClicRapide"));
+		EngineHost.RunSeconds(2f);
+		anim.SetState("ClicRapide");
+		EngineHost.RunSeconds(1f);
+		Assert.False(anim.GetBool("Disparition"));
+		anim.SetState("Idle");
+		EngineHost.RunSeconds(0.5f);
+		Assert.False(anim.GetBool("Disparition"));
+		EngineHost.RunSeconds(0.6f);
+		Assert.True(anim.GetBool("Disparition"));
+		NoExceptions(exceptions);
+	}
+}

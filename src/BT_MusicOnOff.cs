@@ -6,13 +6,13 @@ public class BT_MusicOnOff : Touchable
     float XMin = -0.62f;
 
     /// <summary>
-    /// Maps a volume onto the slider's x range. Volume is clamped to 0..1.5×default, but x is only
-    /// linear over 0..1. With XMin -0.62 and XMax 1.8, a volume of 0.5 gives x 0.59.
+    /// Maps a volume onto the slider's x range, the inverse of MusicVolFromX. Volume is clamped to
+    /// 0..1.5×default, which spans XMin..XMax.
     /// </summary>
     float XFromMusicVol (float vol)
     {
         vol = Mathf.Max(0, Mathf.Min(PrefMgr.m_MusicDefaultVolume * 1.5f, vol));
-        return XMin + (XMax - XMin) * vol;
+        return XMin + (XMax - XMin) * vol / (PrefMgr.m_MusicDefaultVolume * 1.5f);
     }
 
     float MusicVolFromX (float X)

@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static PlatformScene;
+
+public class NumberSoundTests
+{
+	// The clips the manager plays, in the order their sources start, over that many seconds;
+	// each is playing when it starts and starts once the one before has (almost) ended.
+	static List<string> Spoken(float seconds)
+	{
+		List<string> names = new List<string>();
+		HashSet<AudioSource> seen = new HashSet<AudioSource>();
+		float last = 0f;
+		int frames = (int)(seconds / 0.02f);
+		for (int i = 0; i <= frames; i++)
+		{
+			foreach (AudioSource s in Object.FindObjectsOfType<AudioSource>())
+			{
+				if (!seen.Add(s) || s.clip == null) continue;
+				Assert.True(s.isPlaying);
+				if (names.Count > 0) Assert.InRange(Time.time - last, 0.94f, 1.1f);
+				last = Time.time;
+				names.Add(s.clip.name);
+			}
+			if (i < frames) EngineHost.Frame();
+		}
+		return names;
+	}
+
+	static List<string> Say(int number, NbrSoundMgr.Option option = NbrSoundMgr.Option.BASE)
+	{
+		NbrSoundMgr.PlayNumber(number, option);
+		return Spoken(5f);
+	}
+
+	[Fact]
+	public void J7_SayNumberAndTheSoundBenchSplitANumberIntoTheClipsOfTheirLanguage()
+	{
+		TestRun.Boot();
+		List<string> exceptions = WatchExceptions();
+		MainCamera();
+		SoundPrefab();
+
+		// The speaker button, in English (the language the game started in).
+		BT_SayNumber say = Place<BT_SayNumber>("BT_SayNumber", b => b.m_Input = Place<InputField>("Input"));
+		Button button = say.gameObject.AddComponent<Button>();
+		button.onClick.AddListener(say.SayNumber);
+		EngineHost.Frame();
+		Assert.Equal("12567", say.m_Input.text);
+		say.m_Input.text = "45390";
+		button.onClick.Invoke();
+		Assert.Equal(new[] { "45 LIAISON", "1000 MILLIER LIAISON", "300 LIAISON", "90 WIN" }, Spoken(5f));
+
+		// The number sound bench speaks Belgian French: ninety is its own word there.
+		Object.Destroy(say.gameObject);
+		ScNbrSound bench = Place<ScNbrSound>("ScNbrSound");
+		InputField field = Place<InputField>("Number1");
+		field.onEndEdit.AddListener(s => bench.OnSetNumber(field));
+		EngineHost.Frame();
+		field.text = "45390";
+		field.onEndEdit.Invoke(field.text);
+		Assert.Equal(new[] { "45 LIAISON", "1000 MILLIER LIAISON", "300 LIAISON", "90 B WIN" }, Spoken(5f));
+
+		// Chinese counts by ten thousands.
+		NbrSoundMgr.StartLanguage(TextMgr.Language.ChineseSimplified, TextMgr.SubLanguage.None);
+		NbrSoundMgr.PlayNumber(45390, NbrSoundMgr.Option.WIN);
+		Assert.Equal(new[] { "40000", "5000", "300", "90 WIN" }, Spoken(5f));
+		NoExceptions(exceptions);
+	}
+
+	[Fact]
+	public void SpokenNumberRulesRegionsFallBacksZerosAndSentences()
+	{
+		TestRun.Boot();
+		List<string> exceptions = WatchExceptions();
+		MainCamera();
+		SoundPrefab();
+		ScNbrSound bench = Place<ScNbrSound>("ScNbrSound");
+		EngineHost.Frame();
+
+		// A sentence: every word but the last links on; the operator is a math clip; the result
+		// has no ending clip, so its plain clip is said.
+		InputField one = Place<InputField>("Number1");
+		InputField two = Place<InputField>("Number2");
+		one.text = "7";
+		bench.OnSetNumber(one);
+		Spoken(2f);
+		two.text = "3";
+		bench.OnSetNumber2(two);
+		Assert.Equal(new[] { "7 LIAISON", "PLUS", "3 LIAISON", "10" }, Spoken(5f));
+
+		// Swiss French has its own eighty and takes ninety from Belgian French; France has neither.
+		NbrSoundMgr.StartLanguage(TextMgr.Language.French, TextMgr.SubLanguage.Switzerland);
+		Assert.Equal(new[] { "80 S" }, Say(80));
+		Assert.Equal(new[] { "90 B" }, Say(90));
+		NbrSoundMgr.StartLanguage(TextMgr.Language.French, TextMgr.SubLanguage.None);
+		Assert.Equal(new[] { "90" }, Say(90));
+		// English has no linking ninety: the plain one is said at the end.
+		NbrSoundMgr.StartLanguage(TextMgr.Language.English, TextMgr.SubLanguage.None);
+		Assert.Equal(new[] { "45 LIAISON", "1000 MILLIER LIAISON", "300 LIAISON", "90" }, Say(45390));
+
+		// Swedish says one hundred with its own word; Chinese says the zero of a skipped thousand.
+		NbrSoundMgr.StartLanguage(TextMgr.Language.Swedish, TextMgr.SubLanguage.None);
+		Assert.Equal(new[] { "100 CENTAINE", "50" }, Say(150));
+		NbrSoundMgr.StartLanguage(TextMgr.Language.ChineseSimplified, TextMgr.SubLanguage.None);
+		Assert.Equal(new[] { "10000", "0", "500" }, Say(10500));
+
+		// A voice without listings says nothing, and the sentence still ends.
+		NbrSoundMgr.StartLanguage(TextMgr.Language.Spanish, TextMgr.SubLanguage.None);
+		int id = NbrSoundMgr.PlayNumber(45);
+		Assert.Empty(Spoken(1f));
+		Assert.False(NbrSoundMgr.IsStillPlayingSentence(id));
+		NoExceptions(exceptions);
+	}
+}

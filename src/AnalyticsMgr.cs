@@ -35,11 +35,11 @@ public class AnalyticsMgr
 
     public void UnPause()
     {
-        // Clamped at 0. The start times begin at -1, so the unset level time also ends up at 0.
-        m_MenuPageStartTime -= (Time.time - m_PauseStartTime);
+        // The paused time moves the start times later; clamped at 0.
+        m_MenuPageStartTime += (Time.time - m_PauseStartTime);
         if (m_MenuPageStartTime < 0)
             m_MenuPageStartTime = 0;
-        m_LevelStartTime -= (Time.time - m_PauseStartTime);
+        m_LevelStartTime += (Time.time - m_PauseStartTime);
         if (m_LevelStartTime < 0)
             m_LevelStartTime = 0;
     }

@@ -7,7 +7,7 @@ using static PlatformScene;
 public class SceneChangeTests
 {
 	// The curtain prefab: LoadAnimRod (a GOLoader) with its background, its own camera and the rod it drops.
-	static void CurtainPrefab()
+	internal static void CurtainPrefab()
 	{
 		GameObject rod = EngineHost.CreatePrefab("Prefab/Load/Rod");
 		rod.AddComponent<RodSprite>();

@@ -84,4 +84,73 @@ public class LanguageTests
 		Assert.Equal(TextMgr.SubLanguage.Belgium, PrefMgr.GetCurrentSubLanguage());
 		Assert.Equal("Janvier", TextMgr.Get("Month.January"));
 	}
+
+	// The game started as its start does, on a device in that language.
+	static void Start(string folder, SystemLanguage device)
+	{
+		global::Boot.Start(folder);
+		EngineHost.SystemLanguage = device;
+		EngineHost.RunFrames(2);
+	}
+
+	static BT_ChooseLanguage Choose(Transform column, TextMgr.Language lang, TextMgr.SubLanguage sub, float y)
+	{
+		return Place<BT_ChooseLanguage>("Choose" + lang + sub, b =>
+		{
+			b.gameObject.AddComponent<TextMesh>();
+			b.gameObject.AddComponent<BoxCollider>();
+			b.transform.position = new Vector3(0, y, 0);
+			b.m_Language = lang;
+			b.m_SubLanguage = sub;
+		}, column);
+	}
+
+	[Fact]
+	public void LanguageRulesDeviceLanguageSavedChoiceChooseButtonsLineBreaksAndUnknownKeys()
+	{
+		// A first start follows the device's language.
+		string folder = TestRun.NewFolder();
+		Start(folder, SystemLanguage.French);
+		List<string> exceptions = WatchExceptions();
+		Assert.Equal(TextMgr.Language.French, PrefMgr.GetCurrentLanguage());
+		Assert.Equal("Nom", TextMgr.Get("Profile.Name"));
+		Assert.Equal("No.Such.Key", TextMgr.Get("No.Such.Key"));
+
+		// A label breaks its text before a word would pass its line length.
+		MainCamera();
+		AutoMultiligual label = Place<AutoMultiligual>("Label", l =>
+		{
+			l.gameObject.AddComponent<TextMesh>();
+			l.transform.position = new Vector3(3, 3, 0);
+			l.Key = "ErrorMessage.InvalidEmail";
+			l.NbrMaxCharPerLine = 12;
+		});
+		Transform column = new GameObject("Languages").transform;
+		Choose(column, TextMgr.Language.English, TextMgr.SubLanguage.None, 2);
+		BT_ChooseLanguage french = Choose(column, TextMgr.Language.French, TextMgr.SubLanguage.None, 0);
+		BT_ChooseLanguage swiss = Choose(column, TextMgr.Language.French, TextMgr.SubLanguage.Switzerland, -2);
+		BT_ChooseLanguage chinese = Choose(column, TextMgr.Language.ChineseSimplified, TextMgr.SubLanguage.None, -4);
+		EngineHost.Frame();
+		Assert.Equal("Cette\nadresse\ne-mail n'est\npas valide.", label.GetComponent<TextMesh>().text);
+		Color on = new Color(0.6f, 0.6f, 0.8f), off = new Color(0.8f, 0.3f, 0.4f);
+		Assert.Equal(on, french.GetComponent<TextMesh>().color);
+
+		// The choose buttons set language and region and mark the chosen one.
+		Click(swiss.transform.position);
+		Assert.Equal(TextMgr.SubLanguage.Switzerland, PrefMgr.GetCurrentSubLanguage());
+		Assert.Equal(on, swiss.GetComponent<TextMesh>().color);
+		Assert.Equal(off, french.GetComponent<TextMesh>().color);
+
+		// Chinese lines are cut every half line length, words or not.
+		Click(chinese.transform.position);
+		EngineHost.Frame();
+		Assert.Equal("邮箱地址无效\n。", label.GetComponent<TextMesh>().text);
+		NoExceptions(exceptions);
+
+		// The saved choice wins over the device's language; a device language without texts gives English.
+		Start(folder, SystemLanguage.German);
+		Assert.Equal(TextMgr.Language.ChineseSimplified, PrefMgr.GetCurrentLanguage());
+		Start(TestRun.NewFolder(), SystemLanguage.German);
+		Assert.Equal(TextMgr.Language.English, PrefMgr.GetCurrentLanguage());
+	}
 }

@@ -84,4 +84,66 @@ public class InputTests
 		Assert.Equal("TestCape", SceneManager.GetActiveScene().name);
 		NoExceptions(exceptions);
 	}
+
+	[Fact]
+	public void TouchRulesClickWithoutDragRestRetentionMaskedLayersAndUnregister()
+	{
+		GameMgr mgr = TestRun.Boot();
+		List<string> exceptions = WatchExceptions();
+		MainCamera();
+		List<string> log = new List<string>();
+		Touchable a = Target("A", Vector3.zero, log);
+		int clicked = 0, dragStarts = 0;
+		a.m_ClickedUp += () => clicked++;
+		a.m_DraggedStart += () => dragStarts++;
+		TouchableRetention retention = Place<TouchableRetention>("Retention", r => r.m_FollowTime = 1f);
+		// Ground in front of A does not stop the ray; a touchable on the Puzzle layer is never picked.
+		Place<BoxCollider>("Ground", g => { g.gameObject.layer = LayerMask.NameToLayer("Ground"); g.transform.position = new Vector3(0, 0, -2); g.transform.localScale = new Vector3(3, 3, 1); });
+		Touchable p = Target("P", new Vector3(3, 0, 0), log);
+		p.gameObject.layer = LayerMask.NameToLayer("Puzzle");
+		EngineHost.Frame();
+
+		// A click is a press and a release without a drag; the retention keeps A a second after.
+		Click(a.transform.position);
+		Click(p.transform.position);
+		Assert.Equal(new[] { "A down -1", "A still", "A over", "A up" }, log);
+		Assert.Equal(1, clicked);
+		Assert.Same(a, retention.GetTouchable());
+		EngineHost.RunSeconds(0.9f);
+		Assert.Same(a, retention.GetTouchable());
+		EngineHost.RunSeconds(0.2f);
+		Assert.Null(retention.GetTouchable());
+
+		// A drag: the first move starts it once; resting half a second makes it still again;
+		// the release after a drag is no click.
+		Vector3 onA = ScreenOf(a.transform.position);
+		Mouse(onA, true);
+		Mouse(onA + new Vector3(20, 0, 0));
+		Mouse(onA + new Vector3(40, 0, 0));
+		Assert.Equal(MultiTouchMgr2.TouchState.Drag, mgr.m_TouchMgr.CurrentState);
+		EngineHost.RunSeconds(0.4f);
+		Assert.Equal(MultiTouchMgr2.TouchState.Drag, mgr.m_TouchMgr.CurrentState);
+		EngineHost.RunSeconds(0.2f);
+		Assert.Equal(MultiTouchMgr2.TouchState.Stationnary, mgr.m_TouchMgr.CurrentState);
+		Mouse(onA, false);
+		Assert.Equal(1, dragStarts);
+		Assert.Equal(1, clicked);
+
+		// A finger that begins on nothing reaches no one as it moves and lifts.
+		log.Clear();
+		Input.SetTouches(Finger(2, new Vector3(-3, 3, 0)));
+		EngineHost.Frame();
+		Input.SetTouches(Finger(2, a.transform.position));
+		EngineHost.Frame();
+		Input.SetTouches();
+		EngineHost.RunFrames(2);
+		Assert.Empty(log);
+
+		// A destroyed touchable leaves the manager.
+		Assert.Contains(a, mgr.m_TouchMgr.m_LTouchable);
+		Object.Destroy(a.gameObject);
+		EngineHost.Frame();
+		Assert.DoesNotContain(a, mgr.m_TouchMgr.m_LTouchable);
+		NoExceptions(exceptions);
+	}
 }

@@ -134,4 +134,61 @@ public class ActionTests
 		Assert.True(anim.GetBool("Disparition"));
 		NoExceptions(exceptions);
 	}
+
+	[Fact]
+	public void ActionRulesSoundLengthAbortToTheEndAndWaitCutShort()
+	{
+		TestRun.Boot();
+		List<string> exceptions = WatchExceptions();
+		MainCamera();
+		SoundPrefab();
+		NumSceneDirectoryServices dir = Place<NumSceneDirectoryServices>("NumSceneDirectoryServices");
+		EngineHost.Frame();
+
+		// A sound action lasts its clip (1 s here), then its source goes.
+		ActionCounter.Counter counter = new ActionCounter.Counter();
+		ActionPlaySound sound = ActionPlaySound.CreatePlaySoundDefault("Sound/INTRO_Clic");
+		ActionSerie serie = new ActionSerie();
+		serie.AddAction(sound);
+		serie.AddAction(new ActionCounter(5, counter));
+		dir.m_ActionMgr.Add(serie);
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(sound.m_SoundSource.isPlaying);
+		Assert.Equal("INTRO_Clic", sound.m_SoundSource.clip.name);
+		Assert.Equal(0, counter.m_Value);
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal(5, counter.m_Value);
+		Assert.True(sound.m_SoundSource == null);
+
+		// Ending everything at once: the running delegate's hooks still fire, the waiting
+		// interpolation jumps to its end value.
+		List<string> hooks = new List<string>();
+		float x = 0;
+		ActionDelegate running = new ActionDelegate();
+		running.StartActionEvent += () => hooks.Add("start");
+		running.DoActionEvent += () => { hooks.Add("do"); return true; };
+		running.EndActionEvent += () => hooks.Add("end");
+		ActionInterpolate later = null;
+		later = new ActionInterpolate(InterpolateFct.Equations.Linear, 0, 10, 2f, () => x = later.GetValue());
+		serie = new ActionSerie();
+		serie.AddAction(running);
+		serie.AddAction(later);
+		dir.m_ActionMgr.Add(serie);
+		EngineHost.RunFrames(3);
+		Assert.Equal(new[] { "start", "do", "do", "do" }, hooks);
+		dir.m_ActionMgr.ToTheEnd();
+		Assert.Equal(new[] { "start", "do", "do", "do", "do", "end" }, hooks);
+		Assert.Equal(10f, x);
+		Assert.Equal(0, dir.m_ActionMgr.GetNbAction());
+
+		// A long wait told to end ends on its next update.
+		ActionWait wait = new ActionWait(100f);
+		dir.m_ActionMgr.Add(wait);
+		EngineHost.RunFrames(2);
+		Assert.Equal(1, dir.m_ActionMgr.GetNbAction());
+		wait.ToTheEnd();
+		EngineHost.Frame();
+		Assert.Equal(0, dir.m_ActionMgr.GetNbAction());
+		NoExceptions(exceptions);
+	}
 }

@@ -83,7 +83,7 @@ public class SoundAmbiance : MonoBehaviour {
     {
         ActionSerie _serie = new ActionSerie();
 
-        ActionInterpolate ActInt = new ActionInterpolate( InterpolateFct.Equations.Linear , m_Source.volume , 0f , 2f , null );
+        ActionInterpolate ActInt = new ActionInterpolate( InterpolateFct.Equations.Linear , m_VolumeTmp , 0f , 2f , null );
         ActInt.m_UpdateValue += () => { m_VolumeTmp = ActInt.GetValue(); };
         _serie.AddAction( ActInt );
 

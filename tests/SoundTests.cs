@@ -79,4 +79,41 @@ public class SoundTests
 		Assert.Equal(1.2f, slider.transform.localPosition.x, 3);
 		Assert.NotEqual(opened, slider.transform.localPosition.x);
 	}
+
+	static SoundAmbiance Ambiance(string sound, float volume)
+	{
+		return Place<SoundAmbiance>("Ambiance " + sound, a =>
+		{
+			Set(a, "m_Sound", Resources.Load<AudioClip>("Sound/Ambiance/" + sound));
+			Set(a, "m_Volume", volume);
+		});
+	}
+
+	[Fact]
+	public void AmbianceFadesInAndANewOneFadesTheOldOneOutSmoothly()
+	{
+		TestRun.Boot();
+		List<string> exceptions = WatchExceptions();
+		MainCamera();
+		SoundPrefab();
+
+		// The rain fades in over 2 s to its volume times the music volume (0.4).
+		SoundAmbiance rain = Ambiance("Rain", 0.5f);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(0.1f, rain.m_Source.volume, 2);
+		EngineHost.RunSeconds(1.1f);
+		Assert.Equal(0.2f, rain.m_Source.volume, 3);
+
+		// The wind comes in: the rain fades from where it is, without a jump, and goes.
+		SoundAmbiance wind = Ambiance("Wind", 1f);
+		EngineHost.Frame();
+		Assert.InRange(rain.m_Source.volume, 0.19f, 0.2f);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(0.1f, rain.m_Source.volume, 2);
+		Assert.Equal(0.2f, wind.m_Source.volume, 2);
+		EngineHost.RunSeconds(1.1f);
+		Assert.True(rain == null);
+		Assert.Equal(0.4f, wind.m_Source.volume, 3);
+		NoExceptions(exceptions);
+	}
 }

@@ -74,4 +74,46 @@ public class SceneChangeTests
 		Assert.Equal(1, exits);
 		NoExceptions(exceptions);
 	}
+
+	[Fact]
+	public void ACurtainPlayingItsClipsFollowsTheCameraAndUnlistedLevelsArePortrait()
+	{
+		TestRun.Boot();
+		List<string> exceptions = WatchExceptions();
+		// The curtain in its clip form: the GOLoader plays LoadAnimFI and LoadFO on its Animation.
+		GameObject prefab = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
+		GameObject shield = new GameObject("Bouclier");
+		shield.AddComponent<MeshRenderer>();
+		shield.transform.parent = prefab.transform;
+		prefab.AddComponent<Animation>();
+		prefab.AddComponent<GOLoader>().m_Bouclier = shield;
+		EngineHost.RegisterScene("ScLoading", () => { MainCamera(); Place<ScLoading>("ScLoading"); });
+		EngineHost.RegisterScene("ScIntro", () => MainCamera().transform.position = new Vector3(5, 0, -10));
+		MainCamera();
+		Screen.orientation = ScreenOrientation.LandscapeLeft;
+
+		ScLoading.LoadLevel("ScIntro");
+		Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
+		Assert.True(Screen.autorotateToPortrait && Screen.autorotateToPortraitUpsideDown);
+		Assert.False(Screen.autorotateToLandscapeLeft);
+		GOLoader curtain = Object.FindObjectOfType<GOLoader>();
+		Renderer shade = curtain.transform.Find("Bouclier").GetComponent<Renderer>();
+		Assert.True(shade.enabled);
+		Assert.Equal(0.5f, shade.material.GetColor("_TintColor").a);
+		Assert.Equal(new Vector3(0, 0, -9), curtain.transform.position);
+
+		// The fade-in clip plays a second, then the loading scene and the target come.
+		EngineHost.RunSeconds(0.9f);
+		Assert.Equal("", SceneManager.GetActiveScene().name);
+		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "ScIntro", 100));
+		EngineHost.Frame();
+		Assert.Equal(new Vector3(5, 0, -9), curtain.transform.position);
+		Assert.True(GOLoader.m_IsLoading);
+
+		// The fade-out clip plays, then the curtain goes.
+		Assert.True(RunUntil(() => curtain == null, 100));
+		Assert.False(GOLoader.m_IsLoading);
+		Assert.False(shade.enabled);
+		NoExceptions(exceptions);
+	}
 }

@@ -116,4 +116,27 @@ public class SceneChangeTests
 		Assert.False(shade.enabled);
 		NoExceptions(exceptions);
 	}
+
+	[Fact]
+	public void FadeClearsInHalfItsDurationAndCallsBackWhenDark()
+	{
+		TestRun.Boot();
+		Fade fade = Place<Fade>("Fade", f => f.gameObject.AddComponent<MeshRenderer>());
+		Material tint = fade.GetComponent<Renderer>().material;
+		EngineHost.Frame();
+		Assert.Same(fade, Fade.Instance);
+		EngineHost.RunSeconds(0.25f);
+		Assert.InRange(tint.GetColor("_TintColor").a, 0.22f, 0.26f);
+		EngineHost.RunSeconds(0.3f);
+		Assert.Equal(0f, tint.GetColor("_TintColor").a);
+
+		int called = 0;
+		fade.StartOut(() => called++);
+		EngineHost.RunSeconds(0.9f);
+		Assert.Equal(0.5f, tint.GetColor("_TintColor").a);
+		Assert.Equal(0, called);
+		EngineHost.RunSeconds(0.2f);
+		Assert.Equal(1, called);
+		Assert.Equal(-1f, fade.m_StartTime);
+	}
 }

@@ -191,4 +191,44 @@ public class ActionTests
 		Assert.Equal(0, dir.m_ActionMgr.GetNbAction());
 		NoExceptions(exceptions);
 	}
+
+	[Fact]
+	public void HandActionsWaitForTheirAnimatorStatesAndMoveTheAnchor()
+	{
+		TestRun.Boot();
+		List<string> exceptions = WatchExceptions();
+		Camera cam = MainCamera();
+		NumSceneDirectoryServices dir = Place<NumSceneDirectoryServices>("NumSceneDirectoryServices");
+		GameObject hand = new GameObject("Hand");
+		Animator anim = hand.AddComponent<Animator>();
+		GUIAnchor anchor = hand.AddComponent<GUIAnchor>();
+		anchor.m_Cam = cam;
+		anim.SetState("Invisible");
+		EngineHost.Frame();
+
+		ActionSerie serie = new ActionSerie();
+		serie.AddAction(new ActionTutoAD(hand, false));
+		serie.AddAction(new ActionTutoClicDownUp(hand, true));
+		serie.AddAction(new ActionTutoMoveAnchor(hand, new Vector3(0.2f, 0.2f, 1), new Vector3(0.8f, 0.5f, 1)));
+		serie.AddAction(new ActionTutoClicDownUp(hand, false));
+		dir.m_ActionMgr.Add(serie);
+		// An invisible hand is not told to disappear; the press waits for the Down state.
+		Assert.False(anim.GetBool("Disparition"));
+		EngineHost.RunSeconds(0.5f);
+		Assert.True(anim.GetBool("Drag"));
+		Assert.Equal(Vector3.zero, anchor.m_ViewportPosition);
+		anim.SetState("Down");
+		EngineHost.RunSeconds(0.54f);
+		Assert.Equal(0.5f, anchor.m_ViewportPosition.x, 2);
+		Assert.Equal(0.35f, anchor.m_ViewportPosition.y, 2);
+		Assert.Equal(cam.ViewportToWorldPoint(anchor.m_ViewportPosition), hand.transform.position);
+		EngineHost.RunSeconds(0.6f);
+		Assert.Equal(new Vector3(0.8f, 0.5f, 1), anchor.m_ViewportPosition);
+		Assert.False(anim.GetBool("Drag"));
+		Assert.Equal(1, dir.m_ActionMgr.GetNbAction());
+		anim.SetState("Up");
+		EngineHost.RunFrames(3);
+		Assert.Equal(0, dir.m_ActionMgr.GetNbAction());
+		NoExceptions(exceptions);
+	}
 }

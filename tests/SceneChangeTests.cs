@@ -71,6 +71,8 @@ public class SceneChangeTests
 		EngineHost.RunFrames(10);
 		Assert.Equal("ScRockYou", SceneManager.GetActiveScene().name);
 		Assert.Null(GameObject.Find("PuzzleStage"));
+		// The curtain's sounds are gone too (the kept end sound destroys itself once played).
+		Assert.Empty(Object.FindObjectsOfType<AudioSource>());
 		Assert.Equal(1, exits);
 		NoExceptions(exceptions);
 	}

@@ -73,11 +73,6 @@ public static class PlatformScene
 		throw new ArgumentException(field);
 	}
 
-	public static object Get(Type type, string staticField)
-	{
-		return type.GetField(staticField, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
-	}
-
 	public static Vector3 ScreenOf(Vector3 world)
 	{
 		return Camera.main.WorldToScreenPoint(world);

@@ -74,6 +74,7 @@ public class SceneChangeTests
 		// The curtain's sounds are gone too (the kept end sound destroys itself once played).
 		Assert.Empty(Object.FindObjectsOfType<AudioSource>());
 		Assert.Equal(1, exits);
+		ScLoading.m_OnLevelExit = null;
 		NoExceptions(exceptions);
 	}
 

@@ -1,0 +1,252 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static RunnerGooseKit;
+
+// J29: the runner scene (ScRunnerMain), its levels read from the level images, the run, the win.
+public class RunnerTests
+{
+	class Scene
+	{
+		public GameObject Cam;
+		public Menu Menu;
+		public NewPerso Perso;
+		public RunnerLevelGenerator Gen;
+		public RN_Keyboard Keyboard;
+		public RunnerWinAnim Win;
+		public Slider Slider;
+		public List<string> Errors;
+	}
+
+	static void Prefabs()
+	{
+		Prefab("Prefab/RN_Wall", p =>
+		{
+			GameObject w = Go("Wall", p);
+			Box(w, Vector3.one, true);
+			w.AddComponent<MeshRenderer>();
+			p.AddComponent<RN_Wall>().F("m_Wall", w);
+		});
+		Prefab("Prefab/RN_Bonus", p =>
+		{
+			p.layer = LayerMask.NameToLayer("Bonus");
+			Box(p, new Vector3(0.8f, 0.8f, 1), true);
+			Go("stars", p).AddComponent<MeshRenderer>();
+			GameObject rod = Go("Rod", p), rootB = Go("RootB", p);
+			p.AddComponent<RN_Stars>().F("m_RootB", rootB).F("m_Txt", Text("Txt", p)).F("m_RdSprt", rod.AddComponent<RodSprite>().F("m_RodSpriteRenderer", Sprite("RodSprite", rod)).F("m_PowSpriteRenderer", Sprite("Pow", rod)))
+				.F("m_Particle", Go("Particle", p)).F("m_Arr", rootB.AddComponent<StB_Arrival>());
+		});
+		Prefab("Prefab/RN_Coin", p =>
+		{
+			p.layer = LayerMask.NameToLayer("Bonus");
+			Box(p, new Vector3(0.8f, 0.8f, 1), true);
+			GameObject rootB = Go("RootB", p);
+			p.AddComponent<RN_Coin>().F("m_RootB", rootB).F("m_Txt", Text("Txt", p)).F("m_RdSprt", Sprite("Rod", p).gameObject)
+				.F("m_Particle", Go("Particle", p)).F("m_Arr", rootB.AddComponent<StB_Arrival>());
+		});
+		Prefab("Prefab/RN_Flag", p => Box(p, new Vector3(1, 20, 1), true));
+		Prefab("Prefab/DecorWall", p => { p.AddComponent<MeshFilter>(); p.AddComponent<MeshRenderer>(); });
+		Prefab("Prefab/DecorShadow", p => { p.AddComponent<MeshFilter>(); p.AddComponent<MeshRenderer>(); });
+		for (int i = 1; i <= 4; i++) Prefab("Particles/Particule_" + i, p => p.AddComponent<ParticleSystem>());
+	}
+
+	// ScRunnerMain as its scene holds it; NewPerso starts after the services it reads.
+	static Scene Build(bool sliderFirst = false)
+	{
+		Scene s = new Scene();
+		Prefabs();
+		s.Cam = MainCamera();
+		ScRunner sc = s.Cam.AddComponent<ScRunner>();
+		s.Cam.AddComponent<CamFollow>();
+		sc.m_PV = Text("PV", s.Cam); sc.m_Bonus = Text("Bonus", s.Cam); sc.m_Fps = Text("Fps", s.Cam);
+		sc.m_LDecors = List(4, i => Add<DecorsSheet>("Decor" + i, s.Cam));
+		sc.m_MapMaterial = new Material(Shader.Find("Sprites/Default"));
+
+		GameObject services = Go("Services");
+		services.AddComponent<NumSceneDirectoryServices>();
+		GameObject diff = Go("Difficulty_Selecter");
+		for (int i = 1; i <= 4; i++) Sprite("Niv" + i, diff);
+		RunnerBooster booster = Add<RunnerBooster>("Booster", s.Cam, new Vector3(-7, -4, 10));
+		AnimNoomWin noom = Add<AnimNoomWin>("NoomWin");
+		noom.m_NumLeft = Add<GUIAnchor>("NumLeft", noom.gameObject);
+		noom.m_NumRight = Add<GUIAnchor>("NumRight", noom.gameObject);
+		noom.m_NumLeft.m_Cam = noom.m_NumRight.m_Cam = s.Cam.GetComponent<Camera>();
+
+		s.Menu = BuildMenu(s.Cam);
+
+		s.Win = Add<RunnerWinAnim>("WinAnim", s.Cam, new Vector3(0, 0, 5));
+		GameObject jauge = Go("Jauge", s.Win.gameObject);
+		jauge.AddComponent<GUIAnchor>().m_Cam = s.Cam.GetComponent<Camera>();
+		JaugeScript js = jauge.AddComponent<JaugeScript>();
+		js.m_SpriteR = jauge.AddComponent<SpriteRenderer>();
+		js.m_LSprite = List(20, i => (Sprite)null);
+		s.Win.m_Jauge = js;
+		s.Win.m_Star = Sprite("Star", s.Win.gameObject).gameObject;
+		s.Win.m_Spot = Go("Spot", s.Win.gameObject, new Vector3(0, 2, 0));
+		s.Win.m_FondAlpha = Go("FondAlpha", s.Win.gameObject);
+		s.Win.m_Keyboard = Go("WinKeyboard", s.Win.gameObject);
+		s.Win.m_TXTCounter = Text("Counter", s.Win.gameObject);
+		s.Win.m_BTReplay = Go("Replay", s.Win.gameObject);
+		s.Win.m_TxtTip = Go("Tip", s.Win.gameObject);
+		s.Win.m_LGO = List(3, i => Sprite("Reward" + i, s.Win.gameObject).gameObject);
+		s.Win.m_Difficulty = List(4, i => Go("Diff" + i, s.Win.gameObject));
+
+		s.Gen = Add<RunnerLevelGenerator>("Generator");
+		s.Gen.m_LMatStar = List(4, i => new Material(Shader.Find("Sprites/Default")));
+		s.Gen.m_LSpriteStar = List(4, i => (Sprite)null);
+		s.Gen.m_MatYellowStar = new Material(Shader.Find("Sprites/Default"));
+		s.Gen.m_StarGUI = Sprite("StarGUI", s.Cam).gameObject;
+		s.Gen.m_PictoDifficulty = Sprite("PictoDifficulty", s.Cam).gameObject;
+		s.Gen.m_CoinPrefab = s.Menu.CoinPrefab;
+		s.Gen.m_MenuP = s.Menu.MenuP;
+
+		// The number keyboard: ten keys one unit apart, low on the screen.
+		GameObject inputs = Go("Inputs", s.Cam, new Vector3(0, -5, 10));
+		GameObject headKb = Go("HeadKeyboard", inputs);
+		s.Keyboard = Add<RN_Keyboard>("NumberKeyboard", inputs);
+		Box(s.Keyboard.gameObject, new Vector3(12, 1.5f, 1));
+		s.Keyboard.F("m_ATouche", List(10, i => Go("Key" + (i + 1), s.Keyboard.gameObject, new Vector3(-4.5f + i, 0, 0))).ToArray());
+		List<BT_ChangeInputFinger> bts = List(3, i =>
+		{
+			BT_ChangeInputFinger b = Add<BT_ChangeInputFinger>("Input" + i, inputs, new Vector3(7, 1 + i, 0));
+			b.gameObject.AddComponent<SpriteRenderer>();
+			b.m_OffVersion = Go("Off" + i, inputs);
+			return b.F("m_HeadKeyboard", headKb).F("m_NumberKeyboard", s.Keyboard.gameObject).F("m_InputStyle", (NewPerso.InputStyle)i);
+		});
+
+		// The character.
+		GameObject perso = Go("Perso");
+		perso.layer = LayerMask.NameToLayer("Perso");
+		Box(perso, new Vector3(0.8f, 0.8f, 1), true);
+		perso.AddComponent<Rigidbody>().isKinematic = true;
+		perso.AddComponent<LineRenderer>();
+		Add<Animator>("Body", perso);
+		GameObject cloud = Go("CloudTest", perso);
+		cloud.AddComponent<LineRenderer>();
+		Text("CloudTxt", cloud); Text("CloudInterTxt", cloud);
+		GameObject phy = Go("Phylact", perso);
+		Text("TxtShowTarget", phy);
+		GameObject p256 = Go("Phylact256", phy), p128 = Go("Phylact128", phy);
+		Go("Phylact", p256); Go("Patt", p256); Go("Patt", p128);
+		SoundAmbiance amb = Add<SoundAmbiance>("Ambiance");
+		amb.F("m_Sound", Resources.Load<AudioClip>("Sound/RunnerAmbiance")).F("m_Volume", 0.5f);
+		GameObject fake = Prefab("Test/FakeOne", p => { p.AddComponent<SpriteRenderer>(); p.AddComponent<FakeOneAnimJump>(); });
+		GameObject show = Prefab("Test/ShowValue", p =>
+		{
+			SpriteSelecter sel = p.AddComponent<SpriteSelecter>();
+			sel.m_Target = Sprite("Head", p);
+			sel.m_TMesh = Text("Value", p);
+		});
+		ParticleSystem fx = Prefab("Test/Fx", p => p.AddComponent<ParticleSystem>()).GetComponent<ParticleSystem>();
+		s.Perso = perso.AddComponent<NewPerso>();
+		s.Perso.F("ChocEffect", fx).F("GroundEffectL", fx).F("GroundEffectR", fx).F("FireWorks", fx)
+			.F("m_Shadow", Sprite("Shadow", perso).gameObject).F("m_ambiance", amb).F("m_Crown", Go("Crown", perso)).F("m_Phylact", phy);
+		s.Perso.m_FakeOne = fake;
+		s.Perso.m_PrefabShowValue = show;
+		s.Perso.m_BTInput = bts;
+		s.Perso.m_MatLine = List(3, i => new Material(Shader.Find("Sprites/Default")));
+		s.Gen.m_Perso = s.Perso;
+
+		RN_SliderSpeed slider = Add<RN_SliderSpeed>("SliderSpeed", s.Cam);
+		s.Slider = slider.gameObject.AddComponent<Slider>();
+		s.Slider.maxValue = 40f;
+		slider.m_Slider = s.Slider;
+
+		GameObject[] order = { s.Cam, services, diff, booster.gameObject, noom.gameObject, s.Win.gameObject, s.Gen.gameObject,
+			s.Menu.Root, inputs, amb.gameObject, perso, slider.gameObject };
+		if (sliderFirst)
+		{
+			order[order.Length - 1] = perso;
+			order[order.Length - 2] = slider.gameObject;
+		}
+		// Inputs and the menu sit under the camera: activate them after it, in that order.
+		s.Cam.SetActive(true);
+		Activate(order);
+		return s;
+	}
+
+	static Scene Load(bool sliderFirst = false)
+	{
+		TestRun.Boot();
+		SoundPrefab();
+		List<string> errors = WatchExceptions();
+		Scene s = null;
+		EngineHost.RegisterScene("ScRunnerMain", () => s = Build(sliderFirst));
+		Application.LoadLevel("ScRunnerMain");
+		Frames(3);
+		s.Errors = errors;
+		return s;
+	}
+
+	[Fact]
+	public void RunnerLoadsTheLevelImageRunsJumpsAndWins()
+	{
+		Scene s = Load();
+		NoExceptions(s.Errors);
+
+		// The slot's level, read from its image: walls, stars, coins and the flag where it puts them.
+		RN_Level lvl = s.Gen.m_Current;
+		Assert.Equal("RunnerLvl001", lvl.m_TexLevel.name);
+		Assert.Equal(new Vector2(30, 0), lvl.m_PosFlag);
+		Assert.Equal(2, lvl.GetMaxBonus());
+		Assert.Contains(lvl.m_LWallConf, w => w.m_PosX == 16 && w.m_PosY == -1 && w.m_Height == 3);
+		Assert.Equal(2, Object.FindObjectsOfType<RN_Stars>().Length);
+		Assert.Single(Object.FindObjectsOfType<RN_Coin>());
+		int purse = s.Menu.Purse.m_NumberCoin;
+
+		// The curtain is down: the player raises it, the level restarts and the character runs in.
+		RaiseCurtain(s);
+		// Speed from the CSV (10) times the difficulty's coefficient (medium: 0.5).
+		Assert.Equal(5f, s.Slider.value);
+		RunUntil(s, () => s.Perso.transform.position.x > 12f, 20f);
+		Assert.Equal(NewPerso.State.Run, s.Perso.m_State);
+		Assert.Equal(1, s.Perso.GetBonus());
+		Assert.Equal(purse + 1, s.Menu.Purse.m_NumberCoin);
+
+		// Key 4 of the number keyboard: the character rises to 1 + 4 over the wall and takes the star there.
+		Press(s.Keyboard.transform.GetChild(3).position);
+		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Jump, 2f);
+		Assert.Equal(4, s.Perso.m_Keyboard_NbFinger);
+		RunUntil(s, () => s.Perso.transform.position.x > 17.5f, 10f);
+		Assert.InRange(s.Perso.transform.position.y, 4.5f, 5.5f);
+		Assert.Equal(2, s.Perso.GetBonus());
+		Release();
+
+		// Down again and on to the flag: the win.
+		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Win, 20f);
+		NoExceptions(s.Errors);
+		BT_ListPuzzle.LevelStatus st = s.Menu.List.GetStatus("RunnerLvl001");
+		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Done, st.m_State);
+		Assert.Equal(3, NewPerso.GetNbrStarFromStarCode(st.m_NbrStars, 1));
+		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Virgin, s.Menu.List.GetStatus("RunnerLvl002").m_State);
+		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Closed, s.Menu.List.GetStatus("RunnerLvl003").m_State);
+		Assert.True(s.Win.isPlaying);
+		Assert.False(s.Perso.gameObject.activeSelf);
+		// Saved: the level's status in the slot, and the slot's runner wins.
+		GameMgr mgr = GameMgr.m_Instance;
+		Assert.StartsWith("[{RunnerLvl001,1,0,0,9399,", mgr.m_DataStorer.GetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Runner", ""));
+		Assert.Equal(1, mgr.m_SlotMgr.CurrentSlot_GetNbRunnerWon());
+
+		// The gauge counts the stars in, then the curtain comes down over the level list.
+		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Down, 10f);
+		Assert.Equal(100f, s.Win.m_Jauge.m_Percent, 2);
+	}
+
+	static void RaiseCurtain(Scene s)
+	{
+		Tap(s.Menu.Tirette.transform.position);
+		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Up, 3f);
+	}
+
+	static void RunUntil(Scene s, System.Func<bool> done, float seconds)
+	{
+		for (float t = 0; t < seconds && !done(); t += Time.deltaTime)
+		{
+			Frames(1);
+			if (System.Environment.GetEnvironmentVariable("TESTLOG") != null) System.Console.WriteLine(s.Perso.transform.position + " " + s.Perso.m_State + " b" + s.Perso.GetBonus() + " stars " + string.Join(";", System.Linq.Enumerable.Select(Object.FindObjectsOfType<RN_Stars>(), x => x.transform.position + "/" + x.GetComponent<Collider>().bounds + "/" + x.gameObject.layer)) + " pb " + s.Perso.GetComponent<Collider>().bounds);
+		}
+		NoExceptions(s.Errors);
+		Assert.True(done(), "not reached in " + seconds + " s; perso at " + s.Perso.transform.position + " state " + s.Perso.m_State);
+	}
+}

@@ -783,6 +783,7 @@ public class NewPerso : MonoBehaviour {
 		// Sauvegarde de l'état de la grille de computation
 		// --------------------------------------------------
 
+		bool l_alldone=BT_ShowPicture.IsAllPuzzleDone(-1);
 		RunnerLevelGenerator.Instance.m_CurrentStatus.m_State=BT_ListPuzzle.LevelStatus.State.Done;
 		int l_NbNewNbrStar = GetNbStarWin();
 		int l_rnnstarbeforewin=RunnerLevelGenerator.Instance.m_CurrentStatus.m_NbrStars;
@@ -794,8 +795,6 @@ public class NewPerso : MonoBehaviour {
 			RunnerLevelGenerator.Instance.m_CurrentStatus.m_NbrStars = l_rnnstarafterwin;
 		}
 
-
-		bool l_alldone=BT_ShowPicture.IsAllPuzzleDone(-1);
 
 		// Next levels unlock only when the run earns at least one star.
 		if(l_NbNewNbrStar>=1)

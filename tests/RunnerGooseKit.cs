@@ -134,6 +134,7 @@ public static class RunnerGooseKit
 		public MenuP MenuP;
 		public BT_ParseCategories Cats;
 		public List<BT_LaunchPuzzle> Tiles;
+		public BT_ShowPicture Picture;
 		public GameObject CoinPrefab;
 	}
 
@@ -220,6 +221,19 @@ public static class RunnerGooseKit
 			.F("m_StarRoot", Go("Stars", m.Root)).F("m_ParseCat", m.Cats).F("m_ParticlePuzzleBought", Go("Bought", m.Root))
 			.F("m_PZLLinkH", List(3, i => Sprite("LinkH" + i, m.Root))).F("m_PZLLinkV", List(3, i => Sprite("LinkV" + i, m.Root)));
 		m.Tirette.m_BTLP = m.List;
+
+		// The category's reward picture, and the hint hand that points at the next chapter.
+		m.Picture = Add<BT_ShowPicture>("ShowPicture", m.Root, new Vector3(0, -4, 0));
+		m.Picture.gameObject.AddComponent<SpriteRenderer>();
+		Box(m.Picture.gameObject, Vector3.one);
+		m.Picture.m_BTCategories = m.Cats;
+		m.Picture.m_Cadre = Go("Cadre", m.Root);
+		m.Picture.m_Medaille = Go("Medaille", m.Root);
+		TutoClicNextChapter tuto = Add<TutoClicNextChapter>("TutoNextChapter", m.Root);
+		tuto.m_Hand = Go("Hand", tuto.gameObject);
+		tuto.m_Hand.AddComponent<GUIAnchor>().m_Cam = cam.GetComponent<Camera>();
+		tuto.m_Hand.AddComponent<Animator>();
+		tuto.m_TargetHead = m.Cats.gameObject;
 		return m;
 	}
 

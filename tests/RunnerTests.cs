@@ -166,10 +166,11 @@ public class RunnerTests
 		return s;
 	}
 
-	static Scene Load(bool sliderFirst = false)
+	static Scene Load(bool sliderFirst = false, System.Action slot = null)
 	{
 		TestRun.Boot();
 		SoundPrefab();
+		if (slot != null) slot();
 		List<string> errors = WatchExceptions();
 		Scene s = null;
 		EngineHost.RegisterScene("ScRunnerMain", () => s = Build(sliderFirst));
@@ -233,6 +234,29 @@ public class RunnerTests
 		Assert.Equal(100f, s.Win.m_Jauge.m_Percent, 2);
 	}
 
+	// The slot of a player who has done every level of the category but the last, and plays that one.
+	[Fact]
+	public void RunnerWinThatCompletesTheCategoryUnlocksItsPicture()
+	{
+		Scene s = Load(slot: () =>
+		{
+			GameMgr mgr = GameMgr.m_Instance;
+			string done = "";
+			for (int i = 1; i <= 8; i++) done += "{RunnerLvl00" + i + ",1,0,0,9199,10,2},";
+			mgr.m_DataStorer.SetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Runner", "[" + done + "{RunnerLvl009,0,0,0,0,0,2}]");
+			mgr.m_SlotMgr.CurrentSlot_SetLastRunnerPlayed("RunnerLvl009");
+		});
+		Assert.Equal("RunnerLvl009", s.Gen.m_Current.m_TexLevel.name);
+		Assert.False(BT_ShowPicture.IsAllPuzzleDone(-1));
+		RaiseCurtain(s);
+		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Win, 20f);
+		Assert.True(BT_ShowPicture.IsAllPuzzleDone(-1));
+
+		// Once the curtain is down, the picture that this win unlocked pulses in.
+		float scale = 0f;
+		RunUntil(s, () => (scale = Mathf.Max(scale, s.Menu.Picture.transform.localScale.x)) > 2f, 30f);
+	}
+
 	static void RaiseCurtain(Scene s)
 	{
 		Tap(s.Menu.Tirette.transform.position);
@@ -244,7 +268,7 @@ public class RunnerTests
 		for (float t = 0; t < seconds && !done(); t += Time.deltaTime)
 		{
 			Frames(1);
-			if (System.Environment.GetEnvironmentVariable("TESTLOG") != null) System.Console.WriteLine(s.Perso.transform.position + " " + s.Perso.m_State + " b" + s.Perso.GetBonus() + " stars " + string.Join(";", System.Linq.Enumerable.Select(Object.FindObjectsOfType<RN_Stars>(), x => x.transform.position + "/" + x.GetComponent<Collider>().bounds + "/" + x.gameObject.layer)) + " pb " + s.Perso.GetComponent<Collider>().bounds);
+			if (System.Environment.GetEnvironmentVariable("TESTLOG") != null) System.Console.WriteLine(s.Perso.transform.position + " " + s.Perso.m_State + " b" + s.Perso.GetBonus() + " tir " + s.Menu.Tirette.m_State + " full " + s.Menu.Tirette.IsFullDown + " pic " + s.Menu.Picture.transform.localScale + " jauge " + s.Win.m_Jauge.m_Percent);
 		}
 		NoExceptions(s.Errors);
 		Assert.True(done(), "not reached in " + seconds + " s; perso at " + s.Perso.transform.position + " state " + s.Perso.m_State);

@@ -438,7 +438,6 @@ public class RN_Level
     //Allows to know the height of the platform according to x POSITION OF PLAYER and level level data
     public int GetFloor(int j)
     {
-        // If no wall lies in the window, int.MaxValue + 1 wraps to int.MinValue.
         int result = int.MaxValue;
 
         for (int i = 0; i < m_LWallConf.Count; i++)
@@ -449,6 +448,8 @@ public class RN_Level
                 result = Mathf.Min(result, WallHeight); 
             }
         }
+        // No wall in the window (a wide pit): the floor is the level's bottom row.
+        if (result == int.MaxValue) result = m_LevelBottom - 1;
 
         return result + 1;
     }

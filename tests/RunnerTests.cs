@@ -17,6 +17,8 @@ public class RunnerTests
 		public RunnerWinAnim Win;
 		public Slider Slider;
 		public List<string> Errors;
+		public RN_LevelSelector Selector;
+		public RN_BTCloseSelector OpenSelector;
 	}
 
 	static void Prefabs()
@@ -148,13 +150,21 @@ public class RunnerTests
 		s.Perso.m_MatLine = List(3, i => new Material(Shader.Find("Sprites/Default")));
 		s.Gen.m_Perso = s.Perso;
 
+		// The developer's level selector (closed) and the button that opens it.
+		GameObject bt = Prefab("Test/BTLevel", p => { p.AddComponent<RN_BTLevel>().F("m_Text", Text("Name", p)); });
+		s.Selector = Add<RN_LevelSelector>("LevelSelector");
+		s.Selector.F("m_LvlGen", s.Gen).F("m_PrefabBT", bt).F("m_Perso", s.Perso).F("m_Maincam", s.Cam.GetComponent<Camera>());
+		s.OpenSelector = Add<RN_BTCloseSelector>("OpenSelector", s.Cam, new Vector3(-7, 3, 10));
+		Box(s.OpenSelector.gameObject, Vector3.one);
+		s.OpenSelector.F("m_Seclector", s.Selector).F("m_Open", true);
+
 		RN_SliderSpeed slider = Add<RN_SliderSpeed>("SliderSpeed", s.Cam);
 		s.Slider = slider.gameObject.AddComponent<Slider>();
 		s.Slider.maxValue = 40f;
 		slider.m_Slider = s.Slider;
 
 		GameObject[] order = { s.Cam, services, diff, booster.gameObject, noom.gameObject, s.Win.gameObject, s.Gen.gameObject,
-			s.Menu.Root, inputs, amb.gameObject, perso, slider.gameObject };
+			s.Menu.Root, inputs, s.OpenSelector.gameObject, amb.gameObject, perso, slider.gameObject };
 		if (sliderFirst)
 		{
 			order[order.Length - 1] = perso;
@@ -255,6 +265,34 @@ public class RunnerTests
 		// Once the curtain is down, the picture that this win unlocked pulses in.
 		float scale = 0f;
 		RunUntil(s, () => (scale = Mathf.Max(scale, s.Menu.Picture.transform.localScale.x)) > 2f, 30f);
+	}
+
+	// The developer's selector lists the bank's levels and loads one; over its wide pit the camera
+	// keeps framing the level.
+	[Fact]
+	public void LevelSelectorLoadsABankLevelAndTheCameraCrossesItsPit()
+	{
+		Scene s = Load();
+		RaiseCurtain(s);
+		Tap(s.OpenSelector.transform.position);
+		Assert.True(s.Selector.gameObject.activeSelf);
+		RN_BTLevel[] bts = s.Selector.GetComponentsInChildren<RN_BTLevel>();
+		Assert.Equal(new[] { "RunnerLvl001", "RunnerLvl002" }, System.Array.ConvertAll(bts, b => b.m_Namee));
+		Frames(1);
+		// The buttons stand 0.05 of the screen apart: the upper half of the second is its own.
+		Tap(bts[1].transform.position + new Vector3(0, 0.3f, 0));
+		Assert.False(s.Selector.gameObject.activeSelf);
+		Assert.Equal("RunnerLvl002", s.Gen.m_Current.m_TexLevel.name);
+
+		// Two fingers over the pit (cells 8 to 21), then down on the far side and on to the flag.
+		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Run && s.Perso.transform.position.x > 5f, 20f);
+		Press(s.Keyboard.transform.GetChild(1).position);
+		float zoom = 0f;
+		RunUntil(s, () => (zoom = Mathf.Max(zoom, Camera.main.orthographicSize)) > 0f && s.Perso.transform.position.x > 23f, 10f);
+		Assert.InRange(s.Perso.transform.position.y, 2.5f, 3.5f);
+		Release();
+		RunUntil(s, () => (zoom = Mathf.Max(zoom, Camera.main.orthographicSize)) > 0f && s.Perso.m_State == NewPerso.State.Win, 20f);
+		Assert.InRange(zoom, 4f, 20f);
 	}
 
 	static void RaiseCurtain(Scene s)

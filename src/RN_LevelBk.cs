@@ -131,9 +131,11 @@ public class RN_LevelBk
 
         Debug.Log("file: "+ url.Substring(url.IndexOf('@') + 1));
         // The 16x16 size is a starting point. LoadImageIntoTexture resizes it to the image. The
-        // full URL becomes the level name.
+        // full URL becomes the bank's key; the texture is named after the file, as the levels of
+        // Resources are, for the speed lookup and the bottom suffix.
         var t = new Texture2D(16, 16, TextureFormat.ARGB32, false);
         w.LoadImageIntoTexture(t); 
+        t.name = System.IO.Path.GetFileNameWithoutExtension(url);
         var Bk = GameMgr.m_Instance.m_LvlBk;
         // Adds to the bank held by GameMgr, not necessarily this instance.
         Bk.AddLevel(url, t);       

@@ -295,6 +295,41 @@ public class RunnerTests
 		Assert.InRange(zoom, 4f, 20f);
 	}
 
+	// A level fetched into the bank (as RN_LevelBk.DownloadFtpFiles fetches each .png of the level
+	// server's listing; here served over HTTP on this machine) is listed and plays with its CSV speed.
+	[Fact]
+	public void DownloadedBankLevelIsListedAndPlays()
+	{
+		Scene s = Load();
+		RaiseCurtain(s);
+		int port;
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start(); port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
+		string url = "http://127.0.0.1:" + port + "/web/Runner/RunnerLvl002.png";
+		byte[] png = System.IO.File.ReadAllBytes(System.IO.Path.Combine(EngineHost.ResourcesRoot, "RunnerLevels/RunnerLvl002.png"));
+		using (System.Net.HttpListener http = new System.Net.HttpListener())
+		{
+			http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			http.Start();
+			http.BeginGetContext(ar => { var c = http.EndGetContext(ar); c.Response.OutputStream.Write(png, 0, png.Length); c.Response.Close(); }, null);
+			RN_LevelBk bk = GameMgr.m_Instance.m_LvlBk;
+			s.Gen.StartCoroutine((System.Collections.IEnumerator)typeof(RN_LevelBk).GetMethod("Download",
+				System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(bk, new object[] { url }));
+			for (int i = 0; i < 200 && bk.GetNbrLevel() < 3; i++) { System.Threading.Thread.Sleep(10); Frames(1); }
+			Assert.Equal(url, bk.GetName(2));
+		}
+
+		Tap(s.OpenSelector.transform.position);
+		Frames(1);
+		RN_BTLevel[] bts = s.Selector.GetComponentsInChildren<RN_BTLevel>();
+		Assert.Equal(url, bts[2].m_Namee);
+		s.Slider.value = 0f;
+		Tap(bts[2].transform.position + new Vector3(0, 0.3f, 0));
+		NoExceptions(s.Errors);
+		Assert.Equal(40, s.Gen.m_Current.m_TexLevel.width);
+		Assert.Equal(5f, s.Slider.value);
+	}
+
 	static void RaiseCurtain(Scene s)
 	{
 		Tap(s.Menu.Tirette.transform.position);

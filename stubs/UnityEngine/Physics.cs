@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine API used by src: Physics, RaycastHit, Collision, ContactPoint.
 // Not the engine: ray casts against the live colliders' shapes, gravity on rigidbodies, and
-// trigger/collision messages from overlapping world bounds; no solver.
+// trigger/collision messages from overlapping world bounds; no solver beyond resting on solid ground.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -237,6 +237,23 @@ namespace UnityEngine
                 Vector3 center, extents;
                 c.WorldBox(out center, out extents);
                 shapes.Add(new Shape { collider = c, body = rb, min = center - extents, max = center + extents });
+            }
+
+            // Resting contact (there is no full solver): a dynamic body sinking from above into a
+            // solid collider that is not dynamic stops on its top.
+            foreach (Shape s1 in shapes)
+            {
+                if (s1.collider.isTrigger || !IsDynamic(s1.body)) continue;
+                foreach (Shape s2 in shapes)
+                {
+                    if (s2.collider.isTrigger || IsDynamic(s2.body) || !Overlap(s1, s2)) continue;
+                    float lift = s2.max.y - s1.min.y;
+                    if ((s1.min.y + s1.max.y) / 2f < s2.max.y || s_Ignored.Contains(new Pair(s1.collider, s2.collider))) continue;
+                    s1.body.transform.position += new Vector3(0f, lift, 0f);
+                    s1.min.y += lift;
+                    s1.max.y += lift;
+                    if (s1.body.velocity.y < 0f) s1.body.velocity = new Vector3(s1.body.velocity.x, 0f, s1.body.velocity.z);
+                }
             }
 
             // Unity's rule: triggers need a Rigidbody on either side; collisions need a

@@ -676,14 +676,14 @@ public class GooseBoard : MonoBehaviour
         scmax.transform.position = new Vector3(6.1f, ycamheight, 0);
 
 
-        if (m_CoinManager.m_LCoins.Count > 0 && m_MenuP.m_Tirette.m_State == BT_Tirette.State.Up)
+        if (m_CoinManager.m_LCoins.Count > 0 && m_MenuP.m_Tirette.m_State == BT_Tirette.State.Down)
         {
             m_CoinManager.GetAll();
         }
 		
         // The tirette is lowered only after the level is done and the last coin has just been
         // collected.
-        if (m_CurrentLevelIsDone && lastcoincount > 0 && m_CoinManager.m_LCoins.Count == 0 && m_MenuP.m_Tirette.m_State != BT_Tirette.State.Up)
+        if (m_CurrentLevelIsDone && lastcoincount > 0 && m_CoinManager.m_LCoins.Count == 0 && m_MenuP.m_Tirette.m_State != BT_Tirette.State.Down)
         {
             StartCoroutine(DelayedTirette());
 
@@ -747,7 +747,7 @@ public class GooseBoard : MonoBehaviour
         yield return new WaitForSeconds(3.5f);
 		
         // Rechecked after the delay because the tirette state may have changed meanwhile.
-        if (m_MenuP.m_Tirette.m_State != BT_Tirette.State.Up) {
+        if (m_MenuP.m_Tirette.m_State != BT_Tirette.State.Down) {
             if ( m_MenuP.m_Tirette.m_State != BT_Tirette.State.GoingDown )
             {
 				

@@ -90,7 +90,6 @@ public static class RunnerGooseKit
 		Application.logMessageReceived += (msg, stack, type) =>
 		{
 			if (type == LogType.Exception) errors.Add(msg + "\n" + stack);
-			if (System.Environment.GetEnvironmentVariable("TESTLOG") != null) System.Console.WriteLine(type + ": " + msg);
 		};
 		return errors;
 	}
@@ -148,13 +147,15 @@ public static class RunnerGooseKit
 	{
 		return Prefab("Test/Coin", p =>
 		{
-			p.AddComponent<SpriteRenderer>();
-			Box(p, Vector3.one);
-			p.AddComponent<Rigidbody>().useGravity = false;
+			SpriteRenderer sr = p.AddComponent<SpriteRenderer>();
+			BoxCollider box = Box(p, Vector3.one);
+			p.AddComponent<Rigidbody>();
 			p.AddComponent<CamOrthoSync>().enabled = false;
-			p.AddComponent<Touchable>();
-			Go("Shadow", p).AddComponent<SpriteRenderer>();
-			p.AddComponent<Coin>();
+			Touchable t = p.AddComponent<Touchable>();
+			GameObject shadow = Go("Shadow", p);
+			Shadow sh = shadow.AddComponent<Shadow>().F("m_SprtRdr", shadow.AddComponent<SpriteRenderer>()).F("m_Root", p);
+			p.AddComponent<Coin>().F("m_LCoinSprite", List(4, i => UnityEngine.Sprite.Create(new Texture2D(64, 64, TextureFormat.RGBA32, false), new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f)))).F("m_SptRnd", sr)
+				.F("m_BxCollider", box).F("m_Shadow", sh).m_TchBle = t;
 		});
 	}
 
@@ -163,7 +164,7 @@ public static class RunnerGooseKit
 	public static Menu BuildMenu(GameObject cam)
 	{
 		Menu m = new Menu();
-		m.Root = Go("Menu", cam, new Vector3(0, 0, 10));
+		m.Root = Go("Menu", cam, new Vector3(0, 0, 5));
 		m.CoinPrefab = CoinPrefab();
 
 		m.Purse = Add<BT_Purse>("Purse", m.Root, new Vector3(-6, 3, 0));
@@ -179,7 +180,8 @@ public static class RunnerGooseKit
 
 		m.Tirette = Add<BT_Tirette>("Tirette", m.Root, new Vector3(6, 3, 0));
 		Box(m.Tirette.gameObject, new Vector3(1, 1, 1));
-		GameObject tirRoot = Go("TiretteRoot", m.Root);
+		// The curtain's root carries the level grid: in view when down (y -13.5), above it when up (-4.5).
+		GameObject tirRoot = Go("TiretteRoot", m.Root, new Vector3(0, -13.5f, 0));
 		m.Tirette.F("m_Root", tirRoot).F("m_OmbreTirette", Sprite("Ombre", m.Root));
 		m.Tirette.m_BottomScreen = Go("BottomScreen", m.Root);
 		m.Tirette.m_CacheInput = Go("CacheInput", m.Root);
@@ -199,7 +201,7 @@ public static class RunnerGooseKit
 		GameObject star = Prefab("Test/MenuStar", p => { p.AddComponent<SpriteRenderer>(); p.AddComponent<CamOrthoSync>(); });
 		m.Tiles = List(9, i =>
 		{
-			BT_LaunchPuzzle t = Add<BT_LaunchPuzzle>("Tile" + i, m.Root, new Vector3(-2 + 2 * (i % 3), 2 - 2 * (i / 3), 0));
+			BT_LaunchPuzzle t = Add<BT_LaunchPuzzle>("Tile" + i, tirRoot, new Vector3(-2 + 2 * (i % 3), 15.5f - 2 * (i / 3), 0));
 			Box(t.gameObject, new Vector3(1.5f, 1.5f, 0.2f));
 			t.m_ListPuzzle = m.List;
 			t.m_PinkRoot = Go("Pink", t.gameObject);
@@ -223,7 +225,7 @@ public static class RunnerGooseKit
 		m.Tirette.m_BTLP = m.List;
 
 		// The category's reward picture, and the hint hand that points at the next chapter.
-		m.Picture = Add<BT_ShowPicture>("ShowPicture", m.Root, new Vector3(0, -4, 0));
+		m.Picture = Add<BT_ShowPicture>("ShowPicture", tirRoot, new Vector3(0, 9.5f, 0));
 		m.Picture.gameObject.AddComponent<SpriteRenderer>();
 		Box(m.Picture.gameObject, Vector3.one);
 		m.Picture.m_BTCategories = m.Cats;

@@ -338,11 +338,7 @@ public class RunnerTests
 
 	static void RunUntil(Scene s, System.Func<bool> done, float seconds)
 	{
-		for (float t = 0; t < seconds && !done(); t += Time.deltaTime)
-		{
-			Frames(1);
-			if (System.Environment.GetEnvironmentVariable("TESTLOG") != null) System.Console.WriteLine(s.Perso.transform.position + " " + s.Perso.m_State + " b" + s.Perso.GetBonus() + " tir " + s.Menu.Tirette.m_State + " full " + s.Menu.Tirette.IsFullDown + " pic " + s.Menu.Picture.transform.localScale + " jauge " + s.Win.m_Jauge.m_Percent);
-		}
+		for (float t = 0; t < seconds && !done(); t += Time.deltaTime) Frames(1);
 		NoExceptions(s.Errors);
 		Assert.True(done(), "not reached in " + seconds + " s; perso at " + s.Perso.transform.position + " state " + s.Perso.m_State);
 	}

@@ -330,6 +330,34 @@ public class RunnerTests
 		Assert.Equal(5f, s.Slider.value);
 	}
 
+	// Hard difficulty: the speed doubles the medium one; running into the wall throws the character
+	// back; a win with half the stars earns none, unlocks nothing and offers a replay.
+	[Fact]
+	public void RunnerHardRunWithHalfTheStarsEarnsNoStarAndUnlocksNothing()
+	{
+		Scene s = Load(slot: () => GameMgr.m_Instance.m_SlotMgr.CurrentSlot_SetRunner_CurrentDifficulty(2));
+		RaiseCurtain(s);
+		Assert.Equal(10f, s.Slider.value);
+		RunUntil(s, () => s.Perso.m_State == NewPerso.State.GoBack, 20f);
+		float hit = s.Perso.transform.position.x;
+		Assert.InRange(hit, 14f, 15.5f);
+		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Run, 5f);
+		Assert.InRange(s.Perso.transform.position.x, hit - 3.5f, hit - 2.5f);
+
+		// Two fingers clear the wall but not the star above it.
+		Press(s.Keyboard.transform.GetChild(1).position);
+		RunUntil(s, () => s.Perso.transform.position.x > 17.5f, 10f);
+		Release();
+		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Win, 20f);
+		Assert.Equal(1, s.Perso.GetBonus());
+		BT_ListPuzzle.LevelStatus st = s.Menu.List.GetStatus("RunnerLvl001");
+		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Done, st.m_State);
+		Assert.Equal(0, NewPerso.GetNbrStarFromStarCode(st.m_NbrStars, 2));
+		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Closed, s.Menu.List.GetStatus("RunnerLvl002").m_State);
+		RunUntil(s, () => s.Win.m_BTReplay.activeSelf, 10f);
+		Assert.Equal(BT_Tirette.State.Up, s.Menu.Tirette.m_State);
+	}
+
 	static void RaiseCurtain(Scene s)
 	{
 		Tap(s.Menu.Tirette.transform.position);

@@ -41,6 +41,7 @@ public class GooseTests
 		});
 		Prefab("Prefab/FX/SmokeGround", p => p.AddComponent<ParticleSystem>());
 		Prefab("Prefab/FX/SmokeBlock", p => p.AddComponent<ParticleSystem>());
+		Prefab("Prefab/FX/SmokeSlice", p => p.AddComponent<ParticleSystem>());
 		// The rungs: an animator holding the tile.
 		foreach (string type in new[] { "Add", "Goal", "Key", "Cut", "Bomb" })
 		{
@@ -145,10 +146,12 @@ public class GooseTests
 		return s;
 	}
 
-	static Scene Load()
+	static Scene Load(string statuses = null)
 	{
 		TestRun.Boot();
 		SoundPrefab();
+		GameMgr mgr = GameMgr.m_Instance;
+		if (statuses != null) mgr.m_DataStorer.SetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Goose", statuses);
 		// A new run of the program: the rod factory caches the prefabs of the run it was made in.
 		typeof(NumFactory).GetField("m_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		List<string> errors = WatchExceptions();
@@ -212,5 +215,51 @@ public class GooseTests
 		RunUntil(s, () => s.Menu.Purse.m_NumberCoin == purse + 3, 8f);
 		Assert.NotEqual(BT_Tirette.State.Down, s.Menu.Tirette.m_State);
 		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Down, 6f);
+	}
+
+	// The second level of a player who has done the first: a key tile opens the goal it locks, a
+	// bomb tile blows the number into units, a cut tile halves it.
+	[Fact]
+	public void GooseKeyOpensItsLockedRungBombBlowsTheNumberUpCutHalvesIt()
+	{
+		Scene s = Load("[{Goose01,1,0,0,1,0,1},{Goose02,0,0,0,0,0,1}]");
+		RunUntil(s, () => s.Menu.Tirette.GetComponent<Collider>().enabled, 3f);
+		Assert.Equal("Goose02", s.Board.m_CurrentPto.m_Filename);
+		Assert.IsType<BoardPartKey>(s.Board.GetPart(2));
+		Assert.IsType<BoardPartBomb>(s.Board.GetPart(3));
+		Assert.IsType<BoardPartCut>(s.Board.GetPart(4));
+		Assert.Null(s.Board.GetPart(6));
+		Assert.True(s.Board.GetBoardPartAtHeight(6).m_IsLocked);
+		Tap(s.Menu.Tirette.transform.position);
+		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Up && !Act_GooseIntroCam.IsSomeThingPlaying(), 5f);
+
+		// A 2 on the key: the camera goes to the goal's rung, which appears; the key tile goes.
+		BT_TetriBlock_Item two = Drop(s, 2);
+		RunUntil(s, () => s.Board.GetPart(6) != null, 6f);
+		Assert.IsType<BoardPartGoal>(s.Board.GetPart(6));
+		RunUntil(s, () => !Act_GooseIntroCam.IsSomeThingPlaying(), 6f);
+		Frames(2);
+		Assert.True(s.Board.GetPart(2) == null);
+
+		// The 2 goes to the pipe's destructor; a 3 on the bomb: three units fly off, then vanish,
+		// and the pipe's count drops by 3.
+		two.Destroy();
+		Frames(2);
+		BT_Toolbox_Warp pipe = s.Board.m_ToolBox.transform.FindChild("RodFaceUSpecific").GetComponent<BT_Toolbox_Warp>();
+		int count = pipe.TotalValue;
+		BT_TetriBlock_Item three = Drop(s, 3);
+		RunUntil(s, () => three == null, 4f);
+		Assert.Equal(count - 3, pipe.TotalValue);
+		BT_TetriBlock_Item[] units = Object.FindObjectsOfType<BT_TetriBlock_Item>();
+		Assert.Equal(3, units.Length);
+		Assert.All(units, u => Assert.Equal(1, u.m_Value));
+		RunUntil(s, () => Object.FindObjectsOfType<BT_TetriBlock_Item>().Length == 0, 4f);
+
+		// A 4 on the cut: it is sliced in two halves of 2.
+		BT_TetriBlock_Item four = Drop(s, 4);
+		RunUntil(s, () => four == null, 4f);
+		Frames(30);
+		NoExceptions(s.Errors);
+		Assert.Equal(new[] { 2, 2 }, System.Array.ConvertAll(Object.FindObjectsOfType<BT_TetriBlock_Item>(), r => r.m_Value));
 	}
 }

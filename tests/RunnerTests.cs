@@ -54,7 +54,7 @@ public class RunnerTests
 	}
 
 	// ScRunnerMain as its scene holds it; NewPerso starts after the services it reads.
-	static Scene Build(bool sliderFirst = false)
+	static Scene Build()
 	{
 		Scene s = new Scene();
 		Prefabs();
@@ -165,25 +165,20 @@ public class RunnerTests
 
 		GameObject[] order = { s.Cam, services, diff, booster.gameObject, noom.gameObject, s.Win.gameObject, s.Gen.gameObject,
 			s.Menu.Root, inputs, s.OpenSelector.gameObject, amb.gameObject, perso, slider.gameObject };
-		if (sliderFirst)
-		{
-			order[order.Length - 1] = perso;
-			order[order.Length - 2] = slider.gameObject;
-		}
 		// Inputs and the menu sit under the camera: activate them after it, in that order.
 		s.Cam.SetActive(true);
 		Activate(order);
 		return s;
 	}
 
-	static Scene Load(bool sliderFirst = false, System.Action slot = null)
+	static Scene Load(System.Action slot = null)
 	{
 		TestRun.Boot();
 		SoundPrefab();
 		if (slot != null) slot();
 		List<string> errors = WatchExceptions();
 		Scene s = null;
-		EngineHost.RegisterScene("ScRunnerMain", () => s = Build(sliderFirst));
+		EngineHost.RegisterScene("ScRunnerMain", () => s = Build());
 		Application.LoadLevel("ScRunnerMain");
 		Frames(3);
 		s.Errors = errors;
@@ -215,6 +210,9 @@ public class RunnerTests
 		Assert.Equal(1, s.Perso.GetBonus());
 		Assert.Equal(purse + 1, s.Menu.Purse.m_NumberCoin);
 
+		// The first levels show five keys of the number keyboard.
+		Assert.True(s.Keyboard.transform.GetChild(4).gameObject.activeSelf);
+		Assert.False(s.Keyboard.transform.GetChild(5).gameObject.activeSelf);
 		// Key 4 of the number keyboard: the character rises to 1 + 4 over the wall and takes the star there.
 		Press(s.Keyboard.transform.GetChild(3).position);
 		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Jump, 2f);

@@ -176,6 +176,17 @@ public class GooseTests
 		return NumFactory.Instance.Create_Teriblock_LLL(value, 0, s.Board.SpotLight.transform.position + new Vector3(0, value / 2 + value / 2f - 0.5f, 0));
 	}
 
+	// The player raises the curtain, waits for the intro, and brings a 2 to the spot: the +3 rung
+	// eats it into a 5, which lands on the goal.
+	static void PlayTheFirstLevel(Scene s)
+	{
+		RunUntil(s, () => s.Menu.Tirette.GetComponent<Collider>().enabled, 3f);
+		Tap(s.Menu.Tirette.transform.position);
+		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Up && !Act_GooseIntroCam.IsSomeThingPlaying(), 5f);
+		Drop(s, 2);
+		RunUntil(s, () => s.Board.m_CurrentLevelIsDone, 8f);
+	}
+
 	[Fact]
 	public void GooseBoardLaysOutItsCsvAndAMoveLandsOnTheGoal()
 	{
@@ -188,14 +199,7 @@ public class GooseTests
 		Assert.IsType<BoardPartGoal>(s.Board.GetPart(5));
 		int purse = s.Menu.Purse.m_NumberCoin;
 
-		// The player raises the curtain, waits for the intro, and brings a 2 to the spot:
-		// the +3 rung eats it into a 5, which lands on the goal.
-		RunUntil(s, () => s.Menu.Tirette.GetComponent<Collider>().enabled, 2f);
-		Tap(s.Menu.Tirette.transform.position);
-		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Up && !Act_GooseIntroCam.IsSomeThingPlaying(), 5f);
-		BT_TetriBlock_Item rod = Drop(s, 2);
-
-		RunUntil(s, () => s.Board.m_CurrentLevelIsDone, 8f);
+		PlayTheFirstLevel(s);
 		Assert.Equal(5, Assert.Single(Object.FindObjectsOfType<BT_TetriBlock_Item>()).GetFullValue());
 		BT_ListPuzzle.LevelStatus st = s.Menu.List.GetStatus("Goose01");
 		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Done, st.m_State);
@@ -215,6 +219,20 @@ public class GooseTests
 		RunUntil(s, () => s.Menu.Purse.m_NumberCoin == purse + 3, 8f);
 		Assert.NotEqual(BT_Tirette.State.Down, s.Menu.Tirette.m_State);
 		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Down, 6f);
+	}
+
+	// Coins the player leaves on the board when lowering the curtain are gathered into the purse.
+	[Fact]
+	public void GooseCoinsLeftWhenTheCurtainIsLoweredGoToThePurse()
+	{
+		Scene s = Load();
+		int purse = s.Menu.Purse.m_NumberCoin;
+		PlayTheFirstLevel(s);
+		Assert.Equal(3, s.Board.m_CoinManager.m_LCoins.Count);
+		Tap(s.Menu.Tirette.transform.position);
+		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Down, 3f);
+		Assert.Empty(s.Board.m_CoinManager.m_LCoins);
+		RunUntil(s, () => s.Menu.Purse.m_NumberCoin == purse + 3, 8f);
 	}
 
 	// The second level of a player who has done the first: a key tile opens the goal it locks, a

@@ -225,9 +225,9 @@ public class BT_LaunchPuzzle : Touchable
 			m_TurnPage.GetComponent<Renderer>().enabled = _status.m_IsWIP;
 		}
 		int lockLevel = _pto.m_LockLevel;
-		// Locked is turned into Virgin on the shared status, so a refresh unlocks the level as a
-		// side effect.
-		if (_status.m_State == BT_ListPuzzle.LevelStatus.State.Locked)
+		// A Locked level opens (on the shared status) once the player has won as many different
+		// levels of this game as its lock level asks.
+		if (_status.m_State == BT_ListPuzzle.LevelStatus.State.Locked && BT_ListPuzzle.GetNbDifferentPuzzleAlreadyWon(_status.m_GameType) >= lockLevel)
 		{
 			_status.m_State = BT_ListPuzzle.LevelStatus.State.Virgin;
 		}

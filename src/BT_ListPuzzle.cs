@@ -717,7 +717,7 @@ public partial class BT_ListPuzzle : MonoBehaviour
 
 	/// <summary>
 	/// Creates a status, with the level's full price, for each shown level that has none; in puzzle
-	/// mode Closed and Locked levels are reopened as Virgin.
+	/// mode Closed levels are reopened as Virgin (Locked ones are left to their lock level).
 	/// </summary>
 	void VerifyStatusList()
 	{
@@ -737,7 +737,7 @@ public partial class BT_ListPuzzle : MonoBehaviour
 					// Inst is read here and set in Awake, which runs before Start.
 					if (Inst.m_CurrentGame == LevelStatus.GameType.Puzzle && ls != null)
 					{
-						if (ls.m_State == LevelStatus.State.Closed || ls.m_State == LevelStatus.State.Locked)
+						if (ls.m_State == LevelStatus.State.Closed)
 						{
 							ls.m_State = LevelStatus.State.Virgin;
 						}
@@ -1064,9 +1064,8 @@ public partial class BT_ListPuzzle : MonoBehaviour
 
 	static public string GetCurrentCategorieName()
 	{
-		// The check allows an index equal to Count, which would still index past the end.
 		if (Inst.m_LShownCategorie == null ||
-			Inst.m_CurrentCategorie > Inst.m_LShownCategorie.Count)
+			Inst.m_CurrentCategorie >= Inst.m_LShownCategorie.Count)
 		{
 			return "Categorie";
 		}

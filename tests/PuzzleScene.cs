@@ -19,6 +19,7 @@ public class PuzzleScene
 	public BT_CoinAnim CoinAnim;
 	public BT_ParseCategories Cats;
 	public BT_ShowPicture Picture;
+	public BT_LevelMenuArrow Arrow;
 	public ScPuzzle Game;
 	public List<string> Errors = new List<string>();
 	readonly List<GameObject> m_ToActivate = new List<GameObject>();
@@ -184,6 +185,12 @@ public class PuzzleScene
 			Text(sp, "Label");
 			Cats.m_LSprite.Add(sr);
 		}
+
+		GameObject arrowGo = Obj("Arrow", new Vector3(11, 9, 0));
+		arrowGo.AddComponent<MeshRenderer>();
+		Box(arrowGo, Vector3.one);
+		Arrow = arrowGo.AddComponent<BT_LevelMenuArrow>();
+		Arrow.m_BTCategories = Cats;
 
 		GameObject picGo = Obj("BT_ShowPicture", new Vector3(8, 8, 0));
 		picGo.AddComponent<MeshRenderer>();

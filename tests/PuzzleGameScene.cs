@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+// The puzzle game's part of the puzzle scene and the prefabs its scripts load, with the project's
+// components on them; unset inspector references get plain child objects of the asked kind.
+public static class PuzzleGameScene
+{
+	static readonly BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+	// Every unset object field of the component (its own and its bases' up to MonoBehaviour).
+	public static T Fill<T>(T c, int depth = 0) where T : Component
+	{
+		for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+		{
+			foreach (FieldInfo f in t.GetFields(Fields))
+			{
+				if (f.IsPublic == false && f.GetCustomAttribute<SerializeField>() == null) continue;
+				object v = f.GetValue(c);
+				Type ft = f.FieldType;
+				if (ft == typeof(List<Color>) && (v == null || ((List<Color>)v).Count == 0))
+					f.SetValue(c, new List<Color> { Color.red, Color.green, Color.blue, Color.yellow, Color.cyan, Color.magenta, Color.white, Color.gray, Color.black, Color.red });
+				else if (ft == typeof(List<GameObject>) && v == null)
+					f.SetValue(c, new List<GameObject>());
+				else if (ft == typeof(GameObject[]) && v == null)
+					f.SetValue(c, new GameObject[0]);
+				if (v is UnityEngine.Object o && o != null) continue;
+				if (ft == typeof(Material)) f.SetValue(c, new Material(Shader.Find("Sprites/Default")));
+				else if (ft == typeof(GameObject)) f.SetValue(c, Part(c.gameObject, f.Name));
+				else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && ft != typeof(Transform)
+					&& !typeof(Camera).IsAssignableFrom(ft) && (depth == 0 || !typeof(MonoBehaviour).IsAssignableFrom(ft)))
+				{
+					GameObject go = Part(c.gameObject, f.Name);
+					Component added = go.GetComponent(ft) ?? go.AddComponent(ft);
+					if (added is MonoBehaviour) Fill(added, depth + 1);
+					f.SetValue(c, added);
+				}
+			}
+		}
+		return c;
+	}
+
+	static GameObject Part(GameObject parent, string name)
+	{
+		GameObject go = PuzzleScene.Child(parent, name, Vector3.zero);
+		go.AddComponent<MeshRenderer>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<ParticleSystem>();
+		return go;
+	}
+
+	static GameObject Prefab(string path, params Type[] comps)
+	{
+		GameObject p = EngineHost.CreatePrefab(path);
+		foreach (Type t in comps) p.AddComponent(t);
+		return p;
+	}
+
+	static GameObject PiecePrefab<T>(string path) where T : PuzzlePiece
+	{
+		GameObject p = EngineHost.CreatePrefab(path);
+		p.layer = LayerMask.NameToLayer("Puzzle");
+		foreach (string n in new[] { "m_Up", "m_Mid1", "m_Mid2", "m_Circle", "m_Down", "m_GoParticle" })
+			PuzzleScene.Child(p, n, Vector3.zero).AddComponent<MeshRenderer>();
+		GameObject text = PuzzleScene.Child(p, "Text", Vector3.zero);
+		text.AddComponent<MeshRenderer>();
+		GameObject rod = PuzzleScene.Child(p, "Rod", Vector3.zero);
+		GameObject result = PuzzleScene.Child(p, "Result", Vector3.zero);
+		result.AddComponent<MeshFilter>();
+		result.AddComponent<MeshRenderer>();
+		BoxCollider box = p.AddComponent<BoxCollider>();
+		T piece = p.AddComponent<T>();
+		foreach (string n in new[] { "m_Up", "m_Mid1", "m_Mid2", "m_Circle", "m_Down", "m_GoParticle" })
+			PuzzleScene.Set(piece, n, p.transform.Find(n).gameObject);
+		PuzzleScene.Set(piece, "m_Collider", box);
+		PuzzleScene.Set(piece, "m_TextValue", text.AddComponent<TextMesh>());
+		PuzzleScene.Set(piece, "m_RodSprt", Fill(rod.AddComponent<RodSprite>()));
+		ValueDisplayer vd = typeof(T) == typeof(PuzzlePieceArea) ? (ValueDisplayer)result.AddComponent<ValueDisplayerArea>() : result.AddComponent<ValueDisplayerColor>();
+		PuzzleScene.Set(piece, "m_ResultDisplay", Fill(vd));
+		Fill(piece);
+		return p;
+	}
+
+	public static void Build(PuzzleScene s)
+	{
+		Prefab("Prefab/PuzzleLink", typeof(MeshRenderer));
+		Prefab("Prefab/CenterPicto", typeof(MeshRenderer));
+		Prefab("Prefab/PuzzlePieceParticleRod", typeof(ParticleSystem));
+		Prefab("Prefab/PuzzlePieceParticleFish", typeof(ParticleSystem));
+		GameObject star = EngineHost.CreatePrefab("Test/BonusStar");
+		PuzzleScene.Child(star, "Render", Vector3.zero).AddComponent<MeshRenderer>();
+		BonusStar bs = star.AddComponent<BonusStar>();
+		bs.m_Render = star.transform.Find("Render").gameObject;
+		bs.m_RootRender = bs.m_Render;
+		bs.m_ParticlePrefab = Prefab("Test/StarParticle");
+		GameObject bonus = EngineHost.CreatePrefab("Test/PuzzleBonus");
+		PuzzleBonus pb = bonus.AddComponent<PuzzleBonus>();
+		PuzzleScene.Set(pb, "m_BonusStarPrefab", bs);
+		pb.m_DisplayerPrefabRod = Prefab("Test/BonusRod", typeof(MeshRenderer));
+		pb.m_DisplayerPrefabFish = Prefab("Test/BonusFish", typeof(MeshRenderer));
+
+		GameObject gameGo = s.Obj("ScPuzzle", Vector3.zero);
+		ScPuzzle game = gameGo.AddComponent<ScPuzzle>();
+		s.Game = game;
+		game.m_Cam = s.Cam;
+		PuzzleScene.Set(game, "m_MenuPzl", s.Menu);
+		PuzzleScene.Set(game, "m_BTLP", s.List);
+		PuzzleScene.Set(game, "m_CoinPrefab", PuzzleScene.CoinPrefab("Test/GameCoin"));
+		PuzzleScene.Set(game, "m_ParticleBonus", Prefab("Test/ParticleBonus"));
+		game.m_Wineffect = s.Obj("WinEffect", Vector3.zero);
+		game.m_Wineffect.AddComponent<SpriteRenderer>();
+		GameObject shadow = s.Obj("Shadow", Vector3.zero);
+		PuzzleScene.Set(game, "m_ShadowPzl", Fill(shadow.AddComponent<Shadow>()));
+		PuzzleScene.Set(game, "m_WallLeft", s.Obj("WallLeft", Vector3.zero));
+		PuzzleScene.Set(game, "m_WallRight", s.Obj("WallRight", Vector3.zero));
+		foreach (string n in new[] { "m_FlecheUP", "m_FlecheDOWN", "m_FlecheLEFT", "m_FlecheRIGHT" })
+		{
+			GameObject f = s.Obj(n, new Vector3(0, 0, 5));
+			f.AddComponent<MeshRenderer>();
+			PuzzleScene.Set(game, n, Fill(f.AddComponent<FlechePuzzle>()));
+		}
+		game.m_Tlbx = Toolbox(s, "ToolBox");
+		game.m_Tlbx2 = Toolbox(s, "ToolBox2");
+
+		GameObject creatorGo = s.Obj("PuzzleCreator", Vector3.zero);
+		PuzzleCreator creator = creatorGo.AddComponent<PuzzleCreator>();
+		creator.m_PuzzlePiece = PiecePrefab<PuzzlePieceColor>("Test/PuzzlePieceColor").GetComponent<PuzzlePieceColor>();
+		creator.m_PuzzlePieceArea = PiecePrefab<PuzzlePieceArea>("Test/PuzzlePieceArea").GetComponent<PuzzlePieceArea>();
+		creator.m_ScPuzzleConf = game;
+		PuzzleScene.Set(game, "m_PzlCreator", creator);
+
+		GameObject bonusGo = s.Obj("BonusMgr", Vector3.zero);
+		BonusMgr bm = bonusGo.AddComponent<BonusMgr>();
+		bm.m_PzlBonusPrefab = pb;
+		PuzzleScene.Set(game, "m_BonusMgr", bm);
+		GameObject drawGo = s.Obj("KoLetterAreaDraw", new Vector3(0, 0, 30));
+		drawGo.AddComponent<BoxCollider>();
+		KoLetterAreaDraw draw = Fill(drawGo.AddComponent<KoLetterAreaDraw>());
+		PuzzleScene.Set(game, "m_DrawLetter", draw);
+		GameObject writeGo = s.Obj("WriteLetterMgr", Vector3.zero);
+		WriteLetterMgr wl = writeGo.AddComponent<WriteLetterMgr>();
+		PuzzleScene.Set(wl, "m_KLAD", draw);
+		PuzzleScene.Set(wl, "m_BonusMgr", bm);
+		Fill(wl);
+		PuzzleScene.Set(game, "m_WtLMgr", wl);
+		s.Obj("AnimNoomWin", Vector3.zero).AddComponent<AnimNoomWin>();
+
+		PuzzleScene.Set(s.List, "m_Scp", game);
+		s.Tirette.m_ScPzl = game;
+		foreach (BT_LaunchPuzzle t in s.Tiles) PuzzleScene.Set(t, "m_ScPzl", game);
+	}
+
+	static ToolBox Toolbox(PuzzleScene s, string name)
+	{
+		GameObject go = s.Obj(name, new Vector3(10, 0, 0));
+		ToolBox tb = go.AddComponent<ToolBox>();
+		PuzzleScene.Set(tb, "m_ToolBoxName", name);
+		Fill(tb);
+		GameObject bouchons = PuzzleScene.Get<GameObject>(tb, "m_Bouchons");
+		for (int i = 0; i < 4; i++) PuzzleScene.Child(bouchons, "Bouchon_" + i, Vector3.zero);
+		foreach (string n in new[] { "m_RodFaceUSpecific", "m_BallFaceUSpecific" })
+		{
+			GameObject tool = PuzzleScene.Get<GameObject>(tb, n);
+			BT_ToolBox_Specific spec = Fill(tool.AddComponent<BT_ToolBox_Specific>());
+			PuzzleScene.Set(PuzzleScene.Get<ToolBoxBlocInfo>(spec, "m_TlbInfo"), "m_Warp", spec);
+		}
+		return tb;
+	}
+}

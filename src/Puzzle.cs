@@ -551,6 +551,7 @@ public class Puzzle : MonoBehaviour, IConfigurable
                     break;
                 }
 
+            case PuzzlePiece.DisplayType.Value:
             case PuzzlePiece.DisplayType.ValueColor:
                 {
                     Slot = "FillSlotValue";

@@ -137,6 +137,7 @@ public static class PuzzleGameScene
 		GameObject drawGo = s.Obj("KoLetterAreaDraw", new Vector3(0, 0, 30));
 		drawGo.AddComponent<BoxCollider>();
 		KoLetterAreaDraw draw = Fill(drawGo.AddComponent<KoLetterAreaDraw>());
+		PuzzleScene.Get<GameObject>(draw, "m_HandTuto").AddComponent<Animator>();
 		PuzzleScene.Set(game, "m_DrawLetter", draw);
 		GameObject writeGo = s.Obj("WriteLetterMgr", Vector3.zero);
 		WriteLetterMgr wl = writeGo.AddComponent<WriteLetterMgr>();
@@ -144,11 +145,37 @@ public static class PuzzleGameScene
 		PuzzleScene.Set(wl, "m_BonusMgr", bm);
 		Fill(wl);
 		PuzzleScene.Set(game, "m_WtLMgr", wl);
-		s.Obj("AnimNoomWin", Vector3.zero).AddComponent<AnimNoomWin>();
+		AnimNoomWin noom = s.Obj("AnimNoomWin", Vector3.zero).AddComponent<AnimNoomWin>();
+		foreach (string n in new[] { "m_NumLeft", "m_NumRight" })
+		{
+			GUIAnchor a = s.Obj(n, Vector3.zero).AddComponent<GUIAnchor>();
+			a.m_Cam = s.Cam;
+			PuzzleScene.Set(noom, n, a);
+		}
+		s.Obj("World", Vector3.zero);
+		GameObject floor = s.Obj("Cube_Down", new Vector3(0, -1, 0));
+		floor.AddComponent<BoxCollider>().size = new Vector3(60, 1, 4);
+		Prefab("Prefab/FX/SmokeBlock");
+		// The block factory keeps the prefabs of the first engine it saw: it starts again here.
+		typeof(NumFactory).GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		for (int pow = 1; pow <= 1000; pow *= 10)
+			for (int v = 1; v <= 10; v++) BlockPrefab(pow, v);
 
 		PuzzleScene.Set(s.List, "m_Scp", game);
 		s.Tirette.m_ScPzl = game;
 		foreach (BT_LaunchPuzzle t in s.Tiles) PuzzleScene.Set(t, "m_ScPzl", game);
+	}
+
+	// A number block of that value, as the block prefabs hold it.
+	static void BlockPrefab(int pow, int value)
+	{
+		GameObject root = EngineHost.CreatePrefab("Prefab/Block/" + pow + "/Block" + value);
+		GameObject p = PuzzleScene.Child(root, "Item", Vector3.zero);
+		PuzzleScene.Child(p, "Shadow", Vector3.zero).AddComponent<MeshRenderer>();
+		p.AddComponent<MeshRenderer>();
+		p.AddComponent<BoxCollider>().size = new Vector3(1, value, 1);
+		p.AddComponent<Rigidbody>();
+		p.AddComponent<BT_TetriBlock_Item>().m_Value = value;
 	}
 
 	static ToolBox Toolbox(PuzzleScene s, string name)

@@ -5,17 +5,63 @@ using LevelStatus = BT_ListPuzzle.LevelStatus;
 
 public class PuzzleGameTests
 {
-	static PuzzleScene Boot()
+	public static PuzzleScene Boot(System.Action<GameMgr> before = null)
 	{
 		PuzzleScene.GameBuilder = PuzzleGameScene.Build;
-		return PuzzleScene.Boot(true);
+		return PuzzleScene.Boot(true, before);
+	}
+
+	// A number block of that value, made as the toolbox makes it, carried by the player onto a
+	// point and let go there.
+	public static void DropBlock(PuzzleScene s, int value, Vector3 to)
+	{
+		BT_TetriBlock_Item block = NumFactory.Instance.Create_Teriblock_LLL(value, 0, new Vector3(3, 3, 0));
+		EngineHost.RunFrames(2);
+		s.Drag(block.transform.position, to, 8);
+		EngineHost.RunFrames(3);
 	}
 
 	[Fact]
 	public void PuzzleIsCutFilledWonAndPaid()
 	{
 		PuzzleScene s = Boot();
+		GameMgr mgr = GameMgr.m_Instance;
+		// The first level of the category is cut from its picture: a column of 5 and one of 1.
+		Puzzle pzl = s.Game.m_Pzl;
+		Assert.Equal("Cat", pzl.name);
+		Assert.Equal(new[] { 5, 1 }, pzl.LPieces.ConvertAll(p => p.Value).ToArray());
+
+		// The player opens Cat from the menu: the curtain goes up over the puzzle.
+		s.Click(s.Tiles[0].transform.position);
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(BT_Tirette.State.Up, s.Tirette.m_State);
+		pzl = s.Game.m_Pzl;
+		Assert.Equal(PuzzlePiece.DisplayType.Value, pzl.LPieces[0].GetDisplayType());
+
+		// A block of 5 dropped near the 5 fills it; a block of 1 fills the 1.
+		DropBlock(s, 5, pzl.LPieces[0].transform.position + new Vector3(0.3f, 0.5f, 0));
+		Assert.True(pzl.LPieces[0].IsFilled);
+		Assert.False(pzl.Finished);
+		Assert.Equal(1, ((KnowledgeArrayI)mgr.m_SlotMgr.CurrentSlot_GetKnowledge("FillSlotValue")).GetData()[4]);
+		DropBlock(s, 1, pzl.LPieces[1].transform.position);
+		Assert.True(pzl.LPieces[1].IsFilled);
+		Assert.True(pzl.Finished);
+
+		// The win: a star, the level done and saved, its coins paid into the purse, the level list
+		// shown again.
+		EngineHost.RunSeconds(12f);
+		LevelStatus cat = s.List.GetStatus("Cat");
+		Assert.Equal(LevelStatus.State.Done, cat.m_State);
+		Assert.Equal(1, cat.m_NbrStars);
+		Assert.Equal(1, mgr.m_SlotMgr.CurrentSlot_GetNbPuzzleWon());
+		Assert.Contains("{Cat,1,0,0,1,", mgr.m_DataStorer.GetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle", ""));
+		// The first star pays the level's gain (10); bonus coins (one time in three) drop later
+		// and wait for the player's taps.
+		Assert.Equal(10, s.Purse.m_NumberCoin);
+		Assert.Contains(s.Game.m_CoinManager.m_LCoins.Count, new[] { 0, 10 });
+		Assert.Equal(s.Purse.m_NumberCoin.ToString(), mgr.m_DataStorer.GetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "PurseCount", ""));
+		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
+		Assert.Single(s.List.m_AStar[0]);
 		s.NoErrors();
-		Assert.Equal("Cat", s.Game.m_Pzl.name);
 	}
 }

@@ -118,7 +118,7 @@ public class PuzzlePurseTests
 		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
 
 		// A coin dropped where no tile is goes back.
-		s.Drag(s.Coin1.transform.position, new Vector3(0, -3.5f, 0));
+		s.Drag(s.Coin1.transform.position, new Vector3(0, -3.5f, 20));
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(16, s.Purse.m_NumberCoin);
 

@@ -22,6 +22,8 @@ public class PuzzleScene
 	public BT_LevelMenuArrow Arrow;
 	public ScPuzzle Game;
 	public List<string> Errors = new List<string>();
+	// The menu stands behind the puzzle game's plane (z 0), as its own camera layer would keep it.
+	const float MenuZ = 20f;
 	readonly List<GameObject> m_ToActivate = new List<GameObject>();
 
 	// Inspector fields, private ones included, set as the scene file sets them.
@@ -133,7 +135,7 @@ public class PuzzleScene
 
 		GameObject listGo = Obj("BT_ListPuzzle", Vector3.zero);
 		List = listGo.AddComponent<BT_ListPuzzle>();
-		GameObject tiretteGo = Obj("BT_Tirette", new Vector3(0, -8, 0));
+		GameObject tiretteGo = Obj("BT_Tirette", new Vector3(0, -8, MenuZ));
 		Box(tiretteGo, new Vector3(4, 2, 1));
 		Tirette = tiretteGo.AddComponent<BT_Tirette>();
 		Set(Tirette, "m_Root", Child(tiretteGo, "Root", new Vector3(0, -13.5f, 0)));
@@ -144,7 +146,7 @@ public class PuzzleScene
 		Tirette.m_RootTirette = Child(tiretteGo, "RootTirette", Vector3.zero).transform;
 
 		// The purse: one coin sprite and one text per power of ten.
-		GameObject purseGo = Obj("BT_Purse", new Vector3(6, -8, 0));
+		GameObject purseGo = Obj("BT_Purse", new Vector3(6, -8, MenuZ));
 		Purse = purseGo.AddComponent<BT_Purse>();
 		List<GameObject>[] stacks = new List<GameObject>[6];
 		for (int i = 0; i < 6; i++)
@@ -163,8 +165,8 @@ public class PuzzleScene
 		CoinAnim.m_Dir = Child(animGo, "Dir", Vector3.zero);
 		for (int i = 0; i < 6; i++) CoinAnim.Coins[i] = Child(animGo, "Coin" + i, Vector3.zero).AddComponent<SpriteRenderer>();
 
-		Coin1 = MakeCoin(1, new Vector3(-6, -8, 0));
-		Coin10 = MakeCoin(10, new Vector3(-3, -8, 0));
+		Coin1 = MakeCoin(1, new Vector3(-6, -8, MenuZ));
+		Coin10 = MakeCoin(10, new Vector3(-3, -8, MenuZ));
 
 		GameObject menuGo = Obj("MenuP", Vector3.zero);
 		Menu = menuGo.AddComponent<MenuP>();
@@ -172,8 +174,8 @@ public class PuzzleScene
 		Menu.m_Purse = Purse;
 
 		// The category strip: one sprite with its label per category, 20 units apart.
-		GameObject stripParent = Obj("Strip", new Vector3(0, 9, 0));
-		GameObject stripGo = Obj("BT_ParseCategories", new Vector3(0, 9, 0), stripParent.transform);
+		GameObject stripParent = Obj("Strip", new Vector3(0, 9, MenuZ));
+		GameObject stripGo = Obj("BT_ParseCategories", new Vector3(0, 9, MenuZ), stripParent.transform);
 		Box(stripGo, new Vector3(2, 1, 1));
 		Cats = stripGo.AddComponent<BT_ParseCategories>();
 		Set(Cats, "m_ListPuzzle", List);
@@ -186,13 +188,13 @@ public class PuzzleScene
 			Cats.m_LSprite.Add(sr);
 		}
 
-		GameObject arrowGo = Obj("Arrow", new Vector3(11, 9, 0));
+		GameObject arrowGo = Obj("Arrow", new Vector3(11, 9, MenuZ));
 		arrowGo.AddComponent<MeshRenderer>();
 		Box(arrowGo, Vector3.one);
 		Arrow = arrowGo.AddComponent<BT_LevelMenuArrow>();
 		Arrow.m_BTCategories = Cats;
 
-		GameObject picGo = Obj("BT_ShowPicture", new Vector3(8, 8, 0));
+		GameObject picGo = Obj("BT_ShowPicture", new Vector3(8, 8, MenuZ));
 		picGo.AddComponent<MeshRenderer>();
 		Box(picGo, Vector3.one);
 		Picture = picGo.AddComponent<BT_ShowPicture>();
@@ -203,7 +205,7 @@ public class PuzzleScene
 		// Nine tiles in three rows, each with its pink price badge.
 		for (int i = 0; i < 9; i++)
 		{
-			GameObject t = Obj("Tile" + i, new Vector3((i % 3 - 1) * 6, 5 - (i / 3) * 5, 0));
+			GameObject t = Obj("Tile" + i, new Vector3((i % 3 - 1) * 6, 5 - (i / 3) * 5, MenuZ));
 			Box(t, new Vector3(3, 3, 1));
 			BT_LaunchPuzzle tile = t.AddComponent<BT_LaunchPuzzle>();
 			Set(tile, "m_Tirette", Tirette);

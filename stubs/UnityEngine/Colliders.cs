@@ -157,6 +157,15 @@ namespace UnityEngine
         }
     }
 
+    // A quad's mesh collider (the one primitive src makes with one): the unit square of its XY plane.
+    public class MeshCollider : BoxCollider
+    {
+        public MeshCollider()
+        {
+            size = new Vector3(1f, 1f, 0f);
+        }
+    }
+
     public class SphereCollider : Collider
     {
         public Vector3 center { get; set; } = Vector3.zero;

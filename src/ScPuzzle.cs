@@ -108,7 +108,9 @@ public class ScPuzzle : MonoBehaviour, IConfigurable
 		MenuMarketMgr.m_NeedAgeGate = true;
 
 		Inst = this;
-		LoadLastPuzzlePlayed();
+		// The settings editor hands over its picture and settings; otherwise the slot's last level.
+		if (m_PuzzleConf == null)
+			LoadLastPuzzlePlayed();
 		m_DataSerializor = GameMgr.m_Instance.m_DataStorer;
 		m_SlotMgr = GameMgr.m_Instance.m_SlotMgr;
 
@@ -314,7 +316,7 @@ public class ScPuzzle : MonoBehaviour, IConfigurable
 
 	private void InitFromPuzzleTexture (Texture2D _tex)
 	{
-		ScPuzzleConfig prp = GameMgr.m_Instance.m_PDtMgr.GetPuzzleConfig (PuzzleName);
+		ScPuzzleConfig prp = m_PuzzleConf ?? GameMgr.m_Instance.m_PDtMgr.GetPuzzleConfig (PuzzleName);
 		prp.PuzzleName = PuzzleName;
 		prp.Tlbx.GUIAnchor = new Vector3 (0.92f, 1, 10);
 		prp.Tlbx2.GUIAnchor = new Vector3 (0.78f, 1, 10);

@@ -21,6 +21,12 @@ public static class PuzzleGameScene
 				Type ft = f.FieldType;
 				if (ft == typeof(List<Color>) && (v == null || ((List<Color>)v).Count == 0))
 					f.SetValue(c, new List<Color> { Color.red, Color.green, Color.blue, Color.yellow, Color.cyan, Color.magenta, Color.white, Color.gray, Color.black, Color.red });
+				else if (ft == typeof(List<Sprite>) && (v == null || ((List<Sprite>)v).Count == 0))
+				{
+					List<Sprite> sprites = new List<Sprite>();
+					for (int i = 0; i < 10; i++) sprites.Add(Sprite.Create(new Texture2D(4, 4, TextureFormat.RGBA32, false), new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f)));
+					f.SetValue(c, sprites);
+				}
 				else if (ft == typeof(List<GameObject>) && v == null)
 					f.SetValue(c, new List<GameObject>());
 				else if (ft == typeof(GameObject[]) && v == null)

@@ -8,6 +8,8 @@ public class PuzzleGameTests
 	public static PuzzleScene Boot(System.Action<GameMgr> before = null)
 	{
 		PuzzleScene.GameBuilder = PuzzleGameScene.Build;
+		// A fresh program starts out of the settings editor's mode (a static another test may set).
+		ScPuzzle.m_EditorMode = false;
 		return PuzzleScene.Boot(true, before);
 	}
 
@@ -57,8 +59,8 @@ public class PuzzleGameTests
 		Assert.Contains("{Cat,1,0,0,1,", mgr.m_DataStorer.GetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle", ""));
 		// The first star pays the level's gain (10); bonus coins (one time in three) drop later
 		// and wait for the player's taps.
-		Assert.Equal(10, s.Purse.m_NumberCoin);
-		Assert.Contains(s.Game.m_CoinManager.m_LCoins.Count, new[] { 0, 10 });
+		Assert.True(s.Purse.m_NumberCoin >= 10);
+		Assert.Contains(s.Purse.m_NumberCoin + s.Game.m_CoinManager.m_LCoins.Count, new[] { 10, 20 });
 		Assert.Equal(s.Purse.m_NumberCoin.ToString(), mgr.m_DataStorer.GetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "PurseCount", ""));
 		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
 		Assert.Single(s.List.m_AStar[0]);

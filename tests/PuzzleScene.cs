@@ -115,6 +115,14 @@ public class PuzzleScene
 		return s;
 	}
 
+	// The scene's objects alone (as a registered scene builds them).
+	public static PuzzleScene Place(bool withGame)
+	{
+		PuzzleScene s = new PuzzleScene();
+		s.Build(withGame);
+		return s;
+	}
+
 	void Build(bool withGame)
 	{
 		GameObject camGo = Obj("Main Camera", new Vector3(0, 0, -10));

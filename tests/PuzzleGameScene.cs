@@ -83,6 +83,7 @@ public static class PuzzleGameScene
 		PuzzleScene.Set(piece, "m_TextValue", text.AddComponent<TextMesh>());
 		PuzzleScene.Set(piece, "m_RodSprt", Fill(rod.AddComponent<RodSprite>()));
 		ValueDisplayer vd = typeof(T) == typeof(PuzzlePieceArea) ? (ValueDisplayer)result.AddComponent<ValueDisplayerArea>() : result.AddComponent<ValueDisplayerColor>();
+		if (vd is ValueDisplayerArea) PuzzleScene.Set(vd, "m_TheMesh", result.GetComponent<MeshFilter>());
 		PuzzleScene.Set(piece, "m_ResultDisplay", Fill(vd));
 		Fill(piece);
 		return p;

@@ -17,7 +17,8 @@ public class PuzzleGameTests
 	// point and let go there.
 	public static void DropBlock(PuzzleScene s, int value, Vector3 to)
 	{
-		BT_TetriBlock_Item block = NumFactory.Instance.Create_Teriblock_LLL(value, 0, new Vector3(3, 3, 0));
+		Vector3 cam = s.Cam.transform.position;
+		BT_TetriBlock_Item block = NumFactory.Instance.Create_Teriblock_LLL(value, 0, new Vector3(cam.x + 3, cam.y + value / 2f, 0));
 		EngineHost.RunFrames(2);
 		s.Drag(block.transform.position, to, 8);
 		EngineHost.RunFrames(3);
@@ -64,6 +65,39 @@ public class PuzzleGameTests
 		Assert.Equal(s.Purse.m_NumberCoin.ToString(), mgr.m_DataStorer.GetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "PurseCount", ""));
 		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
 		Assert.Single(s.List.m_AStar[0]);
+		s.NoErrors();
+	}
+}
+
+public class PuzzleCutTests
+{
+	static PuzzleScene Resume(string level)
+	{
+		return PuzzleGameTests.Boot(mgr =>
+		{
+			mgr.m_SlotMgr.CurrentSlot_SetLastPuzzlePlayed(level);
+			mgr.m_SlotMgr.CurrentSlot_SetPuzzleMenu_CurrentCategory(1);
+		});
+	}
+
+	// An area level is cut by colour areas: the 3x3 patch is one piece of 9, shown as its area.
+	[Fact]
+	public void AreaLevelIsCutByColourAreas()
+	{
+		PuzzleScene s = Resume("Blob");
+		Puzzle pzl = s.Game.m_Pzl;
+		Assert.Equal("Blob", pzl.name);
+		PuzzlePiece piece = Assert.Single(pzl.LPieces);
+		Assert.IsType<PuzzlePieceArea>(piece);
+		Assert.Equal(9, piece.Value);
+		Assert.True(piece.ContainPoint(piece.transform.position));
+
+		// Opened from its tile, it is filled by a block of 9.
+		s.Click(s.Tiles[2].transform.position);
+		EngineHost.RunSeconds(2f);
+		pzl = s.Game.m_Pzl;
+		PuzzleGameTests.DropBlock(s, 9, pzl.LPieces[0].transform.position);
+		Assert.True(pzl.Finished);
 		s.NoErrors();
 	}
 }

@@ -50,6 +50,7 @@ public static class PuzzleGameScene
 	static GameObject Part(GameObject parent, string name)
 	{
 		GameObject go = PuzzleScene.Child(parent, name, Vector3.zero);
+		go.layer = LayerMask.NameToLayer("Ignore Raycast");
 		go.AddComponent<MeshRenderer>();
 		go.AddComponent<BoxCollider>();
 		go.AddComponent<ParticleSystem>();
@@ -141,10 +142,14 @@ public static class PuzzleGameScene
 		BonusMgr bm = bonusGo.AddComponent<BonusMgr>();
 		bm.m_PzlBonusPrefab = pb;
 		PuzzleScene.Set(game, "m_BonusMgr", bm);
-		GameObject drawGo = s.Obj("KoLetterAreaDraw", new Vector3(0, 0, 30));
+		// The tracing area stays hidden until a trace is asked for.
+		GameObject drawGo = new GameObject("KoLetterAreaDraw");
+		drawGo.SetActive(false);
+		drawGo.transform.position = new Vector3(0, 0, 10);
 		drawGo.AddComponent<BoxCollider>();
 		KoLetterAreaDraw draw = Fill(drawGo.AddComponent<KoLetterAreaDraw>());
 		PuzzleScene.Get<GameObject>(draw, "m_HandTuto").AddComponent<Animator>();
+		PuzzleScene.Get<GameObject>(draw, "GOExplosion").AddComponent<TimedAutodestroy>();
 		PuzzleScene.Set(game, "m_DrawLetter", draw);
 		GameObject writeGo = s.Obj("WriteLetterMgr", Vector3.zero);
 		WriteLetterMgr wl = writeGo.AddComponent<WriteLetterMgr>();

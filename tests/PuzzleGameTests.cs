@@ -101,3 +101,76 @@ public class PuzzleCutTests
 		s.NoErrors();
 	}
 }
+
+public class PuzzleBonusTests
+{
+	static List<PuzzlePiece> Free(Puzzle pzl) { return pzl.GetFreePiece(); }
+
+	// The player traces the asked number with the mouse along its line.
+	static void Trace(PuzzleScene s, KoLetterAreaDraw klad)
+	{
+		KoLetterDraw letter = PuzzleScene.Get<KoLetterDraw>(klad, "m_CurrentLetter");
+		float scale = PuzzleScene.Get<float>(klad, "scaleFactor");
+		List<Vector3> path = new List<Vector3>();
+		for (int i = 0; i < letter.GetNbSplinePnt(); i++)
+		{
+			Color c = Color.black;
+			Vector2 p = letter.GetSplinePnt(i, ref c);
+			path.Add(klad.transform.position + new Vector3((p.x - 128f) * 3f / 130f * scale, (p.y - 158f) * -3f / 130f * scale, -2f));
+		}
+		Input.SetMousePosition(s.Screen(path[0]));
+		Input.SetMouseButton(0, true);
+		EngineHost.Frame();
+		foreach (Vector3 p in path)
+		{
+			Input.SetMousePosition(s.Screen(p));
+			EngineHost.Frame();
+		}
+		Input.SetMouseButton(0, false);
+		EngineHost.Frame();
+	}
+
+	// Sixteen pieces: a bonus sits on one, whose fill sends a star to fill another; after five or
+	// six fills the player is asked to trace the number, and the traced number sends two stars.
+	[Fact]
+	public void BonusStarsAndTheTracedNumberFillPieces()
+	{
+		PuzzleScene s = PuzzleGameTests.Boot(mgr =>
+		{
+			mgr.m_SlotMgr.CurrentSlot_SetLastPuzzlePlayed("Stripes");
+			mgr.m_SlotMgr.CurrentSlot_SetPuzzleMenu_CurrentCategory(1);
+		});
+		s.Click(s.Tiles[1].transform.position);
+		EngineHost.RunSeconds(2f);
+		Puzzle pzl = s.Game.m_Pzl;
+		Assert.Equal(16, pzl.LPieces.Count);
+		PuzzleBonus bonus = Assert.Single(Object.FindObjectsOfType<PuzzleBonus>());
+
+		PuzzleGameTests.DropBlock(s, 5, bonus.m_PzlPce.transform.position);
+		EngineHost.RunSeconds(2f);
+		Assert.Equal(14, Free(pzl).Count);
+
+		KoLetterAreaDraw klad = PuzzleScene.Get<KoLetterAreaDraw>(s.Game, "m_DrawLetter");
+		int drops = 1;
+		while (!klad.gameObject.activeSelf && drops < 7)
+		{
+			PuzzleGameTests.DropBlock(s, 5, Free(pzl)[0].transform.position);
+			EngineHost.RunSeconds(1f);
+			drops++;
+		}
+		Assert.InRange(drops, 5, 6);
+		Assert.False(pzl.IsResponsive);
+		int free = Free(pzl).Count;
+
+		// The number's line shows first, then the player traces it.
+		EngineHost.RunSeconds(3f);
+		Assert.Equal(KoLetterAreaDraw.State.Finger, klad.CurrentState);
+		Trace(s, klad);
+		EngineHost.RunSeconds(5f);
+		Assert.Equal(1, ((KnowledgeArrayI)GameMgr.m_Instance.m_SlotMgr.CurrentSlot_GetKnowledge("HasDrawnNumber")).GetData()[4]);
+		Assert.False(klad.gameObject.activeSelf);
+		Assert.True(pzl.IsResponsive);
+		Assert.Equal(free - 2, Free(pzl).Count);
+		s.NoErrors();
+	}
+}

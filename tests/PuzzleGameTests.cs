@@ -27,8 +27,10 @@ public class PuzzleGameTests
 	[Fact]
 	public void PuzzleIsCutFilledWonAndPaid()
 	{
-		PuzzleScene s = Boot();
+		// Frog stays locked until one level is won (its lock level in the progression).
+		PuzzleScene s = Boot(m => m.m_DataStorer.SetString(m.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle", "[{Frog,2,0,0,0,0,0}]"));
 		GameMgr mgr = GameMgr.m_Instance;
+		Assert.Equal(LevelStatus.State.Locked, s.List.GetStatus("Frog").m_State);
 		// The first level of the category is cut from its picture: a column of 5 and one of 1.
 		Puzzle pzl = s.Game.m_Pzl;
 		Assert.Equal("Cat", pzl.name);
@@ -50,8 +52,8 @@ public class PuzzleGameTests
 		Assert.True(pzl.LPieces[1].IsFilled);
 		Assert.True(pzl.Finished);
 
-		// The win: a star, the level done and saved, its coins paid into the purse, the level list
-		// shown again.
+		// The win: a star, the level done and saved, its coins paid into the purse, Frog open, the
+		// level list shown again.
 		EngineHost.RunSeconds(12f);
 		LevelStatus cat = s.List.GetStatus("Cat");
 		Assert.Equal(LevelStatus.State.Done, cat.m_State);
@@ -65,6 +67,7 @@ public class PuzzleGameTests
 		Assert.Equal(s.Purse.m_NumberCoin.ToString(), mgr.m_DataStorer.GetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "PurseCount", ""));
 		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
 		Assert.Single(s.List.m_AStar[0]);
+		Assert.Equal(LevelStatus.State.Virgin, s.List.GetStatus("Frog").m_State);
 		s.NoErrors();
 	}
 }

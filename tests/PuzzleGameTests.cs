@@ -43,7 +43,10 @@ public class PuzzleGameTests
 		pzl = s.Game.m_Pzl;
 		Assert.Equal(PuzzlePiece.DisplayType.Value, pzl.LPieces[0].GetDisplayType());
 
-		// A block of 5 dropped near the 5 fills it; a block of 1 fills the 1.
+		// A block of 1 dropped on the 5 fills nothing (no free 1 near); a block of 5 dropped near
+		// the 5 fills it; a block of 1 fills the 1.
+		DropBlock(s, 1, pzl.LPieces[0].transform.position + new Vector3(0, 1.5f, 0));
+		Assert.Empty(pzl.LPieces.FindAll(p => p.IsFilled));
 		DropBlock(s, 5, pzl.LPieces[0].transform.position + new Vector3(0.3f, 0.5f, 0));
 		Assert.True(pzl.LPieces[0].IsFilled);
 		Assert.False(pzl.Finished);
@@ -54,7 +57,10 @@ public class PuzzleGameTests
 
 		// The win: a star, the level done and saved, its coins paid into the purse, Frog open, the
 		// level list shown again.
-		EngineHost.RunSeconds(12f);
+		// The curtain drops part way while the coins fly to the purse.
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal(BT_Tirette.State.Coin, s.Tirette.m_State);
+		EngineHost.RunSeconds(10.5f);
 		LevelStatus cat = s.List.GetStatus("Cat");
 		Assert.Equal(LevelStatus.State.Done, cat.m_State);
 		Assert.Equal(1, cat.m_NbrStars);

@@ -183,3 +183,27 @@ public class PuzzleBonusTests
 		s.NoErrors();
 	}
 }
+
+public class PuzzleRewardTests
+{
+	// A level won before (Fish: price 5, gain 8) pays only its gain less its price on a replay.
+	[Fact]
+	public void ReplayedLevelPaysGainLessPrice()
+	{
+		PuzzleScene s = PuzzleGameTests.Boot(m =>
+			m.m_DataStorer.SetString(m.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle", "[{Fish,1,0,0,1,0,0}]"));
+		Assert.Equal(0, s.Purse.m_NumberCoin);
+		s.Click(s.Tiles[2].transform.position);
+		EngineHost.RunSeconds(2f);
+		Puzzle pzl = s.Game.m_Pzl;
+		Assert.Equal("Fish", pzl.name);
+		PuzzleGameTests.DropBlock(s, 3, Assert.Single(pzl.LPieces).transform.position);
+		Assert.True(pzl.Finished);
+		EngineHost.RunSeconds(12f);
+		Assert.Equal(2, s.List.GetStatus("Fish").m_NbrStars);
+		// 3 coins, and 3 more when the bonus drops (then waiting for the player's taps).
+		Assert.True(s.Purse.m_NumberCoin >= 3);
+		Assert.Contains(s.Purse.m_NumberCoin + s.Game.m_CoinManager.m_LCoins.Count, new[] { 3, 6 });
+		s.NoErrors();
+	}
+}

@@ -31,7 +31,7 @@ public class Act_CreateAndPoop : ActionSerie
 			// The item to eat is the block returned by actpn's creation step.
 			ItemToEat = actpn.actc.LastReturn;
 		}
-		BT_Generic_Item HeadItem = Act_CreateNumb.Action(i,v,0);
+		BT_Generic_Item HeadItem = Act_CreateNumb.Action(i,v,ItemToEat ? ItemToEat.m_TenPow : 0);
 		List<BT_Generic_Item> Liste = null;
 		Liste = HeadItem.GetItmList();
 		Liste.Add(HeadItem);

@@ -80,7 +80,7 @@ public class BT_TetriBlock_Item : BT_Generic_Item
 			string s = Mathf.Pow(10f,(float)m_TenPow).ToString();
 
 			//remove old
-			Destroy(transform.FindChild("Fire").gameObject);
+			UnityEngine.Object.Destroy(transform.FindChild("Fire").gameObject);
 
 			//add new
 			GameObject OrgTetris = (GameObject)Resources.Load("Prefab/Fire");

@@ -476,10 +476,10 @@ public class RlEat : RlDragNDrop
 			}
 
 
-			// Values are scaled by their ten power so the voice and knowledge use real numbers; a
-			// 3 at ten power 1 counts as 30.
-			int NumberEater = (int)(eater.GetFullValue() * Mathf.Pow(10,eater.m_TenPow));
-			int NumberEatie = (int)(m_Selected.GetFullValue() * Mathf.Pow(10,m_Selected.m_TenPow));
+			// GetFullValue is already scaled by the ten power, so the voice and knowledge use real
+			// numbers; a 3 at ten power 1 counts as 30.
+			int NumberEater = eater.GetFullValue();
+			int NumberEatie = m_Selected.GetFullValue();
 			
 			SayAddition(NumberEater, NumberEatie, m_Selected.StartTime);
 
@@ -538,7 +538,7 @@ public class RlEat : RlDragNDrop
 			DeclareKnowledgeAddition(NumberEater, NumberEatie);
 			//We don't use GetFullValue, because BT_Generic_Item are not in the correct state
 
-			NumSceneDirectoryServices.m_Instance.m_ActionMgr.Add(new Act_EatBlock(NumberEater,currEatie
+			NumSceneDirectoryServices.m_Instance.m_ActionMgr.Add(new Act_EatBlock(NumberEater / (int)Mathf.Pow(10,eater.m_TenPow),currEatie
 				,previousEater
 				,eater_chainFrom
 				,true

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The number-play scene as a level holds it (camera, World, FxFolder, floor, scene services) and the
+// prefabs its pieces spawn from: each carries the project's component, a collider and the children
+// the code looks up by name. Input goes in as the mouse, read by GameMgr's MultiTouchMgr2.
+public sealed class NumberPlayScene : IDisposable
+{
+	public readonly List<string> Errors = new List<string>();
+	public GameMgr Mgr;
+	public GameObject World;
+	readonly Vector3 m_Gravity = Physics.gravity;
+
+	public NumberPlayScene()
+	{
+		Mgr = TestRun.Boot();
+		// The stand-in has no contact solver: nothing rests on the floor, so pieces float.
+		Physics.gravity = Vector3.zero;
+		Application.logMessageReceived += OnLog;
+		// Caches the game keeps in statics across scene loads hold last run's prefabs.
+		SetStatic(typeof(NumFactory), "m_Instance", null);
+		SetStatic(typeof(BT_Generic_Item), "m_PrefabSnap", null);
+		SetStatic(typeof(BT_Generic_Item), "Prefab_FX", null);
+		SetStatic(typeof(BT_Generic_Item), "FxFolder", null);
+		SetStatic(typeof(SoundMgr), "m_PrefabSound", null);
+		BT_Generic_Item.m_LTetriblockHold.Clear();
+		RlEat.LastTimeEat = 0f;
+
+		RegisterPrefabs();
+
+		GameObject cam = Place("Main Camera", new Vector3(0, 5, -20));
+		cam.tag = "MainCamera";
+		Camera c = cam.AddComponent<Camera>();
+		c.orthographic = true;
+		c.orthographicSize = 10;
+		cam.SetActive(true);
+		World = Place("World", Vector3.zero);
+		World.SetActive(true);
+		Place("FxFolder", Vector3.zero).SetActive(true);
+		Place("FX_Snap", new Vector3(-25, 0, 0)).SetActive(true);
+		GameObject floor = Place("Cube_Down", new Vector3(0, -6, 0));
+		floor.AddComponent<BoxCollider>().size = new Vector3(400, 1, 1);
+		floor.SetActive(true);
+		GameObject nsds = Place("NumSceneDirectoryServices", Vector3.zero);
+		nsds.AddComponent<NumSceneDirectoryServices>();
+		nsds.SetActive(true);
+		EngineHost.RunFrames(2);
+	}
+
+	public void Dispose()
+	{
+		Application.logMessageReceived -= OnLog;
+		Physics.gravity = m_Gravity;
+	}
+
+	void OnLog(string message, string stack, LogType type)
+	{
+		if (type == LogType.Exception) Errors.Add(message + "\n" + stack);
+	}
+
+	public void NoErrors()
+	{
+		Assert.True(Errors.Count == 0, string.Join("\n", Errors));
+	}
+
+	static void SetStatic(Type t, string name, object value)
+	{
+		t.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
+	}
+
+	public static GameObject Place(string name, Vector3 pos, Transform parent = null)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.parent = parent;
+		go.transform.position = pos;
+		return go;
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
+		return go;
+	}
+
+	// ---- prefabs ----
+
+	void RegisterPrefabs()
+	{
+		for (int pow = 1; pow <= 1000; pow *= 10)
+		{
+			for (int n = 1; n <= 10; n++) BlockPrefab("Prefab/Block/" + pow + "/Block" + n, n);
+			for (int n = 0; n <= 9; n++) BallPrefab("Prefab/Ball/" + pow + "/Ball_" + n, n);
+		}
+		BlockPrefab("Prefab/Block/1/FakeBlock1", 1);
+		EngineHost.CreatePrefab("Prefab/Ball/Ball_Link").AddComponent<Ball_Link_Script>();
+		GameObject snap = EngineHost.CreatePrefab("Prefab/FXSnapPlusPrefab");
+		Child(snap, "Le0").AddComponent<SWF_Animation>();
+		snap.AddComponent<FXSnapScript>();
+		EngineHost.CreatePrefab("Prefab/FXNoEat").AddComponent<FXNoEat>();
+		GameObject sound = EngineHost.CreatePrefab("Prefab/Sound");
+		sound.AddComponent<AudioSource>();
+		sound.AddComponent<TimedAutodestroy>();
+		EngineHost.CreatePrefab("Prefab/Fire").AddComponent<MeshRenderer>();
+	}
+
+	// A rod: the prefab root holds the item, stretched to its value, with its shadow, fire and face.
+	static void BlockPrefab(string path, int n)
+	{
+		GameObject root = EngineHost.CreatePrefab(path);
+		GameObject item = Child(root, root.name);
+		item.transform.localScale = new Vector3(1, n, 1);
+		Child(item, "Shadow").AddComponent<MeshRenderer>();
+		Child(item, "Fire");
+		Child(item, "Le" + n).AddComponent<SWF_Numb>();
+		item.AddComponent<BoxCollider>();
+		item.AddComponent<Rigidbody>();
+		item.AddComponent<MeshRenderer>();
+		item.AddComponent<BT_TetriBlock_Item>().m_Value = n;
+	}
+
+	static void BallPrefab(string path, int n)
+	{
+		GameObject root = EngineHost.CreatePrefab(path);
+		GameObject item = Child(root, root.name);
+		Child(item, "Shadow").AddComponent<MeshRenderer>();
+		Child(item, "Le" + n).AddComponent<SWF_Ball>();
+		Child(root, "Text").AddComponent<TextMesh>();
+		item.AddComponent<BoxCollider>();
+		item.AddComponent<Rigidbody>();
+		item.AddComponent<MeshRenderer>();
+		item.AddComponent<BT_Ball_Item>().m_Value = n;
+	}
+
+	// ---- pieces and input ----
+
+	public List<T> Pieces<T>() where T : BT_Generic_Item
+	{
+		return World.GetComponentsInChildren<T>().ToList();
+	}
+
+	public static Vector3 Screen(Vector3 world)
+	{
+		return Camera.main.WorldToScreenPoint(world);
+	}
+
+	// Presses the mouse at a world point, moves it to another in steps, and releases it there.
+	public void Drag(Vector3 from, Vector3 to, int steps = 10, bool release = true)
+	{
+		Input.SetMousePosition(Screen(from));
+		EngineHost.Frame();
+		Input.SetMouseButton(0, true);
+		EngineHost.Frame();
+		for (int i = 1; i <= steps; i++)
+		{
+			Input.SetMousePosition(Screen(Vector3.Lerp(from, to, i / (float)steps)));
+			EngineHost.Frame();
+		}
+		if (!release) return;
+		Input.SetMouseButton(0, false);
+		EngineHost.Frame();
+	}
+
+	public void Tap(Vector3 at)
+	{
+		Drag(at, at, 0);
+	}
+}

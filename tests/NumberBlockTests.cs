@@ -36,7 +36,7 @@ public class NumberBlockTests
 			s.NoErrors();
 			var blocks = s.Pieces<BT_TetriBlock_Item>();
 			// Ten tens stay a 10 rod of tens and the spill is 2 tens, not 2 units: 120.
-			Assert.Equal("10e1,2e1", string.Join(",", blocks.Select(b => b.m_Value + "e" + b.m_TenPow).OrderByDescending(x => x)));
+			Assert.Equal("10e1,2e1", string.Join(",", blocks.OrderByDescending(b => b.m_Value).Select(b => b.m_Value + "e" + b.m_TenPow)));
 			Assert.Equal(120, blocks[0].GetFullValue());
 		}
 	}

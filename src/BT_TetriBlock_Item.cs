@@ -44,6 +44,7 @@ public class BT_TetriBlock_Item : BT_Generic_Item
 		m_RlMgr = base.gameObject.AddComponent<RlMgr>();
 		{
 			m_RlMgr.Add(new RlEat(), -1);
+			m_RlMgr.Add(new RlSnap(), -1);
 		}
 		m_RlMgr.Add(new RlDragNDrop(), -1);
 	}

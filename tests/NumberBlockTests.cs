@@ -40,4 +40,66 @@ public class NumberBlockTests
 			Assert.Equal(120, blocks[0].GetFullValue());
 		}
 	}
+
+	[Fact]
+	public void NumFactoryBuildsRodsAndBallsDigitByDigit()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			var rods = NumFactory.Instance.CreateL(234, NumFactory.NumType.BLOC, new Vector3(0, 8, 0));
+			Assert.Equal(new[] { 4 }.Concat(Enumerable.Repeat(10, 23)), rods.Select(r => r.m_Value));
+			Assert.All(rods, r => Assert.Equal(0, r.m_TenPow));
+			var digits = NumFactory.Instance.CreateL(2034, NumFactory.NumType.BLOC, new Vector3(-6, 8, 0), true);
+			Assert.Equal(new[] { "4e0", "3e1", "2e3" }, digits.Select(r => r.m_Value + "e" + r.m_TenPow));
+			var balls = NumFactory.Instance.CreateL<BT_Ball_Item>(234, new Vector3(6, 8, 0));
+			Assert.Equal(new[] { "4e0", "3e1", "2e2" }, balls.Select(r => r.m_Value + "e" + r.m_TenPow));
+			Assert.Same(balls[1], balls[0].m_Follow);
+			Assert.Same(balls[2], balls[1].m_Follow);
+			Assert.Null(balls[2].m_Follow);
+			EngineHost.RunFrames(3);
+			s.NoErrors();
+			Assert.Equal(234, balls.Sum(b => b.m_Value * (int)Mathf.Pow(10, b.m_TenPow)));
+			Assert.Empty(NumFactory.Instance.CreateL(5, NumFactory.NumType.BLOB, Vector3.zero));
+		}
+	}
+
+	[Fact]
+	public void BallDroppedOnBallMergesIntoTheirSum()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			BT_Ball_Item twentyFive = NumFactory.Instance.Create<BT_Ball_Item>(25, new Vector3(-5, 4, 0));
+			BT_Ball_Item eight = NumFactory.Instance.Create<BT_Ball_Item>(8, new Vector3(4, 4, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(eight.transform.position, twentyFive.m_FollowedBy.transform.position);
+			EngineHost.RunSeconds(3f);
+			s.NoErrors();
+			var balls = s.Pieces<BT_Ball_Item>();
+			Assert.Equal(33, balls.Sum(b => b.m_Value * (int)Mathf.Pow(10, b.m_TenPow)));
+			Assert.Equal(new[] { "3e0", "3e1" }, balls.Select(b => b.m_Value + "e" + b.m_TenPow).OrderBy(x => x));
+		}
+	}
+
+	[Fact]
+	public void BlockDroppedOnTopOfAnotherChainsToIt()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			BT_TetriBlock_Item three = NumFactory.Instance.Create<BT_TetriBlock_Item>(3, new Vector3(-5, 8, 0));
+			BT_TetriBlock_Item four = NumFactory.Instance.Create<BT_TetriBlock_Item>(4, new Vector3(4, 8, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(three.transform.position, four.transform.position + new Vector3(0.2f, 3.6f, 0));
+			EngineHost.RunSeconds(1f);
+			s.NoErrors();
+			Assert.Same(four, three.m_TetriTo);
+			Assert.Same(three, four.GetRoot());
+			Assert.Equal(7, four.GetFullValue());
+			// The rod below now rides the one held: dragging the top carries both.
+			Vector3 before = four.transform.position;
+			s.Drag(three.transform.position, three.transform.position + new Vector3(-3, 0, 0));
+			EngineHost.RunFrames(2);
+			Assert.True(four.transform.position.x < before.x - 2);
+			Assert.Equal(three.transform.position.x, four.transform.position.x, 3);
+		}
+	}
 }

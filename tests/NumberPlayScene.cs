@@ -96,14 +96,18 @@ public sealed class NumberPlayScene : IDisposable
 		for (int pow = 1; pow <= 1000; pow *= 10)
 		{
 			for (int n = 1; n <= 10; n++) BlockPrefab("Prefab/Block/" + pow + "/Block" + n, n);
-			for (int n = 0; n <= 9; n++) BallPrefab("Prefab/Ball/" + pow + "/Ball_" + n, n);
+			for (int n = 0; n <= 9; n++) BallPrefab("Prefab/Ball/" + pow + "/Ball_" + n, n, (int)Math.Log10(pow));
 		}
 		BlockPrefab("Prefab/Block/1/FakeBlock1", 1);
 		EngineHost.CreatePrefab("Prefab/Ball/Ball_Link").AddComponent<Ball_Link_Script>();
 		GameObject snap = EngineHost.CreatePrefab("Prefab/FXSnapPlusPrefab");
 		Child(snap, "Le0").AddComponent<SWF_Animation>();
 		snap.AddComponent<FXSnapScript>();
-		EngineHost.CreatePrefab("Prefab/FXNoEat").AddComponent<FXNoEat>();
+		GameObject noEat = EngineHost.CreatePrefab("Prefab/FXNoEat");
+		noEat.AddComponent<MeshRenderer>();
+		noEat.AddComponent<FXNoEat>();
+		foreach (string fx in new[] { "Prefab/FX/SmokeBlock", "Prefab/FX/SmokeGround", "Prefab/FX/SmokeSlice", "2D/Particules/Prefab_nuageNoir" })
+			EngineHost.CreatePrefab(fx);
 		GameObject sound = EngineHost.CreatePrefab("Prefab/Sound");
 		sound.AddComponent<AudioSource>();
 		sound.AddComponent<TimedAutodestroy>();
@@ -125,17 +129,19 @@ public sealed class NumberPlayScene : IDisposable
 		item.AddComponent<BT_TetriBlock_Item>().m_Value = n;
 	}
 
-	static void BallPrefab(string path, int n)
+	static void BallPrefab(string path, int n, int tenPow)
 	{
 		GameObject root = EngineHost.CreatePrefab(path);
 		GameObject item = Child(root, root.name);
 		Child(item, "Shadow").AddComponent<MeshRenderer>();
 		Child(item, "Le" + n).AddComponent<SWF_Ball>();
-		Child(root, "Text").AddComponent<TextMesh>();
+		Child(item, "Text").AddComponent<TextMesh>();
 		item.AddComponent<BoxCollider>();
 		item.AddComponent<Rigidbody>();
 		item.AddComponent<MeshRenderer>();
-		item.AddComponent<BT_Ball_Item>().m_Value = n;
+		BT_Ball_Item ball = item.AddComponent<BT_Ball_Item>();
+		ball.m_Value = n;
+		ball.m_TenPow = tenPow;
 	}
 
 	// ---- pieces and input ----
@@ -162,6 +168,7 @@ public sealed class NumberPlayScene : IDisposable
 			Input.SetMousePosition(Screen(Vector3.Lerp(from, to, i / (float)steps)));
 			EngineHost.Frame();
 		}
+		EngineHost.Frame();
 		if (!release) return;
 		Input.SetMouseButton(0, false);
 		EngineHost.Frame();

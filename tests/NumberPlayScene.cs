@@ -108,6 +108,8 @@ public sealed class NumberPlayScene : IDisposable
 		noEat.AddComponent<FXNoEat>();
 		foreach (string fx in new[] { "Prefab/FX/SmokeBlock", "Prefab/FX/SmokeGround", "Prefab/FX/SmokeSlice", "2D/Particules/Prefab_nuageNoir" })
 			EngineHost.CreatePrefab(fx);
+		BlobPrefab();
+		EngineHost.CreatePrefab("Slice/Particle_slice").AddComponent<ParticleSystem>();
 		GameObject sound = EngineHost.CreatePrefab("Prefab/Sound");
 		sound.AddComponent<AudioSource>();
 		sound.AddComponent<TimedAutodestroy>();
@@ -119,6 +121,8 @@ public sealed class NumberPlayScene : IDisposable
 	{
 		GameObject root = EngineHost.CreatePrefab(path);
 		GameObject item = Child(root, root.name);
+		// The pivot is the bottom unit: the rod stands on it.
+		item.transform.localPosition = new Vector3(0, (n - 1) / 2f, 0);
 		item.transform.localScale = new Vector3(1, n, 1);
 		Child(item, "Shadow").AddComponent<MeshRenderer>();
 		Child(item, "Fire");
@@ -142,6 +146,36 @@ public sealed class NumberPlayScene : IDisposable
 		BT_Ball_Item ball = item.AddComponent<BT_Ball_Item>();
 		ball.m_Value = n;
 		ball.m_TenPow = tenPow;
+	}
+
+	static void BlobPrefab()
+	{
+		GameObject root = EngineHost.CreatePrefab("Prefab/Blob/Blob");
+		GameObject item = Child(root, "Blob");
+		Child(item, "Shadow").AddComponent<MeshRenderer>();
+		GameObject shape = Child(item, "Shape");
+		shape.AddComponent<MeshRenderer>();
+		shape.AddComponent<Blob_TextureMaker>();
+		Child(item, "Visage").AddComponent<MeshRenderer>();
+		GameObject ribbon = Child(item, "Ribbon");
+		ribbon.AddComponent<MeshRenderer>();
+		ribbon.AddComponent<Blob_RibbonMaker>();
+		Child(item, "Le1").AddComponent<SWF_Numb>().enabled = false;
+		item.AddComponent<BoxCollider>();
+		item.AddComponent<Rigidbody>();
+		item.AddComponent<BT_Blob_Item>();
+	}
+
+	// The swipe surface behind the pieces, as the number-play scenes hold it.
+	public SliceManager PlaceSliceManager()
+	{
+		GameObject go = Place("SliceManager", new Vector3(0, 0, 5));
+		go.AddComponent<BoxCollider>().size = new Vector3(200, 200, 1);
+		SliceManager sm = go.AddComponent<SliceManager>();
+		sm.m_ForbidScroll = true;
+		go.SetActive(true);
+		EngineHost.Frame();
+		return sm;
 	}
 
 	// ---- pieces and input ----

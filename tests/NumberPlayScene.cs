@@ -42,7 +42,9 @@ public sealed class NumberPlayScene : IDisposable
 		World.SetActive(true);
 		Place("FxFolder", Vector3.zero).SetActive(true);
 		Place("FX_Snap", new Vector3(-25, 0, 0)).SetActive(true);
-		GameObject floor = Place("Cube_Down", new Vector3(0, -6, 0));
+		GameObject map = Place("Map", Vector3.zero);
+		map.SetActive(true);
+		GameObject floor = Place("Cube_Down", new Vector3(0, -6, 0), map.transform);
 		floor.AddComponent<BoxCollider>().size = new Vector3(400, 1, 1);
 		floor.SetActive(true);
 		GameObject nsds = Place("NumSceneDirectoryServices", Vector3.zero);
@@ -178,6 +180,19 @@ public sealed class NumberPlayScene : IDisposable
 		return sm;
 	}
 
+	// A scene object with a trigger box and the given component, its inspector fields set by init.
+	public static T PlaceTrigger<T>(string name, Vector3 pos, Vector3 size, Action<T> init = null) where T : Component
+	{
+		GameObject go = Place(name, pos);
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = size;
+		box.isTrigger = true;
+		T c = go.AddComponent<T>();
+		if (init != null) init(c);
+		go.SetActive(true);
+		return c;
+	}
+
 	// ---- pieces and input ----
 
 	public List<T> Pieces<T>() where T : BT_Generic_Item
@@ -190,8 +205,9 @@ public sealed class NumberPlayScene : IDisposable
 		return Camera.main.WorldToScreenPoint(world);
 	}
 
-	// Presses the mouse at a world point, moves it to another in steps, and releases it there.
-	public void Drag(Vector3 from, Vector3 to, int steps = 10, bool release = true)
+	// Presses the mouse at a world point, moves it to another in steps, rests there a few frames
+	// (a throw keeps the speed of the last frames) and releases it.
+	public void Drag(Vector3 from, Vector3 to, int steps = 10, bool release = true, int rest = 5)
 	{
 		Input.SetMousePosition(Screen(from));
 		EngineHost.Frame();
@@ -202,7 +218,7 @@ public sealed class NumberPlayScene : IDisposable
 			Input.SetMousePosition(Screen(Vector3.Lerp(from, to, i / (float)steps)));
 			EngineHost.Frame();
 		}
-		EngineHost.Frame();
+		EngineHost.RunFrames(1 + rest);
 		if (!release) return;
 		Input.SetMouseButton(0, false);
 		EngineHost.Frame();

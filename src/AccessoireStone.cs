@@ -111,8 +111,7 @@ public class AccessoireStone : AccessoireBase
 
     /// <summary>
     /// Candidate offsets in half-unit steps, alternating up and down along the plank axis, 0 first.
-    /// Example: size 3 gives 5 entries: 0, 0, 0, +0.5, -0.5. Index 0 is filled twice and the last
-    /// step reaches only (size - 2) * 0.5.
+    /// Example: size 3 gives 5 entries: 0, +0.5, -0.5, +1, -1.
     /// </summary>
     private Vector3[] GetAllPositions(int _StoneSize, bool _IsVertical)
     {
@@ -123,8 +122,8 @@ public class AccessoireStone : AccessoireBase
         for (int i = 0; i < taille / 2; i++)
         {
             int indice = 1 + i * 2;
-            allPos[indice] = new Vector3(_IsVertical ? 0 : i * 0.5f, _IsVertical ? i * 0.5f : 0, 0);
-            allPos[indice + 1] = new Vector3(_IsVertical ? 0 : -i * 0.5f, _IsVertical ? -i * 0.5f : 0, 0);
+            allPos[indice] = new Vector3(_IsVertical ? 0 : (i + 1) * 0.5f, _IsVertical ? (i + 1) * 0.5f : 0, 0);
+            allPos[indice + 1] = new Vector3(_IsVertical ? 0 : -(i + 1) * 0.5f, _IsVertical ? -(i + 1) * 0.5f : 0, 0);
         }
         return allPos;
     }

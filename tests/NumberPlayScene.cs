@@ -111,6 +111,11 @@ public sealed class NumberPlayScene : IDisposable
 		foreach (string fx in new[] { "Prefab/FX/SmokeBlock", "Prefab/FX/SmokeGround", "Prefab/FX/SmokeSlice", "2D/Particules/Prefab_nuageNoir" })
 			EngineHost.CreatePrefab(fx);
 		BlobPrefab();
+		for (int n = 1; n <= 10; n++)
+		{
+			StonePrefab("Accessoires/WoodRod_" + n.ToString("00") + "_Movable", n);
+			StonePrefab("Accessoires/StoneRod_" + n.ToString("00") + "_Movable", n);
+		}
 		EngineHost.CreatePrefab("Slice/Particle_slice").AddComponent<ParticleSystem>();
 		GameObject sound = EngineHost.CreatePrefab("Prefab/Sound");
 		sound.AddComponent<AudioSource>();
@@ -166,6 +171,34 @@ public sealed class NumberPlayScene : IDisposable
 		item.AddComponent<BoxCollider>();
 		item.AddComponent<Rigidbody>();
 		item.AddComponent<BT_Blob_Item>();
+	}
+
+	// A stone plank the player drags: its drag handle, body, collider and the plank component.
+	static void StonePrefab(string path, int n)
+	{
+		GameObject root = EngineHost.CreatePrefab(path);
+		GameObject renders = Child(root, "Renders");
+		BoxCollider box = root.AddComponent<BoxCollider>();
+		box.size = new Vector3(1, n, 1);
+		root.AddComponent<Rigidbody>();
+		Dragable_Item drag = root.AddComponent<Dragable_Item>();
+		drag.m_DragEnable = true;
+		AccessoireStone stone = root.AddComponent<AccessoireStone>();
+		stone.m_StoneSize = n;
+		drag.m_Accessoire = stone;
+		SetField(stone, "m_DgbItm", drag);
+		SetField(stone, "m_Renders", renders);
+		SetField(stone, "m_LCollider", new List<Collider> { box });
+	}
+
+	public static void SetField(object target, string name, object value)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, value); return; }
+		}
+		throw new MissingFieldException(name);
 	}
 
 	// The swipe surface behind the pieces, as the number-play scenes hold it.

@@ -28,4 +28,38 @@ public class AccessoryTests
 			Assert.Equal(Ground + 1.01f, below.transform.position.y, 3);
 		}
 	}
+
+	[Fact]
+	public void ConstructionIsDoneOnceStonesCoverItsPicture()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			Texture2D map = new Texture2D(2, 1, TextureFormat.RGBA32, false);
+			map.SetPixel(0, 0, Color.white);
+			map.SetPixel(1, 0, Color.white);
+			GameObject win = NumberPlayScene.Place("Win", new Vector3(0, 8, 0));
+			win.AddComponent<MeshRenderer>().enabled = false;
+			win.AddComponent<BoxCollider>().enabled = false;
+			win.SetActive(true);
+			GameObject construction = NumberPlayScene.Place("Construction", new Vector3(0, Ground, 5));
+			GameObject ground = NumberPlayScene.Place("Ground", Vector3.zero, construction.transform);
+			GameObject picture = NumberPlayScene.Place("Picture", Vector3.zero, ground.transform);
+			picture.AddComponent<MeshRenderer>();
+			picture.SetActive(true);
+			ground.SetActive(true);
+			ConstructionLoader loader = construction.AddComponent<ConstructionLoader>();
+			loader.m_Map = map;
+			construction.SetActive(true);
+			AccessoireStone stone = Stone(1, new Vector3(4, Ground + 0.51f, 5));
+			EngineHost.RunFrames(3);
+			Assert.False(win.GetComponent<Renderer>().enabled);
+
+			s.Drag(stone.transform.position, new Vector3(0.5f, Ground + 0.5f, 5), 8);
+			EngineHost.RunFrames(2);
+			s.NoErrors();
+			Assert.Equal(0.5f, stone.transform.position.x, 3);
+			Assert.True(win.GetComponent<Renderer>().enabled);
+			Assert.True(win.GetComponent<Collider>().enabled);
+		}
+	}
 }

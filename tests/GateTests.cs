@@ -28,4 +28,36 @@ public class GateTests
 			Assert.Equal(5, s.Pieces<BT_TetriBlock_Item>().Single().GetFullValue());
 		}
 	}
+
+	[Fact]
+	public void StoneGateTurnsRodIntoStonePlankAndRotateGateTurnsIt()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			PorteStone stoneGate = NumberPlayScene.PlaceTrigger<PorteStone>("PorteStone", new Vector3(-3, 4, 0), new Vector3(2, 10, 20));
+			GameObject bar = new GameObject("transfoBarre");
+			bar.transform.parent = stoneGate.transform;
+			NumberPlayScene.PlaceTrigger<PorteRotate>("PorteRotate", new Vector3(4, 4, 0), new Vector3(2, 10, 20));
+			BT_TetriBlock_Item five = NumFactory.Instance.Create<BT_TetriBlock_Item>(5, new Vector3(-8, 4, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(five.transform.position, new Vector3(1, 4, 0), 12);
+			EngineHost.RunFrames(2);
+			s.NoErrors();
+			Assert.Empty(s.Pieces<BT_TetriBlock_Item>());
+			AccessoireStone plank = Object.FindObjectsOfType<AccessoireStone>().Single();
+			Assert.StartsWith("WoodRod_05_Movable", plank.name);
+			Assert.True(plank.m_IsVertical);
+
+			s.Drag(plank.transform.position, new Vector3(8, 4, 5), 12);
+			s.NoErrors();
+			Assert.False(plank.m_IsVertical);
+			Assert.Equal(90f, plank.transform.rotation.eulerAngles.z, 1);
+
+			s.Drag(plank.transform.position, new Vector3(-8, 4, 5), 20);
+			EngineHost.RunFrames(2);
+			s.NoErrors();
+			Assert.Empty(Object.FindObjectsOfType<AccessoireStone>());
+			Assert.Equal(5, s.Pieces<BT_TetriBlock_Item>().Single().GetFullValue());
+		}
+	}
 }

@@ -188,7 +188,7 @@ public sealed class NumberPlayScene : IDisposable
 		drag.m_Accessoire = stone;
 		SetField(stone, "m_DgbItm", drag);
 		SetField(stone, "m_Renders", renders);
-		SetField(stone, "m_LCollider", new List<Collider> { box });
+		SetField(stone, "m_LCollider", new List<Collider>());
 	}
 
 	public static void SetField(object target, string name, object value)

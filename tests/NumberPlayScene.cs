@@ -111,6 +111,8 @@ public sealed class NumberPlayScene : IDisposable
 		foreach (string fx in new[] { "Prefab/FX/SmokeBlock", "Prefab/FX/SmokeGround", "Prefab/FX/SmokeSlice", "2D/Particules/Prefab_nuageNoir" })
 			EngineHost.CreatePrefab(fx);
 		BlobPrefab();
+		ReceptorRodPrefab();
+		ReceptorBallPrefab();
 		for (int n = 1; n <= 10; n++)
 		{
 			StonePrefab("Accessoires/WoodRod_" + n.ToString("00") + "_Movable", n);
@@ -191,6 +193,87 @@ public sealed class NumberPlayScene : IDisposable
 		SetField(stone, "m_LCollider", new List<Collider>());
 	}
 
+	static ReceptorRod_Cloche Cloche(GameObject parent, string name)
+	{
+		GameObject go = Child(parent, name);
+		ReceptorRod_Cloche cloche = go.AddComponent<ReceptorRod_Cloche>();
+		foreach (string part in new[] { "Up", "Mid", "Down" })
+		{
+			GameObject p = Child(go, part);
+			p.AddComponent<MeshRenderer>();
+			SetField(cloche, "m_Cloche_" + part, p);
+		}
+		return cloche;
+	}
+
+	static List<Material> Materials(int n)
+	{
+		return Enumerable.Range(0, n).Select(i => new Material((Shader)null)).ToList();
+	}
+
+	// The rod receptor: its seat collider, bell, sign, head, speaker, fire and fireworks.
+	static void ReceptorRodPrefab()
+	{
+		GameObject root = EngineHost.CreatePrefab("Receptor/ReceptorRod");
+		ReceptorRod_Cloche freeze = Cloche(root, "ClocheFreeze");
+		ReceptorRod_Cloche cloche = Cloche(root, "Cloche");
+		GameObject panneau = Child(root, "Panneau");
+		panneau.AddComponent<MeshRenderer>();
+		Receptor_Panneau sign = panneau.AddComponent<Receptor_Panneau>();
+		GameObject text = Child(panneau, "Text");
+		text.AddComponent<MeshRenderer>();
+		SetField(sign, "m_TextMesh", text.AddComponent<TextMesh>());
+		root.AddComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+		ReceptorScript r = root.AddComponent<ReceptorScript>();
+		SetField(r, "m_ClocheFreeze", freeze);
+		SetField(r, "m_Cloche", cloche);
+		SetField(r, "m_PanneauTxt", sign);
+		SetField(r, "m_FireworkLoop", Child(root, "FireworkLoop").AddComponent<ParticleSystem>());
+		SetField(r, "m_Firework", Child(root, "Firework").AddComponent<ParticleSystem>());
+		foreach (string part in new[] { "Head", "Speaker", "Fire" })
+		{
+			GameObject go = Child(root, part);
+			go.AddComponent<MeshRenderer>();
+			SetField(r, "m_" + part, go);
+		}
+		SetField(r, "m_LNumsMat", Materials(10));
+		SetField(r, "m_ClocheMat", Materials(12));
+	}
+
+	// The ball receptor: its trigger, the catcher that seats a ball on the stick point, the fires.
+	static void ReceptorBallPrefab()
+	{
+		GameObject root = EngineHost.CreatePrefab("Receptor/ReceptorBall");
+		GameObject catcherGo = Child(root, "Catcher");
+		BoxCollider catchBox = catcherGo.AddComponent<BoxCollider>();
+		catchBox.size = new Vector3(2, 2, 1);
+		catchBox.isTrigger = true;
+		ReceptorBallCatcher catcher = catcherGo.AddComponent<ReceptorBallCatcher>();
+		GameObject fires = Child(root, "Fires");
+		Ball_fire_controller fire = fires.AddComponent<Ball_fire_controller>();
+		GameObject flame = EngineHost.CreatePrefab("Receptor/Flame");
+		flame.AddComponent<MeshRenderer>();
+		fire.m_PrefabBase = flame;
+		BoxCollider box = root.AddComponent<BoxCollider>();
+		box.size = new Vector3(1, 1, 1);
+		box.isTrigger = true;
+		ReceptorBallScript r = root.AddComponent<ReceptorBallScript>();
+		SetField(catcher, "m_ReceptorBall", r);
+		SetField(r, "m_BallCatcher", catcher);
+		SetField(r, "m_StickPoint", Child(root, "StickPoint"));
+		SetField(r, "m_FireController", fire);
+		SetField(r, "m_FireworkLoop", Child(root, "FireworkLoop").AddComponent<ParticleSystem>());
+		SetField(r, "m_Firework", Child(root, "Firework").AddComponent<ParticleSystem>());
+		SetField(r, "m_Text", Child(root, "Text").AddComponent<TextMesh>());
+	}
+
+	// A receptor placed as a level places it: through the scene's design factory.
+	public static T Receptor<T>(ReceptorBase.ReceptorType type, int needed, Vector3 pos, string group = "Main", int tenPow = 0) where T : ReceptorBase
+	{
+		ReceptorConfig config = new ReceptorConfig { RType = type, NeededNumb = needed, Position = pos, Group = group, TenPow = tenPow, ShowNumber = true };
+		return (T)NumSceneDirectoryServices.m_Instance.m_DesignFactory.FindOrInstantiate(config);
+	}
+
 	public static void SetField(object target, string name, object value)
 	{
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -254,6 +337,19 @@ public sealed class NumberPlayScene : IDisposable
 		EngineHost.RunFrames(1 + rest);
 		if (!release) return;
 		Input.SetMouseButton(0, false);
+		EngineHost.Frame();
+	}
+
+	// Several fingers at once, finger i moving from its first point to its second, then lifted.
+	public void DragFingers(int steps, params Vector3[][] moves)
+	{
+		for (int i = 0; i <= steps + 5; i++)
+		{
+			float t = Math.Min(1f, i / (float)steps);
+			Input.SetTouches(moves.Select((m, f) => new Touch { fingerId = f, position = Screen(Vector3.Lerp(m[0], m[1], t)) }).ToArray());
+			EngineHost.Frame();
+		}
+		Input.SetTouches();
 		EngineHost.Frame();
 	}
 

@@ -1,0 +1,62 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ReceptorTests
+{
+	[Fact]
+	public void RodReceptorsAcceptTheAskedValueAndGroupsReportValid()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			ReceptorScript r5 = NumberPlayScene.Receptor<ReceptorScript>(ReceptorBase.ReceptorType.ROD, 5, new Vector3(-4, 0, 0), "A");
+			ReceptorScript r3 = NumberPlayScene.Receptor<ReceptorScript>(ReceptorBase.ReceptorType.ROD, 3, new Vector3(4, 0, 0), "A");
+			ReceptorContainers groups = NumSceneDirectoryServices.m_Instance.m_RcptMgr;
+			BT_TetriBlock_Item four = NumFactory.Instance.Create<BT_TetriBlock_Item>(4, new Vector3(-8, 8, 0));
+			BT_TetriBlock_Item five = NumFactory.Instance.Create<BT_TetriBlock_Item>(5, new Vector3(0, 8, 0));
+			BT_TetriBlock_Item three = NumFactory.Instance.Create<BT_TetriBlock_Item>(3, new Vector3(8, 8, 0));
+			EngineHost.RunFrames(3);
+			Assert.Equal("5", r5.GetComponentInChildren<TextMesh>().text);
+			Renderer bell = r5.transform.Find("ClocheFreeze/Up").GetComponent<Renderer>();
+			Assert.False(bell.enabled);
+
+			s.Drag(four.transform.position, r5.transform.position + new Vector3(0, 2, 0));
+			EngineHost.RunFrames(3);
+			Assert.False(r5.IsValide());
+			s.Drag(four.transform.position, new Vector3(-8, 8, 0));
+			EngineHost.RunFrames(3);
+			// Two fingers seat the five and the three together.
+			s.DragFingers(10, new[] { five.transform.position, r5.transform.position + new Vector3(0, 2.5f, 0) },
+				new[] { three.transform.position, r3.transform.position + new Vector3(0, 1.5f, 0) });
+			EngineHost.RunFrames(2);
+			s.NoErrors();
+			Assert.True(r3.IsValide());
+			Assert.True(r5.IsValide());
+			Assert.True(bell.enabled);
+			Assert.True(groups.GroupIsValid("A"));
+			Assert.True(groups.AllIsValid());
+			// Taking the five out empties its receptor again.
+			s.Drag(five.transform.position, new Vector3(0, 8, 0));
+			EngineHost.RunFrames(3);
+			Assert.False(r5.IsValide());
+			Assert.False(bell.enabled);
+			Assert.False(groups.AllIsValid());
+		}
+	}
+
+	[Fact]
+	public void RodOfAnotherTenPowerIsThrownOut()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			ReceptorScript r5 = NumberPlayScene.Receptor<ReceptorScript>(ReceptorBase.ReceptorType.ROD, 5, new Vector3(0, 0, 0));
+			BT_TetriBlock_Item fifty = NumFactory.Instance.Create<BT_TetriBlock_Item>(50, new Vector3(6, 8, 0), true);
+			EngineHost.RunFrames(3);
+			s.Drag(fifty.transform.position, r5.transform.position + new Vector3(0, 2.5f, 0));
+			EngineHost.RunFrames(2);
+			s.NoErrors();
+			Assert.False(r5.IsValide());
+			Assert.True(fifty.GetComponent<Rigidbody>().velocity.y > 0);
+		}
+	}
+}

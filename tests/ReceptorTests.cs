@@ -59,4 +59,28 @@ public class ReceptorTests
 			Assert.True(fifty.GetComponent<Rigidbody>().velocity.y > 0);
 		}
 	}
+
+	[Fact]
+	public void BallReceptorSeatsTheAskedBallAndRefusesAnother()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			ReceptorBallScript r7 = NumberPlayScene.Receptor<ReceptorBallScript>(ReceptorBase.ReceptorType.BALL, 7, new Vector3(0, 0, 0));
+			BT_Ball_Item six = NumFactory.Instance.Create<BT_Ball_Item>(6, new Vector3(-6, 6, 0));
+			BT_Ball_Item seven = NumFactory.Instance.Create<BT_Ball_Item>(7, new Vector3(6, 6, 0));
+			EngineHost.RunFrames(3);
+			Assert.Equal("7", r7.GetComponentInChildren<TextMesh>().text);
+			s.Drag(six.transform.position, new Vector3(0.3f, 0.2f, 0));
+			EngineHost.RunFrames(3);
+			Assert.False(r7.IsValide());
+			Assert.Equal(r7.transform.Find("StickPoint").position, six.transform.position);
+			s.Drag(six.transform.position, new Vector3(-6, 6, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(seven.transform.position, new Vector3(0.3f, 0.2f, 0));
+			EngineHost.RunFrames(3);
+			s.NoErrors();
+			Assert.True(r7.IsValide());
+			Assert.Equal(r7.transform.Find("StickPoint").position, seven.transform.position);
+		}
+	}
 }

@@ -108,7 +108,10 @@ public sealed class NumberPlayScene : IDisposable
 		GameObject noEat = EngineHost.CreatePrefab("Prefab/FXNoEat");
 		noEat.AddComponent<MeshRenderer>();
 		noEat.AddComponent<FXNoEat>();
-		foreach (string fx in new[] { "Prefab/FX/SmokeBlock", "Prefab/FX/SmokeGround", "Prefab/FX/SmokeSlice", "2D/Particules/Prefab_nuageNoir" })
+		GameObject aspiration = EngineHost.CreatePrefab("Prefab/TuyauV2/AspirationFxGros");
+		aspiration.AddComponent<MeshRenderer>();
+		aspiration.AddComponent<ParticleSystem>();
+		foreach (string fx in new[] { "Prefab/ParticleWarpHot", "Prefab/Trash/Particles", "Prefab/FX/SmokeBlock", "Prefab/FX/SmokeGround", "Prefab/FX/SmokeSlice", "2D/Particules/Prefab_nuageNoir" })
 			EngineHost.CreatePrefab(fx);
 		BlobPrefab();
 		ReceptorRodPrefab();

@@ -76,4 +76,74 @@ public class ToolboxTests
 			Assert.Empty(s.Pieces<BT_TetriBlock_Item>());
 		}
 	}
+
+	static GameObject Part(Transform parent, string name)
+	{
+		GameObject go = NumberPlayScene.Place(name, parent.position, parent);
+		go.SetActive(true);
+		return go;
+	}
+
+	// The toolbox as a level holds it: a slot for each tool, the wheel, the plugs, and the
+	// "specific" faces with their heads.
+	static ToolBox PlaceToolBox(string name, params ToolBox.ToolBoxType[] tools)
+	{
+		GameObject go = NumberPlayScene.Place(name, new Vector3(-8, 8, 0));
+		ToolBox box = go.AddComponent<ToolBox>();
+		foreach (ToolBox.ToolBoxType t in System.Enum.GetValues(typeof(ToolBox.ToolBoxType)))
+		{
+			if (t == ToolBox.ToolBoxType.Empty) continue;
+			string field = t == ToolBox.ToolBoxType.Item ? "m_ItemWarp" : "m_" + t;
+			GameObject slot = Part(go.transform, t.ToString());
+			if (t == ToolBox.ToolBoxType.RodFaceUSpecific || t == ToolBox.ToolBoxType.BallFaceUSpecific)
+			{
+				ToolBoxBlocInfo info = Part(slot.transform, "Info").AddComponent<ToolBoxBlocInfo>();
+				NumberPlayScene.SetField(info, "m_LHeads", Enumerable.Range(1, 9).Select(i => Part(slot.transform, "Head" + i)).ToList());
+				BT_ToolBox_Specific specific = slot.AddComponent<BT_ToolBox_Specific>();
+				NumberPlayScene.SetField(specific, "m_GOTenPow", new[] { Part(slot.transform, "Pow0"), Part(slot.transform, "Pow1") });
+				NumberPlayScene.SetField(specific, "m_TlbInfo", info);
+				NumberPlayScene.SetField(info, "m_Warp", specific);
+			}
+			NumberPlayScene.SetField(box, field, slot);
+		}
+		GameObject roue = Part(go.transform, "Roue");
+		roue.transform.position = new Vector3(-8, 5, 0);
+		roue.AddComponent<MeshRenderer>();
+		roue.AddComponent<BoxCollider>();
+		NumberPlayScene.SetField(roue.AddComponent<ToolBoxRoue>(), "m_ToolBox", box);
+		GameObject plugs = Part(go.transform, "Bouchons");
+		for (int i = 0; i < 4; i++) Part(plugs.transform, "Bouchon_" + i);
+		NumberPlayScene.SetField(box, "m_Roue", roue);
+		NumberPlayScene.SetField(box, "m_Bouchons", plugs);
+		NumberPlayScene.SetField(box, "m_ToolBoxName", name);
+		NumberPlayScene.SetField(box, "m_DesignersState", tools.ToList());
+		box.EnableEmpty = false;
+		go.SetActive(true);
+		return box;
+	}
+
+	[Fact]
+	public void ToolBoxWheelCyclesThroughTheConfiguredTools()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			ToolBox box = PlaceToolBox("ToolBoxTest", ToolBox.ToolBoxType.PipeRod, ToolBox.ToolBoxType.Trash);
+			EngineHost.RunFrames(2);
+			Assert.Same(box, ToolBoxMgr.GetToolBox("ToolBoxTest"));
+			Transform t = box.transform;
+			Assert.True(t.Find("PipeRod").gameObject.activeSelf);
+			Assert.False(t.Find("Trash").gameObject.activeSelf);
+			Assert.False(t.Find("Ball").gameObject.activeSelf);
+			Assert.True(t.Find("Roue").GetComponent<Renderer>().enabled);
+
+			s.Tap(t.Find("Roue").position);
+			Assert.False(t.Find("PipeRod").gameObject.activeSelf);
+			Assert.True(t.Find("Trash").gameObject.activeSelf);
+			// Round again: the empty state is skipped when it is not enabled.
+			s.Tap(t.Find("Roue").position);
+			s.NoErrors();
+			Assert.True(t.Find("PipeRod").gameObject.activeSelf);
+			Assert.Equal("PipeRod", ((ToolBoxConfig)box.GetConfig()).CurrentTool);
+		}
+	}
 }

@@ -146,4 +146,55 @@ public class ToolboxTests
 			Assert.Equal("PipeRod", ((ToolBoxConfig)box.GetConfig()).CurrentTool);
 		}
 	}
+
+	[Fact]
+	public void WarpClickedThreeTimesDropsAThreeAtItsSpot()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			GameObject spot = NumberPlayScene.Place("Spot", new Vector3(4, 6, 0));
+			spot.SetActive(true);
+			GameObject go = NumberPlayScene.Place("Warp", new Vector3(4, 10, 0));
+			go.AddComponent<BoxCollider>();
+			go.AddComponent<WarpScript>().m_Spot = spot;
+			go.SetActive(true);
+			for (int i = 0; i < 3; i++) s.Tap(go.transform.position);
+			Assert.Empty(s.Pieces<BT_TetriBlock_Item>());
+			EngineHost.RunSeconds(1f);
+			s.NoErrors();
+			BT_TetriBlock_Item three = s.Pieces<BT_TetriBlock_Item>().Single();
+			Assert.Equal(3, three.m_Value);
+			Assert.Equal(4f, three.transform.position.x, 3);
+		}
+	}
+
+	[Fact]
+	public void VortexSwallowsARodReleasedInItAndShowsItsValue()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			GameObject anim = EngineHost.CreatePrefab("Prefab/AnimNum");
+			GameObject text = new GameObject("Text");
+			text.transform.parent = anim.transform;
+			anim.AddComponent<Animation>();
+			AnimDisplayValue display = anim.AddComponent<AnimDisplayValue>();
+			display.m_DisplayTime = 100;
+			NumberPlayScene.SetField(display, "m_Text", text.AddComponent<TextMesh>());
+			GameObject render = NumberPlayScene.Place("Render", Vector3.zero);
+			render.AddComponent<MeshRenderer>();
+			render.SetActive(true);
+			NumberPlayScene.PlaceTrigger<VortexTool>("Vortex", new Vector3(5, 4, 0), new Vector3(2, 2, 1), v =>
+			{
+				NumberPlayScene.SetField(v, "m_Render", render);
+				NumberPlayScene.SetField(v, "m_PrefabAnimNum", display);
+			});
+			BT_TetriBlock_Item four = NumFactory.Instance.Create<BT_TetriBlock_Item>(4, new Vector3(-5, 4, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(four.transform.position, new Vector3(5, 4, 0));
+			EngineHost.RunFrames(3);
+			s.NoErrors();
+			Assert.Empty(s.Pieces<BT_TetriBlock_Item>());
+			Assert.Equal("4", Object.FindObjectOfType<AnimDisplayValue>().GetComponentInChildren<TextMesh>().text);
+		}
+	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -103,6 +104,98 @@ public class GateTests
 			EngineHost.RunFrames(2);
 			Assert.Null(tensSlot.Nums);
 			Assert.True(five.GetComponent<Rigidbody>().velocity.y > 0);
+		}
+	}
+
+	static List<GameObject> Parts(Transform parent, string name)
+	{
+		var parts = new List<GameObject>();
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject part = NumberPlayScene.Place(name + i, parent.position + new Vector3(0, i, 0), parent);
+			GameObject render = NumberPlayScene.Place("Render", part.transform.position, part.transform);
+			render.AddComponent<MeshRenderer>();
+			render.SetActive(true);
+			part.SetActive(true);
+			parts.Add(part);
+		}
+		return parts;
+	}
+
+	// The counting machine as a level holds it: grip, output, bucket, drop area, spot and ball grip.
+	static CardiScript PlaceCardinette(Vector3 pos)
+	{
+		GameObject root = NumberPlayScene.Place("Cardinette", pos);
+		CardiScript cardi = root.AddComponent<CardiScript>();
+		Transform t = root.transform;
+		GameObject go = NumberPlayScene.Place("Grip", pos + new Vector3(-3, 0, 0), t);
+		cardi.m_CardiGrip = go.AddComponent<CardiGrip>();
+		cardi.m_CardiGrip.m_LPart = Parts(go.transform, "Grip");
+		go.SetActive(true);
+		go = NumberPlayScene.Place("Output", pos + new Vector3(3, 0, 0), t);
+		cardi.m_CardiOutput = go.AddComponent<CardiOutput>();
+		cardi.m_CardiOutput.m_LPart = Parts(go.transform, "Output");
+		go.SetActive(true);
+		go = NumberPlayScene.Place("Benne", pos + new Vector3(0, -3, 0), t);
+		cardi.m_CardiBenne = go.AddComponent<CardiBenne>();
+		cardi.m_CardiBenne.m_LPart = Parts(go.transform, "Benne");
+		go.SetActive(true);
+		GameObject dropRoot = NumberPlayScene.Place("Drop", pos, t);
+		go = NumberPlayScene.Place("DropArea", pos, dropRoot.transform);
+		go.AddComponent<BoxCollider>().size = new Vector3(4, 10, 1);
+		cardi.m_CardiDropArea = go.AddComponent<CardiDropArea>();
+		go.SetActive(true);
+		dropRoot.SetActive(true);
+		go = NumberPlayScene.Place("Spot", pos + new Vector3(6, 8, 0), t);
+		cardi.m_CardiSpot = go.AddComponent<CardiSpot>();
+		go.SetActive(true);
+		go = NumberPlayScene.Place("GripOsmose", pos + new Vector3(-6, 8, 0), t);
+		cardi.m_CardiGripOsmose = go.AddComponent<CardiGripOsmose>();
+		GameObject grip = EngineHost.CreatePrefab("Prefab/CardiGpOsmose");
+		CardiGpOsmose gp = grip.AddComponent<CardiGpOsmose>();
+		gp.m_RenderFront = gp.m_RenderBack = grip;
+		gp.m_Size = 1;
+		cardi.m_CardiGripOsmose.m_OsmoseGripBase = gp;
+		go.SetActive(true);
+		cardi.m_Particles = EngineHost.CreatePrefab("Prefab/CardiParticles");
+		cardi.m_AcceptRod = true;
+		root.SetActive(true);
+		return cardi;
+	}
+
+	[Fact]
+	public void CountingMachineCountsTheRodsDroppedIn()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			CardiScript cardi = PlaceCardinette(new Vector3(0, 0, 0));
+			var rods = Enumerable.Range(0, 3).Select(i => NumFactory.Instance.Create<BT_TetriBlock_Item>(2, new Vector3(-10 + 2 * i, 10, 0))).ToList();
+			BT_Ball_Item ball = NumFactory.Instance.Create<BT_Ball_Item>(4, new Vector3(10, 10, 0));
+			EngineHost.RunFrames(3);
+			for (int i = 0; i < 3; i++)
+			{
+				s.Drag(rods[i].transform.position, new Vector3(-1 + i, 0, 0));
+				EngineHost.RunFrames(2);
+			}
+			s.NoErrors();
+			Assert.Equal(3, cardi.Value);
+			// The spot offers a rod of the count, the ball grip a ball of it.
+			Assert.Equal(3, cardi.m_CardiSpot.m_Bti.m_Value);
+			Assert.Equal(3, cardi.m_CardiGripOsmose.m_Balls.GetFullValue());
+			// A ball is not taken by this machine: it is thrown back out.
+			s.Drag(ball.transform.position, new Vector3(0, 1, 0));
+			EngineHost.RunFrames(3);
+			s.NoErrors();
+			Assert.Equal(3, cardi.Value);
+			Assert.True(ball.transform.position.y > 2);
+
+			// Taking the rod from the spot empties the machine.
+			BT_TetriBlock_Item made = cardi.m_CardiSpot.m_Bti;
+			s.Drag(made.transform.position, new Vector3(10, 0, 0));
+			EngineHost.RunFrames(3);
+			s.NoErrors();
+			Assert.Null(cardi.m_CardiSpot.m_Bti);
+			Assert.Same(s.World.transform, made.transform.parent.parent);
 		}
 	}
 }

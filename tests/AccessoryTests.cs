@@ -62,4 +62,67 @@ public class AccessoryTests
 			Assert.True(win.GetComponent<Collider>().enabled);
 		}
 	}
+
+	static Accessoire Accessory(NumberPlayScene s, string name, Vector3 pos)
+	{
+		return ((GameObject)Object.Instantiate(Resources.Load("Accessoires/" + name), pos, Quaternion.identity)).GetComponent<Accessoire>();
+	}
+
+	// The village holds the building manager the accessories ask on release.
+	static void PlaceBuildingManager()
+	{
+		GameObject go = NumberPlayScene.Place("BuildingManager", Vector3.zero);
+		go.AddComponent<BuildingManager>();
+		go.SetActive(true);
+	}
+
+	[Fact]
+	public void AccessoryRidesItsRodAndVehicleCarriesIt()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			PlaceBuildingManager();
+			NumberPlayScene.AccessoirePrefab("Accessoires/Bonnet01", false, Accessoire.enumStickPoint.HEAD);
+			NumberPlayScene.AccessoirePrefab("Accessoires/Car", true, Accessoire.enumStickPoint.FOOT);
+			BT_TetriBlock_Item four = NumFactory.Instance.Create<BT_TetriBlock_Item>(4, new Vector3(-6, 4, 0));
+			BT_TetriBlock_Item two = NumFactory.Instance.Create<BT_TetriBlock_Item>(2, new Vector3(6, 6, 0));
+			Accessoire bonnet = Accessory(s, "Bonnet01", new Vector3(-2, 9, 0));
+			Accessoire car = Accessory(s, "Car", new Vector3(2, 0, 0));
+			EngineHost.RunFrames(3);
+
+			// The cap dropped on the four's head stays there when the four is moved.
+			s.Drag(bonnet.transform.position, four.transform.position + new Vector3(0, 1.8f, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(four.transform.position, new Vector3(-9, 4, 0));
+			EngineHost.RunFrames(2);
+			s.NoErrors();
+			Assert.Equal(four.transform.position + new Vector3(0, 2, 0), bonnet.transform.position);
+
+			// The two dropped on the car rides it wherever the car is driven.
+			s.Drag(two.transform.position, car.transform.position + new Vector3(0, 0.8f, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(car.transform.position + new Vector3(0, -0.4f, 0), new Vector3(6, -2, 0));
+			EngineHost.RunFrames(2);
+			s.NoErrors();
+			Assert.Equal(car.transform.position + new Vector3(0, 1, 0), two.transform.position);
+		}
+	}
+
+	[Fact]
+	public void ThrownAccessoryKeepsTheDragSpeed()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			PlaceBuildingManager();
+			NumberPlayScene.AccessoirePrefab("Accessoires/Champi", false, Accessoire.enumStickPoint.FOOT);
+			Accessoire champi = Accessory(s, "Champi", new Vector3(-6, 4, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(champi.transform.position, new Vector3(0, 4, 0), 12, true, 0);
+			s.NoErrors();
+			// Six units in twelve frames: half a unit a frame.
+			Vector3 v = champi.GetComponent<Rigidbody>().velocity;
+			Assert.Equal(0.5f / Time.deltaTime, v.x, 1);
+			Assert.Equal(0f, v.y, 3);
+		}
+	}
 }

@@ -277,6 +277,18 @@ public sealed class NumberPlayScene : IDisposable
 		return (T)NumSceneDirectoryServices.m_Instance.m_DesignFactory.FindOrInstantiate(config);
 	}
 
+	// An accessory of the village shop: a touch trigger and a body collider, a body, the component.
+	public static void AccessoirePrefab(string path, bool vehicle, Accessoire.enumStickPoint stick)
+	{
+		GameObject root = EngineHost.CreatePrefab(path);
+		root.AddComponent<BoxCollider>().isTrigger = true;
+		root.AddComponent<BoxCollider>().size = new Vector3(1, 1, 1);
+		root.AddComponent<Rigidbody>();
+		Accessoire a = root.AddComponent<Accessoire>();
+		a.isVehicule = vehicle;
+		a.m_StickPoint = stick;
+	}
+
 	public static void SetField(object target, string name, object value)
 	{
 		for (Type t = target.GetType(); t != null; t = t.BaseType)

@@ -102,4 +102,38 @@ public class NumberBlockTests
 			Assert.Equal(three.transform.position.x, four.transform.position.x, 3);
 		}
 	}
+
+	[Fact]
+	public void BlobDroppedBesideAnotherOfItsHeightJoinsIt()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			BT_Blob_Item a = SliceManager.CreateBlob(2, 3, new Vector3(-6, 2, 0)).GetComponentInChildren<BT_Blob_Item>();
+			BT_Blob_Item b = SliceManager.CreateBlob(3, 3, new Vector3(4, 2, 0)).GetComponentInChildren<BT_Blob_Item>();
+			EngineHost.RunFrames(3);
+			s.Drag(a.transform.position, new Vector3(2, 2.5f, 0));
+			EngineHost.RunFrames(3);
+			s.NoErrors();
+			BT_Blob_Item joined = s.Pieces<BT_Blob_Item>().Single();
+			Assert.Equal(5, joined.m_CoeffX);
+			Assert.Equal(3, joined.m_CoeffY);
+			Assert.Equal(3.5f, joined.transform.position.x, 3);
+		}
+	}
+
+	[Fact]
+	public void QuickClicksOnABallSplitOffOneUnitOfItsPowerEach()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			BT_Ball_Item tens = NumFactory.Instance.Create<BT_Ball_Item>(25, new Vector3(0, 4, 0));
+			EngineHost.RunFrames(3);
+			for (int i = 0; i < 2; i++) s.Tap(tens.transform.position);
+			EngineHost.RunSeconds(2f);
+			s.NoErrors();
+			// Two clicks on the tens take off 20: the chains are 5 and 20.
+			var roots = s.Pieces<BT_Ball_Item>().Where(b => b.m_Follow == null).Select(b => b.GetFullValue()).OrderBy(v => v);
+			Assert.Equal(new[] { 5, 20 }, roots);
+		}
+	}
 }

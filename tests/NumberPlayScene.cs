@@ -175,7 +175,7 @@ public sealed class NumberPlayScene : IDisposable
 		Child(item, "Le1").AddComponent<SWF_Numb>().enabled = false;
 		item.AddComponent<BoxCollider>();
 		item.AddComponent<Rigidbody>();
-		item.AddComponent<BT_Blob_Item>();
+		item.AddComponent<BT_Blob_Item>().m_Value = 1;
 	}
 
 	// A stone plank the player drags: its drag handle, body, collider and the plank component.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -144,6 +145,21 @@ public class ToolboxTests
 			s.NoErrors();
 			Assert.True(t.Find("PipeRod").gameObject.activeSelf);
 			Assert.Equal("PipeRod", ((ToolBoxConfig)box.GetConfig()).CurrentTool);
+
+			// A level's configuration replaces the offer: the ball pipe first, plugged, then the
+			// slate, then nothing.
+			box.Configure(new ToolBoxConfig { RootObject = "World", Position = new Vector3(-8, 8, 0), Scale = Vector3.one,
+				LTool = new List<string> { "Ball", "Write" }, EnableEmpty = true, CurrentTool = "Ball",
+				LBouchonState = new List<bool> { true, false, false, false } });
+			Assert.True(t.Find("Ball").gameObject.activeSelf);
+			Assert.True(t.Find("Bouchons/Bouchon_0").gameObject.activeInHierarchy);
+			Assert.False(t.Find("PipeRod").gameObject.activeSelf);
+			s.Tap(t.Find("Roue").position);
+			Assert.True(t.Find("Write").gameObject.activeSelf);
+			Assert.False(t.Find("Bouchons").gameObject.activeSelf);
+			s.Tap(t.Find("Roue").position);
+			s.NoErrors();
+			Assert.False(t.Find("Write").gameObject.activeSelf || t.Find("Ball").gameObject.activeSelf);
 		}
 	}
 

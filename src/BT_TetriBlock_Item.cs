@@ -443,7 +443,7 @@ public class BT_TetriBlock_Item : BT_Generic_Item
 		}
 		if ( m_JoinedFrom != null && m_CenterPicto )
 		{
-			Destroy(m_CenterPicto.gameObject);
+			UnityEngine.Object.Destroy(m_CenterPicto.gameObject);
 		}
 	}
 

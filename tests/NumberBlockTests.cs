@@ -87,6 +87,10 @@ public class NumberBlockTests
 		{
 			BT_TetriBlock_Item three = NumFactory.Instance.Create<BT_TetriBlock_Item>(3, new Vector3(-5, 8, 0));
 			BT_TetriBlock_Item four = NumFactory.Instance.Create<BT_TetriBlock_Item>(4, new Vector3(4, 8, 0));
+			// The puzzle's rods carry a centre picto, dropped once the rod is joined under another.
+			GameObject picto = new GameObject("CenterPicto");
+			picto.transform.parent = four.transform;
+			four.m_CenterPicto = picto;
 			EngineHost.RunFrames(3);
 			s.Drag(three.transform.position, four.transform.position + new Vector3(0.2f, 3.6f, 0));
 			EngineHost.RunSeconds(1f);
@@ -94,6 +98,7 @@ public class NumberBlockTests
 			Assert.Same(four, three.m_TetriTo);
 			Assert.Same(three, four.GetRoot());
 			Assert.Equal(7, four.GetFullValue());
+			Assert.True(picto == null);
 			// The rod below now rides the one held: dragging the top carries both.
 			Vector3 before = four.transform.position;
 			s.Drag(three.transform.position, three.transform.position + new Vector3(-3, 0, 0));

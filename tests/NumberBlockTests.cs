@@ -42,6 +42,21 @@ public class NumberBlockTests
 	}
 
 	[Fact]
+	public void RodsOfDifferentTenPowersDoNotEat()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			BT_TetriBlock_Item three = NumFactory.Instance.Create<BT_TetriBlock_Item>(3, new Vector3(-5, 8, 0));
+			BT_TetriBlock_Item twenty = NumFactory.Instance.Create<BT_TetriBlock_Item>(20, new Vector3(4, 8, 0), true);
+			EngineHost.RunFrames(3);
+			s.Drag(three.transform.position, twenty.transform.position + new Vector3(0, 0.5f, 0));
+			EngineHost.RunSeconds(2f);
+			s.NoErrors();
+			Assert.Equal(new[] { "2e1", "3e0" }, s.Pieces<BT_TetriBlock_Item>().Select(b => b.m_Value + "e" + b.m_TenPow).OrderBy(x => x));
+		}
+	}
+
+	[Fact]
 	public void NumFactoryBuildsRodsAndBallsDigitByDigit()
 	{
 		using (NumberPlayScene s = new NumberPlayScene())

@@ -64,4 +64,26 @@ public class SliceTests
 			Assert.Equal(5, units.GetFullValue());
 		}
 	}
+
+	[Fact]
+	public void SwipeAcrossAJoinUnchainsTheRods()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			s.PlaceSliceManager();
+			BT_TetriBlock_Item three = NumFactory.Instance.Create<BT_TetriBlock_Item>(3, new Vector3(-5, 8, 0));
+			BT_TetriBlock_Item four = NumFactory.Instance.Create<BT_TetriBlock_Item>(4, new Vector3(4, 4, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(three.transform.position, four.transform.position + new Vector3(0, 3.5f, 0));
+			EngineHost.RunSeconds(1f);
+			Assert.Same(four, three.m_TetriTo);
+			float join = four.transform.position.y + 2;
+			s.Drag(new Vector3(-4, join, 0), new Vector3(4, join, 0));
+			EngineHost.RunSeconds(1f);
+			s.NoErrors();
+			Assert.Null(three.m_TetriTo);
+			Assert.Null(four.m_TetriFrom);
+			Assert.Equal(new[] { 3, 4 }, s.Pieces<BT_TetriBlock_Item>().Select(b => b.GetFullValue()).OrderBy(v => v));
+		}
+	}
 }

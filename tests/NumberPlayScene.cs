@@ -21,14 +21,7 @@ public sealed class NumberPlayScene : IDisposable
 		// The stand-in has no contact solver: nothing rests on the floor, so pieces float.
 		Physics.gravity = Vector3.zero;
 		Application.logMessageReceived += OnLog;
-		// Caches the game keeps in statics across scene loads hold last run's prefabs.
-		SetStatic(typeof(NumFactory), "m_Instance", null);
-		SetStatic(typeof(BT_Generic_Item), "m_PrefabSnap", null);
-		SetStatic(typeof(BT_Generic_Item), "Prefab_FX", null);
-		SetStatic(typeof(BT_Generic_Item), "FxFolder", null);
-		SetStatic(typeof(SoundMgr), "m_PrefabSound", null);
-		BT_Generic_Item.m_LTetriblockHold.Clear();
-		RlEat.LastTimeEat = 0f;
+		ClearStatics();
 
 		RegisterPrefabs();
 
@@ -57,6 +50,20 @@ public sealed class NumberPlayScene : IDisposable
 	{
 		Application.logMessageReceived -= OnLog;
 		Physics.gravity = m_Gravity;
+		ClearStatics();
+	}
+
+	// Caches the game keeps in statics across scene loads hold the prefabs of the run they were
+	// filled in.
+	static void ClearStatics()
+	{
+		SetStatic(typeof(NumFactory), "m_Instance", null);
+		SetStatic(typeof(BT_Generic_Item), "m_PrefabSnap", null);
+		SetStatic(typeof(BT_Generic_Item), "Prefab_FX", null);
+		SetStatic(typeof(BT_Generic_Item), "FxFolder", null);
+		SetStatic(typeof(SoundMgr), "m_PrefabSound", null);
+		BT_Generic_Item.m_LTetriblockHold.Clear();
+		RlEat.LastTimeEat = 0f;
 	}
 
 	void OnLog(string message, string stack, LogType type)

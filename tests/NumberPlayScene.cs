@@ -7,7 +7,7 @@ using Xunit;
 
 // The number-play scene as a level holds it (camera, World, FxFolder, floor, scene services) and the
 // prefabs its pieces spawn from: each carries the project's component, a collider and the children
-// the code looks up by name. Input goes in as the mouse, read by GameMgr's MultiTouchMgr2.
+// the code looks up by name. Input goes in as the mouse or fingers, read by GameMgr's MultiTouchMgr2.
 public sealed class NumberPlayScene : IDisposable
 {
 	public readonly List<string> Errors = new List<string>();

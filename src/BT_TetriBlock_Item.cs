@@ -44,6 +44,7 @@ public class BT_TetriBlock_Item : BT_Generic_Item
 		m_RlMgr = base.gameObject.AddComponent<RlMgr>();
 		{
 			m_RlMgr.Add(new RlEat(), -1);
+			m_RlMgr.Add(new RlSnap(), -1);
 		}
 		m_RlMgr.Add(new RlDragNDrop(), -1);
 	}
@@ -80,7 +81,7 @@ public class BT_TetriBlock_Item : BT_Generic_Item
 			string s = Mathf.Pow(10f,(float)m_TenPow).ToString();
 
 			//remove old
-			Destroy(transform.FindChild("Fire").gameObject);
+			UnityEngine.Object.Destroy(transform.FindChild("Fire").gameObject);
 
 			//add new
 			GameObject OrgTetris = (GameObject)Resources.Load("Prefab/Fire");
@@ -442,7 +443,7 @@ public class BT_TetriBlock_Item : BT_Generic_Item
 		}
 		if ( m_JoinedFrom != null && m_CenterPicto )
 		{
-			Destroy(m_CenterPicto.gameObject);
+			UnityEngine.Object.Destroy(m_CenterPicto.gameObject);
 		}
 	}
 

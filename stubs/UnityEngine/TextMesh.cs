@@ -15,6 +15,8 @@ namespace UnityEngine
         LowerRight = 8
     }
 
+    // As in Unity, a TextMesh brings its MeshRenderer.
+    [RequireComponent(typeof(MeshRenderer))]
     public sealed class TextMesh : Component
     {
         string m_Text = "";

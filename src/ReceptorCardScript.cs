@@ -48,8 +48,8 @@ public class ReceptorCardScript : MonoBehaviour {
 			}
 		}
 		// Once released, the card snaps onto the target, the target hides itself and the answer is
-		// reported.
-		if (!card.isHold) {
+		// reported once: NextStep takes the target off the list, so later physics steps skip it.
+		if (!card.isHold && m_LReceptor.Contains(this)) {
 			DisplayAttractionFeedback(false);
 
 			tr.position = new Vector3(transform.position.x, transform.position.y, 0);

@@ -170,7 +170,7 @@ namespace UnityEngine
             EngineHost.QuitRequested = true;
         }
 
-        public static bool isEditor { get { return false; } }
+        public static bool isEditor { get { return EngineHost.IsEditor; } }
 
         public static bool isPlaying { get { return true; } }
 

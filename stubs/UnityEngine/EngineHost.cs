@@ -25,6 +25,9 @@ namespace UnityEngine
 
         public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
 
+        // What Application.isEditor answers: false (a player) unless a run plays as in the editor.
+        public static bool IsEditor { get; set; }
+
         // The game's Resources folder. Default: the "Resources" folder beside Numbers.slnx, found
         // walking up from the program's folder.
         public static string ResourcesRoot
@@ -77,6 +80,7 @@ namespace UnityEngine
             QuitRequested = false;
             Platform = RuntimePlatform.LinuxPlayer;
             SystemLanguage = SystemLanguage.English;
+            IsEditor = false;
             s_InFrame = false;
 
             RunFolder = Path.GetFullPath(runFolder);

@@ -158,4 +158,131 @@ public class HandwritingTests
 		Assert.Equal(0, panel.GetNumFound());
 		NoExceptions(logged);
 	}
+
+	// ---- J33: tracing a digit's model, and editing its lines (ScDrawNumber) ----
+
+	ScDrawNumber m_Draw;
+	KoLetterAreaDraw m_Area;
+
+	// The drawing tool's scene: thumbnails of RecoNumber/Drawing on the left, the tracing area,
+	// the name label and the buttons.
+	void BuildDrawScene(bool editor = false)
+	{
+		TestRun.Boot();
+		EngineHost.IsEditor = editor;
+		SoundPrefab();
+		MainCamera(Vector3.zero, 7f);
+		Live("DrawingName", null, new Vector3(0f, 6f, 0f), typeof(TextMesh));
+		Live("Play", null, new Vector3(8f, -6f, 0f), typeof(BoxCollider), typeof(BT_Play));
+		Live("ClearLines", null, new Vector3(8f, -4f, 0f), typeof(BoxCollider), typeof(BT_ClearLines));
+		Live("NextLine", null, new Vector3(8f, -2f, 0f), typeof(BoxCollider), typeof(BT_NextLine));
+		Live("SaveLines", null, new Vector3(8f, 0f, 0f), typeof(BoxCollider), typeof(BT_SaveLines));
+
+		GameObject area = Obj("DrawArea", null, new Vector3(2f, 0f, 1f), typeof(BoxCollider));
+		m_Area = area.AddComponent<KoLetterAreaDraw>();
+		foreach (string f in new[] { "GOTutorTrail", "GOTutorHead", "GOSubTutorHead", "GOFingerTrail", "GOFingerHead" })
+			Set(m_Area, f, Particles(f, area.transform));
+		GameObject boom = Particles("GOExplosion", area.transform);
+		boom.AddComponent<TimedAutodestroy>();
+		Set(m_Area, "GOExplosion", boom);
+		Set(m_Area, "GODirectory", Live("Directory", area.transform, area.transform.position));
+		Set(m_Area, "m_HandTuto", Live("Hand", area.transform, area.transform.position, typeof(Animator)));
+		area.SetActive(true);
+
+		GameObject tool = Obj("ScDrawNumber", null, Vector3.zero);
+		m_Draw = tool.AddComponent<ScDrawNumber>();
+		Set(m_Draw, "m_ScriptDrawArea", m_Area);
+		tool.SetActive(true);
+		EngineHost.RunFrames(2);
+	}
+
+	// A click on the n-th thumbnail (4 a row, 32 by 64 pixels, from the top left of the screen).
+	static void ClickThumbnail(int n)
+	{
+		Input.SetMousePosition(new Vector3(n % 4 * 32 + 16, Screen.height - (n / 4 * 64 + 32), 0f));
+		Input.SetMouseButton(0, true);
+		EngineHost.Frame();
+		MouseUp();
+	}
+
+	[Fact]
+	public void HandwritingTracingTheShownDigitCompletesIt()
+	{
+		BuildDrawScene();
+		List<string> logged = WatchExceptions();
+		Assert.False(GameObject.Find("SaveLines") != null, "the line editing buttons are the editor's");
+
+		// The model of each digit (and of a number, digit by digit) loads from RecoNumber/Lines.
+		for (int d = 0; d <= 9; d++) Assert.True(KoLetterDrawBk.GetLetter(d).GetNbSplinePnt() > 5);
+		Assert.Equal(KoLetterDrawBk.GetLetter(1).GetNbStroke() + KoLetterDrawBk.GetLetter(4).GetNbStroke(), KoLetterDrawBk.GetLetter(14).GetNbStroke());
+
+		ClickThumbnail(4);
+		Assert.Equal("3", GameObject.Find("DrawingName").GetComponent<TextMesh>().text);
+		Click(GameObject.Find("Play").transform.position);
+		Assert.Equal(KoLetterAreaDraw.State.Tutor, m_Area.CurrentState);
+
+		// The tutor draws the digit, then waits for the finger.
+		Assert.True(RunUntil(() => m_Area.CurrentState == KoLetterAreaDraw.State.Finger, 500));
+		List<Vector3> path = m_Area.GetLPnt();
+		Assert.True(path.Count > 10);
+
+		// A stroke away from the digit does not trace it.
+		MouseDown(path[0] + new Vector3(-6f, 3f, 0f));
+		MouseMove(path[0] + new Vector3(-6f, -3f, 0f), 5);
+		MouseUp();
+		Assert.Equal(KoLetterAreaDraw.State.Finger, m_Area.CurrentState);
+
+		// Following the digit's path completes it and counts a drawn number.
+		KnowledgeArrayI drawn = (KnowledgeArrayI)GameMgr.m_Instance.m_SlotMgr.CurrentSlot_GetKnowledge("HasDrawnNumber");
+		int before = drawn.GetData()[drawn.GetLength() - 1];
+		MouseDown(path[0]);
+		foreach (Vector3 p in path) MouseMove(p);
+		MouseUp();
+		Assert.Equal(KoLetterAreaDraw.State.Explosion, m_Area.CurrentState);
+		Assert.Equal(before + 1, drawn.GetData()[drawn.GetLength() - 1]);
+		Assert.True(RunUntil(() => m_Area.IsComplete, 500));
+		Assert.Equal(KoLetterAreaDraw.State.Empty, m_Area.CurrentState);
+		NoExceptions(logged);
+	}
+
+	[Fact]
+	public void HandwritingDrawNumberEditsAndSavesADigitsLines()
+	{
+		BuildDrawScene(true);
+		List<string> logged = WatchExceptions();
+		// In the editor the data path is the project's, which holds the Lines folder.
+		Directory.CreateDirectory(Path.Combine(Application.dataPath, "Resources/RecoNumber/Lines"));
+
+		// Pick the 7, clear its lines, place two strokes on the drawing panel and save them.
+		ClickThumbnail(9);
+		Assert.Equal("7", GameObject.Find("DrawingName").GetComponent<TextMesh>().text);
+		Click(GameObject.Find("ClearLines").transform.position);
+		foreach (Vector2 p in new[] { new Vector2(100, 60), new Vector2(170, 60), new Vector2(110, 250) })
+		{
+			Input.SetMousePosition(new Vector3(128 + p.x, Screen.height - p.y, 0f));
+			Input.SetMouseButton(0, true);
+			EngineHost.Frame();
+			MouseUp();
+		}
+		Click(GameObject.Find("NextLine").transform.position);
+		foreach (Vector2 p in new[] { new Vector2(105, 160), new Vector2(155, 160) })
+		{
+			Input.SetMousePosition(new Vector3(128 + p.x, Screen.height - p.y, 0f));
+			Input.SetMouseButton(0, true);
+			EngineHost.Frame();
+			MouseUp();
+		}
+		Click(GameObject.Find("SaveLines").transform.position);
+
+		string saved = File.ReadAllText(Path.Combine(Application.dataPath, "Resources/RecoNumber/Lines/7.txt"));
+		var strokes = Newtonsoft.Json.JsonConvert.DeserializeObject<List<List<KoLetterDraw.Point>>>(saved);
+		Assert.Equal(new[] { 3, 2 }, new[] { strokes[0].Count, strokes[1].Count });
+		Assert.Equal(170f, strokes[0][1].x);
+		Assert.Equal(160f, strokes[1][0].y);
+
+		// Played, the edited lines are the model the tutor draws.
+		Click(GameObject.Find("Play").transform.position);
+		Assert.True(RunUntil(() => m_Area.CurrentState == KoLetterAreaDraw.State.Finger, 500));
+		NoExceptions(logged);
+	}
 }

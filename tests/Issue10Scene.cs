@@ -54,7 +54,7 @@ public static class Issue10Scene
 		return cam;
 	}
 
-	public static Vector3 Screen(Vector3 world)
+	public static Vector3 ToScreen(Vector3 world)
 	{
 		return Camera.main.WorldToScreenPoint(world);
 	}
@@ -62,14 +62,14 @@ public static class Issue10Scene
 	// Mouse moved onto a world point, then held down for a frame.
 	public static void MouseDown(Vector3 world)
 	{
-		Input.SetMousePosition(Screen(world));
+		Input.SetMousePosition(ToScreen(world));
 		Input.SetMouseButton(0, true);
 		EngineHost.Frame();
 	}
 
 	public static void MouseMove(Vector3 world, int frames = 1)
 	{
-		Input.SetMousePosition(Screen(world));
+		Input.SetMousePosition(ToScreen(world));
 		EngineHost.RunFrames(frames);
 	}
 

@@ -5,7 +5,7 @@ public class BT_KoKeepFile : Touchable
 {
     private void OnMouseDown()
     {
-        string Filename = null;
+        string Filename = BT_KoAnalyse.CurrentFilename;
 
         Debug.Log(Filename);
 

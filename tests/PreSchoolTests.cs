@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using static Issue10Scene;
+
+// J31: the dragon pre-school, as its scene holds it, fed number rods with the mouse.
+public class PreSchoolTests
+{
+	ScPreSchool m_School;
+	Dragon m_Dragon;
+	Animator m_Anim;
+	Camera m_Cam;
+	List<string> m_Logged;
+
+	static void Set(object target, string field, object value)
+	{
+		Type t = target.GetType();
+		FieldInfo f = null;
+		for (; f == null && t != null; t = t.BaseType)
+			f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		f.SetValue(target, value);
+	}
+
+	static T Get<T>(object target, string field)
+	{
+		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+	}
+
+	// The prefabs the dragon's requests and rewards use.
+	static void Prefabs()
+	{
+		SoundPrefab();
+		GameObject request = EngineHost.CreatePrefab("Prefab/DragonRequest");
+		GameObject content = Part(request, "Content", Vector3.zero);
+		Set(request.AddComponent<DragonRequest>(), "m_Content", content);
+
+		foreach (string name in new[] { "Rod", "RodSquare", "Osmose" })
+		{
+			GameObject rod = EngineHost.CreatePrefab("Prefab/" + name);
+			GameObject pow = Part(rod, "Pow", Vector3.zero, typeof(SpriteRenderer));
+			RodSprite sprite = rod.AddComponent<RodSprite>();
+			Set(sprite, "m_PowSpriteRenderer", pow.GetComponent<SpriteRenderer>());
+			Set(sprite, "m_LColor", new List<Color>(new Color[10]));
+		}
+
+		GameObject anim = EngineHost.CreatePrefab("Prefab/AnimNum");
+		anim.AddComponent<Animation>();
+		AnimDisplayValue value = anim.AddComponent<AnimDisplayValue>();
+		Set(value, "m_Text", Part(anim, "Text", Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>());
+		value.m_DisplayTime = 1f;
+
+		for (int n = 1; n <= 10; n++)
+		{
+			GameObject root = EngineHost.CreatePrefab("Prefab/Block/1/Block" + n);
+			GameObject body = Part(root, "Body", Vector3.zero, typeof(MeshRenderer), typeof(BoxCollider), typeof(Rigidbody));
+			body.GetComponent<Rigidbody>().useGravity = false;
+			Part(body, "Shadow", Vector3.zero, typeof(MeshRenderer));
+			Set(body.AddComponent<BT_TetriBlock_Item>(), "m_Value", n);
+		}
+
+		EngineHost.CreatePrefab("Prefab/FX/SmokeGround").AddComponent<ParticleSystem>();
+		GameObject suck = EngineHost.CreatePrefab("Prefab/TuyauV2/AspirationFxGros");
+		suck.AddComponent<ParticleSystem>();
+		suck.AddComponent<MeshRenderer>();
+
+		GameObject unlock = EngineHost.CreatePrefab("Prefab/AnimUnlock");
+		Part(unlock, "Cube", Vector3.zero, typeof(MeshRenderer));
+		unlock.AddComponent<Props>();
+		unlock.AddComponent<AnimUnlock>();
+
+		// The shelf's first accessory, drawn by a sprite.
+		GameObject helmet = EngineHost.CreatePrefab("AccessoiresNooms/CaskChevalier");
+		Part(helmet, "Sprite", Vector3.zero, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().sprite =
+			Sprite.Create(new Texture2D(8, 4, TextureFormat.RGBA32, false), new Rect(0, 0, 8, 4), Vector2.zero);
+
+		GameObject box = EngineHost.CreatePrefab("Prefab/Cadeau");
+		box.AddComponent<BoxCollider>();
+		Set(box.AddComponent<BoxCadeau>(), "m_BoxExplosionFxPrefab", EngineHost.CreatePrefab("Prefab/CadeauFx"));
+	}
+
+	// The pre-school scene: camera, world, the school's services, the dragon with its mouth spots.
+	void BuildScene()
+	{
+		TestRun.Boot();
+		m_Logged = WatchExceptions();
+		// A fresh program: the number factory keeps the prefabs it loaded first.
+		typeof(NumFactory).GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		Prefabs();
+		m_Cam = MainCamera(new Vector3(0f, 10f, 0f), 16f);
+		GameObject world = Live("World", null, Vector3.zero);
+		Live("Cube_Down", null, new Vector3(0f, -3f, 0f), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(40f, 1f, 4f);
+		// The toolbox's destructor removes the rods that fall under the floor (in the stand-in,
+		// which has no collision solver, dropped rods fall through it).
+		Live("Destructor", null, new Vector3(-15f, -10f, 0f), typeof(BoxCollider), typeof(BT_ToolBox_Destructor));
+		Live("Services", null, Vector3.zero, typeof(PreSchoolDirectoryServices), typeof(NumSceneDirectoryServices));
+
+		GameObject dragonGo = Obj("Dragon", world.transform, new Vector3(6f, 0f, 0f), typeof(Animator), typeof(BoxCollider), typeof(TouchableRetention));
+		m_Dragon = dragonGo.AddComponent<Dragon>();
+		m_Anim = dragonGo.GetComponent<Animator>();
+		Set(m_Dragon, "m_TchRt", dragonGo.GetComponent<TouchableRetention>());
+		Set(m_Dragon, "m_World", world);
+		Set(m_Dragon, "m_DebugInfo", Live("DebugInfo", dragonGo.transform, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>());
+		GameObject shaker = Obj("Shaker", dragonGo.transform, Vector3.zero, typeof(Animator));
+		Set(shaker.AddComponent<Shaker>(), "m_Animator", shaker.GetComponent<Animator>());
+		shaker.SetActive(true);
+		Set(m_Dragon, "m_Shaker", shaker.GetComponent<Shaker>());
+		Set(m_Dragon, "m_Cam", m_Cam.gameObject);
+		Set(m_Dragon, "m_BubbleSpot", Live("BubbleSpot", dragonGo.transform, new Vector3(6f, 6f, 0f)));
+		Set(m_Dragon, "m_Tchbl", dragonGo.AddComponent<Touchable>());
+		Set(m_Dragon, "m_Animator", m_Anim);
+		Set(m_Dragon, "m_PrefabAnimNum", Resources.Load<GameObject>("Prefab/AnimNum").GetComponent<AnimDisplayValue>());
+		GameObject letter = Live("LetterArea", null, new Vector3(0f, 3f, 1f), typeof(BoxCollider));
+		Set(m_Dragon, "m_LetterDrawArea", letter.AddComponent<KoLetterAreaDraw>());
+		GameObject mouth = Live("Mouth", dragonGo.transform, new Vector3(4f, 2f, 0f), typeof(BoxCollider), typeof(Rigidbody));
+		mouth.GetComponent<BoxCollider>().isTrigger = true;
+		mouth.GetComponent<Rigidbody>().isKinematic = true;
+		DragonMouth dgMouth = mouth.AddComponent<DragonMouth>();
+		Set(dgMouth, "m_Dragon", m_Dragon);
+		Set(m_Dragon, "m_MouthCollider", mouth.GetComponent<BoxCollider>());
+		Set(m_Dragon, "m_DGMouth", dgMouth);
+		List<GameObject> spots = new List<GameObject>();
+		for (int i = 0; i < 10; i++) spots.Add(Live("Spot" + i, dragonGo.transform, new Vector3(4f, 2f, 0f)));
+		Set(m_Dragon, "m_LMouthSpot", spots);
+		Set(m_Dragon, "m_HungryTime", 2f);
+		Set(m_Dragon, "m_DodoTimer", 60f);
+
+		GameObject map = Obj("MainMap", null, Vector3.zero);
+		BT_MapMain mainMap = map.AddComponent<BT_MapMain>();
+		GameObject mapBack = Live("Back", map.transform, Vector3.zero, typeof(SpriteRenderer));
+		mapBack.GetComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(4, 4, TextureFormat.RGBA32, false), new Rect(0, 0, 4, 4), Vector2.zero);
+		Set(mainMap, "m_BackGround", mapBack);
+		Set(mainMap, "m_BlackBackGround", Live("Black", map.transform, Vector3.zero));
+		Set(mainMap, "m_ButtonRoot", Live("Buttons", map.transform, Vector3.zero));
+		map.SetActive(true);
+		m_Dragon.m_MainMap = mainMap;
+
+		GameObject itemPrefab = EngineHost.CreatePrefab("Prefab/ProgressionItem");
+		itemPrefab.AddComponent<BT_Inventory_Item>().m_ItemRender = Part(itemPrefab, "Render", Vector3.zero, typeof(MeshRenderer));
+		GameObject shelf = Obj("Progression", null, new Vector3(0f, -20f, 0f));
+		shelf.AddComponent<ProgressionDisplayer>().m_Item_Prefab = itemPrefab;
+		ProgressionDisplayer.m_LSlot.Clear();
+		shelf.SetActive(true);
+
+		Live("BT_Progression", null, new Vector3(-8f, 20f, 0f));
+
+		GameObject school = Obj("ScPreSchool", null, Vector3.zero);
+		m_School = school.AddComponent<ScPreSchool>();
+		Set(m_School, "m_DragonGO", dragonGo);
+		Set(m_School, "m_Dragon", m_Dragon);
+		Set(m_School, "m_Camera", m_Cam);
+		dragonGo.SetActive(true);
+		school.SetActive(true);
+		EngineHost.RunFrames(2);
+	}
+
+	// A number rod placed in the world, from the rods' prefab.
+	static BT_TetriBlock_Item Rod(int value, Vector3 pos)
+	{
+		GameObject root = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefab/Block/1/Block" + value), pos, Quaternion.identity);
+		root.transform.parent = GameObject.Find("World").transform;
+		return root.GetComponentInChildren<BT_TetriBlock_Item>();
+	}
+
+	// Holds the rod with the mouse, carries it into the dragon's mouth and lets it go there.
+	void Feed(BT_TetriBlock_Item rod, bool release = true)
+	{
+		MouseDown(rod.transform.position);
+		MouseMove(rod.transform.position + new Vector3(1f, 1f, 0f), 2);
+		MouseMove(Mouth, 15);
+		if (release) { MouseUp(); EngineHost.RunFrames(2); }
+	}
+
+	Vector3 Mouth { get { return Get<BoxCollider>(m_Dragon, "m_MouthCollider").bounds.center; } }
+
+	ConfigRequestDisplayer Request { get { return m_Dragon.RequestDsiplayer; } }
+
+	[Fact]
+	public void DragonPreSchoolEatsTheRequestedRodAndGivesARewardBox()
+	{
+		BuildScene();
+		// The tutor's first request: one rod of 1, shown as a full rod, the mouth open to size 2.
+		Assert.NotNull(Request);
+		Assert.Equal(new[] { 1 }, Request.GetLConf().ConvertAll(c => ((NumConfig)c).FullValue).ToArray());
+		RodSprite shown = Assert.Single(Get<GameObject>(Request, "m_Content").GetComponentsInChildren<RodSprite>());
+		Assert.Equal(1, shown.Value);
+		Assert.Equal(2, Get<int>(m_Dragon, "m_MouthSize"));
+		Assert.True(m_Anim.GetBool("Nourrir"));
+		Assert.Equal(0, m_Dragon.GetCurrentTutorStep());
+
+		// A rod of 2 held in the mouth: the dragon pulls a face, and let go it is not eaten.
+		BT_TetriBlock_Item two = Rod(2, new Vector3(-3f, 0f, 0f));
+		EngineHost.RunFrames(2);
+		Feed(two, false);
+		Assert.False(m_Anim.GetBool("envie"));
+		Assert.False(Get<bool>(m_Dragon, "m_EatEnable"));
+		MouseUp();
+		EngineHost.RunFrames(2);
+		Assert.True(two != null);
+		Assert.False(Request.IsComplete());
+		two.transform.parent.position = new Vector3(-6f, 0f, 0f);
+		EngineHost.RunFrames(3);
+
+		// The rod of 1 widens the mouth, and let go it is eaten: the request is complete.
+		BT_TetriBlock_Item one = Rod(1, new Vector3(-3f, 0f, 0f));
+		EngineHost.RunFrames(2);
+		Feed(one, false);
+		Assert.True(Get<bool>(m_Dragon, "m_EatEnable"));
+		MouseUp();
+		EngineHost.RunFrames(2);
+		Assert.True(one == null, string.Join("\n", m_Logged));
+		Assert.True(m_Anim.GetBool("Avaler"));
+		Assert.True(Request == null);
+
+		// The swallow clip's event shows the number eaten; when it is over, the tutor counts the
+		// answer and, once the dragon is hungry again, asks anew.
+		m_Dragon.gameObject.SendMessage("PlayRequestNumbAnim");
+		EngineHost.Frame();
+		AnimDisplayValue shownValue = UnityEngine.Object.FindObjectOfType<AnimDisplayValue>();
+		Assert.Equal("1", Get<TextMesh>(shownValue, "m_Text").text);
+		m_Anim.SetState("BounceBide");
+		Assert.True(RunUntil(() => shownValue == null, 200));
+
+		// The step starts again with the rod of 1 it gives; the player catches it as it drops.
+		BT_TetriBlock_Item given = Assert.Single(UnityEngine.Object.FindObjectsOfType<BT_TetriBlock_Item>());
+		Assert.Equal(1, given.m_Value);
+		MouseDown(given.transform.position);
+		MouseMove(given.transform.position + new Vector3(1f, -1f, 0f), 2);
+
+		// The next request waits the hungry time, and the belly bounce to be over.
+		EngineHost.RunSeconds(2.5f);
+		Assert.True(Request == null);
+		m_Anim.SetState("Idle");
+		EngineHost.RunFrames(2);
+		Assert.NotNull(Request);
+		Assert.Equal(0, m_Dragon.GetCurrentTutorStep());
+
+		// Fed again, the dragon has had two rounds: a gift box drops with the reward.
+		MouseMove(Mouth, 15);
+		MouseUp();
+		EngineHost.RunFrames(2);
+		Assert.True(given == null);
+		m_Dragon.gameObject.SendMessage("PlayRequestNumbAnim");
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<AnimDisplayValue>() == null, 200));
+		BoxCadeau box = UnityEngine.Object.FindObjectOfType<BoxCadeau>();
+		Assert.NotNull(box);
+		Assert.Equal(1, m_Dragon.GetCurrentTutorStep());
+		Assert.True(ProgressionDisplayer.m_LSlot[0].m_IsLocked);
+
+		// Opening it unlocks the first accessory of the shelf.
+		EngineHost.Frame();
+		Click(box.transform.position);
+		Assert.True(box == null);
+		Assert.False(ProgressionDisplayer.m_LSlot[0].m_IsLocked);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<AnimUnlock>());
+		NoExceptions(m_Logged);
+	}
+}

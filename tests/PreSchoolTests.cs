@@ -87,6 +87,7 @@ public class PreSchoolTests
 		m_Logged = WatchExceptions();
 		// A fresh program: the number factory keeps the prefabs it loaded first.
 		typeof(NumFactory).GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		ScPreSchool.m_DebugZoom = 0;
 		Prefabs();
 		m_Cam = MainCamera(new Vector3(0f, 10f, 0f), 16f);
 		GameObject world = Live("World", null, Vector3.zero);
@@ -144,6 +145,9 @@ public class PreSchoolTests
 		shelf.SetActive(true);
 
 		Live("BT_Progression", null, new Vector3(-8f, 20f, 0f));
+		Live("Min", null, new Vector3(-10f, 0f, 0f));
+		Live("Max", null, new Vector3(10f, 0f, 0f));
+		Live("ArrowRight", null, new Vector3(14f, 10f, 0f), typeof(MeshRenderer), typeof(BoxCollider), typeof(BT_ArrowCamera));
 
 		GameObject school = Obj("ScPreSchool", null, Vector3.zero);
 		m_School = school.AddComponent<ScPreSchool>();
@@ -254,6 +258,59 @@ public class PreSchoolTests
 		Assert.True(box == null);
 		Assert.False(ProgressionDisplayer.m_LSlot[0].m_IsLocked);
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<AnimUnlock>());
+		NoExceptions(m_Logged);
+	}
+
+	[Fact]
+	public void PreSchoolRestoresItsSavedStateAndTheRulesOfRequests()
+	{
+		BuildScene();
+		PreSchoolDirectoryServices services = UnityEngine.Object.FindObjectOfType<PreSchoolDirectoryServices>();
+
+		// A saved state, zoomed out once, on the second of four screens, at the tutor's third step.
+		services.m_Factory.FindOrInstantiate(new PreSchoolConfig { Zoom = 1, NbrLeftScreen = 1, NbrRightScreen = 2, CurrentScreen = 1, CurrentStep = 2 });
+		Assert.Equal(32f, m_Cam.orthographicSize);
+		Assert.Equal(26f, m_Cam.transform.position.y);
+		Assert.Equal(BT_ArrowCamera.ComputeCamPos(1), m_Cam.transform.position.x);
+		Assert.Equal(12f, m_Dragon.transform.position.x);
+		Assert.Equal(-10f - 1 * 32f * 2f * Screen.width / Screen.height, GameObject.Find("Min").transform.localPosition.x, 3);
+		Assert.Equal(2, m_Dragon.GetCurrentTutorStep());
+		// The step's rods (3 and 4) are given and the dragon asks for the first.
+		EngineHost.Frame();
+		List<int> given = new List<int>();
+		foreach (BT_TetriBlock_Item rod in UnityEngine.Object.FindObjectsOfType<BT_TetriBlock_Item>()) given.Add(rod.m_Value);
+		given.Sort();
+		Assert.Equal(new List<int> { 3, 4 }, given);
+		Assert.Equal(3, ((NumConfig)Assert.Single(Request.GetLConf())).FullValue);
+		PreSchoolConfig saved = (PreSchoolConfig)m_School.GetConfig();
+		Assert.Equal(new[] { 1, 1, 2, 1 }, new[] { saved.Zoom, saved.NbrLeftScreen, saved.NbrRightScreen, saved.CurrentScreen });
+
+		// Back at zoom 0 the scene's own layout returns.
+		services.m_Factory.FindOrInstantiate(new PreSchoolConfig());
+		Assert.Equal(16f, m_Cam.orthographicSize);
+		Assert.Equal(new Vector3(6f, 0f, 0f), m_Dragon.transform.position);
+
+		// Requests match on the full value, in any order; a number not asked for is refused.
+		ConfigRequester request = new ConfigRequester(new DragonCfMatcher(),
+			new NumConfig().SetAttributes("Value", 3, "FullValue", 3), new NumConfig().SetAttributes("Value", 5, "FullValue", 50));
+		Assert.False(request.Add(new NumConfig().SetAttributes("Value", 5, "FullValue", 5)));
+		Assert.True(request.Add(new NumConfig().SetAttributes("Value", 5, "FullValue", 50)));
+		Assert.False(request.RequestComplete());
+		Assert.Equal(new List<bool> { false, true }, request.GetResult());
+		Assert.True(request.Add(new NumConfig().SetAttributes("Value", 3, "FullValue", 3)));
+		Assert.True(request.RequestComplete());
+
+		// The shelf's state is saved and restored through its config.
+		Assert.Equal(40, ProgressionDisplayer.m_LSlot.Count);
+		Assert.True(ProgressionDisplayer.Instance.Unlock(0));
+		Assert.False(ProgressionDisplayer.Instance.Unlock(0));
+		ProgressionDisplayerConfig shelf = (ProgressionDisplayerConfig)ProgressionDisplayer.Instance.GetConfig();
+		Assert.False(shelf.LState[0].m_IsLocked);
+		Assert.True(shelf.LState[1].m_IsLocked);
+		List<ProgressionSlot> state = new List<ProgressionSlot> { new ProgressionSlot("AccessoiresNooms/CaskChevalier", false), new ProgressionSlot("AccessoiresNooms/Epee", true) };
+		services.m_Factory.FindOrInstantiate(new ProgressionDisplayerConfig { LState = state });
+		Assert.Same(state, ((ProgressionDisplayerConfig)ProgressionDisplayer.Instance.GetConfig()).LState);
+		Assert.Equal(2, ProgressionDisplayer.Instance.m_LBTProgression.Count);
 		NoExceptions(m_Logged);
 	}
 }

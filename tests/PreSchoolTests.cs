@@ -300,6 +300,11 @@ public class PreSchoolTests
 		Assert.True(request.Add(new NumConfig().SetAttributes("Value", 3, "FullValue", 3)));
 		Assert.True(request.RequestComplete());
 
+		// The reward book gives what a number earns: 1, 2 and 5 have rewards, 3 has none.
+		foreach (int v in new[] { 1, 2, 5 })
+			Assert.NotEmpty(services.m_RwdBk.GetReward(new List<IConfig> { new NumConfig().SetAttributes("FullValue", v) }).LRewards);
+		Assert.Null(services.m_RwdBk.GetReward(new List<IConfig> { new NumConfig().SetAttributes("FullValue", 3) }));
+
 		// The shelf's state is saved and restored through its config.
 		Assert.Equal(40, ProgressionDisplayer.m_LSlot.Count);
 		Assert.True(ProgressionDisplayer.Instance.Unlock(0));

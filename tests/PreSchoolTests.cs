@@ -43,7 +43,10 @@ public class PreSchoolTests
 			RodSprite sprite = rod.AddComponent<RodSprite>();
 			Set(sprite, "m_PowSpriteRenderer", pow.GetComponent<SpriteRenderer>());
 			Set(sprite, "m_LColor", new List<Color>(new Color[10]));
+			Set(sprite, "m_LPowSprite", new List<Sprite> { Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero) });
 		}
+
+		EngineHost.CreatePrefab("Prefab/Write").AddComponent<TextMesh>();
 
 		GameObject anim = EngineHost.CreatePrefab("Prefab/AnimNum");
 		anim.AddComponent<Animation>();
@@ -284,6 +287,19 @@ public class PreSchoolTests
 		Assert.Equal(3, ((NumConfig)Assert.Single(Request.GetLConf())).FullValue);
 		PreSchoolConfig saved = (PreSchoolConfig)m_School.GetConfig();
 		Assert.Equal(new[] { 1, 1, 2, 1 }, new[] { saved.Zoom, saved.NbrLeftScreen, saved.NbrRightScreen, saved.CurrentScreen });
+
+		// Later steps ask in other displays: a written number, a rod head with its ten power.
+		services.m_Factory.FindOrInstantiate(new PreSchoolConfig { CurrentStep = 19 });
+		EngineHost.Frame();
+		int asked = ((NumConfig)Assert.Single(Request.GetLConf())).FullValue;
+		Assert.Equal(asked.ToString(), Get<GameObject>(Request, "m_Content").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal(3, Get<int>(m_Dragon, "m_MouthSize"));
+		services.m_Factory.FindOrInstantiate(new PreSchoolConfig { CurrentStep = 20 });
+		EngineHost.Frame();
+		Assert.Equal(10, ((NumConfig)Assert.Single(Request.GetLConf())).FullValue);
+		RodSprite head = Get<GameObject>(Request, "m_Content").GetComponentInChildren<RodSprite>();
+		Assert.Equal(new[] { 1, 1 }, new[] { head.Value, head.TenPow });
+		Assert.Equal("RodSquare(Clone)", head.name);
 
 		// Back at zoom 0 the scene's own layout returns.
 		services.m_Factory.FindOrInstantiate(new PreSchoolConfig());

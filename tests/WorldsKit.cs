@@ -90,6 +90,61 @@ public sealed class WorldsKit : IDisposable
 		return c;
 	}
 
+	// The objects a number scene holds (camera, World, effects folders, floor, scene services) and the
+	// block prefabs its pieces spawn from.
+	public NumSceneDirectoryServices NumberScene(Vector3 cam, float size = 10f)
+	{
+		for (int pow = 1; pow <= 1000; pow *= 10)
+			for (int n = 1; n <= 10; n++) BlockPrefab("Prefab/Block/" + pow + "/Block" + n, n);
+		GameObject snap = EngineHost.CreatePrefab("Prefab/FXSnapPlusPrefab");
+		Child(snap, "Le0").AddComponent<SWF_Animation>();
+		snap.AddComponent<FXSnapScript>();
+		EngineHost.CreatePrefab("Prefab/FXNoEat").AddComponent<FXNoEat>();
+		EngineHost.CreatePrefab("Prefab/Fire").AddComponent<MeshRenderer>();
+		MainCamera(cam, size);
+		Place("World", Vector3.zero).SetActive(true);
+		Place("FxFolder", Vector3.zero).SetActive(true);
+		Place("FX_Snap", new Vector3(-25, 0, 0)).SetActive(true);
+		GameObject floor = Place("Cube_Down", new Vector3(0, -6, 0));
+		floor.AddComponent<BoxCollider>().size = new Vector3(400, 1, 1);
+		floor.SetActive(true);
+		GameObject nsds = Place("NumSceneDirectoryServices", Vector3.zero);
+		NumSceneDirectoryServices services = nsds.AddComponent<NumSceneDirectoryServices>();
+		nsds.SetActive(true);
+		return services;
+	}
+
+	// A rod: the prefab root holds the item, stretched to its value, with its shadow, fire and face.
+	public static void BlockPrefab(string path, int n)
+	{
+		GameObject root = EngineHost.CreatePrefab(path);
+		GameObject item = Child(root, root.name);
+		item.transform.localScale = new Vector3(1, n, 1);
+		Child(item, "Shadow").AddComponent<MeshRenderer>();
+		Child(item, "Fire");
+		Child(item, "Le" + n).AddComponent<SWF_Numb>();
+		item.AddComponent<BoxCollider>();
+		item.AddComponent<Rigidbody>();
+		item.AddComponent<MeshRenderer>();
+		item.AddComponent<BT_TetriBlock_Item>().m_Value = n;
+	}
+
+	// A block as the level builders place one (LevelGenerator.CreateNum's config).
+	public static void Block(int value, Vector3 pos)
+	{
+		NumConfig config = new NumConfig();
+		config.NumT = NumFactory.NumType.BLOC;
+		config.Value = value;
+		config.Position = pos;
+		config.RootObject = "World";
+		NumSceneDirectoryServices.m_Instance.m_DesignFactory.FindOrInstantiate(config);
+	}
+
+	public static List<BT_TetriBlock_Item> Blocks()
+	{
+		return UnityEngine.Object.FindObjectsOfType<BT_TetriBlock_Item>().ToList();
+	}
+
 	public static Vector3 Screen(Vector3 world)
 	{
 		return Camera.main.WorldToScreenPoint(world);

@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BiggerZoneTests
+{
+	// The bigger-zone scene: the zone and its goal on one object, the toolbox under its anchor, the
+	// next-step button (hidden), the graduations and the firework prefabs.
+	sealed class Zone
+	{
+		public ScBiggerZone Sc;
+		public GoalBiggerZone Goal;
+		public BT_ToolBox_Specific Tool;
+		public GameObject Button;
+		public BiggerGraduationPositionner Graduations;
+	}
+
+	static Zone Build(WorldsKit kit)
+	{
+		kit.NumberScene(new Vector3(0, 8, -10), 8f);
+		WorldsKit.Place("SceneMax", new Vector3(0, 120, 0)).SetActive(true);
+		GameObject fw1 = EngineHost.CreatePrefab("Prefab/Fx/Firework1");
+		fw1.AddComponent<MeshRenderer>();
+		GameObject fw2 = EngineHost.CreatePrefab("Prefab/Fx/Firework2");
+		fw2.AddComponent<MeshRenderer>();
+		EngineHost.CreatePrefab("Prefab/FXNewTuyau").AddComponent<MeshRenderer>();
+		foreach (string n in new[] { "Grad10", "Grad5" })
+		{
+			GameObject g = EngineHost.CreatePrefab("Graduation/" + n);
+			WorldsKit.Child(g, "Label").AddComponent<TextMesh>();
+			g.AddComponent<MeshRenderer>();
+			g.AddComponent<BiggerGraduationScript>();
+		}
+
+		Zone z = new Zone();
+		GameObject anchor = WorldsKit.Place("ToolBoxAnchor", Vector3.zero);
+		GUIAnchor a = anchor.AddComponent<GUIAnchor>();
+		a.m_Cam = Camera.main;
+		a.m_ViewportPosition = new Vector3(0.1f, 1f, 10f);
+		GameObject tb = WorldsKit.Child(anchor, "ToolBoxRight");
+		GameObject pow0 = WorldsKit.Child(tb, "Pow0");
+		GameObject info = WorldsKit.Child(tb, "Info");
+		List<GameObject> heads = Enumerable.Range(1, 10).Select(i => WorldsKit.Child(info, "Head" + i)).ToList();
+		z.Tool = tb.AddComponent<BT_ToolBox_Specific>();
+		WorldsKit.Set(z.Tool, "m_GOTenPow", new[] { pow0 });
+		ToolBoxBlocInfo tbi = info.AddComponent<ToolBoxBlocInfo>();
+		WorldsKit.Set(tbi, "m_Warp", z.Tool);
+		WorldsKit.Set(tbi, "m_LHeads", heads);
+		WorldsKit.Set(z.Tool, "m_TlbInfo", tbi);
+		z.Tool.m_ForcedValue = 1;
+
+		z.Button = WorldsKit.Place("BT_NextStep", Vector3.zero);
+		z.Button.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
+		z.Button.AddComponent<BT_NextStep>();
+
+		GameObject grad = WorldsKit.Place("Graduation", Vector3.zero);
+		z.Graduations = grad.AddComponent<BiggerGraduationPositionner>();
+		z.Graduations.m_GraduationPrefab10 = Resources.Load("Graduation/Grad10") as GameObject;
+		z.Graduations.m_GraduationPrefab5 = Resources.Load("Graduation/Grad5") as GameObject;
+
+		GameObject zone = WorldsKit.Place("ScBiggerZone", Vector3.zero);
+		z.Sc = zone.AddComponent<ScBiggerZone>();
+		z.Goal = zone.AddComponent<GoalBiggerZone>();
+		z.Goal.m_ToolBox = z.Tool;
+		z.Goal.m_GOBT = z.Button;
+		z.Goal.m_Fireworks1 = fw1;
+		z.Goal.m_Fireworks2 = fw2;
+		foreach (GameObject go in new[] { anchor, grad, zone }) go.SetActive(true);
+		EngineHost.RunFrames(2);
+		return z;
+	}
+
+	static int Clones(string name)
+	{
+		return Object.FindObjectsOfType<MeshRenderer>().Count(r => r.gameObject.name == name + "(Clone)");
+	}
+
+	// J36: a block of ten reaches the first goal: one firework per ten passed, graduations up to its
+	// head, then the next-step button; a click on it gives the next step (goal 100) and its toolbox refill.
+	[Fact]
+	public void BiggerZoneFirstTenGivesItsFireworkAndTheNextStep()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			Zone z = Build(kit);
+			Assert.Equal(101, z.Graduations.m_LGraduation.Count);
+			Assert.Equal(0, z.Goal.m_CurrentStep);
+			Assert.Equal("FirstTen", z.Sc.GetCurrentChapter());
+
+			WorldsKit.Block(10, new Vector3(0, 5, 0));
+			EngineHost.RunFrames(3);
+			Assert.Equal(1, Clones("Firework1"));
+			Assert.Equal(1, Clones("Firework2"));
+			// The graduations show up to the head of the tallest block (its centre plus half its height).
+			BT_TetriBlock_Item b0 = WorldsKit.Blocks()[0];
+			Assert.Equal(b0.transform.position.y + 5f, BiggerGraduationScript.HighestHead);
+			Assert.True(z.Graduations.m_LGraduation[(int)BiggerGraduationScript.HighestHead].GetComponent<MeshRenderer>().enabled);
+			Assert.False(z.Graduations.m_LGraduation[30].GetComponent<MeshRenderer>().enabled);
+
+			// The button waits 5 s after the start of the step.
+			Assert.False(z.Button.activeSelf);
+			EngineHost.RunSeconds(5f);
+			Assert.True(z.Button.activeSelf);
+			Assert.Equal(10.85f, z.Button.transform.position.y, 3);
+
+			WorldsKit.Click(z.Button.transform.position);
+			Assert.False(z.Button.activeSelf);
+			Assert.Equal(1, z.Goal.m_CurrentStep);
+			Assert.Equal(100, z.Goal.m_TargetSize);
+			Assert.Equal("Hundred0", z.Sc.GetCurrentChapter());
+			// Leaving step 0 keeps the board; the toolbox goes out and comes back refilled.
+			Assert.Single(WorldsKit.Blocks());
+			EngineHost.RunSeconds(2.5f);
+			Assert.Equal(1, z.Tool.GetCurrentValue());
+			Assert.Equal(1, Clones("FXNewTuyau"));
+			kit.NoErrors();
+		}
+	}
+}

@@ -16,6 +16,7 @@ public class StepManager : MonoBehaviour
 	void Start () 
     {
 	    Instance = this;
+	    askMode = 0;
 	}
 
 

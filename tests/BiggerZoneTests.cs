@@ -34,21 +34,7 @@ public class BiggerZoneTests
 		}
 
 		Zone z = new Zone();
-		GameObject anchor = WorldsKit.Place("ToolBoxAnchor", Vector3.zero);
-		GUIAnchor a = anchor.AddComponent<GUIAnchor>();
-		a.m_Cam = Camera.main;
-		a.m_ViewportPosition = new Vector3(0.1f, 1f, 10f);
-		GameObject tb = WorldsKit.Child(anchor, "ToolBoxRight");
-		GameObject pow0 = WorldsKit.Child(tb, "Pow0");
-		GameObject info = WorldsKit.Child(tb, "Info");
-		List<GameObject> heads = Enumerable.Range(1, 10).Select(i => WorldsKit.Child(info, "Head" + i)).ToList();
-		z.Tool = tb.AddComponent<BT_ToolBox_Specific>();
-		WorldsKit.Set(z.Tool, "m_GOTenPow", new[] { pow0 });
-		ToolBoxBlocInfo tbi = info.AddComponent<ToolBoxBlocInfo>();
-		WorldsKit.Set(tbi, "m_Warp", z.Tool);
-		WorldsKit.Set(tbi, "m_LHeads", heads);
-		WorldsKit.Set(z.Tool, "m_TlbInfo", tbi);
-		z.Tool.m_ForcedValue = 1;
+		z.Tool = WorldsKit.Toolbox(1f, 1);
 
 		z.Button = WorldsKit.Place("BT_NextStep", Vector3.zero);
 		z.Button.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
@@ -66,7 +52,7 @@ public class BiggerZoneTests
 		z.Goal.m_GOBT = z.Button;
 		z.Goal.m_Fireworks1 = fw1;
 		z.Goal.m_Fireworks2 = fw2;
-		foreach (GameObject go in new[] { anchor, grad, zone }) go.SetActive(true);
+		foreach (GameObject go in new[] { grad, zone }) go.SetActive(true);
 		EngineHost.RunFrames(2);
 		return z;
 	}

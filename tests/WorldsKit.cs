@@ -145,6 +145,28 @@ public sealed class WorldsKit : IDisposable
 		return UnityEngine.Object.FindObjectsOfType<BT_TetriBlock_Item>().ToList();
 	}
 
+	// The block toolbox under its viewport anchor: one child per power of ten and the head display.
+	public static BT_ToolBox_Specific Toolbox(float viewportY, int forced)
+	{
+		GameObject anchor = Place("ToolBoxAnchor", Vector3.zero);
+		GUIAnchor a = anchor.AddComponent<GUIAnchor>();
+		a.m_Cam = Camera.main;
+		a.m_ViewportPosition = new Vector3(0.1f, viewportY, 10f);
+		GameObject tb = Child(anchor, "ToolBoxRight");
+		GameObject pow0 = Child(tb, "Pow0");
+		GameObject info = Child(tb, "Info");
+		List<GameObject> heads = Enumerable.Range(1, 10).Select(i => Child(info, "Head" + i)).ToList();
+		BT_ToolBox_Specific tool = tb.AddComponent<BT_ToolBox_Specific>();
+		Set(tool, "m_GOTenPow", new[] { pow0 });
+		ToolBoxBlocInfo tbi = info.AddComponent<ToolBoxBlocInfo>();
+		Set(tbi, "m_Warp", tool);
+		Set(tbi, "m_LHeads", heads);
+		Set(tool, "m_TlbInfo", tbi);
+		tool.m_ForcedValue = forced;
+		anchor.SetActive(true);
+		return tool;
+	}
+
 	public static Vector3 Screen(Vector3 world)
 	{
 		return Camera.main.WorldToScreenPoint(world);

@@ -172,6 +172,22 @@ public sealed class WorldsKit : IDisposable
 		return Camera.main.WorldToScreenPoint(world);
 	}
 
+	// Presses the mouse at a world point, moves it to another in steps, and releases it there.
+	public static void Drag(Vector3 from, Vector3 to, int steps = 8)
+	{
+		Input.SetMousePosition(Screen(from));
+		EngineHost.Frame();
+		Input.SetMouseButton(0, true);
+		EngineHost.Frame();
+		for (int i = 1; i <= steps; i++)
+		{
+			Input.SetMousePosition(Screen(Vector3.Lerp(from, to, i / (float)steps)));
+			EngineHost.Frame();
+		}
+		Input.SetMouseButton(0, false);
+		EngineHost.Frame();
+	}
+
 	// A press and release of the mouse over a world point.
 	public static void Click(Vector3 world)
 	{

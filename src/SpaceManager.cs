@@ -87,9 +87,8 @@ public class SpaceManager : MonoBehaviour {
 			m_ZoomCenter += vDown;
 		else m_ZoomCenter = MinScroll;
 		
-		if (m_ZoomCenter + vDown < MaxScroll)
-			m_ZoomCenter += vDown;
-		else m_ZoomCenter = MaxScroll;
+		if (m_ZoomCenter > MaxScroll)
+			m_ZoomCenter = MaxScroll;
 		
 		// Keeps the view inside the scroll limits: the centre must stay at least one zoom
 		// half-height from each end.

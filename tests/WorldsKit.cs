@@ -101,6 +101,8 @@ public sealed class WorldsKit : IDisposable
 		snap.AddComponent<FXSnapScript>();
 		EngineHost.CreatePrefab("Prefab/FXNoEat").AddComponent<FXNoEat>();
 		EngineHost.CreatePrefab("Prefab/Fire").AddComponent<MeshRenderer>();
+		EngineHost.CreatePrefab("Prefab/FX/SmokeBlock").AddComponent<ParticleSystem>();
+		EngineHost.CreatePrefab("Prefab/FX/SmokeGround").AddComponent<ParticleSystem>();
 		MainCamera(cam, size);
 		Place("World", Vector3.zero).SetActive(true);
 		Place("FxFolder", Vector3.zero).SetActive(true);

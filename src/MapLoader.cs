@@ -17,6 +17,7 @@ public class MapLoader : MonoBehaviour
         float srcalecoef = (4f / 3f) * 14;
 
         LevelGenerator.Instance.rY = 1.9f;
+        LevelGenerator.Instance.m_NSDS = FindObjectOfType<NumSceneDirectoryServices>();
 
         string name = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
@@ -139,7 +140,7 @@ public class MapLoader : MonoBehaviour
             || name.Contains("Ice"))
         {
             // Advances X along the current row, then wraps to the next row, then to the next Z
-            // layer; Z is not bounded here.
+            // layer; past the last layer Z stays on the last one.
             if (LevelGenerator.CurrentMapX < LevelGenerator.Instance.m_LevelMap[LevelGenerator.CurrentMapZ][LevelGenerator.CurrentMapY].Count - 1)
             {
                 LevelGenerator.CurrentMapX++;
@@ -153,6 +154,8 @@ public class MapLoader : MonoBehaviour
                 {
                     LevelGenerator.CurrentMapZ++;
                     LevelGenerator.CurrentMapY = 0;
+                    if (LevelGenerator.CurrentMapZ > LevelGenerator.Instance.m_LevelMap.Count - 1)
+                        LevelGenerator.CurrentMapZ = LevelGenerator.Instance.m_LevelMap.Count - 1;
 
                     Debug.Log("NewPlanet");
                 }

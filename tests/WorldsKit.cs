@@ -147,6 +147,24 @@ public sealed class WorldsKit : IDisposable
 		return UnityEngine.Object.FindObjectsOfType<BT_TetriBlock_Item>().ToList();
 	}
 
+	// The loading curtain prefab (a GOLoader with its shield) and the loading scene.
+	public void Loading()
+	{
+		SetStatic(typeof(ScLoading), "m_Loader", null);
+		SetStatic(typeof(ScLoading), "m_LoadAnimPrefab", null);
+		GameObject curtain = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
+		Child(curtain, "Bouclier").AddComponent<MeshRenderer>();
+		curtain.AddComponent<Animation>();
+		curtain.AddComponent<GOLoader>().m_Bouclier = curtain.transform.Find("Bouclier").gameObject;
+		EngineHost.RegisterScene("ScLoading", () =>
+		{
+			MainCamera(Vector3.zero);
+			GameObject go = Place("ScLoading", Vector3.zero);
+			go.AddComponent<ScLoading>();
+			go.SetActive(true);
+		});
+	}
+
 	// The block toolbox under its viewport anchor: one child per power of ten and the head display.
 	public static BT_ToolBox_Specific Toolbox(float viewportY, int forced)
 	{

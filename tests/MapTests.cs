@@ -1,0 +1,122 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MapTests
+{
+	// A world scene as the map's scenes hold it: the number scene, the fade, the building manager, the
+	// map loader, the rock and exit, the scroll bounds, the backgrounds and the hub button.
+	static void WorldScene(WorldsKit kit)
+	{
+		kit.NumberScene(new Vector3(0, 5, -20), 7f);
+		foreach (string n in new[] { "rocher", "sortie", "Max", "Max2", "BG1", "BG2" })
+		{
+			GameObject go = WorldsKit.Place(n, new Vector3(n == "Max2" ? 30 : 10, 0, 50));
+			go.AddComponent<MeshRenderer>();
+			go.SetActive(true);
+		}
+		GameObject fade = WorldsKit.Place("Fade", Vector3.zero);
+		fade.AddComponent<MeshRenderer>();
+		fade.AddComponent<Fade>();
+		GameObject bm = WorldsKit.Place("BuildingManager", Vector3.zero);
+		bm.AddComponent<BuildingManager>();
+		GameObject loader = WorldsKit.Place("MapLoader", Vector3.zero);
+		loader.AddComponent<MapLoader>();
+		GameObject hub = WorldsKit.Place("BT_Hub", new Vector3(3, 10, 0));
+		hub.AddComponent<BoxCollider>();
+		hub.AddComponent<BT_Hub>();
+		foreach (GameObject go in new[] { fade, bm, loader, hub }) go.SetActive(true);
+	}
+
+	static void Register(WorldsKit kit)
+	{
+		foreach (string p in new[] { "Prefab/stargateback", "Prefab/stargateout", "Prefab/PermaLevel" })
+			EngineHost.CreatePrefab(p).AddComponent<MeshRenderer>();
+		GameObject star = EngineHost.CreatePrefab("Accessoires/Star");
+		star.AddComponent<BoxCollider>().isTrigger = true;
+		star.AddComponent<BoxCollider>();
+		star.AddComponent<Rigidbody>();
+		star.AddComponent<Accessoire>();
+		kit.Loading();
+		foreach (string s in new[] { "ScNumbers_Pyramid", "ScNumbers_Sub3" })
+			EngineHost.RegisterScene(s, () => WorldScene(kit));
+		EngineHost.RegisterScene("ScNumbers_WorldMap", () => WorldsKit.MainCamera(new Vector3(0, 0, -10)));
+	}
+
+	static string Scene()
+	{
+		return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+	}
+
+	static void Cursor(int z, int y, int x)
+	{
+		LevelGenerator.CurrentMapZ = z;
+		LevelGenerator.CurrentMapY = y;
+		LevelGenerator.CurrentMapX = x;
+	}
+
+	static void Hub()
+	{
+		WorldsKit.Click(new Vector3(3, 10, 0));
+		EngineHost.RunSeconds(4f);
+	}
+
+	// J35: a zone's first room is built from the map (a block, the gate back, the rock out of the way,
+	// the exit open); the hub button moves the cursor on, saves the room and goes to the world map.
+	// A sub-scene keeps what the player left in it and gives it back on the next visit.
+	[Fact]
+	public void WorldZonesAreBuiltAndTheSubSceneKeepsItsBlocks()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			Register(kit);
+			MapLoader.m_Dico.Clear();
+			Cursor(0, 0, 0);
+			Application.LoadLevel("ScNumbers_Pyramid");
+			EngineHost.RunFrames(3);
+			Assert.Equal(1, WorldsKit.Blocks().Single().m_Value);
+			Assert.False(GameObject.Find("rocher") != null);
+			Assert.True(GameObject.Find("sortie").activeSelf);
+			Assert.NotNull(GameObject.Find("/PermaLevel(Clone)"));
+			Assert.Equal(30f, GameObject.Find("Max").transform.position.x);
+
+			Hub();
+			Assert.Equal(1, LevelGenerator.CurrentMapX);
+			Assert.Equal("ScNumbers_WorldMap", Scene());
+			Assert.Contains("m_LElement", VALROVIA.Persistence.DataPersistence.LoadData("ScNumbers_Pyramid.xml"));
+
+			// The sub-scene: nothing built on the first visit; a block of 4 left there comes back.
+			Application.LoadLevel("ScNumbers_Sub3");
+			EngineHost.RunFrames(3);
+			Assert.Empty(WorldsKit.Blocks());
+			WorldsKit.Block(4, new Vector3(2, 3, 0));
+			EngineHost.RunFrames(2);
+			kit.NoErrors();
+			Hub();
+			Assert.Equal("ScNumbers_WorldMap", Scene());
+			Application.LoadLevel("ScNumbers_Sub3");
+			EngineHost.RunFrames(3);
+			Assert.Equal(4, WorldsKit.Blocks().Single().m_Value);
+			kit.NoErrors();
+		}
+	}
+
+	// Leaving the last room of the last zone keeps the cursor on the map, so the next room loads.
+	[Fact]
+	public void LeavingTheLastRoomOfTheLastZoneKeepsTheMapCursorInRange()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			Register(kit);
+			Cursor(2, 4, 4);
+			Application.LoadLevel("ScNumbers_Pyramid");
+			EngineHost.RunFrames(3);
+			Hub();
+			Assert.InRange(LevelGenerator.CurrentMapZ, 0, 2);
+			Application.LoadLevel("ScNumbers_Pyramid");
+			EngineHost.RunFrames(3);
+			Assert.Single(WorldsKit.Blocks());
+			kit.NoErrors();
+		}
+	}
+}

@@ -9,7 +9,7 @@ public class ScWorldMap : MonoBehaviour {
 	public GameObject m_IconLevel_ToDo;
 	public GameObject m_IconLevel_Doing;
 	public GameObject m_IconLevel_Done;
-	public MultiTouchMgr2 m_MultiT;
+	public MultiTouchMgr2 m_MultiT = new MultiTouchMgr2();
 	public List<GameObject> m_LCloud=new List<GameObject>();
 	public List<GameObject> m_LPlanet=new List<GameObject>();
 

@@ -119,4 +119,43 @@ public class MapTests
 			kit.NoErrors();
 		}
 	}
+
+	// The world map: planets not reached yet stay under their clouds, the current one gets the portal,
+	// and each planet shows one icon a branch: done, current or to do.
+	[Fact]
+	public void WorldMapShowsTheReachedPlanetsAndTheCurrentBranch()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			WorldsKit.MainCamera(new Vector3(0, 0, -10));
+			GameObject[] icons = new[] { "ToDo", "Doing", "Done" }.Select(n =>
+			{
+				GameObject p = EngineHost.CreatePrefab("Icon/" + n);
+				p.AddComponent<MeshRenderer>();
+				return p;
+			}).ToArray();
+			GameObject map = WorldsKit.Place("ScWorldMap", Vector3.zero);
+			ScWorldMap sc = map.AddComponent<ScWorldMap>();
+			sc.m_IconLevel_ToDo = icons[0];
+			sc.m_IconLevel_Doing = icons[1];
+			sc.m_IconLevel_Done = icons[2];
+			for (int i = 0; i < 3; i++)
+			{
+				sc.m_LCloud.Add(WorldsKit.Child(map, "Cloud" + i));
+				GameObject planet = WorldsKit.Child(map, "Planet" + i, new Vector3(0, 10 * i, 0));
+				planet.AddComponent<BoxCollider>();
+				sc.m_LPlanet.Add(planet);
+			}
+			Cursor(1, 2, 0);
+			map.SetActive(true);
+			EngineHost.RunFrames(2);
+			Assert.Equal(new[] { false, false, true }, sc.m_LCloud.Select(c => c.activeSelf).ToArray());
+			Assert.NotNull(sc.m_LPlanet[1].GetComponent<BT_Portal>());
+			Assert.Null(sc.m_LPlanet[0].GetComponent<BT_Portal>());
+			string[] planet1 = sc.m_LPlanet[1].GetComponentsInChildren<MeshRenderer>().Select(r => r.name).ToArray();
+			Assert.Equal(new[] { "Done(Clone)", "Done(Clone)", "Doing(Clone)", "ToDo(Clone)", "ToDo(Clone)" }, planet1);
+			Assert.All(sc.m_LPlanet[0].GetComponentsInChildren<MeshRenderer>(), r => Assert.Equal("Done(Clone)", r.name));
+			kit.NoErrors();
+		}
+	}
 }

@@ -17,6 +17,7 @@ public class LevelGenerator_Player : MonoBehaviour
         if (LevelGenerator.Instance.Index < 0 || LevelGenerator.Instance.Index >= LevelGenerator.Instance.GetNbItems())
         {
             ScLoading.LoadLevel("ScMenuProf");
+            return;
         }
         else if ( !LevelGenerator.Instance.IsItemALevel( LevelGenerator.Instance.Index ) )
         {

@@ -10,6 +10,7 @@ public class ScTetriBlock : ScBase {
 	public GameObject Rocher;
 	public GameObject Sortie;
 	public bool m_IsLevelFinished=false;
+	bool m_IsExiting=false;
 
 	NumSceneDirectoryServices m_NSDS=null;
 	// Use this for initialization
@@ -111,9 +112,10 @@ public class ScTetriBlock : ScBase {
 			StartCoroutine(StepSuccess());
 		}
 
-		// Once the exit is open and no star remains, the exit scroll is started.
-		if(Sortie!=null && Sortie.activeSelf && GameObject.Find("/World/Star(Clone)")==null)
+		// Once the exit is open and no star remains, the exit scroll is started, once.
+		if(!m_IsExiting && Sortie!=null && Sortie.activeSelf && GameObject.Find("/World/Star(Clone)")==null)
 		{
+			m_IsExiting = true;
 			StartCoroutine(StepExit());
 		}
 	}

@@ -55,4 +55,84 @@ public class LevelCatalogueTests
 			kit.NoErrors();
 		}
 	}
+
+	// A room of a world with its level controller and wave manager: the rock, the exit, the camera's
+	// intro scroll, the scroll bounds; the anti-number prefab the waves spawn.
+	static void WaveRoom(WorldsKit kit)
+	{
+		GameObject anti = EngineHost.CreatePrefab("Receptor/ReceptorFight");
+		GameObject body = WorldsKit.Child(anti, "Anti");
+		body.AddComponent<BoxCollider>().isTrigger = true;
+		body.AddComponent<Rigidbody>().isKinematic = true;
+		body.AddComponent<AntiNumbScript>();
+		GameObject star = EngineHost.CreatePrefab("Accessoires/Star");
+		star.AddComponent<BoxCollider>().isTrigger = true;
+		star.AddComponent<BoxCollider>();
+		star.AddComponent<Rigidbody>().isKinematic = true;
+		star.AddComponent<Accessoire>();
+		foreach (string n in new[] { "2D/Particules/Prefab_eclairVert", "2D/Particules/Prefab_nuageCombat", "2D/Particules/Prefab_nuageNoir" })
+			EngineHost.CreatePrefab(n).AddComponent<MeshRenderer>();
+		EngineHost.RegisterScene("ScNumbers_Pyramid", () =>
+		{
+			kit.NumberScene(new Vector3(0, 5, -20), 7f);
+			Camera.main.gameObject.AddComponent<IntroScroll>();
+			foreach (string n in new[] { "rocher", "sortie", "Max", "Max2", "Min2", "Basket" })
+				WorldsKit.Place(n, new Vector3(n == "Max2" ? 30 : 10, 0, 50)).SetActive(true);
+			GameObject room = WorldsKit.Place("Room", Vector3.zero);
+			room.AddComponent<ScTetriBlock>();
+			room.AddComponent<ZombieWaveManager>();
+			room.SetActive(true);
+		});
+	}
+
+	// J34: a wave sends an anti-3 forward; a wrong number dropped on it is burnt, the 3 cancels it and
+	// leaves a star; the room then opens its exit, and once the star is taken the camera slides out once.
+	[Fact]
+	public void WaveIsCancelledByTheMatchingNumberAndTheRoomExits()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			WaveRoom(kit);
+			ScTetriBlock.IntroCameraDirection = 0;
+			LevelGenerator.CurrentMapZ = LevelGenerator.CurrentMapY = 0;
+			LevelGenerator.CurrentMapX = 1;
+			Application.LoadLevel("ScNumbers_Pyramid");
+			EngineHost.RunFrames(2);
+			Assert.False(GameObject.Find("sortie") != null);
+			// As the wave builders do: one element on the current wave, then the launch.
+			ZombieWave wave = ZombieWaveManager.Instance.m_Current;
+			wave.m_LElement.Add(new WaveElement(0.5f, WaveType.Block, 3, new Vector3(4, 1, 0), 0.5f, AntiNumbScript.AntiNumbBehaviour.GoForwardAndStop));
+			wave.Launch();
+			WorldsKit.Block(2, new Vector3(-4, 1, 0));
+			WorldsKit.Block(3, new Vector3(-2, 1, 0));
+			EngineHost.RunSeconds(1f);
+			AntiNumbScript a = Object.FindObjectOfType<AntiNumbScript>();
+			Assert.Equal(3, a.m_NeededNumb);
+			Assert.Single(wave.m_Instanciated);
+
+			WorldsKit.Drag(new Vector3(-4, 1, 0), a.transform.position);
+			EngineHost.RunFrames(5);
+			Assert.Equal(new[] { 3 }, WorldsKit.Blocks().Select(b => b.m_Value).ToArray());
+			Assert.NotNull(Object.FindObjectOfType<AntiNumbScript>());
+
+			WorldsKit.Drag(new Vector3(-2, 1, 0), a.transform.position);
+			EngineHost.RunFrames(5);
+			Assert.Null(Object.FindObjectOfType<AntiNumbScript>());
+			Assert.Empty(WorldsKit.Blocks());
+			Accessoire star = Object.FindObjectOfType<Accessoire>();
+			Assert.Equal("World", star.transform.parent.name);
+
+			EngineHost.RunSeconds(1.5f);
+			Assert.True(Object.FindObjectOfType<ScTetriBlock>().m_IsLevelFinished);
+			Assert.True(GameObject.Find("sortie").activeSelf);
+			Assert.Null(GameObject.Find("rocher"));
+			Assert.Equal(30f, GameObject.Find("Max").transform.position.x);
+
+			// The star taken away: one second later the camera slides to the exit in 0.6 s.
+			Object.Destroy(star.gameObject);
+			EngineHost.RunSeconds(1.7f);
+			Assert.Equal(34f, Camera.main.transform.position.x, 1);
+			kit.NoErrors();
+		}
+	}
 }

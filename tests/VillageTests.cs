@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +54,64 @@ public class VillageTests
 			Assert.Equal(new Vector3(6, 0, 0), brick.transform.position);
 			Assert.Equal(4, shop.m_Input.m_Quantity);
 			Assert.Equal("4", valFrom.text);
+			kit.NoErrors();
+		}
+	}
+
+	// J38: a building placed by the level builder shows its first level and asks its next price; two
+	// stars carried onto it pay the upgrade: the next level shows, with a firework, and the next price.
+	[Fact]
+	public void StarsCarriedToABuildingUpgradeIt()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			WorldsKit.MainCamera(new Vector3(0, 0, -10));
+			WorldsKit.Place("World", Vector3.zero).SetActive(true);
+			GameObject star = ItemPrefab("Accessoires/Star");
+			EngineHost.CreatePrefab("Prefab/Fx/Firework").AddComponent<ParticleSystem>();
+			GameObject man = EngineHost.CreatePrefab("Prefab/Building/Buildman");
+			WorldsKit.Child(man, "Quad", new Vector3(0, 2, 0));
+			GameObject bubble = WorldsKit.Child(man, "Bubble", new Vector3(6, 0, 0));
+			man.AddComponent<BuildingMan>().m_BubblePosition = bubble.transform;
+			GameObject[] levels = Enumerable.Range(0, 3).Select(i =>
+			{
+				GameObject l = EngineHost.CreatePrefab("Prefab/Building/House" + i);
+				l.AddComponent<MeshRenderer>();
+				return l;
+			}).ToArray();
+			GameObject building = EngineHost.CreatePrefab("Prefab/Building/Instance/Building_1/Building_1");
+			WorldsKit.Child(building, "Type_From").AddComponent<MeshRenderer>();
+			WorldsKit.Child(building, "Val_From").AddComponent<TextMesh>();
+			GameObject up = WorldsKit.Child(building, "Upgrader");
+			up.AddComponent<BoxCollider>().size = new Vector3(4, 4, 40);
+			BuildingUpgrader upgrader = up.AddComponent<BuildingUpgrader>();
+			upgrader.m_LUpgrade.Add(new BuildingOpportunityGameObject { m_Output = levels[0] });
+			upgrader.m_LUpgrade.Add(new BuildingOpportunityGameObject { m_Output = levels[1], m_Input = new EconomicData(2, "Star") });
+			upgrader.m_LUpgrade.Add(new BuildingOpportunityGameObject { m_Output = levels[2], m_Input = new EconomicData(3, "Feuille") });
+			GameObject mgr = WorldsKit.Place("BuildingManager", Vector3.zero);
+			mgr.AddComponent<BuildingManager>();
+			mgr.SetActive(true);
+
+			// As the village builder does (LevelGenerator.CreateBuilding).
+			BuildingMan bm = (BuildingMan)typeof(LevelGenerator).GetMethod("CreateBuilding", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(LevelGenerator.Instance, new object[] { "Prefab/Building/Instance/Building_1/Building_1", Vector3.zero });
+			for (int i = 0; i < 2; i++) Object.Instantiate(star, new Vector3(-6 + 2 * i, -3, 0), Quaternion.identity);
+			EngineHost.RunFrames(2);
+			BuildingUpgrader live = bm.m_Upgrader;
+			Assert.Equal(0, live.m_Level);
+			Assert.Equal("House0(Clone)", live.cur.name);
+			Assert.Equal("2", live.transform.parent.Find("Val_From").GetComponent<TextMesh>().text);
+
+			WorldsKit.Drag(new Vector3(-6, -3, 0), new Vector3(6, 0, 0));
+			WorldsKit.Drag(new Vector3(-4, -3, 0), new Vector3(6, 0, 0));
+			Assert.Equal(1, live.m_Level);
+			Assert.Equal("House1(Clone)", live.cur.name);
+			Assert.True(live.cur.activeSelf);
+			Assert.False(live.m_LPreloaded[0].activeSelf);
+			Assert.NotNull(GameObject.Find("Firework(Clone)"));
+			Assert.Equal("Feuille", live.m_Input.m_Object);
+			Assert.Equal("3", live.transform.parent.Find("Val_From").GetComponent<TextMesh>().text);
+			Assert.Empty(Object.FindObjectsOfType<Accessoire>());
 			kit.NoErrors();
 		}
 	}

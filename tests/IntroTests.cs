@@ -81,6 +81,10 @@ public class IntroTests
 			EngineHost.RunSeconds(3.2f);
 			Assert.Equal(2, s.Steps.CurrentMode);
 			Assert.True(s.Hand.GetComponent<Animator>().GetBool("Apparition"));
+			// The first-noom hint hides once the player takes a noom.
+			Assert.False(s.Hand.GetComponent<Animator>().GetBool("Disparition"));
+			WorldsKit.Click(WorldsKit.Blocks().First(b => b.m_Value == 4).transform.position);
+			Assert.True(s.Hand.GetComponent<Animator>().GetBool("Disparition"));
 			EngineHost.RunSeconds(2.2f);
 			Assert.Equal(3, s.Steps.CurrentMode);
 			EngineHost.RunSeconds(15.2f);

@@ -90,6 +90,9 @@ public class SpaceTests
 		using (WorldsKit kit = new WorldsKit())
 		{
 			Space s = Build(kit);
+			// One floor and enough warp tiles to cover the line (20000 / 53.76, rounded up).
+			SubSpaceManager sub = Object.FindObjectOfType<SubSpaceManager>();
+			Assert.Equal(1 + 373, sub.m_ListInstance.Count);
 			Assert.Equal(4, s.Planets.m_LPlanet.Count);
 			Assert.All(s.Planets.m_LPlanet, p => Assert.InRange(p.m_Value, 1000, 9999));
 			Assert.True(s.Popup.gameObject.activeSelf);
@@ -108,6 +111,7 @@ public class SpaceTests
 			Assert.Equal(s.Mgr.m_ZoomCoeff + 1, Camera.main.orthographicSize, 3);
 			Assert.NotEmpty(s.Mgr.index);
 			Assert.All(s.Mgr.index.Keys, k => Assert.Equal(0, k % 10));
+			Assert.Equal(0f, sub.valalpha);
 
 			// The up arrow scrolls one unit a frame.
 			float centre = s.Mgr.m_ZoomCenter;

@@ -103,4 +103,30 @@ public class BiggerZoneTests
 			kit.NoErrors();
 		}
 	}
+
+	// A tower of three tens joined at once passes three tens in one go: one burst a ten, with one,
+	// two and three small fireworks; the first goal (10) is met and nothing more is counted after.
+	[Fact]
+	public void BiggerZoneCountsEachTenPassedOnce()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			Zone z = Build(kit);
+			NumConfig config = new NumConfig();
+			config.NumT = NumFactory.NumType.BLOC;
+			config.Value = 10;
+			config.SubValue = new List<int> { 10, 10 };
+			config.Position = new Vector3(0, 5, 0);
+			config.RootObject = "World";
+			NumSceneDirectoryServices.m_Instance.m_DesignFactory.FindOrInstantiate(config);
+			EngineHost.RunFrames(3);
+			Assert.Equal(30, ScBiggerZone.getBiggerNoom().GetFullValue());
+			Assert.Equal(3, Clones("Firework1"));
+			Assert.Equal(6, Clones("Firework2"));
+			EngineHost.RunSeconds(5f);
+			Assert.Equal(3, Clones("Firework1"));
+			Assert.True(z.Button.activeSelf);
+			kit.NoErrors();
+		}
+	}
 }

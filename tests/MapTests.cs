@@ -158,4 +158,62 @@ public class MapTests
 			kit.NoErrors();
 		}
 	}
+
+	// Two rooms joined by door "A": each holds the world scene, the basket platform under the camera,
+	// the World bounds and its door.
+	static void DoorRoom(WorldsKit kit, string scene, float doorX, string other)
+	{
+		EngineHost.RegisterScene(scene, () =>
+		{
+			WorldScene(kit);
+			GameObject basket = WorldsKit.Child(Camera.main.gameObject, "Basket");
+			WorldsKit.Child(basket, "Platform", new Vector3(2, -6, 20)).transform.localScale = new Vector3(4, 1, 1);
+			GameObject world = GameObject.Find("World");
+			WorldsKit.Child(world, "Min", new Vector3(-10, 0, 0));
+			WorldsKit.Child(world, "Max", new Vector3(10, 0, 0));
+			GameObject door = WorldsKit.Place("Door_A", new Vector3(doorX, 8, 0));
+			door.AddComponent<BoxCollider>();
+			DoorWarpScript d = door.AddComponent<DoorWarpScript>();
+			d.m_DoorName = "A";
+			d.m_SceneToOpen = other;
+			door.SetActive(true);
+		});
+	}
+
+	// A door leads to the other room: what lies in the basket comes along, set on the basket in the new
+	// room, the rest stays behind; the camera opens on the matching door.
+	[Fact]
+	public void DoorTakesThePlayerToTheOtherRoomWithTheBasketContent()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			Register(kit);
+			Basket.m_IsOpen = true;
+			Basket.m_LContent = null;
+			DoorWarpScript.CurrentDoor = string.Empty;
+			DoorRoom(kit, "ScNumbers_Village", -2, "ScNumbers_House");
+			DoorRoom(kit, "ScNumbers_House", 1, "ScNumbers_Village");
+			Application.LoadLevel("ScNumbers_Village");
+			EngineHost.RunFrames(2);
+			Assert.Equal(0f, Camera.main.transform.position.x);
+			WorldsKit.Block(4, new Vector3(2, 3, 0));
+			WorldsKit.Block(2, new Vector3(-3, 3, 0));
+			EngineHost.RunFrames(2);
+			Vector3 onPlatform = WorldsKit.Blocks().Single(b => b.m_Value == 4).transform.position - GameObject.Find("Main Camera/Basket/Platform").transform.position;
+
+			WorldsKit.Click(new Vector3(-2, 8, 0));
+			EngineHost.RunSeconds(4f);
+			Assert.Equal("ScNumbers_House", Scene());
+			Assert.Equal("A", DoorWarpScript.CurrentDoor);
+			Assert.Equal(1f, Camera.main.transform.position.x);
+			BT_TetriBlock_Item carried = WorldsKit.Blocks().Single();
+			Assert.Equal(4, carried.m_Value);
+			Assert.Equal("World", carried.transform.parent.parent.name);
+			// Set on the platform, then the basket closes: both go up by 6.
+			Vector3 platform = GameObject.Find("Main Camera/Basket/Platform").transform.position;
+			Assert.False(Basket.m_IsOpen);
+			Assert.Equal(onPlatform.y, carried.transform.position.y - platform.y, 3);
+			kit.NoErrors();
+		}
+	}
 }

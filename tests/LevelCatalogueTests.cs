@@ -78,15 +78,24 @@ public class LevelCatalogueTests
 			Camera.main.gameObject.AddComponent<IntroScroll>();
 			foreach (string n in new[] { "rocher", "sortie", "Max", "Max2", "Min2", "Basket" })
 				WorldsKit.Place(n, new Vector3(n == "Max2" ? 30 : 10, 0, 50)).SetActive(true);
+			WorldsKit.Place("Min", new Vector3(-10, -20, 50)).SetActive(true);
 			GameObject room = WorldsKit.Place("Room", Vector3.zero);
 			room.AddComponent<ScTetriBlock>();
 			room.AddComponent<ZombieWaveManager>();
+			room.AddComponent<MeshRenderer>();
+			room.AddComponent<Fade>();
+			room.AddComponent<BuildingManager>();
+			// The floor scroll the scene's slice manager adds at its start.
+			room.AddComponent<FloorScrollScript>();
 			room.SetActive(true);
 		});
+		kit.Loading();
+		EngineHost.RegisterScene("ScNumbers_Pyramid_2", () => WorldsKit.MainCamera(Vector3.zero));
 	}
 
 	// J34: a wave sends an anti-3 forward; a wrong number dropped on it is burnt, the 3 cancels it and
-	// leaves a star; the room then opens its exit, and once the star is taken the camera slides out once.
+	// leaves a star; the room then opens its exit, and once the star is taken the camera slides out once
+	// and the next room of the branch opens.
 	[Fact]
 	public void WaveIsCancelledByTheMatchingNumberAndTheRoomExits()
 	{
@@ -132,6 +141,10 @@ public class LevelCatalogueTests
 			Object.Destroy(star.gameObject);
 			EngineHost.RunSeconds(1.7f);
 			Assert.Equal(34f, Camera.main.transform.position.x, 1);
+			// Past Max2 the floor scroll leaves for the next room of the branch.
+			EngineHost.RunSeconds(3f);
+			Assert.Equal("ScNumbers_Pyramid_2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Equal(2, LevelGenerator.CurrentMapX);
 			kit.NoErrors();
 		}
 	}

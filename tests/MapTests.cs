@@ -216,4 +216,69 @@ public class MapTests
 			kit.NoErrors();
 		}
 	}
+
+	// The map overlay as a scene holds it (backgrounds, button root with one locked place), the button
+	// that opens it, and the unlock effect prefab: a click opens the map; unlocking a place (as the
+	// dragon's rewards do) opens the map, unlocks the place and goes; a tap on the place then loads it.
+	[Fact]
+	public void MapOpensUnlocksAPlaceAndLoadsIt()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			kit.Loading();
+			EngineHost.RegisterScene("ScPreSchool_Dragon", () => WorldsKit.MainCamera(Vector3.zero));
+			WorldsKit.MainCamera(new Vector3(0, 0, -10), 8f);
+			GameObject fx = EngineHost.CreatePrefab("Prefab/MapUnlockFx");
+			fx.AddComponent<MeshRenderer>();
+			GameObject unlocker = EngineHost.CreatePrefab("Prefab/MapUnlocker");
+			WorldsKit.Set(unlocker.AddComponent<MapUnlocker>(), "m_ParticlesPrefab", fx);
+
+			GameObject map = WorldsKit.Place("MainMap", Vector3.zero);
+			GameObject black = WorldsKit.Child(map, "Black");
+			GameObject back = WorldsKit.Child(map, "Back");
+			back.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(400, 300, TextureFormat.RGBA32, false), new Rect(0, 0, 400, 300), Vector2.zero);
+			GameObject root = WorldsKit.Child(map, "Buttons");
+			GameObject place = WorldsKit.Child(root, "PS_3", new Vector3(1, 1, -1));
+			place.AddComponent<SpriteRenderer>();
+			place.AddComponent<BoxCollider>();
+			SpriteRenderer high = WorldsKit.Child(place, "HighLight").AddComponent<SpriteRenderer>();
+			BT_MapMain main = map.AddComponent<BT_MapMain>();
+			BT_MapLoadScene bt = place.AddComponent<BT_MapLoadScene>();
+			WorldsKit.Set(bt, "m_TheMap_MainScript", main);
+			WorldsKit.Set(bt, "m_GOChild_HighLight", high);
+			WorldsKit.Set(bt, "m_SceneToLaunch", "ScPreSchool_Dragon");
+			WorldsKit.Set(main, "m_BlackBackGround", black);
+			WorldsKit.Set(main, "m_BackGround", back);
+			WorldsKit.Set(main, "m_ButtonRoot", root);
+			GameObject open = WorldsKit.Place("BT_MapOpen", new Vector3(-4, -4, 0));
+			open.AddComponent<BoxCollider>();
+			open.AddComponent<BT_MapOpen>().TheMap = map;
+			map.SetActive(true);
+			open.SetActive(true);
+			EngineHost.RunFrames(2);
+			Assert.False(root.activeSelf);
+
+			WorldsKit.Click(open.transform.position);
+			Assert.True(root.activeSelf && back.activeSelf && black.activeSelf);
+			Assert.Equal(8f * 5 / 32, map.transform.localScale.x, 4);
+			Assert.True(bt.IsLocked);
+			main.Close();
+
+			MapUnlocker.UnloclMap("PS_3");
+			EngineHost.RunFrames(2);
+			Assert.True(root.activeSelf);
+			EngineHost.RunSeconds(2.2f);
+			Assert.False(bt.IsLocked);
+			Assert.Equal(Color.white, place.GetComponent<SpriteRenderer>().color);
+			Assert.NotNull(GameObject.Find("MapUnlockFx(Clone)"));
+			EngineHost.RunSeconds(2.2f);
+			Assert.Null(Object.FindObjectOfType<MapUnlocker>());
+
+			WorldsKit.Click(place.transform.position);
+			Assert.True(high.enabled);
+			EngineHost.RunSeconds(4f);
+			Assert.Equal("ScPreSchool_Dragon", Scene());
+			kit.NoErrors();
+		}
+	}
 }

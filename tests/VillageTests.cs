@@ -115,4 +115,50 @@ public class VillageTests
 			kit.NoErrors();
 		}
 	}
+
+	// J38: a generator counts down its duration, then fills its slot with a star (the counter hides
+	// while the slot is full); the star carried away empties the slot and the count starts again.
+	[Fact]
+	public void GeneratorProducesAStarEachTimeItsSlotIsEmptied()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			WorldsKit.MainCamera(new Vector3(0, 0, -10));
+			WorldsKit.Place("World", Vector3.zero).SetActive(true);
+			ItemPrefab("Accessoires/Star");
+			EngineHost.CreatePrefab("Prefab/Fx/Firework").AddComponent<ParticleSystem>();
+			EngineHost.CreatePrefab("Prefab/Fx/FireworkLoop").AddComponent<ParticleSystem>();
+			GameObject mgr = WorldsKit.Place("BuildingManager", Vector3.zero);
+			mgr.AddComponent<BuildingManager>();
+			GameObject gen = WorldsKit.Place("Generateur", new Vector3(4, 0, 0));
+			TextMesh counter = WorldsKit.Child(gen, "Counter").AddComponent<TextMesh>();
+			SpriteRenderer clock = WorldsKit.Child(counter.gameObject, "Clock").AddComponent<SpriteRenderer>();
+			BuildingGeneratorSlot slot = WorldsKit.Child(gen, "Slot", new Vector3(0, 2, 0)).AddComponent<BuildingGeneratorSlot>();
+			BuildingGenerator g = gen.AddComponent<BuildingGenerator>();
+			g.m_TextMesh = counter;
+			g.m_Slot.Add(slot);
+			mgr.SetActive(true);
+			gen.SetActive(true);
+			EngineHost.RunSeconds(1.1f);
+			Assert.Equal("1", counter.text);
+			Assert.True(clock.enabled);
+
+			EngineHost.RunSeconds(2f);
+			Accessoire star = Object.FindObjectsOfType<Accessoire>().Single();
+			Assert.Equal(new Vector3(4, 2, 0), star.transform.position);
+			Assert.True(slot.isFull);
+			Assert.Equal("", counter.text);
+			Assert.False(clock.enabled);
+			EngineHost.RunSeconds(4f);
+			Assert.Single(Object.FindObjectsOfType<Accessoire>());
+
+			WorldsKit.Drag(star.transform.position, new Vector3(-4, -2, 0));
+			EngineHost.RunFrames(2);
+			Assert.False(slot.isFull);
+			Assert.Equal("2", counter.text);
+			EngineHost.RunSeconds(3.2f);
+			Assert.Equal(2, Object.FindObjectsOfType<Accessoire>().Length);
+			kit.NoErrors();
+		}
+	}
 }

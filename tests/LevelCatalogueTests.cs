@@ -148,4 +148,33 @@ public class LevelCatalogueTests
 			kit.NoErrors();
 		}
 	}
+
+	// An anti-number nobody stops walks off the left edge: the room is lost, the cursor steps back and
+	// the zone's first room scene is loaded again.
+	[Fact]
+	public void AntiNumberPassingTheLeftEdgeSendsThePlayerBack()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			WaveRoom(kit);
+			ScTetriBlock.IntroCameraDirection = 0;
+			LevelGenerator.CurrentMapZ = LevelGenerator.CurrentMapY = 0;
+			LevelGenerator.CurrentMapX = 2;
+			Application.LoadLevel("ScNumbers_Pyramid");
+			EngineHost.RunFrames(2);
+			ScTetriBlock room = Object.FindObjectOfType<ScTetriBlock>();
+			ZombieWave wave = ZombieWaveManager.Instance.m_Current;
+			wave.m_LElement.Add(new WaveElement(0f, WaveType.Block, 5, new Vector3(4, 1, 0), 20f, AntiNumbScript.AntiNumbBehaviour.GoForward));
+			wave.Launch();
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(-1, ScTetriBlock.IntroCameraDirection);
+			Assert.Equal(1, LevelGenerator.CurrentMapX);
+			Assert.Equal("ScNumbers_Pyramid", MapLoader.NextScene);
+			EngineHost.RunSeconds(3f);
+			Assert.Equal("ScNumbers_Pyramid", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Null(Object.FindObjectOfType<AntiNumbScript>());
+			Assert.NotSame(room, Object.FindObjectOfType<ScTetriBlock>());
+			kit.NoErrors();
+		}
+	}
 }

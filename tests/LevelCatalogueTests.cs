@@ -1,0 +1,180 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LevelCatalogueTests
+{
+	// The template scene: the number scene with the scroll bounds, the camera's zoom child, the level
+	// player, and the rod receptor prefab the builders place.
+	static void Register(WorldsKit kit)
+	{
+		kit.Loading();
+		GameObject rcpt = EngineHost.CreatePrefab("Receptor/ReceptorRod");
+		rcpt.AddComponent<BoxCollider>().isTrigger = true;
+		rcpt.AddComponent<ReceptorBase>();
+		EngineHost.RegisterScene("ScTest_Template", () =>
+		{
+			kit.NumberScene(new Vector3(0, 5, -20), 7f);
+			WorldsKit.Child(Camera.main.gameObject, "Zoom");
+			foreach (string n in new[] { "Min", "Max" }) WorldsKit.Place(n, Vector3.zero).SetActive(true);
+			GameObject player = WorldsKit.Place("LevelGenerator_Player", Vector3.zero);
+			player.AddComponent<LevelGenerator_Player>();
+			player.SetActive(true);
+		});
+		EngineHost.RegisterScene("ScMenuProf", () => WorldsKit.MainCamera(Vector3.zero));
+	}
+
+	// J34: the catalogue's level chosen in the menu is built in the template scene (its receptor and
+	// its block) and recorded as the last played; Next after the last entry reloads the template past the
+	// end, which builds nothing and asks for the menu.
+	[Fact]
+	public void CataloguedLevelIsPlayedAndTheLastOneLeadsBackToTheMenu()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			Register(kit);
+			LevelGenerator lg = LevelGenerator.Instance;
+			int tuto = Enumerable.Range(0, lg.GetNbItems()).First(i => lg.IsItemALevel(i) && lg.GetItemName(i) == "Lvl_TutoMoving");
+			lg.Index = tuto;
+			Application.LoadLevel("ScTest_Template");
+			EngineHost.RunFrames(3);
+			Assert.Equal(1, WorldsKit.Blocks().Single().m_Value);
+			ReceptorBase r = Object.FindObjectsOfType<ReceptorBase>().Single();
+			Assert.Equal(new Vector3(2, lg.rY, 0), r.transform.position);
+			Assert.Equal("Lvl_TutoMoving", ScIntroScript.LastPlayed);
+			Assert.Equal(tuto, ScIntroScript.LastPlayedIndex);
+
+			// Next from the last entry: the template reloads past the end and the menu opens.
+			lg.Index = lg.GetNbItems() - 1;
+			LevelGenerator_Player.Instance.Next();
+			EngineHost.RunSeconds(4f);
+			Assert.Equal(lg.GetNbItems(), lg.Index);
+			Assert.Equal("ScTest_Template", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Empty(WorldsKit.Blocks());
+			Assert.Equal("Lvl_TutoMoving", ScIntroScript.LastPlayed);
+			kit.NoErrors();
+		}
+	}
+
+	// A room of a world with its level controller and wave manager: the rock, the exit, the camera's
+	// intro scroll, the scroll bounds; the anti-number prefab the waves spawn.
+	static void WaveRoom(WorldsKit kit)
+	{
+		GameObject anti = EngineHost.CreatePrefab("Receptor/ReceptorFight");
+		GameObject body = WorldsKit.Child(anti, "Anti");
+		body.AddComponent<BoxCollider>().isTrigger = true;
+		body.AddComponent<Rigidbody>().isKinematic = true;
+		body.AddComponent<AntiNumbScript>();
+		GameObject star = EngineHost.CreatePrefab("Accessoires/Star");
+		star.AddComponent<BoxCollider>().isTrigger = true;
+		star.AddComponent<BoxCollider>();
+		star.AddComponent<Rigidbody>().isKinematic = true;
+		star.AddComponent<Accessoire>();
+		foreach (string n in new[] { "2D/Particules/Prefab_eclairVert", "2D/Particules/Prefab_nuageCombat", "2D/Particules/Prefab_nuageNoir" })
+			EngineHost.CreatePrefab(n).AddComponent<MeshRenderer>();
+		EngineHost.RegisterScene("ScNumbers_Pyramid", () =>
+		{
+			kit.NumberScene(new Vector3(0, 5, -20), 7f);
+			Camera.main.gameObject.AddComponent<IntroScroll>();
+			foreach (string n in new[] { "rocher", "sortie", "Max", "Max2", "Min2", "Basket" })
+				WorldsKit.Place(n, new Vector3(n == "Max2" ? 30 : 10, 0, 50)).SetActive(true);
+			WorldsKit.Place("Min", new Vector3(-10, -20, 50)).SetActive(true);
+			GameObject room = WorldsKit.Place("Room", Vector3.zero);
+			room.AddComponent<ScTetriBlock>();
+			room.AddComponent<ZombieWaveManager>();
+			room.AddComponent<MeshRenderer>();
+			room.AddComponent<Fade>();
+			room.AddComponent<BuildingManager>();
+			// The floor scroll the scene's slice manager adds at its start.
+			room.AddComponent<FloorScrollScript>();
+			room.SetActive(true);
+		});
+		kit.Loading();
+		EngineHost.RegisterScene("ScNumbers_Pyramid_2", () => WorldsKit.MainCamera(Vector3.zero));
+	}
+
+	// J34: a wave sends an anti-3 forward; a wrong number dropped on it is burnt, the 3 cancels it and
+	// leaves a star; the room then opens its exit, and once the star is taken the camera slides out once
+	// and the next room of the branch opens.
+	[Fact]
+	public void WaveIsCancelledByTheMatchingNumberAndTheRoomExits()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			WaveRoom(kit);
+			ScTetriBlock.IntroCameraDirection = 0;
+			LevelGenerator.CurrentMapZ = LevelGenerator.CurrentMapY = 0;
+			LevelGenerator.CurrentMapX = 1;
+			Application.LoadLevel("ScNumbers_Pyramid");
+			EngineHost.RunFrames(2);
+			Assert.False(GameObject.Find("sortie") != null);
+			// As the wave builders do: one element on the current wave, then the launch.
+			ZombieWave wave = ZombieWaveManager.Instance.m_Current;
+			wave.m_LElement.Add(new WaveElement(0.5f, WaveType.Block, 3, new Vector3(4, 1, 0), 0.5f, AntiNumbScript.AntiNumbBehaviour.GoForwardAndStop));
+			wave.Launch();
+			WorldsKit.Block(2, new Vector3(-4, 1, 0));
+			WorldsKit.Block(3, new Vector3(-2, 1, 0));
+			EngineHost.RunSeconds(1f);
+			AntiNumbScript a = Object.FindObjectOfType<AntiNumbScript>();
+			Assert.Equal(3, a.m_NeededNumb);
+			Assert.Single(wave.m_Instanciated);
+
+			WorldsKit.Drag(new Vector3(-4, 1, 0), a.transform.position);
+			EngineHost.RunFrames(5);
+			Assert.Equal(new[] { 3 }, WorldsKit.Blocks().Select(b => b.m_Value).ToArray());
+			Assert.NotNull(Object.FindObjectOfType<AntiNumbScript>());
+
+			WorldsKit.Drag(new Vector3(-2, 1, 0), a.transform.position);
+			EngineHost.RunFrames(5);
+			Assert.Null(Object.FindObjectOfType<AntiNumbScript>());
+			Assert.Empty(WorldsKit.Blocks());
+			Accessoire star = Object.FindObjectOfType<Accessoire>();
+			Assert.Equal("World", star.transform.parent.name);
+
+			EngineHost.RunSeconds(1.5f);
+			Assert.True(Object.FindObjectOfType<ScTetriBlock>().m_IsLevelFinished);
+			Assert.True(GameObject.Find("sortie").activeSelf);
+			Assert.Null(GameObject.Find("rocher"));
+			Assert.Equal(30f, GameObject.Find("Max").transform.position.x);
+
+			// The star taken away: one second later the camera slides to the exit in 0.6 s.
+			Object.Destroy(star.gameObject);
+			EngineHost.RunSeconds(1.7f);
+			Assert.Equal(34f, Camera.main.transform.position.x, 1);
+			// Past Max2 the floor scroll leaves for the next room of the branch.
+			EngineHost.RunSeconds(3f);
+			Assert.Equal("ScNumbers_Pyramid_2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Equal(2, LevelGenerator.CurrentMapX);
+			kit.NoErrors();
+		}
+	}
+
+	// An anti-number nobody stops walks off the left edge: the room is lost, the cursor steps back and
+	// the zone's first room scene is loaded again.
+	[Fact]
+	public void AntiNumberPassingTheLeftEdgeSendsThePlayerBack()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			WaveRoom(kit);
+			ScTetriBlock.IntroCameraDirection = 0;
+			LevelGenerator.CurrentMapZ = LevelGenerator.CurrentMapY = 0;
+			LevelGenerator.CurrentMapX = 2;
+			Application.LoadLevel("ScNumbers_Pyramid");
+			EngineHost.RunFrames(2);
+			ScTetriBlock room = Object.FindObjectOfType<ScTetriBlock>();
+			ZombieWave wave = ZombieWaveManager.Instance.m_Current;
+			wave.m_LElement.Add(new WaveElement(0f, WaveType.Block, 5, new Vector3(4, 1, 0), 20f, AntiNumbScript.AntiNumbBehaviour.GoForward));
+			wave.Launch();
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(-1, ScTetriBlock.IntroCameraDirection);
+			Assert.Equal(1, LevelGenerator.CurrentMapX);
+			Assert.Equal("ScNumbers_Pyramid", MapLoader.NextScene);
+			EngineHost.RunSeconds(3f);
+			Assert.Equal("ScNumbers_Pyramid", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Null(Object.FindObjectOfType<AntiNumbScript>());
+			Assert.NotSame(room, Object.FindObjectOfType<ScTetriBlock>());
+			kit.NoErrors();
+		}
+	}
+}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class LevelGenerator_Player : MonoBehaviour
 {
@@ -16,14 +17,14 @@ public class LevelGenerator_Player : MonoBehaviour
         // to play it.
         if (LevelGenerator.Instance.Index < 0 || LevelGenerator.Instance.Index >= LevelGenerator.Instance.GetNbItems())
         {
-            ScLoading.LoadLevel("ScMenuProf");
+            StartCoroutine(AfterCurtain(() => ScLoading.LoadLevel("ScMenuProf")));
             return;
         }
         else if ( !LevelGenerator.Instance.IsItemALevel( LevelGenerator.Instance.Index ) )
         {
             // Entries that are not levels are skipped by advancing the index and reloading the
             // template scene.
-            Next();
+            StartCoroutine(AfterCurtain(Next));
         }
         else
         {
@@ -34,6 +35,14 @@ public class LevelGenerator_Player : MonoBehaviour
 
         ScIntroScript.LastPlayed = LevelGenerator.Instance.GetCurrentItemName();
         ScIntroScript.LastPlayedIndex = LevelGenerator.Instance.Index;
+    }
+
+    // A load asked while the curtain that brought this scene is still lifting would be ignored.
+    IEnumerator AfterCurtain(System.Action _Load)
+    {
+        while (ScLoading.IsLoading)
+            yield return null;
+        _Load();
     }
 
     public void Next()

@@ -13,6 +13,7 @@ public class ScLoading : MonoBehaviour {
     private static GOLoader                     m_Loader = null;
     private static GameObject                   m_LoadAnimPrefab = null;
     public static Action                        m_OnLevelExit = null;
+    public static bool                          IsLoading { get { return m_Loader != null; } }
     private static ScreenOrientation[]          ORIENTATIONS_PORTRAITS  = new ScreenOrientation[]   {ScreenOrientation.Portrait             , ScreenOrientation.PortraitUpsideDown           };
     private static ScreenOrientation[]          ORIENTATIONS_LANDSCAPES = new ScreenOrientation[]   {ScreenOrientation.LandscapeRight         , ScreenOrientation.LandscapeLeft                };
 

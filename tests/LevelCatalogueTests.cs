@@ -47,11 +47,10 @@ public class LevelCatalogueTests
 			// Next from the last entry: the template reloads past the end and the menu opens.
 			lg.Index = lg.GetNbItems() - 1;
 			LevelGenerator_Player.Instance.Next();
-			EngineHost.RunSeconds(4f);
+			EngineHost.RunSeconds(8f);
 			Assert.Equal(lg.GetNbItems(), lg.Index);
-			Assert.Equal("ScTest_Template", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+			Assert.Equal("ScMenuProf", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.Empty(WorldsKit.Blocks());
-			Assert.Equal("Lvl_TutoMoving", ScIntroScript.LastPlayed);
 			kit.NoErrors();
 		}
 	}

@@ -37,13 +37,13 @@ public class AccessoryTests
 			Texture2D map = new Texture2D(2, 1, TextureFormat.RGBA32, false);
 			map.SetPixel(0, 0, Color.white);
 			map.SetPixel(1, 0, Color.white);
-			GameObject win = NumberPlayScene.Place("Win", new Vector3(0, 8, 0));
+			GameObject win = TestKit.Place("Win", new Vector3(0, 8, 0));
 			win.AddComponent<MeshRenderer>().enabled = false;
 			win.AddComponent<BoxCollider>().enabled = false;
 			win.SetActive(true);
-			GameObject construction = NumberPlayScene.Place("Construction", new Vector3(0, Ground, 5));
-			GameObject ground = NumberPlayScene.Place("Ground", Vector3.zero, construction.transform);
-			GameObject picture = NumberPlayScene.Place("Picture", Vector3.zero, ground.transform);
+			GameObject construction = TestKit.Place("Construction", new Vector3(0, Ground, 5));
+			GameObject ground = TestKit.Place("Ground", Vector3.zero, construction.transform);
+			GameObject picture = TestKit.Place("Picture", Vector3.zero, ground.transform);
 			picture.AddComponent<MeshRenderer>();
 			picture.SetActive(true);
 			ground.SetActive(true);
@@ -71,7 +71,7 @@ public class AccessoryTests
 	// The village holds the building manager the accessories ask on release.
 	static void PlaceBuildingManager()
 	{
-		GameObject go = NumberPlayScene.Place("BuildingManager", Vector3.zero);
+		GameObject go = TestKit.Place("BuildingManager", Vector3.zero);
 		go.AddComponent<BuildingManager>();
 		go.SetActive(true);
 	}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static PlatformScene;
+using static TestKit;
 
 public class ActionTests
 {

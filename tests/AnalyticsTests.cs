@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static PlatformScene;
+using static TestKit;
 
 public class AnalyticsTests
 {

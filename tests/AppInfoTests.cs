@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 using static MenusHelp;
+using static TestKit;
 
 // J11 app info and sessions.
 public class AppInfoTests

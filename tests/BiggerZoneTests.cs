@@ -19,7 +19,7 @@ public class BiggerZoneTests
 	static Zone Build(WorldsKit kit)
 	{
 		kit.NumberScene(new Vector3(0, 8, -10), 8f);
-		WorldsKit.Place("SceneMax", new Vector3(0, 120, 0)).SetActive(true);
+		TestKit.Place("SceneMax", new Vector3(0, 120, 0)).SetActive(true);
 		GameObject fw1 = EngineHost.CreatePrefab("Prefab/Fx/Firework1");
 		fw1.AddComponent<MeshRenderer>();
 		GameObject fw2 = EngineHost.CreatePrefab("Prefab/Fx/Firework2");
@@ -28,7 +28,7 @@ public class BiggerZoneTests
 		foreach (string n in new[] { "Grad10", "Grad5" })
 		{
 			GameObject g = EngineHost.CreatePrefab("Graduation/" + n);
-			WorldsKit.Child(g, "Label").AddComponent<TextMesh>();
+			TestKit.Child(g, "Label").AddComponent<TextMesh>();
 			g.AddComponent<MeshRenderer>();
 			g.AddComponent<BiggerGraduationScript>();
 		}
@@ -36,16 +36,16 @@ public class BiggerZoneTests
 		Zone z = new Zone();
 		z.Tool = WorldsKit.Toolbox(1f, 1);
 
-		z.Button = WorldsKit.Place("BT_NextStep", Vector3.zero);
+		z.Button = TestKit.Place("BT_NextStep", Vector3.zero);
 		z.Button.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
 		z.Button.AddComponent<BT_NextStep>();
 
-		GameObject grad = WorldsKit.Place("Graduation", Vector3.zero);
+		GameObject grad = TestKit.Place("Graduation", Vector3.zero);
 		z.Graduations = grad.AddComponent<BiggerGraduationPositionner>();
 		z.Graduations.m_GraduationPrefab10 = Resources.Load("Graduation/Grad10") as GameObject;
 		z.Graduations.m_GraduationPrefab5 = Resources.Load("Graduation/Grad5") as GameObject;
 
-		GameObject zone = WorldsKit.Place("ScBiggerZone", Vector3.zero);
+		GameObject zone = TestKit.Place("ScBiggerZone", Vector3.zero);
 		z.Sc = zone.AddComponent<ScBiggerZone>();
 		z.Goal = zone.AddComponent<GoalBiggerZone>();
 		z.Goal.m_ToolBox = z.Tool;

@@ -69,16 +69,16 @@ public class GateTests
 		{
 			OsmoseTrSlot tensSlot = NumberPlayScene.PlaceTrigger<OsmoseTrSlot>("SlotTens", new Vector3(0, 0, 0), new Vector3(1.5f, 3, 1), t => t.m_TenPow = 1);
 			OsmoseTrSlot unitSlot = NumberPlayScene.PlaceTrigger<OsmoseTrSlot>("SlotUnits", new Vector3(3, 0, 0), new Vector3(1.5f, 3, 1));
-			GameObject machine = NumberPlayScene.Place("OsmosTransformer", new Vector3(1.5f, -2, 0));
+			GameObject machine = TestKit.Place("OsmosTransformer", new Vector3(1.5f, -2, 0));
 			OsmoseTransformer osmose = machine.AddComponent<OsmoseTransformer>();
-			NumberPlayScene.SetField(osmose, "m_LSlot", new System.Collections.Generic.List<OsmoseTrSlot> { tensSlot, unitSlot });
+			TestKit.SetField(osmose, "m_LSlot", new System.Collections.Generic.List<OsmoseTrSlot> { tensSlot, unitSlot });
 			machine.SetActive(true);
-			GameObject button = NumberPlayScene.Place("Button", new Vector3(-6, -2, 0));
+			GameObject button = TestKit.Place("Button", new Vector3(-6, -2, 0));
 			button.AddComponent<BoxCollider>();
 			Touchable touch = button.AddComponent<Touchable>();
 			BT_OsmoseTr bt = button.AddComponent<BT_OsmoseTr>();
-			NumberPlayScene.SetField(bt, "m_Tch", touch);
-			NumberPlayScene.SetField(bt, "m_OsTr", osmose);
+			TestKit.SetField(bt, "m_Tch", touch);
+			TestKit.SetField(bt, "m_OsTr", osmose);
 			button.SetActive(true);
 			var rods = NumFactory.Instance.CreateL(34, NumFactory.NumType.BLOC, new Vector3(-6, 8, 0), true);
 			rods[0].transform.parent.position += new Vector3(3, 0, 0);
@@ -112,8 +112,8 @@ public class GateTests
 		var parts = new List<GameObject>();
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject part = NumberPlayScene.Place(name + i, parent.position + new Vector3(0, i, 0), parent);
-			GameObject render = NumberPlayScene.Place("Render", part.transform.position, part.transform);
+			GameObject part = TestKit.Place(name + i, parent.position + new Vector3(0, i, 0), parent);
+			GameObject render = TestKit.Place("Render", part.transform.position, part.transform);
 			render.AddComponent<MeshRenderer>();
 			render.SetActive(true);
 			part.SetActive(true);
@@ -125,31 +125,31 @@ public class GateTests
 	// The counting machine as a level holds it: grip, output, bucket, drop area, spot and ball grip.
 	static CardiScript PlaceCardinette(Vector3 pos)
 	{
-		GameObject root = NumberPlayScene.Place("Cardinette", pos);
+		GameObject root = TestKit.Place("Cardinette", pos);
 		CardiScript cardi = root.AddComponent<CardiScript>();
 		Transform t = root.transform;
-		GameObject go = NumberPlayScene.Place("Grip", pos + new Vector3(-3, 0, 0), t);
+		GameObject go = TestKit.Place("Grip", pos + new Vector3(-3, 0, 0), t);
 		cardi.m_CardiGrip = go.AddComponent<CardiGrip>();
 		cardi.m_CardiGrip.m_LPart = Parts(go.transform, "Grip");
 		go.SetActive(true);
-		go = NumberPlayScene.Place("Output", pos + new Vector3(3, 0, 0), t);
+		go = TestKit.Place("Output", pos + new Vector3(3, 0, 0), t);
 		cardi.m_CardiOutput = go.AddComponent<CardiOutput>();
 		cardi.m_CardiOutput.m_LPart = Parts(go.transform, "Output");
 		go.SetActive(true);
-		go = NumberPlayScene.Place("Benne", pos + new Vector3(0, -3, 0), t);
+		go = TestKit.Place("Benne", pos + new Vector3(0, -3, 0), t);
 		cardi.m_CardiBenne = go.AddComponent<CardiBenne>();
 		cardi.m_CardiBenne.m_LPart = Parts(go.transform, "Benne");
 		go.SetActive(true);
-		GameObject dropRoot = NumberPlayScene.Place("Drop", pos, t);
-		go = NumberPlayScene.Place("DropArea", pos, dropRoot.transform);
+		GameObject dropRoot = TestKit.Place("Drop", pos, t);
+		go = TestKit.Place("DropArea", pos, dropRoot.transform);
 		go.AddComponent<BoxCollider>().size = new Vector3(4, 10, 1);
 		cardi.m_CardiDropArea = go.AddComponent<CardiDropArea>();
 		go.SetActive(true);
 		dropRoot.SetActive(true);
-		go = NumberPlayScene.Place("Spot", pos + new Vector3(6, 8, 0), t);
+		go = TestKit.Place("Spot", pos + new Vector3(6, 8, 0), t);
 		cardi.m_CardiSpot = go.AddComponent<CardiSpot>();
 		go.SetActive(true);
-		go = NumberPlayScene.Place("GripOsmose", pos + new Vector3(-6, 8, 0), t);
+		go = TestKit.Place("GripOsmose", pos + new Vector3(-6, 8, 0), t);
 		cardi.m_CardiGripOsmose = go.AddComponent<CardiGripOsmose>();
 		GameObject grip = EngineHost.CreatePrefab("Prefab/CardiGpOsmose");
 		CardiGpOsmose gp = grip.AddComponent<CardiGpOsmose>();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static RunnerGooseKit;
+using static TestKit;
 
 // J30: the goose board (ScGoose): its CSV, the rungs, the tiles a number lands on, the goal.
 public class GooseTests
@@ -152,8 +153,6 @@ public class GooseTests
 		SoundPrefab();
 		GameMgr mgr = GameMgr.m_Instance;
 		if (statuses != null) mgr.m_DataStorer.SetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Goose", statuses);
-		// A new run of the program: the rod factory caches the prefabs of the run it was made in.
-		typeof(NumFactory).GetField("m_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		List<string> errors = WatchExceptions();
 		Scene s = null;
 		EngineHost.RegisterScene("ScGoose", () => s = Build());

@@ -7,6 +7,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 using static Issue10Scene;
+using static TestKit;
 
 // J33: digits written with the mouse, traced over a model, edited, and annotated as samples.
 public class HandwritingTests
@@ -83,11 +84,6 @@ public class HandwritingTests
 		}
 	}
 
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
-
 	static GameObject Particles(string name, Transform parent)
 	{
 		return Live(name, parent, parent != null ? parent.position : Vector3.zero, typeof(ParticleSystem));
@@ -109,7 +105,7 @@ public class HandwritingTests
 			body.GetComponent<Rigidbody>().isKinematic = true;
 			body.AddComponent<BT_Ball_Item>().enabled = false;
 		}
-		Camera cam = MainCamera(Vector3.zero, 7f);
+		Camera cam = MainCamera(new Vector3(0, 0, -10), 7f);
 		Live("World", null, Vector3.zero);
 		Live("NumScene", null, Vector3.zero, typeof(NumSceneDirectoryServices));
 		GameObject write = Live("Write", null, Vector3.zero);
@@ -171,7 +167,7 @@ public class HandwritingTests
 		TestRun.Boot();
 		EngineHost.IsEditor = editor;
 		SoundPrefab();
-		MainCamera(Vector3.zero, 7f);
+		MainCamera(new Vector3(0, 0, -10), 7f);
 		Live("DrawingName", null, new Vector3(0f, 6f, 0f), typeof(TextMesh));
 		Live("Play", null, new Vector3(8f, -6f, 0f), typeof(BoxCollider), typeof(BT_Play));
 		Live("ClearLines", null, new Vector3(8f, -4f, 0f), typeof(BoxCollider), typeof(BT_ClearLines));
@@ -181,17 +177,17 @@ public class HandwritingTests
 		GameObject area = Obj("DrawArea", null, new Vector3(2f, 0f, 1f), typeof(BoxCollider));
 		m_Area = area.AddComponent<KoLetterAreaDraw>();
 		foreach (string f in new[] { "GOTutorTrail", "GOTutorHead", "GOSubTutorHead", "GOFingerTrail", "GOFingerHead" })
-			Set(m_Area, f, Particles(f, area.transform));
+			SetField(m_Area, f, Particles(f, area.transform));
 		GameObject boom = Particles("GOExplosion", area.transform);
 		boom.AddComponent<TimedAutodestroy>();
-		Set(m_Area, "GOExplosion", boom);
-		Set(m_Area, "GODirectory", Live("Directory", area.transform, area.transform.position));
-		Set(m_Area, "m_HandTuto", Live("Hand", area.transform, area.transform.position, typeof(Animator)));
+		SetField(m_Area, "GOExplosion", boom);
+		SetField(m_Area, "GODirectory", Live("Directory", area.transform, area.transform.position));
+		SetField(m_Area, "m_HandTuto", Live("Hand", area.transform, area.transform.position, typeof(Animator)));
 		area.SetActive(true);
 
 		GameObject tool = Obj("ScDrawNumber", null, Vector3.zero);
 		m_Draw = tool.AddComponent<ScDrawNumber>();
-		Set(m_Draw, "m_ScriptDrawArea", m_Area);
+		SetField(m_Draw, "m_ScriptDrawArea", m_Area);
 		tool.SetActive(true);
 		EngineHost.RunFrames(2);
 	}
@@ -310,7 +306,7 @@ public class HandwritingTests
 			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			TestRun.Boot();
 			List<string> logged = WatchExceptions();
-			MainCamera(Vector3.zero, 7f);
+			MainCamera(new Vector3(0, 0, -10), 7f);
 			string data = Path.Combine(EngineHost.RunFolder, "Data");
 			foreach (string dir in new[] { "RawData", "RawDataTmp", "AnnotedData", "Error1", "Error2", "Result" })
 				Directory.CreateDirectory(Path.Combine(data, dir));

@@ -20,36 +20,36 @@ public class IntroTests
 	{
 		IntroScene s = new IntroScene();
 		kit.NumberScene(new Vector3(0, 8, -10), 8f);
-		WorldsKit.Place("SceneMax", new Vector3(0, 120, 0)).SetActive(true);
+		TestKit.Place("SceneMax", new Vector3(0, 120, 0)).SetActive(true);
 		EngineHost.CreatePrefab("Prefab/FXNewTuyau").AddComponent<MeshRenderer>();
-		GameObject retention = WorldsKit.Place("TouchableRetention", Vector3.zero);
+		GameObject retention = TestKit.Place("TouchableRetention", Vector3.zero);
 		TouchableRetention tr = retention.AddComponent<TouchableRetention>();
 		retention.SetActive(true);
 
-		s.Hand = WorldsKit.Place("Hand", Vector3.zero);
+		s.Hand = TestKit.Place("Hand", Vector3.zero);
 		s.Hand.AddComponent<Animator>();
 		s.Hand.SetActive(true);
-		GameObject first = WorldsKit.Place("TutoClicFirstNoom", Vector3.zero);
+		GameObject first = TestKit.Place("TutoClicFirstNoom", Vector3.zero);
 		TutoClicFirstNoom hint = first.AddComponent<TutoClicFirstNoom>();
 		hint.m_Hand = s.Hand;
-		hint.m_Target = WorldsKit.Child(first, "Target", new Vector3(1, 2, 0));
+		hint.m_Target = TestKit.Child(first, "Target", new Vector3(1, 2, 0));
 		hint.m_TR = tr;
 		first.SetActive(true);
 
 		BT_ToolBox_Specific tool = WorldsKit.Toolbox(1.25f, 1);
 		s.Toolbox = tool.gameObject;
 		s.Toolbox.SetActive(false);
-		GameObject goal = WorldsKit.Place("Goal", Vector3.zero);
+		GameObject goal = TestKit.Place("Goal", Vector3.zero);
 		goal.AddComponent<GoalBiggerZone>().m_ToolBox = tool;
 
-		GameObject tuto = WorldsKit.Place("Tuto", Vector3.zero);
+		GameObject tuto = TestKit.Place("Tuto", Vector3.zero);
 		s.Steps = tuto.AddComponent<StepManager>();
-		for (int i = 0; i <= 15; i++) s.Steps.m_GO.Add(WorldsKit.Child(tuto, "Step" + i));
+		for (int i = 0; i <= 15; i++) s.Steps.m_GO.Add(TestKit.Child(tuto, "Step" + i));
 		s.Intro = tuto.AddComponent<TutoIntro>();
-		s.Intro.TutoDone = new List<GameObject> { WorldsKit.Child(tuto, "Done") };
-		s.Intro.m_TXTPlay = WorldsKit.Child(tuto, "TXTPlay");
+		s.Intro.TutoDone = new List<GameObject> { TestKit.Child(tuto, "Done") };
+		s.Intro.m_TXTPlay = TestKit.Child(tuto, "TXTPlay");
 		s.Intro.m_Toolbox = s.Toolbox;
-		WorldsKit.Set(s.Intro, "tutoClicFirstNoom", hint);
+		TestKit.SetField(s.Intro, "tutoClicFirstNoom", hint);
 		foreach (GameObject go in new[] { goal, tuto }) go.SetActive(true);
 		foreach (int v in blocks) WorldsKit.Block(v, new Vector3(3 * v - 10, 2, 0));
 		return s;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static PlatformScene;
+using static TestKit;
 
 public class LanguageTests
 {
@@ -30,16 +31,16 @@ public class LanguageTests
 			b.gameObject.AddComponent<BoxCollider>();
 			b.transform.position = new Vector3(-2, 0, 0);
 			b.m_Language = TextMgr.Language.French;
-			Set(b, "m_LngName", Label("Name", b.transform));
-			Set(b, "m_AutoComputeFlag", true);
-			Set(b, "m_Sprt", b.gameObject.AddComponent<SpriteRenderer>());
-			for (int i = 0; i < 3; i++) Set(b, "m_TxtRegion" + (i + 1), regions[i] = Label("Region" + i, b.transform));
+			SetField(b, "m_LngName", Label("Name", b.transform));
+			SetField(b, "m_AutoComputeFlag", true);
+			SetField(b, "m_Sprt", b.gameObject.AddComponent<SpriteRenderer>());
+			for (int i = 0; i < 3; i++) SetField(b, "m_TxtRegion" + (i + 1), regions[i] = Label("Region" + i, b.transform));
 		});
 		BT_LanguageRegion belgium = Place<BT_LanguageRegion>("BT_Belgium", b =>
 		{
 			b.gameObject.AddComponent<BoxCollider>();
 			b.transform.position = new Vector3(2, 0, 0);
-			Set(b, "m_SubLang", TextMgr.SubLanguage.Belgium);
+			SetField(b, "m_SubLang", TextMgr.SubLanguage.Belgium);
 		});
 		AutoMultiligual label = Place<AutoMultiligual>("Label", l =>
 		{

@@ -15,13 +15,13 @@ public class LevelCatalogueTests
 		EngineHost.RegisterScene("ScTest_Template", () =>
 		{
 			kit.NumberScene(new Vector3(0, 5, -20), 7f);
-			WorldsKit.Child(Camera.main.gameObject, "Zoom");
-			foreach (string n in new[] { "Min", "Max" }) WorldsKit.Place(n, Vector3.zero).SetActive(true);
-			GameObject player = WorldsKit.Place("LevelGenerator_Player", Vector3.zero);
+			TestKit.Child(Camera.main.gameObject, "Zoom");
+			foreach (string n in new[] { "Min", "Max" }) TestKit.Place(n, Vector3.zero).SetActive(true);
+			GameObject player = TestKit.Place("LevelGenerator_Player", Vector3.zero);
 			player.AddComponent<LevelGenerator_Player>();
 			player.SetActive(true);
 		});
-		EngineHost.RegisterScene("ScMenuProf", () => WorldsKit.MainCamera(Vector3.zero));
+		EngineHost.RegisterScene("ScMenuProf", () => TestKit.MainCamera(Vector3.zero, 10f));
 	}
 
 	// J34: the catalogue's level chosen in the menu is built in the template scene (its receptor and
@@ -60,7 +60,7 @@ public class LevelCatalogueTests
 	static void WaveRoom(WorldsKit kit)
 	{
 		GameObject anti = EngineHost.CreatePrefab("Receptor/ReceptorFight");
-		GameObject body = WorldsKit.Child(anti, "Anti");
+		GameObject body = TestKit.Child(anti, "Anti");
 		body.AddComponent<BoxCollider>().isTrigger = true;
 		body.AddComponent<Rigidbody>().isKinematic = true;
 		body.AddComponent<AntiNumbScript>();
@@ -76,9 +76,9 @@ public class LevelCatalogueTests
 			kit.NumberScene(new Vector3(0, 5, -20), 7f);
 			Camera.main.gameObject.AddComponent<IntroScroll>();
 			foreach (string n in new[] { "rocher", "sortie", "Max", "Max2", "Min2", "Basket" })
-				WorldsKit.Place(n, new Vector3(n == "Max2" ? 30 : 10, 0, 50)).SetActive(true);
-			WorldsKit.Place("Min", new Vector3(-10, -20, 50)).SetActive(true);
-			GameObject room = WorldsKit.Place("Room", Vector3.zero);
+				TestKit.Place(n, new Vector3(n == "Max2" ? 30 : 10, 0, 50)).SetActive(true);
+			TestKit.Place("Min", new Vector3(-10, -20, 50)).SetActive(true);
+			GameObject room = TestKit.Place("Room", Vector3.zero);
 			room.AddComponent<ScTetriBlock>();
 			room.AddComponent<ZombieWaveManager>();
 			room.AddComponent<MeshRenderer>();
@@ -89,7 +89,7 @@ public class LevelCatalogueTests
 			room.SetActive(true);
 		});
 		kit.Loading();
-		EngineHost.RegisterScene("ScNumbers_Pyramid_2", () => WorldsKit.MainCamera(Vector3.zero));
+		EngineHost.RegisterScene("ScNumbers_Pyramid_2", () => TestKit.MainCamera(Vector3.zero, 10f));
 	}
 
 	// J34: a wave sends an anti-3 forward; a wrong number dropped on it is burnt, the 3 cancels it and
@@ -118,12 +118,12 @@ public class LevelCatalogueTests
 			Assert.Equal(3, a.m_NeededNumb);
 			Assert.Single(wave.m_Instanciated);
 
-			WorldsKit.Drag(new Vector3(-4, 1, 0), a.transform.position);
+			TestKit.Drag(new Vector3(-4, 1, 0), a.transform.position, 8);
 			EngineHost.RunFrames(5);
 			Assert.Equal(new[] { 3 }, WorldsKit.Blocks().Select(b => b.m_Value).ToArray());
 			Assert.NotNull(Object.FindObjectOfType<AntiNumbScript>());
 
-			WorldsKit.Drag(new Vector3(-2, 1, 0), a.transform.position);
+			TestKit.Drag(new Vector3(-2, 1, 0), a.transform.position, 8);
 			EngineHost.RunFrames(5);
 			Assert.Null(Object.FindObjectOfType<AntiNumbScript>());
 			Assert.Empty(WorldsKit.Blocks());

@@ -11,18 +11,18 @@ public class MapTests
 		kit.NumberScene(new Vector3(0, 5, -20), 7f);
 		foreach (string n in new[] { "rocher", "sortie", "Max", "Max2", "BG1", "BG2" })
 		{
-			GameObject go = WorldsKit.Place(n, new Vector3(n == "Max2" ? 30 : 10, 0, 50));
+			GameObject go = TestKit.Place(n, new Vector3(n == "Max2" ? 30 : 10, 0, 50));
 			go.AddComponent<MeshRenderer>();
 			go.SetActive(true);
 		}
-		GameObject fade = WorldsKit.Place("Fade", Vector3.zero);
+		GameObject fade = TestKit.Place("Fade", Vector3.zero);
 		fade.AddComponent<MeshRenderer>();
 		fade.AddComponent<Fade>();
-		GameObject bm = WorldsKit.Place("BuildingManager", Vector3.zero);
+		GameObject bm = TestKit.Place("BuildingManager", Vector3.zero);
 		bm.AddComponent<BuildingManager>();
-		GameObject loader = WorldsKit.Place("MapLoader", Vector3.zero);
+		GameObject loader = TestKit.Place("MapLoader", Vector3.zero);
 		loader.AddComponent<MapLoader>();
-		GameObject hub = WorldsKit.Place("BT_Hub", new Vector3(3, 10, 0));
+		GameObject hub = TestKit.Place("BT_Hub", new Vector3(3, 10, 0));
 		hub.AddComponent<BoxCollider>();
 		hub.AddComponent<BT_Hub>();
 		foreach (GameObject go in new[] { fade, bm, loader, hub }) go.SetActive(true);
@@ -40,7 +40,7 @@ public class MapTests
 		kit.Loading();
 		foreach (string s in new[] { "ScNumbers_Pyramid", "ScNumbers_Sub3" })
 			EngineHost.RegisterScene(s, () => WorldScene(kit));
-		EngineHost.RegisterScene("ScNumbers_WorldMap", () => WorldsKit.MainCamera(new Vector3(0, 0, -10)));
+		EngineHost.RegisterScene("ScNumbers_WorldMap", () => TestKit.MainCamera(new Vector3(0, 0, -10), 10f));
 	}
 
 	static string Scene()
@@ -70,7 +70,6 @@ public class MapTests
 		using (WorldsKit kit = new WorldsKit())
 		{
 			Register(kit);
-			MapLoader.m_Dico.Clear();
 			Cursor(0, 0, 0);
 			Application.LoadLevel("ScNumbers_Pyramid");
 			EngineHost.RunFrames(3);
@@ -127,22 +126,22 @@ public class MapTests
 	{
 		using (WorldsKit kit = new WorldsKit())
 		{
-			WorldsKit.MainCamera(new Vector3(0, 0, -10));
+			TestKit.MainCamera(new Vector3(0, 0, -10), 10f);
 			GameObject[] icons = new[] { "ToDo", "Doing", "Done" }.Select(n =>
 			{
 				GameObject p = EngineHost.CreatePrefab("Icon/" + n);
 				p.AddComponent<MeshRenderer>();
 				return p;
 			}).ToArray();
-			GameObject map = WorldsKit.Place("ScWorldMap", Vector3.zero);
+			GameObject map = TestKit.Place("ScWorldMap", Vector3.zero);
 			ScWorldMap sc = map.AddComponent<ScWorldMap>();
 			sc.m_IconLevel_ToDo = icons[0];
 			sc.m_IconLevel_Doing = icons[1];
 			sc.m_IconLevel_Done = icons[2];
 			for (int i = 0; i < 3; i++)
 			{
-				sc.m_LCloud.Add(WorldsKit.Child(map, "Cloud" + i));
-				GameObject planet = WorldsKit.Child(map, "Planet" + i, new Vector3(0, 10 * i, 0));
+				sc.m_LCloud.Add(TestKit.Child(map, "Cloud" + i));
+				GameObject planet = TestKit.Child(map, "Planet" + i, new Vector3(0, 10 * i, 0));
 				planet.AddComponent<BoxCollider>();
 				sc.m_LPlanet.Add(planet);
 			}
@@ -166,12 +165,12 @@ public class MapTests
 		EngineHost.RegisterScene(scene, () =>
 		{
 			WorldScene(kit);
-			GameObject basket = WorldsKit.Child(Camera.main.gameObject, "Basket");
-			WorldsKit.Child(basket, "Platform", new Vector3(2, -6, 20)).transform.localScale = new Vector3(4, 1, 1);
+			GameObject basket = TestKit.Child(Camera.main.gameObject, "Basket");
+			TestKit.Child(basket, "Platform", new Vector3(2, -6, 20)).transform.localScale = new Vector3(4, 1, 1);
 			GameObject world = GameObject.Find("World");
-			WorldsKit.Child(world, "Min", new Vector3(-10, 0, 0));
-			WorldsKit.Child(world, "Max", new Vector3(10, 0, 0));
-			GameObject door = WorldsKit.Place("Door_A", new Vector3(doorX, 8, 0));
+			TestKit.Child(world, "Min", new Vector3(-10, 0, 0));
+			TestKit.Child(world, "Max", new Vector3(10, 0, 0));
+			GameObject door = TestKit.Place("Door_A", new Vector3(doorX, 8, 0));
 			door.AddComponent<BoxCollider>();
 			DoorWarpScript d = door.AddComponent<DoorWarpScript>();
 			d.m_DoorName = "A";
@@ -226,31 +225,31 @@ public class MapTests
 		using (WorldsKit kit = new WorldsKit())
 		{
 			kit.Loading();
-			EngineHost.RegisterScene("ScPreSchool_Dragon", () => WorldsKit.MainCamera(Vector3.zero));
-			WorldsKit.MainCamera(new Vector3(0, 0, -10), 8f);
+			EngineHost.RegisterScene("ScPreSchool_Dragon", () => TestKit.MainCamera(Vector3.zero, 10f));
+			TestKit.MainCamera(new Vector3(0, 0, -10), 8f);
 			GameObject fx = EngineHost.CreatePrefab("Prefab/MapUnlockFx");
 			fx.AddComponent<MeshRenderer>();
 			GameObject unlocker = EngineHost.CreatePrefab("Prefab/MapUnlocker");
-			WorldsKit.Set(unlocker.AddComponent<MapUnlocker>(), "m_ParticlesPrefab", fx);
+			TestKit.SetField(unlocker.AddComponent<MapUnlocker>(), "m_ParticlesPrefab", fx);
 
-			GameObject map = WorldsKit.Place("MainMap", Vector3.zero);
-			GameObject black = WorldsKit.Child(map, "Black");
-			GameObject back = WorldsKit.Child(map, "Back");
+			GameObject map = TestKit.Place("MainMap", Vector3.zero);
+			GameObject black = TestKit.Child(map, "Black");
+			GameObject back = TestKit.Child(map, "Back");
 			back.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(400, 300, TextureFormat.RGBA32, false), new Rect(0, 0, 400, 300), Vector2.zero);
-			GameObject root = WorldsKit.Child(map, "Buttons");
-			GameObject place = WorldsKit.Child(root, "PS_3", new Vector3(1, 1, -1));
+			GameObject root = TestKit.Child(map, "Buttons");
+			GameObject place = TestKit.Child(root, "PS_3", new Vector3(1, 1, -1));
 			place.AddComponent<SpriteRenderer>();
 			place.AddComponent<BoxCollider>();
-			SpriteRenderer high = WorldsKit.Child(place, "HighLight").AddComponent<SpriteRenderer>();
+			SpriteRenderer high = TestKit.Child(place, "HighLight").AddComponent<SpriteRenderer>();
 			BT_MapMain main = map.AddComponent<BT_MapMain>();
 			BT_MapLoadScene bt = place.AddComponent<BT_MapLoadScene>();
-			WorldsKit.Set(bt, "m_TheMap_MainScript", main);
-			WorldsKit.Set(bt, "m_GOChild_HighLight", high);
-			WorldsKit.Set(bt, "m_SceneToLaunch", "ScPreSchool_Dragon");
-			WorldsKit.Set(main, "m_BlackBackGround", black);
-			WorldsKit.Set(main, "m_BackGround", back);
-			WorldsKit.Set(main, "m_ButtonRoot", root);
-			GameObject open = WorldsKit.Place("BT_MapOpen", new Vector3(-4, -4, 0));
+			TestKit.SetField(bt, "m_TheMap_MainScript", main);
+			TestKit.SetField(bt, "m_GOChild_HighLight", high);
+			TestKit.SetField(bt, "m_SceneToLaunch", "ScPreSchool_Dragon");
+			TestKit.SetField(main, "m_BlackBackGround", black);
+			TestKit.SetField(main, "m_BackGround", back);
+			TestKit.SetField(main, "m_ButtonRoot", root);
+			GameObject open = TestKit.Place("BT_MapOpen", new Vector3(-4, -4, 0));
 			open.AddComponent<BoxCollider>();
 			open.AddComponent<BT_MapOpen>().TheMap = map;
 			map.SetActive(true);

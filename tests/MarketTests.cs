@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using VALROVIA.Store;
 using Xunit;
 using static MenusHelp;
+using static TestKit;
 
 // J14 market intro without an account, J15 parent gate, J16 parents' corner and store.
 public class MarketTests
@@ -16,7 +17,7 @@ public class MarketTests
 		gate.AddComponent<BoxCollider>().size = new Vector3(6, 6, 0.1f);
 		gate.AddComponent<MeshRenderer>();
 		AgeGatePopUp popup = gate.AddComponent<AgeGatePopUp>();
-		Set(popup, "m_Tch", gate.AddComponent<Touchable>());
+		SetField(popup, "m_Tch", gate.AddComponent<Touchable>());
 		gate.SetActive(true);
 		return popup;
 	}
@@ -29,18 +30,18 @@ public class MarketTests
 		go.SetActive(false);
 		AgeGatePopUpNum gate = go.AddComponent<AgeGatePopUpNum>();
 		GameObject root = Go("Root", go);
-		Set(gate, "m_Root", root);
-		Set(gate, "m_Quad", Go("Quad", go));
-		foreach (string f in new[] { "m_Tilte", "m_Content", "m_X", "m_Y" }) Set(gate, f, Go(f, root).AddComponent<TextMesh>());
-		Set(gate, "m_CamSync", go.AddComponent<CamOrthoSync>());
+		SetField(gate, "m_Root", root);
+		SetField(gate, "m_Quad", Go("Quad", go));
+		foreach (string f in new[] { "m_Tilte", "m_Content", "m_X", "m_Y" }) SetField(gate, f, Go(f, root).AddComponent<TextMesh>());
+		SetField(gate, "m_CamSync", go.AddComponent<CamOrthoSync>());
 		List<BT_AgeGateNum> buttons = new List<BT_AgeGateNum>();
 		for (int v = 1; v <= 9; v++)
 		{
 			int value = v;
-			buttons.Add(Place<BT_AgeGateNum>("Num" + v, new Vector3(v - 5, 0, 0), b => { Set(b, "m_AgeGate", gate); Set(b, "m_Value", value); }, root));
+			buttons.Add(Place<BT_AgeGateNum>("Num" + v, new Vector3(v - 5, 0, 0), b => { SetField(b, "m_AgeGate", gate); SetField(b, "m_Value", value); }, root));
 		}
-		Set(gate, "m_LBT", buttons);
-		Place<BT_CloseAgeGateNum>("Close", new Vector3(0, 3, 0), b => Set(b, "m_AgeGate", gate), root);
+		SetField(gate, "m_LBT", buttons);
+		Place<BT_CloseAgeGateNum>("Close", new Vector3(0, 3, 0), b => SetField(b, "m_AgeGate", gate), root);
 		go.SetActive(true);
 		return gate;
 	}
@@ -73,7 +74,7 @@ public class MarketTests
 		hold.Open(() => opened++, "Test");
 		Press(zone);
 		EngineHost.RunSeconds(2f);
-		Release();
+		MouseUp();
 		EngineHost.RunSeconds(3f);
 		Assert.Equal(0, opened);
 		Assert.False(hold.IsOpened);
@@ -85,7 +86,7 @@ public class MarketTests
 		Assert.Equal(1, opened);
 		Assert.False(hold.IsOpened);
 		EngineHost.RunSeconds(4f);
-		Release();
+		MouseUp();
 		Assert.Equal(1, opened);
 
 		// The locker beside it: enabled only while the gate is open, a tap on it shuts the gate.
@@ -98,7 +99,7 @@ public class MarketTests
 		Assert.False(hold.IsOpened);
 		Press(zone);
 		EngineHost.RunSeconds(3.5f);
-		Release();
+		MouseUp();
 		Assert.Equal(1, opened);
 		Object.Destroy(hold.gameObject);
 		Object.Destroy(locker.gameObject);
@@ -144,8 +145,8 @@ public class MarketTests
 		GameObject go = Go("Error", parent);
 		go.SetActive(false);
 		ErrorMessageBox box = go.AddComponent<ErrorMessageBox>();
-		Set(box, "m_Root", Go("ErrorRoot", go));
-		Set(box, "m_Text", Go("ErrorText", go).AddComponent<TextMesh>());
+		SetField(box, "m_Root", Go("ErrorRoot", go));
+		SetField(box, "m_Text", Go("ErrorText", go).AddComponent<TextMesh>());
 		go.SetActive(true);
 		return box;
 	}
@@ -178,20 +179,20 @@ public class MarketTests
 		GameObject mgrGo = Go("MenuMarketMgr");
 		mgrGo.SetActive(false);
 		MenuMarketMgr mm = mgrGo.AddComponent<MenuMarketMgr>();
-		Set(mm, "m_AgeGate", gate);
+		SetField(mm, "m_AgeGate", gate);
 		foreach (string f in new[] { "m_PanelProposeAccount", "m_PanelLogin", "m_PanelCreate", "m_PanelCreateConfirm", "m_PanelSlotInit", "m_PanelLoginPro", "m_ProAssets", "m_Internet" })
-			Set(mm, f, Panel(f));
+			SetField(mm, f, Panel(f));
 		mm.m_PlayButton = Button<BTIM_IntroStartGame>("Play", Go("PlayRoot"), new Vector3(0, -4, 0)).gameObject;
 
 		// The profile panel with its year panel.
 		GameObject slot = mm.m_PanelSlotInit;
 		InputField name = Go("Name", slot).AddComponent<InputField>();
 		GameObject year = Go("YearPanel", slot);
-		Pn_ModifProfil profile = Place<Pn_ModifProfil>("ModifProfil", Vector3.zero, p => { Set(p, "m_TextName", name); Set(p, "m_TextYear", Go("Year", slot).AddComponent<TextMesh>()); }, slot, false);
+		Pn_ModifProfil profile = Place<Pn_ModifProfil>("ModifProfil", Vector3.zero, p => { SetField(p, "m_TextName", name); SetField(p, "m_TextYear", Go("Year", slot).AddComponent<TextMesh>()); }, slot, false);
 		Button<BTIM_CloseYearPannel>("CloseYear", year, new Vector3(-3, 4, 0), b => b.m_YearPannel = year);
 		GameObject okRender = Go("OkRender", slot);
 		okRender.AddComponent<MeshRenderer>();
-		Button<BTIM_OKProfile>("OkProfile", profile.gameObject, new Vector3(3, -4, 0), b => { b.gameObject.AddComponent<Animator>(); Set(b, "m_InputName", name); Set(b, "m_Render", okRender); Set(b, "m_Error", ErrorBox(slot)); });
+		Button<BTIM_OKProfile>("OkProfile", profile.gameObject, new Vector3(3, -4, 0), b => { b.gameObject.AddComponent<Animator>(); SetField(b, "m_InputName", name); SetField(b, "m_Render", okRender); SetField(b, "m_Error", ErrorBox(slot)); });
 
 		// The e-mail panel.
 		GameObject create = mm.m_PanelCreate;
@@ -200,9 +201,9 @@ public class MarketTests
 		Button<BTIM_SkipAccountNo>("SkipNo", confirm, new Vector3(-2, 2, 0), b => b.m_ErrorMessage = error);
 		Button<BTIM_SkipAccountYes>("SkipYes", confirm, new Vector3(2, 2, 0));
 		confirm.SetActive(false);
-		Button<BTIM_SkipAccountOpen>("SkipOpen", create, new Vector3(3, 4, 0), b => Set(b, "m_ConfirmationWindow", confirm));
+		Button<BTIM_SkipAccountOpen>("SkipOpen", create, new Vector3(3, 4, 0), b => SetField(b, "m_ConfirmationWindow", confirm));
 		TextMesh proposeText = Go("ProposeText", create).AddComponent<TextMesh>();
-		Place<IM_SetProposeAccountText>("Propose", Vector3.zero, t => Set(t, "m_TextPanel", proposeText), create, false);
+		Place<IM_SetProposeAccountText>("Propose", Vector3.zero, t => SetField(t, "m_TextPanel", proposeText), create, false);
 		InputField mail = Go("Mail", create).AddComponent<InputField>();
 		GameObject eulaTick = Go("Tick", create);
 		eulaTick.SetActive(false);
@@ -214,15 +215,15 @@ public class MarketTests
 		Button<BTIM_OKMail>("OkMail", create, new Vector3(3, -2, 0), b =>
 		{
 			b.gameObject.AddComponent<Animator>();
-			Set(b, "m_EnterEmail", enterMail);
-			Set(b, "m_CreateProfil", createProfile);
+			SetField(b, "m_EnterEmail", enterMail);
+			SetField(b, "m_CreateProfil", createProfile);
 			b.m_IFieldEMail = mail;
 			b.m_IFieldPass = Go("Pass", create).AddComponent<InputField>();
 			b.m_IFieldConfPass = Go("Pass2", create).AddComponent<InputField>();
 			b.m_eula = eula;
 		});
 		InputField login = Go("LoginMail", mm.m_PanelLogin).AddComponent<InputField>();
-		Button<BT_AlreadyHaveAnAccount>("HaveAccount", create, new Vector3(-3, -4, 0), b => { Set(b, "m_CreateAccountText", mail); Set(b, "m_LogginText", login); });
+		Button<BT_AlreadyHaveAnAccount>("HaveAccount", create, new Vector3(-3, -4, 0), b => { SetField(b, "m_CreateAccountText", mail); SetField(b, "m_LogginText", login); });
 		Button<BT_CreateAccount>("CreateAccount", mm.m_PanelLogin, new Vector3(-3, -4, 0), b => { b.m_Login = mm.m_PanelLogin; b.m_Create = create; });
 
 		// Account proposal and skip buttons of the intro page.
@@ -236,7 +237,7 @@ public class MarketTests
 	{
 		Press(gate.gameObject);
 		EngineHost.RunSeconds(3.2f);
-		Release();
+		MouseUp();
 	}
 
 	static MenuMarketMgr Market { get { return MenuMarketMgr.Instance; } }
@@ -250,7 +251,7 @@ public class MarketTests
 		mgr.m_SlotMgr.SetCurrentSlot(0);
 		MainCamera();
 		Text info = null;
-		ScIntroScenario intro = Place<ScIntroScenario>("ScIntroScenario", Vector3.zero, i => Set(i, "m_TextInfo", info = Go("Info").AddComponent<Text>()), null, false);
+		ScIntroScenario intro = Place<ScIntroScenario>("ScIntroScenario", Vector3.zero, i => SetField(i, "m_TextInfo", info = Go("Info").AddComponent<Text>()), null, false);
 		EngineHost.Frame();
 		Assert.Equal("CurrentPlayer : Player1", info.text);
 
@@ -304,7 +305,7 @@ public class MarketTests
 		Scenes("ScIntroPuzzle");
 		EngineHost.RegisterScene("ScIntroMarket", MarketScene);
 		MainCamera();
-		Place<ScIntroScenario>("ScIntroScenario", Vector3.zero, i => Set(i, "m_TextInfo", Go("Info").AddComponent<Text>()), null, false).StartGame(false);
+		Place<ScIntroScenario>("ScIntroScenario", Vector3.zero, i => SetField(i, "m_TextInfo", Go("Info").AddComponent<Text>()), null, false).StartGame(false);
 		WaitScene("ScIntroMarket");
 		Assert.Equal("parent@studio.example", mgr.m_AppInfoMgr.m_MailOfParent);
 		Assert.False(Market.m_NeedToCreateSlot);
@@ -388,13 +389,13 @@ public class MarketTests
 		carousel.m_LBtAdd = offers;
 		carousel.m_LBtAddLeft = new List<BT_AddPannel>();
 		carousel.m_LBtAddRight = new List<BT_AddPannel>();
-		Set(carousel, "m_Center", Go("Center", root, Vector3.zero));
-		Set(carousel, "m_Left", Go("Left", root, new Vector3(-2, 1, 1)));
-		Set(carousel, "m_Right", Go("Right", root, new Vector3(2, 1, 1)));
+		SetField(carousel, "m_Center", Go("Center", root, Vector3.zero));
+		SetField(carousel, "m_Left", Go("Left", root, new Vector3(-2, 1, 1)));
+		SetField(carousel, "m_Right", Go("Right", root, new Vector3(2, 1, 1)));
 		for (int sens = -1; sens <= 1; sens += 2)
 		{
 			int d = sens;
-			Set(carousel, sens < 0 ? "m_BTLeft" : "m_BTRight", Place<BT_AddNextPrec>("Arrow" + sens, new Vector3(3 * sens, -3, 0), a => { a.m_Ctrl = carousel; a.m_Sens = d; }, root).gameObject);
+			SetField(carousel, sens < 0 ? "m_BTLeft" : "m_BTRight", Place<BT_AddNextPrec>("Arrow" + sens, new Vector3(3 * sens, -3, 0), a => { a.m_Ctrl = carousel; a.m_Sens = d; }, root).gameObject);
 		}
 		Touchable dragZone = Place<Touchable>("DragZone", new Vector3(0, -1, 3), null, root);
 		dragZone.GetComponent<BoxCollider>().size = new Vector3(5, 3, 0.1f);
@@ -438,12 +439,12 @@ public class MarketTests
 		Assert.Equal("Offer1", Centre(carousel));
 		Press(GameObject.Find("DragZone"));
 		Drag(-100);
-		Release();
+		MouseUp();
 		Assert.Equal("Offer0", Centre(carousel));
 		Assert.Equal(new Vector3(0, 0, 0), carousel.m_Current.transform.position);
 		Press(GameObject.Find("Arrow1"));
 		Drag(100);
-		Release();
+		MouseUp();
 		Assert.Equal("Offer1", Centre(carousel));
 		Tap(GameObject.Find("Arrow-1"));
 		Assert.Equal("Offer0", Centre(carousel));
@@ -455,7 +456,7 @@ public class MarketTests
 		Assert.Null(EngineHost.LastOpenedUrl);
 		Press(gate.gameObject);
 		EngineHost.RunSeconds(3.2f);
-		Release();
+		MouseUp();
 		Assert.StartsWith("macappstore://", EngineHost.LastOpenedUrl);
 		Assert.EndsWith("/app/id123", EngineHost.LastOpenedUrl);
 		Tap(GameObject.Find("Rate"));

@@ -1,42 +1,27 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
+using static TestKit;
 using Xunit;
 
 // What the menu tests place as their scenes would hold, and the player's taps. Not game code.
 public static class MenusHelp
 {
-	public static readonly List<string> Errors = new List<string>();
+	public static List<string> Errors = new List<string>();
 
 	// The start in a folder (a new one unless given), listening for exception logs from the first frame.
 	public static GameMgr Boot(string folder = null)
 	{
 		global::Boot.Start(folder ?? TestRun.NewFolder());
-		Errors.Clear();
-		// The sound prefab every played sound is made from.
-		GameObject sound = EngineHost.CreatePrefab("Prefab/Sound");
-		sound.AddComponent<AudioSource>();
-		sound.AddComponent<TimedAutodestroy>();
-		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Exception || t == LogType.Error) Errors.Add(c + "\n" + s); };
+		SoundPrefab();
+		Errors = WatchExceptions(true);
 		EngineHost.RunFrames(2);
 		return GameMgr.m_Instance;
 	}
 
 	public static void NoErrors()
 	{
-		Assert.True(Errors.Count == 0, string.Join("\n", Errors));
-	}
-
-	// Sets an inspector field (public or [SerializeField] private) as the scene file would.
-	public static void Set(object o, string field, object value)
-	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (f != null) { f.SetValue(o, value); return; }
-		}
-		throw new ArgumentException(field);
+		NoExceptions(Errors);
 	}
 
 	public static GameObject Go(string name, GameObject parent = null, Vector3 pos = default(Vector3))
@@ -59,27 +44,10 @@ public static class MenusHelp
 		return c;
 	}
 
-	public static Camera MainCamera()
-	{
-		GameObject go = new GameObject("Main Camera");
-		go.tag = "MainCamera";
-		go.transform.position = new Vector3(0, 0, -10);
-		Camera cam = go.AddComponent<Camera>();
-		cam.orthographic = true;
-		return cam;
-	}
-
-	static void At(GameObject go)
-	{
-		Input.SetMousePosition(Camera.main.WorldToScreenPoint(go.transform.position));
-	}
-
-	public static void Press(GameObject go) { At(go); Input.SetMouseButton(0, true); EngineHost.Frame(); }
-
-	public static void Release() { Input.SetMouseButton(0, false); EngineHost.Frame(); }
+	public static void Press(GameObject go) { MouseDown(go.transform.position); }
 
 	// A tap on the object: press, release, then a frame for what it started.
-	public static void Tap(GameObject go) { Press(go); Release(); EngineHost.Frame(); }
+	public static void Tap(GameObject go) { Click(go.transform.position); EngineHost.Frame(); }
 
 	// Moves the held mouse by dy pixels up the screen over a few frames.
 	public static void Drag(float dy)
@@ -93,11 +61,7 @@ public static class MenusHelp
 	public static void Scenes(params string[] names)
 	{
 		Loaded = null;
-		GameObject fade = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
-		GameObject shield = Go("Bouclier", fade);
-		shield.AddComponent<MeshRenderer>();
-		fade.AddComponent<Animation>();
-		fade.AddComponent<GOLoader>().m_Bouclier = shield;
+		LoadingCurtainPrefab();
 		EngineHost.RegisterScene("ScLoading", () => { MainCamera(); Go("Loading").AddComponent<ScLoading>(); });
 		foreach (string n in names) EngineHost.RegisterScene(n, () => { MainCamera(); Loaded = n; });
 	}

@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using Xunit;
+using static TestKit;
 
 // The number-play scene as a level holds it (camera, World, FxFolder, floor, scene services) and the
 // prefabs its pieces spawn from: each carries the project's component, a collider and the children
 // the code looks up by name. Input goes in as the mouse or fingers, read by GameMgr's MultiTouchMgr2.
 public sealed class NumberPlayScene : IDisposable
 {
-	public readonly List<string> Errors = new List<string>();
+	public readonly List<string> Errors;
 	public GameMgr Mgr;
 	public GameObject World;
 	readonly Vector3 m_Gravity = Physics.gravity;
@@ -20,17 +19,11 @@ public sealed class NumberPlayScene : IDisposable
 		Mgr = TestRun.Boot();
 		// The stand-in has no contact solver: nothing rests on the floor, so pieces float.
 		Physics.gravity = Vector3.zero;
-		Application.logMessageReceived += OnLog;
-		ClearStatics();
+		Errors = WatchExceptions();
 
 		RegisterPrefabs();
 
-		GameObject cam = Place("Main Camera", new Vector3(0, 5, -20));
-		cam.tag = "MainCamera";
-		Camera c = cam.AddComponent<Camera>();
-		c.orthographic = true;
-		c.orthographicSize = 10;
-		cam.SetActive(true);
+		MainCamera(new Vector3(0, 5, -20), 10);
 		World = Place("World", Vector3.zero);
 		World.SetActive(true);
 		Place("FxFolder", Vector3.zero).SetActive(true);
@@ -48,54 +41,12 @@ public sealed class NumberPlayScene : IDisposable
 
 	public void Dispose()
 	{
-		Application.logMessageReceived -= OnLog;
 		Physics.gravity = m_Gravity;
-		ClearStatics();
-	}
-
-	// Caches the game keeps in statics across scene loads hold the prefabs of the run they were
-	// filled in.
-	static void ClearStatics()
-	{
-		SetStatic(typeof(NumFactory), "m_Instance", null);
-		SetStatic(typeof(BT_Generic_Item), "m_PrefabSnap", null);
-		SetStatic(typeof(BT_Generic_Item), "Prefab_FX", null);
-		SetStatic(typeof(BT_Generic_Item), "FxFolder", null);
-		SetStatic(typeof(SoundMgr), "m_PrefabSound", null);
-		BT_Generic_Item.m_LTetriblockHold.Clear();
-		RlEat.LastTimeEat = 0f;
-	}
-
-	void OnLog(string message, string stack, LogType type)
-	{
-		if (type == LogType.Exception) Errors.Add(message + "\n" + stack);
 	}
 
 	public void NoErrors()
 	{
-		Assert.True(Errors.Count == 0, string.Join("\n", Errors));
-	}
-
-	static void SetStatic(Type t, string name, object value)
-	{
-		t.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
-	}
-
-	public static GameObject Place(string name, Vector3 pos, Transform parent = null)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		go.transform.parent = parent;
-		go.transform.position = pos;
-		return go;
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = Vector3.zero;
-		return go;
+		NoExceptions(Errors);
 	}
 
 	// ---- prefabs ----
@@ -129,27 +80,14 @@ public sealed class NumberPlayScene : IDisposable
 			StonePrefab("Accessoires/StoneRod_" + n.ToString("00") + "_Movable", n);
 		}
 		EngineHost.CreatePrefab("Slice/Particle_slice").AddComponent<ParticleSystem>();
-		GameObject sound = EngineHost.CreatePrefab("Prefab/Sound");
-		sound.AddComponent<AudioSource>();
-		sound.AddComponent<TimedAutodestroy>();
+		SoundPrefab();
 		EngineHost.CreatePrefab("Prefab/Fire").AddComponent<MeshRenderer>();
 	}
 
-	// A rod: the prefab root holds the item, stretched to its value, with its shadow, fire and face.
+	// The pivot of a rod is its bottom unit: the rod stands on it.
 	static void BlockPrefab(string path, int n)
 	{
-		GameObject root = EngineHost.CreatePrefab(path);
-		GameObject item = Child(root, root.name);
-		// The pivot is the bottom unit: the rod stands on it.
-		item.transform.localPosition = new Vector3(0, (n - 1) / 2f, 0);
-		item.transform.localScale = new Vector3(1, n, 1);
-		Child(item, "Shadow").AddComponent<MeshRenderer>();
-		Child(item, "Fire");
-		Child(item, "Le" + n).AddComponent<SWF_Numb>();
-		item.AddComponent<BoxCollider>();
-		item.AddComponent<Rigidbody>();
-		item.AddComponent<MeshRenderer>();
-		item.AddComponent<BT_TetriBlock_Item>().m_Value = n;
+		WorldsKit.BlockPrefab(path, n, new Vector3(0, (n - 1) / 2f, 0));
 	}
 
 	static void BallPrefab(string path, int n, int tenPow)
@@ -296,16 +234,6 @@ public sealed class NumberPlayScene : IDisposable
 		a.m_StickPoint = stick;
 	}
 
-	public static void SetField(object target, string name, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new MissingFieldException(name);
-	}
-
 	// The swipe surface behind the pieces, as the number-play scenes hold it.
 	public SliceManager PlaceSliceManager()
 	{
@@ -338,28 +266,10 @@ public sealed class NumberPlayScene : IDisposable
 		return World.GetComponentsInChildren<T>().ToList();
 	}
 
-	public static Vector3 Screen(Vector3 world)
-	{
-		return Camera.main.WorldToScreenPoint(world);
-	}
-
-	// Presses the mouse at a world point, moves it to another in steps, rests there a few frames
-	// (a throw keeps the speed of the last frames) and releases it.
+	// A drag that rests a few frames before the release (a throw keeps the speed of the last frames).
 	public void Drag(Vector3 from, Vector3 to, int steps = 10, bool release = true, int rest = 5)
 	{
-		Input.SetMousePosition(Screen(from));
-		EngineHost.Frame();
-		Input.SetMouseButton(0, true);
-		EngineHost.Frame();
-		for (int i = 1; i <= steps; i++)
-		{
-			Input.SetMousePosition(Screen(Vector3.Lerp(from, to, i / (float)steps)));
-			EngineHost.Frame();
-		}
-		EngineHost.RunFrames(1 + rest);
-		if (!release) return;
-		Input.SetMouseButton(0, false);
-		EngineHost.Frame();
+		TestKit.Drag(from, to, steps, true, 1 + rest, release);
 	}
 
 	// Several fingers at once, finger i moving from its first point to its second, then lifted.
@@ -368,7 +278,7 @@ public sealed class NumberPlayScene : IDisposable
 		for (int i = 0; i <= steps + 5; i++)
 		{
 			float t = Math.Min(1f, i / (float)steps);
-			Input.SetTouches(moves.Select((m, f) => new Touch { fingerId = f, position = Screen(Vector3.Lerp(m[0], m[1], t)) }).ToArray());
+			Input.SetTouches(moves.Select((m, f) => new Touch { fingerId = f, position = ScreenOf(Vector3.Lerp(m[0], m[1], t)) }).ToArray());
 			EngineHost.Frame();
 		}
 		Input.SetTouches();

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static PlatformScene;
+using static TestKit;
 
 public class NumberSoundTests
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Issue10Scene;
+using static TestKit;
 
 // J32: the practice addition game, from its hub to the end of a level, played with the mouse.
 public class PracticeTests
@@ -16,7 +17,6 @@ public class PracticeTests
 	{
 		TestRun.Boot();
 		m_Logged = WatchExceptions();
-		ReceptorCardScript.m_LReceptor.Clear();
 		SoundPrefab();
 
 		GameObject icons = EngineHost.CreatePrefab("Practice/LevelIcons/LevelIcons");
@@ -59,7 +59,7 @@ public class PracticeTests
 		Live("Bad", null, Vector3.zero, typeof(MeshRenderer)).GetComponent<Renderer>().enabled = false;
 		GameObject transition = Live("Transition", null, new Vector3(0f, 0f, -5f));
 
-		Camera cam = MainCamera(Vector3.zero, 7f);
+		Camera cam = MainCamera(new Vector3(0, 0, -10), 7f);
 		cam.gameObject.SetActive(false);
 		m_Practice = cam.gameObject.AddComponent<Practice>();
 		m_Practice.m_deck = deck;

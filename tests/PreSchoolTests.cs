@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Issue10Scene;
+using static TestKit;
 
 // J31: the dragon pre-school, as its scene holds it, fed number rods with the mouse.
 public class PreSchoolTests
@@ -14,36 +15,22 @@ public class PreSchoolTests
 	Camera m_Cam;
 	List<string> m_Logged;
 
-	static void Set(object target, string field, object value)
-	{
-		Type t = target.GetType();
-		FieldInfo f = null;
-		for (; f == null && t != null; t = t.BaseType)
-			f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-		f.SetValue(target, value);
-	}
-
-	static T Get<T>(object target, string field)
-	{
-		return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-	}
-
 	// The prefabs the dragon's requests and rewards use.
 	static void Prefabs()
 	{
 		SoundPrefab();
 		GameObject request = EngineHost.CreatePrefab("Prefab/DragonRequest");
 		GameObject content = Part(request, "Content", Vector3.zero);
-		Set(request.AddComponent<DragonRequest>(), "m_Content", content);
+		SetField(request.AddComponent<DragonRequest>(), "m_Content", content);
 
 		foreach (string name in new[] { "Rod", "RodSquare", "Osmose" })
 		{
 			GameObject rod = EngineHost.CreatePrefab("Prefab/" + name);
 			GameObject pow = Part(rod, "Pow", Vector3.zero, typeof(SpriteRenderer));
 			RodSprite sprite = rod.AddComponent<RodSprite>();
-			Set(sprite, "m_PowSpriteRenderer", pow.GetComponent<SpriteRenderer>());
-			Set(sprite, "m_LColor", new List<Color>(new Color[10]));
-			Set(sprite, "m_LPowSprite", new List<Sprite> { Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero) });
+			SetField(sprite, "m_PowSpriteRenderer", pow.GetComponent<SpriteRenderer>());
+			SetField(sprite, "m_LColor", new List<Color>(new Color[10]));
+			SetField(sprite, "m_LPowSprite", new List<Sprite> { Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero) });
 		}
 
 		EngineHost.CreatePrefab("Prefab/Write").AddComponent<TextMesh>();
@@ -51,7 +38,7 @@ public class PreSchoolTests
 		GameObject anim = EngineHost.CreatePrefab("Prefab/AnimNum");
 		anim.AddComponent<Animation>();
 		AnimDisplayValue value = anim.AddComponent<AnimDisplayValue>();
-		Set(value, "m_Text", Part(anim, "Text", Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>());
+		SetField(value, "m_Text", Part(anim, "Text", Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>());
 		value.m_DisplayTime = 1f;
 
 		for (int n = 1; n <= 10; n++)
@@ -60,7 +47,7 @@ public class PreSchoolTests
 			GameObject body = Part(root, "Body", Vector3.zero, typeof(MeshRenderer), typeof(BoxCollider), typeof(Rigidbody));
 			body.GetComponent<Rigidbody>().useGravity = false;
 			Part(body, "Shadow", Vector3.zero, typeof(MeshRenderer));
-			Set(body.AddComponent<BT_TetriBlock_Item>(), "m_Value", n);
+			SetField(body.AddComponent<BT_TetriBlock_Item>(), "m_Value", n);
 		}
 
 		EngineHost.CreatePrefab("Prefab/FX/SmokeGround").AddComponent<ParticleSystem>();
@@ -80,7 +67,7 @@ public class PreSchoolTests
 
 		GameObject box = EngineHost.CreatePrefab("Prefab/Cadeau");
 		box.AddComponent<BoxCollider>();
-		Set(box.AddComponent<BoxCadeau>(), "m_BoxExplosionFxPrefab", EngineHost.CreatePrefab("Prefab/CadeauFx"));
+		SetField(box.AddComponent<BoxCadeau>(), "m_BoxExplosionFxPrefab", EngineHost.CreatePrefab("Prefab/CadeauFx"));
 	}
 
 	// The pre-school scene: camera, world, the school's services, the dragon with its mouth spots.
@@ -88,11 +75,9 @@ public class PreSchoolTests
 	{
 		TestRun.Boot();
 		m_Logged = WatchExceptions();
-		// A fresh program: the number factory keeps the prefabs it loaded first.
-		typeof(NumFactory).GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		ScPreSchool.m_DebugZoom = 0;
 		Prefabs();
-		m_Cam = MainCamera(new Vector3(0f, 10f, 0f), 16f);
+		m_Cam = MainCamera(new Vector3(0f, 10f, -10f), 16f);
 		GameObject world = Live("World", null, Vector3.zero);
 		Live("Cube_Down", null, new Vector3(0f, -3f, 0f), typeof(BoxCollider)).GetComponent<BoxCollider>().size = new Vector3(40f, 1f, 4f);
 		// The toolbox's destructor removes the rods that fall under the floor (in the stand-in,
@@ -103,40 +88,40 @@ public class PreSchoolTests
 		GameObject dragonGo = Obj("Dragon", world.transform, new Vector3(6f, 0f, 0f), typeof(Animator), typeof(BoxCollider), typeof(TouchableRetention));
 		m_Dragon = dragonGo.AddComponent<Dragon>();
 		m_Anim = dragonGo.GetComponent<Animator>();
-		Set(m_Dragon, "m_TchRt", dragonGo.GetComponent<TouchableRetention>());
-		Set(m_Dragon, "m_World", world);
-		Set(m_Dragon, "m_DebugInfo", Live("DebugInfo", dragonGo.transform, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>());
+		SetField(m_Dragon, "m_TchRt", dragonGo.GetComponent<TouchableRetention>());
+		SetField(m_Dragon, "m_World", world);
+		SetField(m_Dragon, "m_DebugInfo", Live("DebugInfo", dragonGo.transform, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>());
 		GameObject shaker = Obj("Shaker", dragonGo.transform, Vector3.zero, typeof(Animator));
-		Set(shaker.AddComponent<Shaker>(), "m_Animator", shaker.GetComponent<Animator>());
+		SetField(shaker.AddComponent<Shaker>(), "m_Animator", shaker.GetComponent<Animator>());
 		shaker.SetActive(true);
-		Set(m_Dragon, "m_Shaker", shaker.GetComponent<Shaker>());
-		Set(m_Dragon, "m_Cam", m_Cam.gameObject);
-		Set(m_Dragon, "m_BubbleSpot", Live("BubbleSpot", dragonGo.transform, new Vector3(6f, 6f, 0f)));
-		Set(m_Dragon, "m_Tchbl", dragonGo.AddComponent<Touchable>());
-		Set(m_Dragon, "m_Animator", m_Anim);
-		Set(m_Dragon, "m_PrefabAnimNum", Resources.Load<GameObject>("Prefab/AnimNum").GetComponent<AnimDisplayValue>());
+		SetField(m_Dragon, "m_Shaker", shaker.GetComponent<Shaker>());
+		SetField(m_Dragon, "m_Cam", m_Cam.gameObject);
+		SetField(m_Dragon, "m_BubbleSpot", Live("BubbleSpot", dragonGo.transform, new Vector3(6f, 6f, 0f)));
+		SetField(m_Dragon, "m_Tchbl", dragonGo.AddComponent<Touchable>());
+		SetField(m_Dragon, "m_Animator", m_Anim);
+		SetField(m_Dragon, "m_PrefabAnimNum", Resources.Load<GameObject>("Prefab/AnimNum").GetComponent<AnimDisplayValue>());
 		GameObject letter = Live("LetterArea", null, new Vector3(0f, 3f, 1f), typeof(BoxCollider));
-		Set(m_Dragon, "m_LetterDrawArea", letter.AddComponent<KoLetterAreaDraw>());
+		SetField(m_Dragon, "m_LetterDrawArea", letter.AddComponent<KoLetterAreaDraw>());
 		GameObject mouth = Live("Mouth", dragonGo.transform, new Vector3(4f, 2f, 0f), typeof(BoxCollider), typeof(Rigidbody));
 		mouth.GetComponent<BoxCollider>().isTrigger = true;
 		mouth.GetComponent<Rigidbody>().isKinematic = true;
 		DragonMouth dgMouth = mouth.AddComponent<DragonMouth>();
-		Set(dgMouth, "m_Dragon", m_Dragon);
-		Set(m_Dragon, "m_MouthCollider", mouth.GetComponent<BoxCollider>());
-		Set(m_Dragon, "m_DGMouth", dgMouth);
+		SetField(dgMouth, "m_Dragon", m_Dragon);
+		SetField(m_Dragon, "m_MouthCollider", mouth.GetComponent<BoxCollider>());
+		SetField(m_Dragon, "m_DGMouth", dgMouth);
 		List<GameObject> spots = new List<GameObject>();
 		for (int i = 0; i < 10; i++) spots.Add(Live("Spot" + i, dragonGo.transform, new Vector3(4f, 2f, 0f)));
-		Set(m_Dragon, "m_LMouthSpot", spots);
-		Set(m_Dragon, "m_HungryTime", 2f);
-		Set(m_Dragon, "m_DodoTimer", 60f);
+		SetField(m_Dragon, "m_LMouthSpot", spots);
+		SetField(m_Dragon, "m_HungryTime", 2f);
+		SetField(m_Dragon, "m_DodoTimer", 60f);
 
 		GameObject map = Obj("MainMap", null, Vector3.zero);
 		BT_MapMain mainMap = map.AddComponent<BT_MapMain>();
 		GameObject mapBack = Live("Back", map.transform, Vector3.zero, typeof(SpriteRenderer));
 		mapBack.GetComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(4, 4, TextureFormat.RGBA32, false), new Rect(0, 0, 4, 4), Vector2.zero);
-		Set(mainMap, "m_BackGround", mapBack);
-		Set(mainMap, "m_BlackBackGround", Live("Black", map.transform, Vector3.zero));
-		Set(mainMap, "m_ButtonRoot", Live("Buttons", map.transform, Vector3.zero));
+		SetField(mainMap, "m_BackGround", mapBack);
+		SetField(mainMap, "m_BlackBackGround", Live("Black", map.transform, Vector3.zero));
+		SetField(mainMap, "m_ButtonRoot", Live("Buttons", map.transform, Vector3.zero));
 		map.SetActive(true);
 		m_Dragon.m_MainMap = mainMap;
 
@@ -144,7 +129,6 @@ public class PreSchoolTests
 		itemPrefab.AddComponent<BT_Inventory_Item>().m_ItemRender = Part(itemPrefab, "Render", Vector3.zero, typeof(MeshRenderer));
 		GameObject shelf = Obj("Progression", null, new Vector3(0f, -20f, 0f));
 		shelf.AddComponent<ProgressionDisplayer>().m_Item_Prefab = itemPrefab;
-		ProgressionDisplayer.m_LSlot.Clear();
 		shelf.SetActive(true);
 
 		Live("BT_Progression", null, new Vector3(-8f, 20f, 0f));
@@ -154,9 +138,9 @@ public class PreSchoolTests
 
 		GameObject school = Obj("ScPreSchool", null, Vector3.zero);
 		m_School = school.AddComponent<ScPreSchool>();
-		Set(m_School, "m_DragonGO", dragonGo);
-		Set(m_School, "m_Dragon", m_Dragon);
-		Set(m_School, "m_Camera", m_Cam);
+		SetField(m_School, "m_DragonGO", dragonGo);
+		SetField(m_School, "m_Dragon", m_Dragon);
+		SetField(m_School, "m_Camera", m_Cam);
 		dragonGo.SetActive(true);
 		school.SetActive(true);
 		EngineHost.RunFrames(2);
@@ -179,7 +163,7 @@ public class PreSchoolTests
 		if (release) { MouseUp(); EngineHost.RunFrames(2); }
 	}
 
-	Vector3 Mouth { get { return Get<BoxCollider>(m_Dragon, "m_MouthCollider").bounds.center; } }
+	Vector3 Mouth { get { return GetField<BoxCollider>(m_Dragon, "m_MouthCollider").bounds.center; } }
 
 	ConfigRequestDisplayer Request { get { return m_Dragon.RequestDsiplayer; } }
 
@@ -190,9 +174,9 @@ public class PreSchoolTests
 		// The tutor's first request: one rod of 1, shown as a full rod, the mouth open to size 2.
 		Assert.NotNull(Request);
 		Assert.Equal(new[] { 1 }, Request.GetLConf().ConvertAll(c => ((NumConfig)c).FullValue).ToArray());
-		RodSprite shown = Assert.Single(Get<GameObject>(Request, "m_Content").GetComponentsInChildren<RodSprite>());
+		RodSprite shown = Assert.Single(GetField<GameObject>(Request, "m_Content").GetComponentsInChildren<RodSprite>());
 		Assert.Equal(1, shown.Value);
-		Assert.Equal(2, Get<int>(m_Dragon, "m_MouthSize"));
+		Assert.Equal(2, GetField<int>(m_Dragon, "m_MouthSize"));
 		Assert.True(m_Anim.GetBool("Nourrir"));
 		Assert.Equal(0, m_Dragon.GetCurrentTutorStep());
 
@@ -201,7 +185,7 @@ public class PreSchoolTests
 		EngineHost.RunFrames(2);
 		Feed(two, false);
 		Assert.False(m_Anim.GetBool("envie"));
-		Assert.False(Get<bool>(m_Dragon, "m_EatEnable"));
+		Assert.False(GetField<bool>(m_Dragon, "m_EatEnable"));
 		MouseUp();
 		EngineHost.RunFrames(2);
 		Assert.True(two != null);
@@ -213,7 +197,7 @@ public class PreSchoolTests
 		BT_TetriBlock_Item one = Rod(1, new Vector3(-3f, 0f, 0f));
 		EngineHost.RunFrames(2);
 		Feed(one, false);
-		Assert.True(Get<bool>(m_Dragon, "m_EatEnable"));
+		Assert.True(GetField<bool>(m_Dragon, "m_EatEnable"));
 		MouseUp();
 		EngineHost.RunFrames(2);
 		Assert.True(one == null, string.Join("\n", m_Logged));
@@ -225,7 +209,7 @@ public class PreSchoolTests
 		m_Dragon.gameObject.SendMessage("PlayRequestNumbAnim");
 		EngineHost.Frame();
 		AnimDisplayValue shownValue = UnityEngine.Object.FindObjectOfType<AnimDisplayValue>();
-		Assert.Equal("1", Get<TextMesh>(shownValue, "m_Text").text);
+		Assert.Equal("1", GetField<TextMesh>(shownValue, "m_Text").text);
 		m_Anim.SetState("BounceBide");
 		Assert.True(RunUntil(() => shownValue == null, 200));
 
@@ -292,12 +276,12 @@ public class PreSchoolTests
 		services.m_Factory.FindOrInstantiate(new PreSchoolConfig { CurrentStep = 19 });
 		EngineHost.Frame();
 		int asked = ((NumConfig)Assert.Single(Request.GetLConf())).FullValue;
-		Assert.Equal(asked.ToString(), Get<GameObject>(Request, "m_Content").GetComponentInChildren<TextMesh>().text);
-		Assert.Equal(3, Get<int>(m_Dragon, "m_MouthSize"));
+		Assert.Equal(asked.ToString(), GetField<GameObject>(Request, "m_Content").GetComponentInChildren<TextMesh>().text);
+		Assert.Equal(3, GetField<int>(m_Dragon, "m_MouthSize"));
 		services.m_Factory.FindOrInstantiate(new PreSchoolConfig { CurrentStep = 20 });
 		EngineHost.Frame();
 		Assert.Equal(10, ((NumConfig)Assert.Single(Request.GetLConf())).FullValue);
-		RodSprite head = Get<GameObject>(Request, "m_Content").GetComponentInChildren<RodSprite>();
+		RodSprite head = GetField<GameObject>(Request, "m_Content").GetComponentInChildren<RodSprite>();
 		Assert.Equal(new[] { 1, 1 }, new[] { head.Value, head.TenPow });
 		Assert.Equal("RodSquare(Clone)", head.name);
 

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static MenusHelp;
+using static TestKit;
 
 // J8 player profiles, J9 save slots, J10 scene save and restore by configs.
 public class ProfilesTests
@@ -161,28 +162,28 @@ public class ProfilesTests
 		foreach (string f in new[] { "m_BblPuzzle", "m_BblBiggerZ", "m_BblProfil", "m_BblParents", "m_BblRunner", "m_BblGoose" })
 		{
 			BubbleChild b = Go(f, bubbles).AddComponent<BubbleChild>();
-			Set(b, "m_Cache", Go("Cache", b.gameObject));
-			Set(menu, f, b);
+			SetField(b, "m_Cache", Go("Cache", b.gameObject));
+			SetField(menu, f, b);
 		}
 		TextMesh bubbleName = Go("BubbleName", menuGo).AddComponent<TextMesh>();
-		Set(menu, "m_PlayerName", bubbleName);
-		Set(menu, "m_EditText", Go("EditText", menuGo));
-		Set(menu, "m_EditIcone", Go("EditIcon", menuGo));
+		SetField(menu, "m_PlayerName", bubbleName);
+		SetField(menu, "m_EditText", Go("EditText", menuGo));
+		SetField(menu, "m_EditIcone", Go("EditIcon", menuGo));
 		menuGo.SetActive(true);
 
 		GameObject edit = Go("EditWindow");
 		edit.SetActive(false);
 		Pn_ModifProfil profile = Place<Pn_ModifProfil>("EditPanel", Vector3.zero, p =>
 		{
-			Set(p, "m_TextName", Go("Name", p.gameObject).AddComponent<InputField>());
-			Set(p, "m_TextYear", Go("Year", p.gameObject).AddComponent<TextMesh>());
-			Set(p, "m_TextMeshNameInBubble", bubbleName);
+			SetField(p, "m_TextName", Go("Name", p.gameObject).AddComponent<InputField>());
+			SetField(p, "m_TextYear", Go("Year", p.gameObject).AddComponent<TextMesh>());
+			SetField(p, "m_TextMeshNameInBubble", bubbleName);
 		}, edit, false);
-		Place<BT_OKProfil>("OK", new Vector3(2, -3, 0), b => Set(b, "m_PannelProfil", profile), profile.gameObject);
+		Place<BT_OKProfil>("OK", new Vector3(2, -3, 0), b => SetField(b, "m_PannelProfil", profile), profile.gameObject);
 		GameObject confirm = Go("ConfirmRestart", profile.gameObject);
-		Place<BT_ConfirmRestart>("Yes", new Vector3(-2, 0, 0), b => { Set(b, "m_ConfirmPannel", confirm); Set(b, "m_IsYes", true); }, confirm);
+		Place<BT_ConfirmRestart>("Yes", new Vector3(-2, 0, 0), b => { SetField(b, "m_ConfirmPannel", confirm); SetField(b, "m_IsYes", true); }, confirm);
 		confirm.SetActive(false);
-		Place<BT_RestartPlayer>("Restart", new Vector3(-2, -3, 0), b => Set(b, "m_ConfirmPannel", confirm), profile.gameObject);
+		Place<BT_RestartPlayer>("Restart", new Vector3(-2, -3, 0), b => SetField(b, "m_ConfirmPannel", confirm), profile.gameObject);
 
 		GameObject choose = Go("ChoosePlayer");
 		choose.SetActive(false);
@@ -192,19 +193,19 @@ public class ProfilesTests
 			int slot = i;
 			choices[i] = Place<OnePlayerChoice>("Choice" + i, new Vector3(2 * i - 3, 2, 0), c =>
 			{
-				Set(c, "m_CreatePlayer", Go("Create", c.gameObject));
-				Set(c, "m_ExistingPlayer", Go("Existing", c.gameObject));
-				Set(c, "m_PlayerName", Go("Label", c.gameObject).AddComponent<TextMesh>());
-				Set(c, "m_NumSlot", slot);
-				Set(c, "m_TextMeshNameInBubble", bubbleName);
-				Set(c, "m_WinToClose1", choose);
-				Set(c, "m_WinToClose2", Go("Other"));
-				Set(c, "m_WinToOpen1", edit);
-				Set(c, "m_MenuB", menu);
+				SetField(c, "m_CreatePlayer", Go("Create", c.gameObject));
+				SetField(c, "m_ExistingPlayer", Go("Existing", c.gameObject));
+				SetField(c, "m_PlayerName", Go("Label", c.gameObject).AddComponent<TextMesh>());
+				SetField(c, "m_NumSlot", slot);
+				SetField(c, "m_TextMeshNameInBubble", bubbleName);
+				SetField(c, "m_WinToClose1", choose);
+				SetField(c, "m_WinToClose2", Go("Other"));
+				SetField(c, "m_WinToOpen1", edit);
+				SetField(c, "m_MenuB", menu);
 			}, choose);
 		}
 		Place<BT_EditPlayer>("Edit0", new Vector3(-3, 0, 0), b => b.m_PlayerChoice = choices[0], choose);
-		Place<Pn_PlayerChoice>("Players", Vector3.zero, p => Set(p, "m_APlayerChoice", choices), choose, false);
+		Place<Pn_PlayerChoice>("Players", Vector3.zero, p => SetField(p, "m_APlayerChoice", choices), choose, false);
 		EngineHost.Frame();
 		return choices;
 	}
@@ -312,13 +313,13 @@ public class ProfilesTests
 	{
 		MainCamera();
 		TextMesh info = Go("Info").AddComponent<TextMesh>();
-		ScMenuSave menu = Place<ScMenuSave>("ScMenuSave", Vector3.zero, m => Set(m, "m_TextInfo", info), null, false);
+		ScMenuSave menu = Place<ScMenuSave>("ScMenuSave", Vector3.zero, m => SetField(m, "m_TextInfo", info), null, false);
 		GameObject save1 = Go("Save1", null, new Vector3(0, 0, 0));
 		save1.AddComponent<SpriteRenderer>();
 		save1.AddComponent<BoxCollider>();
 		save1.AddComponent<BT_OpenSave>();
 		Go("Save2");
-		Place<BT_NewGame>("NewGameButton", new Vector3(0, 1, 0), b => { Set(b, "m_MenuSave", menu); Set(b, "m_Txt", Go("NewGameText").AddComponent<TextMesh>()); });
+		Place<BT_NewGame>("NewGameButton", new Vector3(0, 1, 0), b => { SetField(b, "m_MenuSave", menu); SetField(b, "m_Txt", Go("NewGameText").AddComponent<TextMesh>()); });
 		foreach (int dir in new[] { -1, 1 })
 			Place<BT_SaveNext>("Arrow" + dir, new Vector3(dir * 3, 0, 0), a => { a.m_Direction = dir; a.gameObject.AddComponent<SpriteRenderer>(); a.gameObject.AddComponent<SphereCollider>(); }, null, false);
 		Place<BT_TrashSlot>("Trash", new Vector3(0, -3, 0));
@@ -330,8 +331,8 @@ public class ProfilesTests
 		MainCamera();
 		GameObject world = Go("World");
 		Object.Instantiate(Resources.Load("Prefab/Rock") as GameObject).transform.SetParent(world.transform);
-		Place<AutoSaveScene>("AutoSave", Vector3.zero, a => Set(a, "m_FileName", "Dragon"), null, false);
-		Place<AutoLoadScene>("AutoLoad", Vector3.zero, a => { Set(a, "m_FilesName", new List<string> { "Dragon" }); Set(a, "m_AutoLoad", true); Set(a, "m_LGoToClean", new List<GameObject> { world }); }, null, false);
+		Place<AutoSaveScene>("AutoSave", Vector3.zero, a => SetField(a, "m_FileName", "Dragon"), null, false);
+		Place<AutoLoadScene>("AutoLoad", Vector3.zero, a => { SetField(a, "m_FilesName", new List<string> { "Dragon" }); SetField(a, "m_AutoLoad", true); SetField(a, "m_LGoToClean", new List<GameObject> { world }); }, null, false);
 	}
 
 	static Props Rock() { return Object.FindObjectOfType<Props>(); }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using static TestKit;
 
 // The puzzle game's part of the puzzle scene and the prefabs its scripts load, with the project's
 // components on them; unset inspector references get plain child objects of the asked kind.
@@ -49,7 +50,7 @@ public static class PuzzleGameScene
 
 	static GameObject Part(GameObject parent, string name)
 	{
-		GameObject go = PuzzleScene.Child(parent, name, Vector3.zero);
+		GameObject go = Child(parent, name);
 		go.layer = LayerMask.NameToLayer("Ignore Raycast");
 		go.AddComponent<MeshRenderer>();
 		go.AddComponent<BoxCollider>();
@@ -69,23 +70,23 @@ public static class PuzzleGameScene
 		GameObject p = EngineHost.CreatePrefab(path);
 		p.layer = LayerMask.NameToLayer("Puzzle");
 		foreach (string n in new[] { "m_Up", "m_Mid1", "m_Mid2", "m_Circle", "m_Down", "m_GoParticle" })
-			PuzzleScene.Child(p, n, Vector3.zero).AddComponent<MeshRenderer>();
-		GameObject text = PuzzleScene.Child(p, "Text", Vector3.zero);
+			Child(p, n).AddComponent<MeshRenderer>();
+		GameObject text = Child(p, "Text");
 		text.AddComponent<MeshRenderer>();
-		GameObject rod = PuzzleScene.Child(p, "Rod", Vector3.zero);
-		GameObject result = PuzzleScene.Child(p, "Result", Vector3.zero);
+		GameObject rod = Child(p, "Rod");
+		GameObject result = Child(p, "Result");
 		result.AddComponent<MeshFilter>();
 		result.AddComponent<MeshRenderer>();
 		BoxCollider box = p.AddComponent<BoxCollider>();
 		T piece = p.AddComponent<T>();
 		foreach (string n in new[] { "m_Up", "m_Mid1", "m_Mid2", "m_Circle", "m_Down", "m_GoParticle" })
-			PuzzleScene.Set(piece, n, p.transform.Find(n).gameObject);
-		PuzzleScene.Set(piece, "m_Collider", box);
-		PuzzleScene.Set(piece, "m_TextValue", text.AddComponent<TextMesh>());
-		PuzzleScene.Set(piece, "m_RodSprt", Fill(rod.AddComponent<RodSprite>()));
+			SetField(piece, n, p.transform.Find(n).gameObject);
+		SetField(piece, "m_Collider", box);
+		SetField(piece, "m_TextValue", text.AddComponent<TextMesh>());
+		SetField(piece, "m_RodSprt", Fill(rod.AddComponent<RodSprite>()));
 		ValueDisplayer vd = typeof(T) == typeof(PuzzlePieceArea) ? (ValueDisplayer)result.AddComponent<ValueDisplayerArea>() : result.AddComponent<ValueDisplayerColor>();
-		if (vd is ValueDisplayerArea) PuzzleScene.Set(vd, "m_TheMesh", result.GetComponent<MeshFilter>());
-		PuzzleScene.Set(piece, "m_ResultDisplay", Fill(vd));
+		if (vd is ValueDisplayerArea) SetField(vd, "m_TheMesh", result.GetComponent<MeshFilter>());
+		SetField(piece, "m_ResultDisplay", Fill(vd));
 		Fill(piece);
 		return p;
 	}
@@ -97,14 +98,14 @@ public static class PuzzleGameScene
 		Prefab("Prefab/PuzzlePieceParticleRod", typeof(ParticleSystem));
 		Prefab("Prefab/PuzzlePieceParticleFish", typeof(ParticleSystem));
 		GameObject star = EngineHost.CreatePrefab("Test/BonusStar");
-		PuzzleScene.Child(star, "Render", Vector3.zero).AddComponent<MeshRenderer>();
+		Child(star, "Render").AddComponent<MeshRenderer>();
 		BonusStar bs = star.AddComponent<BonusStar>();
 		bs.m_Render = star.transform.Find("Render").gameObject;
 		bs.m_RootRender = bs.m_Render;
 		bs.m_ParticlePrefab = Prefab("Test/StarParticle");
 		GameObject bonus = EngineHost.CreatePrefab("Test/PuzzleBonus");
 		PuzzleBonus pb = bonus.AddComponent<PuzzleBonus>();
-		PuzzleScene.Set(pb, "m_BonusStarPrefab", bs);
+		SetField(pb, "m_BonusStarPrefab", bs);
 		pb.m_DisplayerPrefabRod = Prefab("Test/BonusRod", typeof(MeshRenderer));
 		pb.m_DisplayerPrefabFish = Prefab("Test/BonusFish", typeof(MeshRenderer));
 
@@ -112,21 +113,21 @@ public static class PuzzleGameScene
 		ScPuzzle game = gameGo.AddComponent<ScPuzzle>();
 		s.Game = game;
 		game.m_Cam = s.Cam;
-		PuzzleScene.Set(game, "m_MenuPzl", s.Menu);
-		PuzzleScene.Set(game, "m_BTLP", s.List);
-		PuzzleScene.Set(game, "m_CoinPrefab", PuzzleScene.CoinPrefab("Test/GameCoin"));
-		PuzzleScene.Set(game, "m_ParticleBonus", Prefab("Test/ParticleBonus"));
+		SetField(game, "m_MenuPzl", s.Menu);
+		SetField(game, "m_BTLP", s.List);
+		SetField(game, "m_CoinPrefab", PuzzleScene.CoinPrefab("Test/GameCoin"));
+		SetField(game, "m_ParticleBonus", Prefab("Test/ParticleBonus"));
 		game.m_Wineffect = s.Obj("WinEffect", Vector3.zero);
 		game.m_Wineffect.AddComponent<SpriteRenderer>();
 		GameObject shadow = s.Obj("Shadow", Vector3.zero);
-		PuzzleScene.Set(game, "m_ShadowPzl", Fill(shadow.AddComponent<Shadow>()));
-		PuzzleScene.Set(game, "m_WallLeft", s.Obj("WallLeft", Vector3.zero));
-		PuzzleScene.Set(game, "m_WallRight", s.Obj("WallRight", Vector3.zero));
+		SetField(game, "m_ShadowPzl", Fill(shadow.AddComponent<Shadow>()));
+		SetField(game, "m_WallLeft", s.Obj("WallLeft", Vector3.zero));
+		SetField(game, "m_WallRight", s.Obj("WallRight", Vector3.zero));
 		foreach (string n in new[] { "m_FlecheUP", "m_FlecheDOWN", "m_FlecheLEFT", "m_FlecheRIGHT" })
 		{
 			GameObject f = s.Obj(n, new Vector3(0, 0, 5));
 			f.AddComponent<MeshRenderer>();
-			PuzzleScene.Set(game, n, Fill(f.AddComponent<FlechePuzzle>()));
+			SetField(game, n, Fill(f.AddComponent<FlechePuzzle>()));
 		}
 		game.m_Tlbx = Toolbox(s, "ToolBox");
 		game.m_Tlbx2 = Toolbox(s, "ToolBox2");
@@ -136,54 +137,52 @@ public static class PuzzleGameScene
 		creator.m_PuzzlePiece = PiecePrefab<PuzzlePieceColor>("Test/PuzzlePieceColor").GetComponent<PuzzlePieceColor>();
 		creator.m_PuzzlePieceArea = PiecePrefab<PuzzlePieceArea>("Test/PuzzlePieceArea").GetComponent<PuzzlePieceArea>();
 		creator.m_ScPuzzleConf = game;
-		PuzzleScene.Set(game, "m_PzlCreator", creator);
+		SetField(game, "m_PzlCreator", creator);
 
 		GameObject bonusGo = s.Obj("BonusMgr", Vector3.zero);
 		BonusMgr bm = bonusGo.AddComponent<BonusMgr>();
 		bm.m_PzlBonusPrefab = pb;
-		PuzzleScene.Set(game, "m_BonusMgr", bm);
+		SetField(game, "m_BonusMgr", bm);
 		// The tracing area stays hidden until a trace is asked for.
 		GameObject drawGo = new GameObject("KoLetterAreaDraw");
 		drawGo.SetActive(false);
 		drawGo.transform.position = new Vector3(0, 0, 10);
 		drawGo.AddComponent<BoxCollider>();
 		KoLetterAreaDraw draw = Fill(drawGo.AddComponent<KoLetterAreaDraw>());
-		PuzzleScene.Get<GameObject>(draw, "m_HandTuto").AddComponent<Animator>();
-		PuzzleScene.Get<GameObject>(draw, "GOExplosion").AddComponent<TimedAutodestroy>();
-		PuzzleScene.Set(game, "m_DrawLetter", draw);
+		GetField<GameObject>(draw, "m_HandTuto").AddComponent<Animator>();
+		GetField<GameObject>(draw, "GOExplosion").AddComponent<TimedAutodestroy>();
+		SetField(game, "m_DrawLetter", draw);
 		GameObject writeGo = s.Obj("WriteLetterMgr", Vector3.zero);
 		WriteLetterMgr wl = writeGo.AddComponent<WriteLetterMgr>();
-		PuzzleScene.Set(wl, "m_KLAD", draw);
-		PuzzleScene.Set(wl, "m_BonusMgr", bm);
+		SetField(wl, "m_KLAD", draw);
+		SetField(wl, "m_BonusMgr", bm);
 		Fill(wl);
-		PuzzleScene.Set(game, "m_WtLMgr", wl);
+		SetField(game, "m_WtLMgr", wl);
 		AnimNoomWin noom = s.Obj("AnimNoomWin", Vector3.zero).AddComponent<AnimNoomWin>();
 		foreach (string n in new[] { "m_NumLeft", "m_NumRight" })
 		{
 			GUIAnchor a = s.Obj(n, Vector3.zero).AddComponent<GUIAnchor>();
 			a.m_Cam = s.Cam;
-			PuzzleScene.Set(noom, n, a);
+			SetField(noom, n, a);
 		}
 		s.Obj("World", Vector3.zero);
 		GameObject floor = s.Obj("Cube_Down", new Vector3(0, -1, 0));
 		floor.AddComponent<BoxCollider>().size = new Vector3(60, 1, 4);
 		Prefab("Prefab/FX/SmokeBlock");
-		// The block factory keeps the prefabs of the first engine it saw: it starts again here.
-		typeof(NumFactory).GetField("m_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		for (int pow = 1; pow <= 1000; pow *= 10)
 			for (int v = 1; v <= 10; v++) BlockPrefab(pow, v);
 
-		PuzzleScene.Set(s.List, "m_Scp", game);
+		SetField(s.List, "m_Scp", game);
 		s.Tirette.m_ScPzl = game;
-		foreach (BT_LaunchPuzzle t in s.Tiles) PuzzleScene.Set(t, "m_ScPzl", game);
+		foreach (BT_LaunchPuzzle t in s.Tiles) SetField(t, "m_ScPzl", game);
 	}
 
 	// A number block of that value, as the block prefabs hold it.
 	static void BlockPrefab(int pow, int value)
 	{
 		GameObject root = EngineHost.CreatePrefab("Prefab/Block/" + pow + "/Block" + value);
-		GameObject p = PuzzleScene.Child(root, "Item", Vector3.zero);
-		PuzzleScene.Child(p, "Shadow", Vector3.zero).AddComponent<MeshRenderer>();
+		GameObject p = Child(root, "Item");
+		Child(p, "Shadow").AddComponent<MeshRenderer>();
 		p.AddComponent<MeshRenderer>();
 		p.AddComponent<BoxCollider>().size = new Vector3(1, value, 1);
 		p.AddComponent<Rigidbody>();
@@ -194,15 +193,15 @@ public static class PuzzleGameScene
 	{
 		GameObject go = s.Obj(name, new Vector3(10, 0, 0));
 		ToolBox tb = go.AddComponent<ToolBox>();
-		PuzzleScene.Set(tb, "m_ToolBoxName", name);
+		SetField(tb, "m_ToolBoxName", name);
 		Fill(tb);
-		GameObject bouchons = PuzzleScene.Get<GameObject>(tb, "m_Bouchons");
-		for (int i = 0; i < 4; i++) PuzzleScene.Child(bouchons, "Bouchon_" + i, Vector3.zero);
+		GameObject bouchons = GetField<GameObject>(tb, "m_Bouchons");
+		for (int i = 0; i < 4; i++) Child(bouchons, "Bouchon_" + i);
 		foreach (string n in new[] { "m_RodFaceUSpecific", "m_BallFaceUSpecific" })
 		{
-			GameObject tool = PuzzleScene.Get<GameObject>(tb, n);
+			GameObject tool = GetField<GameObject>(tb, n);
 			BT_ToolBox_Specific spec = Fill(tool.AddComponent<BT_ToolBox_Specific>());
-			PuzzleScene.Set(PuzzleScene.Get<ToolBoxBlocInfo>(spec, "m_TlbInfo"), "m_Warp", spec);
+			SetField(GetField<ToolBoxBlocInfo>(spec, "m_TlbInfo"), "m_Warp", spec);
 		}
 		return tb;
 	}

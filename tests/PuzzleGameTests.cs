@@ -8,8 +8,6 @@ public class PuzzleGameTests
 	public static PuzzleScene Boot(System.Action<GameMgr> before = null)
 	{
 		PuzzleScene.GameBuilder = PuzzleGameScene.Build;
-		// A fresh program starts out of the settings editor's mode (a static another test may set).
-		ScPuzzle.m_EditorMode = false;
 		return PuzzleScene.Boot(true, before);
 	}
 
@@ -20,7 +18,7 @@ public class PuzzleGameTests
 		Vector3 cam = s.Cam.transform.position;
 		BT_TetriBlock_Item block = NumFactory.Instance.Create_Teriblock_LLL(value, 0, new Vector3(cam.x + 3, cam.y + value / 2f, 0));
 		EngineHost.RunFrames(2);
-		s.Drag(block.transform.position, to, 8);
+		TestKit.Drag(block.transform.position, to, 8, false);
 		EngineHost.RunFrames(3);
 	}
 
@@ -37,7 +35,7 @@ public class PuzzleGameTests
 		Assert.Equal(new[] { 5, 1 }, pzl.LPieces.ConvertAll(p => p.Value).ToArray());
 
 		// The player opens Cat from the menu: the curtain goes up over the puzzle.
-		s.Click(s.Tiles[0].transform.position);
+		TestKit.Click(s.Tiles[0].transform.position);
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(BT_Tirette.State.Up, s.Tirette.m_State);
 		pzl = s.Game.m_Pzl;
@@ -102,7 +100,7 @@ public class PuzzleCutTests
 		Assert.True(piece.ContainPoint(piece.transform.position));
 
 		// Opened from its tile, it is filled by a block of 9.
-		s.Click(s.Tiles[2].transform.position);
+		TestKit.Click(s.Tiles[2].transform.position);
 		EngineHost.RunSeconds(2f);
 		pzl = s.Game.m_Pzl;
 		PuzzleGameTests.DropBlock(s, 9, pzl.LPieces[0].transform.position);
@@ -118,8 +116,8 @@ public class PuzzleBonusTests
 	// The player traces the asked number with the mouse along its line.
 	static void Trace(PuzzleScene s, KoLetterAreaDraw klad)
 	{
-		KoLetterDraw letter = PuzzleScene.Get<KoLetterDraw>(klad, "m_CurrentLetter");
-		float scale = PuzzleScene.Get<float>(klad, "scaleFactor");
+		KoLetterDraw letter = TestKit.GetField<KoLetterDraw>(klad, "m_CurrentLetter");
+		float scale = TestKit.GetField<float>(klad, "scaleFactor");
 		List<Vector3> path = new List<Vector3>();
 		for (int i = 0; i < letter.GetNbSplinePnt(); i++)
 		{
@@ -127,12 +125,12 @@ public class PuzzleBonusTests
 			Vector2 p = letter.GetSplinePnt(i, ref c);
 			path.Add(klad.transform.position + new Vector3((p.x - 128f) * 3f / 130f * scale, (p.y - 158f) * -3f / 130f * scale, -2f));
 		}
-		Input.SetMousePosition(s.Screen(path[0]));
+		Input.SetMousePosition(TestKit.ScreenOf(path[0]));
 		Input.SetMouseButton(0, true);
 		EngineHost.Frame();
 		foreach (Vector3 p in path)
 		{
-			Input.SetMousePosition(s.Screen(p));
+			Input.SetMousePosition(TestKit.ScreenOf(p));
 			EngineHost.Frame();
 		}
 		Input.SetMouseButton(0, false);
@@ -149,7 +147,7 @@ public class PuzzleBonusTests
 			mgr.m_SlotMgr.CurrentSlot_SetLastPuzzlePlayed("Stripes");
 			mgr.m_SlotMgr.CurrentSlot_SetPuzzleMenu_CurrentCategory(1);
 		});
-		s.Click(s.Tiles[1].transform.position);
+		TestKit.Click(s.Tiles[1].transform.position);
 		EngineHost.RunSeconds(2f);
 		Puzzle pzl = s.Game.m_Pzl;
 		Assert.Equal(16, pzl.LPieces.Count);
@@ -159,7 +157,7 @@ public class PuzzleBonusTests
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(14, Free(pzl).Count);
 
-		KoLetterAreaDraw klad = PuzzleScene.Get<KoLetterAreaDraw>(s.Game, "m_DrawLetter");
+		KoLetterAreaDraw klad = TestKit.GetField<KoLetterAreaDraw>(s.Game, "m_DrawLetter");
 		int drops = 1;
 		while (!klad.gameObject.activeSelf && drops < 7)
 		{
@@ -193,7 +191,7 @@ public class PuzzleRewardTests
 		PuzzleScene s = PuzzleGameTests.Boot(m =>
 			m.m_DataStorer.SetString(m.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle", "[{Fish,1,0,0,1,0,0}]"));
 		Assert.Equal(0, s.Purse.m_NumberCoin);
-		s.Click(s.Tiles[2].transform.position);
+		TestKit.Click(s.Tiles[2].transform.position);
 		EngineHost.RunSeconds(2f);
 		Puzzle pzl = s.Game.m_Pzl;
 		Assert.Equal("Fish", pzl.name);

@@ -20,7 +20,7 @@ public class PuzzleGridTests
 	static GameObject ButtonPrefab()
 	{
 		GameObject prefab = EngineHost.CreatePrefab("Test/LevelButton");
-		GameObject thumb = PuzzleScene.Child(prefab, "Thumb", Vector3.zero);
+		GameObject thumb = TestKit.Child(prefab, "Thumb");
 		thumb.AddComponent<MeshRenderer>();
 		thumb.AddComponent<ThumbnailScript>();
 		prefab.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
@@ -47,7 +47,7 @@ public class PuzzleGridTests
 		List<string> errors = new List<string>();
 		Application.logMessageReceived += (m, st, t) => { if (t == LogType.Exception) errors.Add(m + st); };
 		GameObject loader = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
-		GameObject shield = PuzzleScene.Child(loader, "Bouclier", Vector3.zero);
+		GameObject shield = TestKit.Child(loader, "Bouclier");
 		shield.AddComponent<MeshRenderer>();
 		loader.AddComponent<Animation>();
 		loader.AddComponent<GOLoader>().m_Bouclier = shield;

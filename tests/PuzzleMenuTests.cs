@@ -28,14 +28,14 @@ public class PuzzleMenuTests
 		Assert.Equal("12", s.Tiles[3].m_TxtPrice.text);
 
 		// Bird costs more than the purse holds: a tap does not open it.
-		s.Click(s.Tiles[3].transform.position);
+		TestKit.Click(s.Tiles[3].transform.position);
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
 
 		// Five coins of 1 dragged from the purse onto Fish pay its price.
 		for (int i = 0; i < 5; i++)
 		{
-			s.Drag(s.Coin1.transform.position, s.Tiles[2].transform.position);
+			TestKit.Drag(s.Coin1.transform.position, s.Tiles[2].transform.position, 6, false);
 			EngineHost.RunSeconds(1f);
 		}
 		Assert.Equal(2, s.Purse.m_NumberCoin);
@@ -47,13 +47,13 @@ public class PuzzleMenuTests
 		Assert.Contains("{Fish,0,0,0,0,", mgr.m_DataStorer.GetString(path + "/LevelStatus_Puzzle", ""));
 
 		// Paid, Fish opens: the curtain goes up over the menu.
-		s.Click(s.Tiles[2].transform.position);
+		TestKit.Click(s.Tiles[2].transform.position);
 		Assert.Equal("Fish", BT_LaunchPuzzle.CurrentLevel);
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(BT_Tirette.State.Up, s.Tirette.m_State);
 
 		// A tap on the curtain brings it down again.
-		s.Click(s.Tirette.transform.position);
+		TestKit.Click(s.Tirette.transform.position);
 		Assert.Equal(BT_Tirette.State.GoingDown, s.Tirette.m_State);
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
@@ -73,7 +73,7 @@ public class PuzzleMenuRuleTests
 		PuzzleScene s = PuzzleScene.Boot(false, mgr =>
 			mgr.m_DataStorer.SetString(StatusKey(mgr), "[{Frog,2,0,0,0,0,0}]"));
 		Assert.Equal(LevelStatus.State.Locked, s.List.GetStatus("Frog").m_State);
-		s.Click(s.Tiles[4].transform.position);
+		TestKit.Click(s.Tiles[4].transform.position);
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
 		Assert.NotEqual("Frog", BT_LaunchPuzzle.CurrentLevel);
@@ -83,7 +83,7 @@ public class PuzzleMenuRuleTests
 		s.List.GetStatus("Cat").m_NbrStars = 1;
 		s.List.RefreshCurrentCat();
 		Assert.Equal(LevelStatus.State.Virgin, s.List.GetStatus("Frog").m_State);
-		s.Click(s.Tiles[4].transform.position);
+		TestKit.Click(s.Tiles[4].transform.position);
 		Assert.Equal("Frog", BT_LaunchPuzzle.CurrentLevel);
 		s.NoErrors();
 	}
@@ -100,31 +100,31 @@ public class PuzzlePurseTests
 			mgr.m_DataStorer.SetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "PurseCount", "21"));
 
 		// A coin of 10 on Fish (price 5): the price is paid and 5 fly back.
-		s.Drag(s.Coin10.transform.position, s.Tiles[2].transform.position);
+		TestKit.Drag(s.Coin10.transform.position, s.Tiles[2].transform.position, 6, false);
 		Assert.Equal(11, s.Purse.m_NumberCoin);
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(0, s.List.GetStatus("Fish").m_CurrentPrice);
 		Assert.Equal(16, s.Purse.m_NumberCoin);
 
 		// One coin on Bird (price 12), then a tap on Bird: the coin comes back, the price is whole.
-		s.Drag(s.Coin1.transform.position, s.Tiles[3].transform.position);
+		TestKit.Drag(s.Coin1.transform.position, s.Tiles[3].transform.position, 6, false);
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(11, s.List.GetStatus("Bird").m_CurrentPrice);
 		Assert.Equal(15, s.Purse.m_NumberCoin);
-		s.Click(s.Tiles[3].transform.position);
+		TestKit.Click(s.Tiles[3].transform.position);
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(12, s.List.GetStatus("Bird").m_CurrentPrice);
 		Assert.Equal(16, s.Purse.m_NumberCoin);
 		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
 
 		// A coin dropped where no tile is goes back.
-		s.Drag(s.Coin1.transform.position, new Vector3(0, -3.5f, 20));
+		TestKit.Drag(s.Coin1.transform.position, new Vector3(0, -3.5f, 20), 6, false);
 		EngineHost.RunSeconds(2f);
 		Assert.Equal(16, s.Purse.m_NumberCoin);
 
 		// With no ten left (6 coins), the coin of 10 cannot be taken.
-		s.Drag(s.Coin10.transform.position, s.Tiles[3].transform.position);
-		s.Drag(s.Coin10.transform.position, s.Tiles[3].transform.position);
+		TestKit.Drag(s.Coin10.transform.position, s.Tiles[3].transform.position, 6, false);
+		TestKit.Drag(s.Coin10.transform.position, s.Tiles[3].transform.position, 6, false);
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(6, s.Purse.m_NumberCoin);
 		Assert.Equal(2, s.List.GetStatus("Bird").m_CurrentPrice);
@@ -143,11 +143,11 @@ public class PuzzleCategoryTests
 	{
 		PuzzleScene s = PuzzleScene.Boot(false, mgr =>
 			mgr.m_DataStorer.SetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "PurseCount", "4"));
-		s.Drag(s.Coin1.transform.position, s.Tiles[3].transform.position);
+		TestKit.Drag(s.Coin1.transform.position, s.Tiles[3].transform.position, 6, false);
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(3, s.Purse.m_NumberCoin);
 
-		s.Click(s.Arrow.transform.position);
+		TestKit.Click(s.Arrow.transform.position);
 		EngineHost.RunSeconds(1.5f);
 		Assert.Equal(1, s.List.m_CurrentCategorie);
 		Assert.Equal(1, GameMgr.m_Instance.m_SlotMgr.CurrentSlot_PuzzleMenu_CurrentCategory());
@@ -179,13 +179,13 @@ public class PuzzleCategoryTests
 		EngineHost.Frame();
 		Assert.True(s.Picture.GetComponent<Renderer>().enabled);
 
-		s.Click(s.Picture.transform.position);
+		TestKit.Click(s.Picture.transform.position);
 		EngineHost.RunSeconds(1.5f);
 		Assert.True(s.Picture.IsZoomed);
 		Assert.Equal(s.Tiles[0].m_PositionAsPicture, s.Tiles[0].transform.localPosition);
 		Assert.False(s.List.m_AStar[0][0].activeSelf);
 
-		s.Click(s.Picture.transform.position);
+		TestKit.Click(s.Picture.transform.position);
 		EngineHost.RunSeconds(1.5f);
 		Assert.False(s.Picture.IsZoomed);
 		Assert.Equal(s.Tiles[0].m_PositionAsLevel, s.Tiles[0].transform.localPosition);

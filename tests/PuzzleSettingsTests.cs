@@ -36,7 +36,7 @@ public class PuzzleSettingsTests
 		List<string> errors = new List<string>();
 		Application.logMessageReceived += (m, st, t) => { if (t == LogType.Exception) errors.Add(m + st); };
 		GameObject loader = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
-		GameObject shield = PuzzleScene.Child(loader, "Bouclier", Vector3.zero);
+		GameObject shield = TestKit.Child(loader, "Bouclier");
 		shield.AddComponent<MeshRenderer>();
 		loader.AddComponent<Animation>();
 		loader.AddComponent<GOLoader>().m_Bouclier = shield;
@@ -61,18 +61,18 @@ public class PuzzleSettingsTests
 		GameObject root = new GameObject("ScPuzzleSettings");
 		root.SetActive(false);
 		UIPuzzleSelection sel = Widget<UIPuzzleSelection>("Selection", root.transform);
-		PuzzleScene.Set(sel, "m_Path", "Puzzle/Shapes");
-		PuzzleScene.Set(sel, "m_Scrollbar", Widget<Scrollbar>("Scroll", root.transform));
-		PuzzleScene.Set(sel, "m_Mat", new Material(Shader.Find("Sprites/Default")));
-		PuzzleScene.Set(sel, "m_Selector", new GameObject("Selector"));
+		TestKit.SetField(sel, "m_Path", "Puzzle/Shapes");
+		TestKit.SetField(sel, "m_Scrollbar", Widget<Scrollbar>("Scroll", root.transform));
+		TestKit.SetField(sel, "m_Mat", new Material(Shader.Find("Sprites/Default")));
+		TestKit.SetField(sel, "m_Selector", new GameObject("Selector"));
 		UItoolBoxConf[] tbx = new UItoolBoxConf[2];
 		for (int i = 0; i < 2; i++)
 		{
 			tbx[i] = Widget<UItoolBoxConf>("Tbx" + i, root.transform);
-			PuzzleScene.Set(tbx[i], "m_Namee", i == 0 ? "ToolBox" : "ToolBox2");
-			PuzzleScene.Set(tbx[i], "m_IsActive", Toggle("Active", root.transform, true));
-			PuzzleScene.Set(tbx[i], "m_IsRod", Toggle("Rod", root.transform, true));
-			PuzzleScene.Set(tbx[i], "m_ForceValue", Slider("Value", root.transform, i == 0 ? 2 : 1));
+			TestKit.SetField(tbx[i], "m_Namee", i == 0 ? "ToolBox" : "ToolBox2");
+			TestKit.SetField(tbx[i], "m_IsActive", Toggle("Active", root.transform, true));
+			TestKit.SetField(tbx[i], "m_IsRod", Toggle("Rod", root.transform, true));
+			TestKit.SetField(tbx[i], "m_ForceValue", Slider("Value", root.transform, i == 0 ? 2 : 1));
 		}
 		ScPuzzleSettings set = root.AddComponent<ScPuzzleSettings>();
 		set.m_Tbx1 = tbx[0];
@@ -86,10 +86,10 @@ public class PuzzleSettingsTests
 		set.m_CamFit = Toggle("CamFit", root.transform, true);
 		set.m_PzlSelec = sel;
 		UITextSlider label = Widget<UITextSlider>("MaxSizeLabel", root.transform);
-		PuzzleScene.Set(label, "m_Slider", set.m_MaxSize);
+		TestKit.SetField(label, "m_Slider", set.m_MaxSize);
 		Text text = Widget<Text>("Text", root.transform);
-		PuzzleScene.Set(label, "m_Text", text);
-		PuzzleScene.Set(label, "m_Sufix", " max");
+		TestKit.SetField(label, "m_Text", text);
+		TestKit.SetField(label, "m_Sufix", " max");
 		set.m_MaxSize.onValueChanged.AddListener(v => label.Refresh());
 		Button load = Widget<Button>("Load", root.transform);
 		load.onClick.AddListener(set.LoadPuzzle);
@@ -116,7 +116,7 @@ public class PuzzleSettingsTests
 		Assert.Equal("Line", pzl.name);
 		Assert.Equal(new[] { 2, 2 }, pzl.LPieces.ConvertAll(p => p.Value).ToArray());
 		Assert.All(pzl.LPieces, p => Assert.Equal(PuzzlePiece.DisplayType.Face, p.GetDisplayType()));
-		Assert.Equal(2, PuzzleScene.Get<int>(game.Game.m_Tlbx, "m_ForcedValue"));
+		Assert.Equal(2, TestKit.GetField<int>(game.Game.m_Tlbx, "m_ForcedValue"));
 		Assert.True(errors.Count == 0, string.Join("\n", errors));
 	}
 }

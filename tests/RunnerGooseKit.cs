@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
+using static TestKit;
 using UnityEngine.UI;
-using Xunit;
 
 // What the runner and goose scenes hold (objects, inspector fields, prefabs), placed as the scene would
 // place them: built inactive, wired, then activated in the order their Start calls rely on.
@@ -12,12 +11,8 @@ public static class RunnerGooseKit
 	// An inspector field by name, public or [SerializeField], in the class or a base class.
 	public static T F<T>(this T o, string field, object value)
 	{
-		for (Type t = o.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(o, value); return o; }
-		}
-		throw new ArgumentException(o.GetType().Name + " has no field " + field);
+		SetField(o, field, value);
+		return o;
 	}
 
 	public static GameObject Go(string name, GameObject parent = null, Vector3 local = default(Vector3))
@@ -83,43 +78,12 @@ public static class RunnerGooseKit
 		return l;
 	}
 
-	// Fails the test on any exception the game logs.
-	public static List<string> WatchExceptions()
-	{
-		List<string> errors = new List<string>();
-		Application.logMessageReceived += (msg, stack, type) =>
-		{
-			if (type == LogType.Exception) errors.Add(msg + "\n" + stack);
-		};
-		return errors;
-	}
-
-	public static void NoExceptions(List<string> errors)
-	{
-		Assert.True(errors.Count == 0, string.Join("\n----\n", errors));
-	}
-
 	public static void Frames(int n) { EngineHost.RunFrames(n); }
 
-	// A tap at a world point as the main camera sees it: press, hold one frame, release.
+	// A tap at a world point as the main camera sees it: press, a frame, hold more frames, release.
 	public static void Tap(Vector3 world, int holdFrames = 1)
 	{
-		Press(world);
-		Frames(holdFrames);
-		Release();
-	}
-
-	public static void Press(Vector3 world)
-	{
-		Input.SetMousePosition(Camera.main.WorldToScreenPoint(world));
-		Input.SetMouseButton(0, true);
-		Frames(1);
-	}
-
-	public static void Release()
-	{
-		Input.SetMouseButton(0, false);
-		Frames(1);
+		Click(world, 1 + holdFrames);
 	}
 
 	// ---- the level menu both games share: curtain, purse, category strip, 3 x 3 grid ----
@@ -135,12 +99,6 @@ public static class RunnerGooseKit
 		public List<BT_LaunchPuzzle> Tiles;
 		public BT_ShowPicture Picture;
 		public GameObject CoinPrefab;
-	}
-
-	// The sound source every played sound is copied from.
-	public static void SoundPrefab()
-	{
-		Prefab("Prefab/Sound", p => { p.AddComponent<AudioSource>(); p.AddComponent<TimedAutodestroy>(); });
 	}
 
 	public static GameObject CoinPrefab()
@@ -242,12 +200,7 @@ public static class RunnerGooseKit
 	// The main camera of a game scene: orthographic, tagged, with the low-pass filter the runner drives.
 	public static GameObject MainCamera()
 	{
-		GameObject cam = Go("Main Camera");
-		cam.tag = "MainCamera";
-		Camera c = cam.AddComponent<Camera>();
-		c.orthographic = true;
-		c.orthographicSize = 6f;
-		cam.transform.position = new Vector3(0, 4, -50);
+		GameObject cam = TestKit.MainCamera(new Vector3(0, 4, -50), 6f, false).gameObject;
 		cam.AddComponent<AudioLowPassFilter>();
 		return cam;
 	}

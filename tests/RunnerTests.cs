@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static RunnerGooseKit;
+using static TestKit;
 
 // J29: the runner scene (ScRunnerMain), its levels read from the level images, the run, the win.
 public class RunnerTests
@@ -214,13 +215,13 @@ public class RunnerTests
 		Assert.True(s.Keyboard.transform.GetChild(4).gameObject.activeSelf);
 		Assert.False(s.Keyboard.transform.GetChild(5).gameObject.activeSelf);
 		// Key 4 of the number keyboard: the character rises to 1 + 4 over the wall and takes the star there.
-		Press(s.Keyboard.transform.GetChild(3).position);
+		MouseDown(s.Keyboard.transform.GetChild(3).position);
 		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Jump, 2f);
 		Assert.Equal(4, s.Perso.m_Keyboard_NbFinger);
 		RunUntil(s, () => s.Perso.transform.position.x > 17.5f, 10f);
 		Assert.InRange(s.Perso.transform.position.y, 4.5f, 5.5f);
 		Assert.Equal(2, s.Perso.GetBonus());
-		Release();
+		MouseUp();
 
 		// Down again and on to the flag: the win.
 		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Win, 20f);
@@ -284,11 +285,11 @@ public class RunnerTests
 
 		// Two fingers over the pit (cells 8 to 21), then down on the far side and on to the flag.
 		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Run && s.Perso.transform.position.x > 5f, 20f);
-		Press(s.Keyboard.transform.GetChild(1).position);
+		MouseDown(s.Keyboard.transform.GetChild(1).position);
 		float zoom = 0f;
 		RunUntil(s, () => (zoom = Mathf.Max(zoom, Camera.main.orthographicSize)) > 0f && s.Perso.transform.position.x > 23f, 10f);
 		Assert.InRange(s.Perso.transform.position.y, 2.5f, 3.5f);
-		Release();
+		MouseUp();
 		RunUntil(s, () => (zoom = Mathf.Max(zoom, Camera.main.orthographicSize)) > 0f && s.Perso.m_State == NewPerso.State.Win, 20f);
 		Assert.InRange(zoom, 4f, 20f);
 	}
@@ -343,9 +344,9 @@ public class RunnerTests
 		Assert.InRange(s.Perso.transform.position.x, hit - 3.5f, hit - 2.5f);
 
 		// Two fingers clear the wall but not the star above it.
-		Press(s.Keyboard.transform.GetChild(1).position);
+		MouseDown(s.Keyboard.transform.GetChild(1).position);
 		RunUntil(s, () => s.Perso.transform.position.x > 17.5f, 10f);
-		Release();
+		MouseUp();
 		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Win, 20f);
 		Assert.Equal(1, s.Perso.GetBonus());
 		BT_ListPuzzle.LevelStatus st = s.Menu.List.GetStatus("RunnerLvl001");

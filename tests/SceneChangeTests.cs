@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static PlatformScene;
+using static TestKit;
 
 public class SceneChangeTests
 {
@@ -21,9 +22,9 @@ public class SceneChangeTests
 		cam.transform.parent = prefab.transform;
 		prefab.AddComponent<Animation>();
 		LoadAnimRod loader = prefab.AddComponent<LoadAnimRod>();
-		Set(loader, "m_RodPrefab", rod);
-		Set(loader, "m_Background", back);
-		Set(loader, "m_Cam", cam.GetComponent<Camera>());
+		SetField(loader, "m_RodPrefab", rod);
+		SetField(loader, "m_Background", back);
+		SetField(loader, "m_Cam", cam.GetComponent<Camera>());
 	}
 
 	[Fact]

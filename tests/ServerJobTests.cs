@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static ServerTestKit;
+using static TestKit;
 
 // The jobs that talk to the game's server (the stand-in in stubs/Server) and to the FTP hosts.
 public class ServerJobTests
@@ -34,13 +35,13 @@ public class ServerJobTests
 	{
 		GameObject go = Go("ErrorBox", parent);
 		GameObject text = Go("Text", go);
-		return Place<ErrorMessageBox>(go, e => { Field(e, "m_Root", go); Field(e, "m_Text", text.AddComponent<TextMesh>()); });
+		return Place<ErrorMessageBox>(go, e => { SetField(e, "m_Root", go); SetField(e, "m_Text", text.AddComponent<TextMesh>()); });
 	}
 
 	static Spinner Spin(GameObject parent)
 	{
 		GameObject go = Go("Spinner", parent);
-		return Place<Spinner>(go, s => { Field(s, "m_BackGround", Go("Back", go, default(Vector3), false)); Field(s, "m_Spinner", Go("Wheel", go, default(Vector3), false)); });
+		return Place<Spinner>(go, s => { SetField(s, "m_BackGround", Go("Back", go, default(Vector3), false)); SetField(s, "m_Spinner", Go("Wheel", go, default(Vector3), false)); });
 	}
 
 	static InputField Input(string name, GameObject parent)
@@ -68,7 +69,7 @@ public class ServerJobTests
 		BTIM_Login button = Place<BTIM_Login>(Button("Login", form, Vector3.zero), b =>
 		{
 			b.m_Email = email; b.m_PassWord = pass; b.m_ErrorMessage = box; b.m_Spin = spin;
-			Field(b, "m_Render", Button("Render", b.gameObject, Vector3.zero));
+			SetField(b, "m_Render", Button("Render", b.gameObject, Vector3.zero));
 		});
 		EngineHost.RunFrames(2);
 		menu.OpenLogin();
@@ -140,8 +141,8 @@ public class ServerJobTests
 			reg = Place<BTIM_RegisterAccount>(registerGo, r =>
 			{
 				r.m_Email = email; r.m_Terms = terms; r.m_NewsLetter = news; r.m_ErrorMessage = box; r.m_MessageThankYou = thanks;
-				Field(r, "m_Render", Button("Render", registerGo, Vector3.zero));
-				Field(r, "m_spin", Spin(createPanel));
+				SetField(r, "m_Render", Button("Render", registerGo, Vector3.zero));
+				SetField(r, "m_spin", Spin(createPanel));
 			});
 			EngineHost.RunFrames(2);
 			menu.OpenProposeAccount();
@@ -281,7 +282,7 @@ public class ServerJobTests
 		using (var kit = new ServerTestKit())
 		{
 			kit.Boot();
-			Place<CrashReporterScript>(Go("CrashReporter"), c => Field(c, "appID", "numbers-app"));
+			Place<CrashReporterScript>(Go("CrashReporter"), c => SetField(c, "appID", "numbers-app"));
 			EngineHost.Frame();
 			var runner = UnityEngine.Object.FindObjectOfType<UnityEngine.CrashLog.LoggingCoroutineRunner>();
 			Assert.Equal("1.0.0.1", runner.Version);

@@ -4,9 +4,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
+using static TestKit;
 using Xunit;
 
 // What the server jobs' tests share: the server stand-in and the FTP server on this machine, the settings that point
@@ -114,17 +114,6 @@ public sealed class ServerTestKit : IDisposable
 		return c;
 	}
 
-	// A private [SerializeField] inspector field.
-	public static void Field(object target, string name, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new MissingFieldException(name);
-	}
-
 	// A button object: a box collider the mouse ray can hit, and a renderer.
 	public static GameObject Button(string name, GameObject parent, Vector3 pos)
 	{
@@ -136,33 +125,14 @@ public sealed class ServerTestKit : IDisposable
 
 	public static void Camera()
 	{
-		GameObject cam = Go("Main Camera", null, new Vector3(0, 0, -10));
-		cam.tag = "MainCamera";
-		UnityEngine.Camera c = cam.AddComponent<UnityEngine.Camera>();
-		c.orthographic = true;
-	}
-
-	// The player's click: the mouse goes down over that point, then up a frame later.
-	public static void Click(Vector3 world)
-	{
-		Input.SetMousePosition(UnityEngine.Camera.main.WorldToScreenPoint(world));
-		Input.SetMouseButton(0, true);
-		EngineHost.Frame();
-		Input.SetMouseButton(0, false);
-		EngineHost.Frame();
+		MainCamera();
 	}
 
 	// The sound prefab, the fade prefab and the two scenes a menu's End goes through (ScLoading, then the target).
 	public static void RegisterLoading(string target)
 	{
-		GameObject sound = EngineHost.CreatePrefab("Prefab/Sound");
-		sound.AddComponent<AudioSource>();
-		sound.AddComponent<TimedAutodestroy>();
-		GameObject anim = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
-		GameObject shield = Go("Bouclier", anim);
-		shield.AddComponent<MeshRenderer>();
-		anim.AddComponent<Animation>();
-		anim.AddComponent<GOLoader>().m_Bouclier = shield;
+		SoundPrefab();
+		LoadingCurtainPrefab();
 		EngineHost.RegisterScene("ScLoading", () => { Camera(); Go("ScLoading").AddComponent<ScLoading>(); });
 		EngineHost.RegisterScene(target, Camera);
 	}

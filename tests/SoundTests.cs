@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static PlatformScene;
+using static TestKit;
 
 public class SoundTests
 {
@@ -28,8 +29,8 @@ public class SoundTests
 		AudioSource music = SoundMgr.PlayMusic("Sound/boucleGen", 0.6f);
 		SoundAmbiance ambiance = Place<SoundAmbiance>("Ambiance", a =>
 		{
-			Set(a, "m_Sound", Resources.Load<AudioClip>("Sound/Ambiance/Wind"));
-			Set(a, "m_Volume", 1f);
+			SetField(a, "m_Sound", Resources.Load<AudioClip>("Sound/Ambiance/Wind"));
+			SetField(a, "m_Volume", 1f);
 		});
 		BT_MusicOnOff slider = Slider();
 		EngineHost.RunSeconds(2.1f);
@@ -84,8 +85,8 @@ public class SoundTests
 	{
 		return Place<SoundAmbiance>("Ambiance " + sound, a =>
 		{
-			Set(a, "m_Sound", Resources.Load<AudioClip>("Sound/Ambiance/" + sound));
-			Set(a, "m_Volume", volume);
+			SetField(a, "m_Sound", Resources.Load<AudioClip>("Sound/Ambiance/" + sound));
+			SetField(a, "m_Volume", volume);
 		});
 	}
 

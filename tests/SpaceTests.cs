@@ -20,14 +20,14 @@ public class SpaceTests
 		kit.NumberScene(new Vector3(0, 5, -100), 7f);
 		GameObject txt = EngineHost.CreatePrefab("Zoom/Sub_Text");
 		txt.AddComponent<TextMesh>();
-		GameObject mark = WorldsKit.Child(txt, "Graduation");
+		GameObject mark = TestKit.Child(txt, "Graduation");
 		mark.AddComponent<MeshRenderer>();
 		txt.AddComponent<SubTextScript>().m_Graduation = mark;
 		EngineHost.CreatePrefab("Zoom/Sub_1_Floor").AddComponent<MeshRenderer>();
 		EngineHost.CreatePrefab("Zoom/Sub_1_Warp").AddComponent<MeshRenderer>();
 		GameObject planet = EngineHost.CreatePrefab("Prefab/Planet");
-		WorldsKit.Child(planet, "Shadow");
-		GameObject points = WorldsKit.Child(planet, "Points");
+		TestKit.Child(planet, "Shadow");
+		GameObject points = TestKit.Child(planet, "Points");
 		SpacePointDisplayer spd = points.AddComponent<SpacePointDisplayer>();
 		spd.r = points.AddComponent<MeshRenderer>();
 		spd.tm = points.AddComponent<TextMesh>();
@@ -38,44 +38,43 @@ public class SpaceTests
 		trail.AddComponent<RocketTrailScript>();
 
 		Space s = new Space();
-		GameObject space = WorldsKit.Place("Space", Vector3.zero);
-		WorldsKit.Child(space, "SpaceText");
+		GameObject space = TestKit.Place("Space", Vector3.zero);
+		TestKit.Child(space, "SpaceText");
 		s.Mgr = space.AddComponent<SpaceManager>();
 		s.Mgr.MinScroll = 0;
 		s.Mgr.MaxScroll = 20000;
-		SubSpaceManager sub = WorldsKit.Child(space, "Sub_1").AddComponent<SubSpaceManager>();
+		SubSpaceManager sub = TestKit.Child(space, "Sub_1").AddComponent<SubSpaceManager>();
 		sub.m_Min = 6;
 		sub.m_Max = 60;
-		GameObject bg = WorldsKit.Place("BG", new Vector3(0, 0, 200));
+		GameObject bg = TestKit.Place("BG", new Vector3(0, 0, 200));
 		bg.AddComponent<SpaceBG>();
 
-		GameObject zoom = WorldsKit.Place("BT_Zoom", new Vector3(-3, 0, 0));
+		GameObject zoom = TestKit.Place("BT_Zoom", new Vector3(-3, 0, 0));
 		zoom.AddComponent<BoxCollider>();
 		zoom.AddComponent<MeshRenderer>();
 		s.Zoom = zoom.AddComponent<BT_Zoom>();
-		GameObject slice = WorldsKit.Place("SliceManager", Vector3.zero);
+		GameObject slice = TestKit.Place("SliceManager", Vector3.zero);
 		s.Zoom.m_SliceM = slice.AddComponent<SliceManager>();
-		s.Zoom.m_ToolBox1 = WorldsKit.Place("ToolBox1", Vector3.zero);
-		s.Zoom.m_ToolBox2 = WorldsKit.Place("ToolBox2", Vector3.zero);
+		s.Zoom.m_ToolBox1 = TestKit.Place("ToolBox1", Vector3.zero);
+		s.Zoom.m_ToolBox2 = TestKit.Place("ToolBox2", Vector3.zero);
 
-		GameObject pm = WorldsKit.Place("PlanetManager", Vector3.zero);
+		GameObject pm = TestKit.Place("PlanetManager", Vector3.zero);
 		s.Planets = pm.AddComponent<PlanetManager>();
 		s.Planets.m_PlanetPrefab = planet;
-		GameObject popup = WorldsKit.Place("Rocket_Popup", new Vector3(0, 8, 0));
+		GameObject popup = TestKit.Place("Rocket_Popup", new Vector3(0, 8, 0));
 		popup.AddComponent<BoxCollider>();
 		s.Popup = popup.AddComponent<Rocket_Popup>();
-		s.Popup.m_TextMesh = WorldsKit.Child(popup, "Text").AddComponent<TextMesh>();
+		s.Popup.m_TextMesh = TestKit.Child(popup, "Text").AddComponent<TextMesh>();
 		s.Planets.m_Popup = s.Popup;
-		GameObject tm = WorldsKit.Place("TrailManager", Vector3.zero);
+		GameObject tm = TestKit.Place("TrailManager", Vector3.zero);
 		tm.AddComponent<TrailManager>().m_TrailPrefab = trail;
 
-		GameObject rocket = WorldsKit.Place("Rocket", new Vector3(4, 1, 0));
+		GameObject rocket = TestKit.Place("Rocket", new Vector3(4, 1, 0));
 		rocket.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
 		s.Rocket = rocket.AddComponent<RocketScript>();
-		GameObject sc = WorldsKit.Place("ScZoom", Vector3.zero);
+		GameObject sc = TestKit.Place("ScZoom", Vector3.zero);
 		sc.AddComponent<ScZoom>();
 		foreach (GameObject go in new[] { space, bg, zoom, pm, popup, tm, rocket, sc }) go.SetActive(true);
-		RocketScript.m_LShop.Clear();
 		// The edit-mode camera settles on the start of the line.
 		EngineHost.RunFrames(40);
 		return s;
@@ -127,7 +126,7 @@ public class SpaceTests
 			EngineHost.Frame();
 			WorldsKit.Block(7, new Vector3(-2, 1, 0));
 			EngineHost.RunFrames(2);
-			WorldsKit.Drag(new Vector3(-2, 1, 0), s.Rocket.transform.position);
+			TestKit.Drag(new Vector3(-2, 1, 0), s.Rocket.transform.position, 8);
 			Assert.Empty(WorldsKit.Blocks());
 			Assert.Equal(3f, s.Rocket.m_Duration);
 

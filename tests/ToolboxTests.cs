@@ -7,7 +7,7 @@ public class ToolboxTests
 {
 	static BT_Toolbox_Warp Pipe(Vector3 pos, BT_Toolbox_Warp.CreateMode mode, int tenPow, int max = 40)
 	{
-		GameObject go = NumberPlayScene.Place("Pipe", pos);
+		GameObject go = TestKit.Place("Pipe", pos);
 		go.AddComponent<BoxCollider>().size = new Vector3(2, 2, 1);
 		BT_Toolbox_Warp pipe = go.AddComponent<BT_Toolbox_Warp>();
 		pipe.m_Mode = mode;
@@ -59,7 +59,7 @@ public class ToolboxTests
 		using (NumberPlayScene s = new NumberPlayScene())
 		{
 			BT_Toolbox_Warp pipe = Pipe(new Vector3(-6, 8, 0), BT_Toolbox_Warp.CreateMode.MULTI, 0);
-			GameObject mouth = NumberPlayScene.Place("Destructor", new Vector3(-6, 4, 0), pipe.transform);
+			GameObject mouth = TestKit.Place("Destructor", new Vector3(-6, 4, 0), pipe.transform);
 			mouth.AddComponent<BoxCollider>().size = new Vector3(3, 2, 1);
 			mouth.AddComponent<BT_ToolBox_Destructor>();
 			mouth.SetActive(true);
@@ -80,7 +80,7 @@ public class ToolboxTests
 
 	static GameObject Part(Transform parent, string name)
 	{
-		GameObject go = NumberPlayScene.Place(name, parent.position, parent);
+		GameObject go = TestKit.Place(name, parent.position, parent);
 		go.SetActive(true);
 		return go;
 	}
@@ -89,7 +89,7 @@ public class ToolboxTests
 	// "specific" faces with their heads.
 	static ToolBox PlaceToolBox(string name, params ToolBox.ToolBoxType[] tools)
 	{
-		GameObject go = NumberPlayScene.Place(name, new Vector3(-8, 8, 0));
+		GameObject go = TestKit.Place(name, new Vector3(-8, 8, 0));
 		ToolBox box = go.AddComponent<ToolBox>();
 		foreach (ToolBox.ToolBoxType t in System.Enum.GetValues(typeof(ToolBox.ToolBoxType)))
 		{
@@ -99,25 +99,25 @@ public class ToolboxTests
 			if (t == ToolBox.ToolBoxType.RodFaceUSpecific || t == ToolBox.ToolBoxType.BallFaceUSpecific)
 			{
 				ToolBoxBlocInfo info = Part(slot.transform, "Info").AddComponent<ToolBoxBlocInfo>();
-				NumberPlayScene.SetField(info, "m_LHeads", Enumerable.Range(1, 9).Select(i => Part(slot.transform, "Head" + i)).ToList());
+				TestKit.SetField(info, "m_LHeads", Enumerable.Range(1, 9).Select(i => Part(slot.transform, "Head" + i)).ToList());
 				BT_ToolBox_Specific specific = slot.AddComponent<BT_ToolBox_Specific>();
-				NumberPlayScene.SetField(specific, "m_GOTenPow", new[] { Part(slot.transform, "Pow0"), Part(slot.transform, "Pow1") });
-				NumberPlayScene.SetField(specific, "m_TlbInfo", info);
-				NumberPlayScene.SetField(info, "m_Warp", specific);
+				TestKit.SetField(specific, "m_GOTenPow", new[] { Part(slot.transform, "Pow0"), Part(slot.transform, "Pow1") });
+				TestKit.SetField(specific, "m_TlbInfo", info);
+				TestKit.SetField(info, "m_Warp", specific);
 			}
-			NumberPlayScene.SetField(box, field, slot);
+			TestKit.SetField(box, field, slot);
 		}
 		GameObject roue = Part(go.transform, "Roue");
 		roue.transform.position = new Vector3(-8, 5, 0);
 		roue.AddComponent<MeshRenderer>();
 		roue.AddComponent<BoxCollider>();
-		NumberPlayScene.SetField(roue.AddComponent<ToolBoxRoue>(), "m_ToolBox", box);
+		TestKit.SetField(roue.AddComponent<ToolBoxRoue>(), "m_ToolBox", box);
 		GameObject plugs = Part(go.transform, "Bouchons");
 		for (int i = 0; i < 4; i++) Part(plugs.transform, "Bouchon_" + i);
-		NumberPlayScene.SetField(box, "m_Roue", roue);
-		NumberPlayScene.SetField(box, "m_Bouchons", plugs);
-		NumberPlayScene.SetField(box, "m_ToolBoxName", name);
-		NumberPlayScene.SetField(box, "m_DesignersState", tools.ToList());
+		TestKit.SetField(box, "m_Roue", roue);
+		TestKit.SetField(box, "m_Bouchons", plugs);
+		TestKit.SetField(box, "m_ToolBoxName", name);
+		TestKit.SetField(box, "m_DesignersState", tools.ToList());
 		box.EnableEmpty = false;
 		go.SetActive(true);
 		return box;
@@ -168,9 +168,9 @@ public class ToolboxTests
 	{
 		using (NumberPlayScene s = new NumberPlayScene())
 		{
-			GameObject spot = NumberPlayScene.Place("Spot", new Vector3(4, 6, 0));
+			GameObject spot = TestKit.Place("Spot", new Vector3(4, 6, 0));
 			spot.SetActive(true);
-			GameObject go = NumberPlayScene.Place("Warp", new Vector3(4, 10, 0));
+			GameObject go = TestKit.Place("Warp", new Vector3(4, 10, 0));
 			go.AddComponent<BoxCollider>();
 			go.AddComponent<WarpScript>().m_Spot = spot;
 			go.SetActive(true);
@@ -195,14 +195,14 @@ public class ToolboxTests
 			anim.AddComponent<Animation>();
 			AnimDisplayValue display = anim.AddComponent<AnimDisplayValue>();
 			display.m_DisplayTime = 100;
-			NumberPlayScene.SetField(display, "m_Text", text.AddComponent<TextMesh>());
-			GameObject render = NumberPlayScene.Place("Render", Vector3.zero);
+			TestKit.SetField(display, "m_Text", text.AddComponent<TextMesh>());
+			GameObject render = TestKit.Place("Render", Vector3.zero);
 			render.AddComponent<MeshRenderer>();
 			render.SetActive(true);
 			NumberPlayScene.PlaceTrigger<VortexTool>("Vortex", new Vector3(5, 4, 0), new Vector3(2, 2, 1), v =>
 			{
-				NumberPlayScene.SetField(v, "m_Render", render);
-				NumberPlayScene.SetField(v, "m_PrefabAnimNum", display);
+				TestKit.SetField(v, "m_Render", render);
+				TestKit.SetField(v, "m_PrefabAnimNum", display);
 			});
 			BT_TetriBlock_Item four = NumFactory.Instance.Create<BT_TetriBlock_Item>(4, new Vector3(-5, 4, 0));
 			EngineHost.RunFrames(3);

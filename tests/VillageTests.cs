@@ -23,18 +23,18 @@ public class VillageTests
 	{
 		using (WorldsKit kit = new WorldsKit())
 		{
-			WorldsKit.MainCamera(new Vector3(0, 0, -10));
-			WorldsKit.Place("World", Vector3.zero).SetActive(true);
+			TestKit.MainCamera(new Vector3(0, 0, -10), 10f);
+			TestKit.Place("World", Vector3.zero).SetActive(true);
 			GameObject star = ItemPrefab("Accessoires/Star");
 			ItemPrefab("Prefab/Item/brique_14_Props");
-			GameObject mgr = WorldsKit.Place("BuildingManager", Vector3.zero);
+			GameObject mgr = TestKit.Place("BuildingManager", Vector3.zero);
 			mgr.AddComponent<BuildingManager>();
-			GameObject shopRoot = WorldsKit.Place("Shop_Balcon", new Vector3(6, 0, 0));
-			WorldsKit.Child(shopRoot, "Type_From").AddComponent<MeshRenderer>();
-			WorldsKit.Child(shopRoot, "Type_To").AddComponent<MeshRenderer>();
-			TextMesh valFrom = WorldsKit.Child(shopRoot, "Val_From").AddComponent<TextMesh>();
-			WorldsKit.Child(shopRoot, "Val_To").AddComponent<TextMesh>();
-			GameObject shopGo = WorldsKit.Child(shopRoot, "Shop");
+			GameObject shopRoot = TestKit.Place("Shop_Balcon", new Vector3(6, 0, 0));
+			TestKit.Child(shopRoot, "Type_From").AddComponent<MeshRenderer>();
+			TestKit.Child(shopRoot, "Type_To").AddComponent<MeshRenderer>();
+			TextMesh valFrom = TestKit.Child(shopRoot, "Val_From").AddComponent<TextMesh>();
+			TestKit.Child(shopRoot, "Val_To").AddComponent<TextMesh>();
+			GameObject shopGo = TestKit.Child(shopRoot, "Shop");
 			shopGo.AddComponent<BoxCollider>().size = new Vector3(4, 4, 40);
 			Shop_Balcon shop = shopGo.AddComponent<Shop_Balcon>();
 			mgr.SetActive(true);
@@ -43,12 +43,12 @@ public class VillageTests
 			EngineHost.RunFrames(2);
 			Assert.Equal("4", valFrom.text);
 
-			for (int i = 0; i < 3; i++) WorldsKit.Drag(new Vector3(-6 + 2 * i, -3, 0), new Vector3(6, 0, 0));
+			for (int i = 0; i < 3; i++) TestKit.Drag(new Vector3(-6 + 2 * i, -3, 0), new Vector3(6, 0, 0), 8);
 			Assert.Equal(1, shop.m_Input.m_Quantity);
 			Assert.Equal("1", valFrom.text);
 			Assert.Single(Object.FindObjectsOfType<Accessoire>());
 
-			WorldsKit.Drag(new Vector3(0, -3, 0), new Vector3(6, 0, 0));
+			TestKit.Drag(new Vector3(0, -3, 0), new Vector3(6, 0, 0), 8);
 			Accessoire brick = Object.FindObjectsOfType<Accessoire>().Single();
 			Assert.Equal("brique_14_Props(Clone)", brick.name);
 			Assert.Equal(new Vector3(6, 0, 0), brick.transform.position);
@@ -65,13 +65,13 @@ public class VillageTests
 	{
 		using (WorldsKit kit = new WorldsKit())
 		{
-			WorldsKit.MainCamera(new Vector3(0, 0, -10));
-			WorldsKit.Place("World", Vector3.zero).SetActive(true);
+			TestKit.MainCamera(new Vector3(0, 0, -10), 10f);
+			TestKit.Place("World", Vector3.zero).SetActive(true);
 			GameObject star = ItemPrefab("Accessoires/Star");
 			EngineHost.CreatePrefab("Prefab/Fx/Firework").AddComponent<ParticleSystem>();
 			GameObject man = EngineHost.CreatePrefab("Prefab/Building/Buildman");
-			WorldsKit.Child(man, "Quad", new Vector3(0, 2, 0));
-			GameObject bubble = WorldsKit.Child(man, "Bubble", new Vector3(6, 0, 0));
+			TestKit.Child(man, "Quad", new Vector3(0, 2, 0));
+			GameObject bubble = TestKit.Child(man, "Bubble", new Vector3(6, 0, 0));
 			man.AddComponent<BuildingMan>().m_BubblePosition = bubble.transform;
 			GameObject[] levels = Enumerable.Range(0, 3).Select(i =>
 			{
@@ -80,15 +80,15 @@ public class VillageTests
 				return l;
 			}).ToArray();
 			GameObject building = EngineHost.CreatePrefab("Prefab/Building/Instance/Building_1/Building_1");
-			WorldsKit.Child(building, "Type_From").AddComponent<MeshRenderer>();
-			WorldsKit.Child(building, "Val_From").AddComponent<TextMesh>();
-			GameObject up = WorldsKit.Child(building, "Upgrader");
+			TestKit.Child(building, "Type_From").AddComponent<MeshRenderer>();
+			TestKit.Child(building, "Val_From").AddComponent<TextMesh>();
+			GameObject up = TestKit.Child(building, "Upgrader");
 			up.AddComponent<BoxCollider>().size = new Vector3(4, 4, 40);
 			BuildingUpgrader upgrader = up.AddComponent<BuildingUpgrader>();
 			upgrader.m_LUpgrade.Add(new BuildingOpportunityGameObject { m_Output = levels[0] });
 			upgrader.m_LUpgrade.Add(new BuildingOpportunityGameObject { m_Output = levels[1], m_Input = new EconomicData(2, "Star") });
 			upgrader.m_LUpgrade.Add(new BuildingOpportunityGameObject { m_Output = levels[2], m_Input = new EconomicData(3, "Feuille") });
-			GameObject mgr = WorldsKit.Place("BuildingManager", Vector3.zero);
+			GameObject mgr = TestKit.Place("BuildingManager", Vector3.zero);
 			mgr.AddComponent<BuildingManager>();
 			mgr.SetActive(true);
 
@@ -102,8 +102,8 @@ public class VillageTests
 			Assert.Equal("House0(Clone)", live.cur.name);
 			Assert.Equal("2", live.transform.parent.Find("Val_From").GetComponent<TextMesh>().text);
 
-			WorldsKit.Drag(new Vector3(-6, -3, 0), new Vector3(6, 0, 0));
-			WorldsKit.Drag(new Vector3(-4, -3, 0), new Vector3(6, 0, 0));
+			TestKit.Drag(new Vector3(-6, -3, 0), new Vector3(6, 0, 0), 8);
+			TestKit.Drag(new Vector3(-4, -3, 0), new Vector3(6, 0, 0), 8);
 			Assert.Equal(1, live.m_Level);
 			Assert.Equal("House1(Clone)", live.cur.name);
 			Assert.True(live.cur.activeSelf);
@@ -123,17 +123,17 @@ public class VillageTests
 	{
 		using (WorldsKit kit = new WorldsKit())
 		{
-			WorldsKit.MainCamera(new Vector3(0, 0, -10));
-			WorldsKit.Place("World", Vector3.zero).SetActive(true);
+			TestKit.MainCamera(new Vector3(0, 0, -10), 10f);
+			TestKit.Place("World", Vector3.zero).SetActive(true);
 			ItemPrefab("Accessoires/Star");
 			EngineHost.CreatePrefab("Prefab/Fx/Firework").AddComponent<ParticleSystem>();
 			EngineHost.CreatePrefab("Prefab/Fx/FireworkLoop").AddComponent<ParticleSystem>();
-			GameObject mgr = WorldsKit.Place("BuildingManager", Vector3.zero);
+			GameObject mgr = TestKit.Place("BuildingManager", Vector3.zero);
 			mgr.AddComponent<BuildingManager>();
-			GameObject gen = WorldsKit.Place("Generateur", new Vector3(4, 0, 0));
-			TextMesh counter = WorldsKit.Child(gen, "Counter").AddComponent<TextMesh>();
-			SpriteRenderer clock = WorldsKit.Child(counter.gameObject, "Clock").AddComponent<SpriteRenderer>();
-			BuildingGeneratorSlot slot = WorldsKit.Child(gen, "Slot", new Vector3(0, 2, 0)).AddComponent<BuildingGeneratorSlot>();
+			GameObject gen = TestKit.Place("Generateur", new Vector3(4, 0, 0));
+			TextMesh counter = TestKit.Child(gen, "Counter").AddComponent<TextMesh>();
+			SpriteRenderer clock = TestKit.Child(counter.gameObject, "Clock").AddComponent<SpriteRenderer>();
+			BuildingGeneratorSlot slot = TestKit.Child(gen, "Slot", new Vector3(0, 2, 0)).AddComponent<BuildingGeneratorSlot>();
 			BuildingGenerator g = gen.AddComponent<BuildingGenerator>();
 			g.m_TextMesh = counter;
 			g.m_Slot.Add(slot);
@@ -152,7 +152,7 @@ public class VillageTests
 			EngineHost.RunSeconds(4f);
 			Assert.Single(Object.FindObjectsOfType<Accessoire>());
 
-			WorldsKit.Drag(star.transform.position, new Vector3(-4, -2, 0));
+			TestKit.Drag(star.transform.position, new Vector3(-4, -2, 0), 8);
 			EngineHost.RunFrames(2);
 			Assert.False(slot.isFull);
 			Assert.Equal("2", counter.text);

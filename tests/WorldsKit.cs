@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using Xunit;
+using static TestKit;
 
 // What the scenes of the worlds, map, bigger zone, space, village and intro jobs hold, built as a scene
 // would hold them (objects placed inactive, fields set, then activated), and the prefabs they spawn from,
 // each with the project's component on it. Exceptions logged by game scripts are collected.
 public sealed class WorldsKit : IDisposable
 {
-	public readonly List<string> Errors = new List<string>();
+	public readonly List<string> Errors;
 	public GameMgr Mgr;
 	readonly Vector3 m_Gravity = Physics.gravity;
 
@@ -18,76 +17,18 @@ public sealed class WorldsKit : IDisposable
 	{
 		Mgr = TestRun.Boot();
 		Physics.gravity = Vector3.zero;
-		Application.logMessageReceived += OnLog;
-		SetStatic(typeof(NumFactory), "m_Instance", null);
-		SetStatic(typeof(BT_Generic_Item), "m_PrefabSnap", null);
-		SetStatic(typeof(BT_Generic_Item), "Prefab_FX", null);
-		SetStatic(typeof(BT_Generic_Item), "FxFolder", null);
-		SetStatic(typeof(SoundMgr), "m_PrefabSound", null);
-		BT_Generic_Item.m_LTetriblockHold.Clear();
-		GameObject sound = EngineHost.CreatePrefab("Prefab/Sound");
-		sound.AddComponent<AudioSource>();
-		sound.AddComponent<TimedAutodestroy>();
+		Errors = WatchExceptions();
+		SoundPrefab();
 	}
 
 	public void Dispose()
 	{
-		Application.logMessageReceived -= OnLog;
 		Physics.gravity = m_Gravity;
-	}
-
-	void OnLog(string message, string stack, LogType type)
-	{
-		if (type == LogType.Exception) Errors.Add(message + "\n" + stack);
 	}
 
 	public void NoErrors()
 	{
-		Assert.True(Errors.Count == 0, string.Join("\n", Errors));
-	}
-
-	public static void SetStatic(Type t, string name, object value)
-	{
-		t.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
-	}
-
-	public static object Get(object o, string name)
-	{
-		return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-	}
-
-	public static void Set(object o, string name, object value)
-	{
-		o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
-	}
-
-	// An inactive object, as a scene holds it before it loads.
-	public static GameObject Place(string name, Vector3 pos, Transform parent = null)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		go.transform.parent = parent;
-		go.transform.position = pos;
-		return go;
-	}
-
-	public static GameObject Child(GameObject parent, string name, Vector3 local = default(Vector3))
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		go.transform.localPosition = local;
-		return go;
-	}
-
-	public static Camera MainCamera(Vector3 pos, float size = 10f)
-	{
-		GameObject cam = Place("Main Camera", pos);
-		cam.tag = "MainCamera";
-		Camera c = cam.AddComponent<Camera>();
-		c.orthographic = true;
-		c.orthographicSize = size;
-		cam.SetActive(true);
-		return c;
+		NoExceptions(Errors);
 	}
 
 	// The objects a number scene holds (camera, World, effects folders, floor, scene services) and the
@@ -117,10 +58,10 @@ public sealed class WorldsKit : IDisposable
 	}
 
 	// A rod: the prefab root holds the item, stretched to its value, with its shadow, fire and face.
-	public static void BlockPrefab(string path, int n)
+	public static void BlockPrefab(string path, int n, Vector3 local = default(Vector3))
 	{
 		GameObject root = EngineHost.CreatePrefab(path);
-		GameObject item = Child(root, root.name);
+		GameObject item = Child(root, root.name, local);
 		item.transform.localScale = new Vector3(1, n, 1);
 		Child(item, "Shadow").AddComponent<MeshRenderer>();
 		Child(item, "Fire");
@@ -150,15 +91,10 @@ public sealed class WorldsKit : IDisposable
 	// The loading curtain prefab (a GOLoader with its shield) and the loading scene.
 	public void Loading()
 	{
-		SetStatic(typeof(ScLoading), "m_Loader", null);
-		SetStatic(typeof(ScLoading), "m_LoadAnimPrefab", null);
-		GameObject curtain = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
-		Child(curtain, "Bouclier").AddComponent<MeshRenderer>();
-		curtain.AddComponent<Animation>();
-		curtain.AddComponent<GOLoader>().m_Bouclier = curtain.transform.Find("Bouclier").gameObject;
+		LoadingCurtainPrefab();
 		EngineHost.RegisterScene("ScLoading", () =>
 		{
-			MainCamera(Vector3.zero);
+			MainCamera(Vector3.zero, 10f);
 			GameObject go = Place("ScLoading", Vector3.zero);
 			go.AddComponent<ScLoading>();
 			go.SetActive(true);
@@ -177,45 +113,19 @@ public sealed class WorldsKit : IDisposable
 		GameObject info = Child(tb, "Info");
 		List<GameObject> heads = Enumerable.Range(1, 10).Select(i => Child(info, "Head" + i)).ToList();
 		BT_ToolBox_Specific tool = tb.AddComponent<BT_ToolBox_Specific>();
-		Set(tool, "m_GOTenPow", new[] { pow0 });
+		SetField(tool, "m_GOTenPow", new[] { pow0 });
 		ToolBoxBlocInfo tbi = info.AddComponent<ToolBoxBlocInfo>();
-		Set(tbi, "m_Warp", tool);
-		Set(tbi, "m_LHeads", heads);
-		Set(tool, "m_TlbInfo", tbi);
+		SetField(tbi, "m_Warp", tool);
+		SetField(tbi, "m_LHeads", heads);
+		SetField(tool, "m_TlbInfo", tbi);
 		tool.m_ForcedValue = forced;
 		anchor.SetActive(true);
 		return tool;
 	}
 
-	public static Vector3 Screen(Vector3 world)
-	{
-		return Camera.main.WorldToScreenPoint(world);
-	}
-
-	// Presses the mouse at a world point, moves it to another in steps, and releases it there.
-	public static void Drag(Vector3 from, Vector3 to, int steps = 8)
-	{
-		Input.SetMousePosition(Screen(from));
-		EngineHost.Frame();
-		Input.SetMouseButton(0, true);
-		EngineHost.Frame();
-		for (int i = 1; i <= steps; i++)
-		{
-			Input.SetMousePosition(Screen(Vector3.Lerp(from, to, i / (float)steps)));
-			EngineHost.Frame();
-		}
-		Input.SetMouseButton(0, false);
-		EngineHost.Frame();
-	}
-
-	// A press and release of the mouse over a world point.
+	// A press and release of the mouse over a world point, after a frame over it.
 	public static void Click(Vector3 world)
 	{
-		Input.SetMousePosition(Screen(world));
-		EngineHost.Frame();
-		Input.SetMouseButton(0, true);
-		EngineHost.Frame();
-		Input.SetMouseButton(0, false);
-		EngineHost.Frame();
+		TestKit.Drag(world, world, 0);
 	}
 }

@@ -12,20 +12,20 @@ public class WorldsTests
 	{
 		using (WorldsKit kit = new WorldsKit())
 		{
-			GameObject rod = WorldsKit.Place("Block3", new Vector3(2, 1, 0));
-			GameObject le3 = WorldsKit.Child(rod, "Le3");
+			GameObject rod = TestKit.Place("Block3", new Vector3(2, 1, 0));
+			GameObject le3 = TestKit.Child(rod, "Le3");
 			SWF_Numb numb = le3.AddComponent<SWF_Numb>();
-			GameObject ten = WorldsKit.Place("Block10", Vector3.zero);
-			SWF_Numb numb10 = WorldsKit.Child(ten, "Le10").AddComponent<SWF_Numb>();
-			GameObject ball = WorldsKit.Place("Ball2", Vector3.zero);
-			SWF_Ball swfBall = WorldsKit.Child(ball, "Le2").AddComponent<SWF_Ball>();
-			GameObject gate = WorldsKit.Place("Gate", Vector3.zero);
-			GameObject porteGo = WorldsKit.Child(gate, "Porte");
-			WorldsKit.Child(porteGo, "Le1");
+			GameObject ten = TestKit.Place("Block10", Vector3.zero);
+			SWF_Numb numb10 = TestKit.Child(ten, "Le10").AddComponent<SWF_Numb>();
+			GameObject ball = TestKit.Place("Ball2", Vector3.zero);
+			SWF_Ball swfBall = TestKit.Child(ball, "Le2").AddComponent<SWF_Ball>();
+			GameObject gate = TestKit.Place("Gate", Vector3.zero);
+			GameObject porteGo = TestKit.Child(gate, "Porte");
+			TestKit.Child(porteGo, "Le1");
 			SWF_Porte porte = porteGo.AddComponent<SWF_Porte>();
-			GameObject elec = WorldsKit.Place("Elec", Vector3.zero);
-			SWF_Electro electro = WorldsKit.Child(elec, "Electro").AddComponent<SWF_Electro>();
-			GameObject test = WorldsKit.Place("Anim", Vector3.zero);
+			GameObject elec = TestKit.Place("Elec", Vector3.zero);
+			SWF_Electro electro = TestKit.Child(elec, "Electro").AddComponent<SWF_Electro>();
+			GameObject test = TestKit.Place("Anim", Vector3.zero);
 			SWFTest swfTest = test.AddComponent<SWFTest>();
 			foreach (GameObject go in new[] { rod, ten, ball, gate, elec, test }) go.SetActive(true);
 

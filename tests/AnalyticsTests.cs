@@ -37,7 +37,7 @@ public class AnalyticsTests
 		float entered = Time.time;
 		ScLoading.LoadLevel("ScPuzzle");
 		Assert.Equal("FirstEntry:ScIntro:MenuEnter:ScPuzzle", Design(0));
-		Assert.True(RunUntil(() => !GOLoader.m_IsLoading && SceneManager.GetActiveScene().name == "ScPuzzle"));
+		Assert.True(RunUntil(() => !GOLoader.m_IsLoading && SceneManager.GetActiveScene().name == "ScPuzzle", 1000));
 
 		// A level: its start goes out as a design event, its win as a progression with its seconds.
 		analytics.EnterALevel("Puzzle", "Animals", "Cat");

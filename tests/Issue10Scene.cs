@@ -27,15 +27,4 @@ public static class Issue10Scene
 		foreach (Type t in components) go.AddComponent(t);
 		return go;
 	}
-
-	// Frames until the condition holds (at most max).
-	public static bool RunUntil(Func<bool> done, int max = 3000)
-	{
-		for (int i = 0; i < max; i++)
-		{
-			if (done()) return true;
-			EngineHost.Frame();
-		}
-		return done();
-	}
 }

@@ -40,15 +40,4 @@ public static class PlatformScene
 		t.position = ScreenOf(world);
 		return t;
 	}
-
-	// Frames until the condition holds; false if it never does within the bound.
-	public static bool RunUntil(Func<bool> done, int maxFrames = 1000)
-	{
-		for (int i = 0; i < maxFrames; i++)
-		{
-			if (done()) return true;
-			EngineHost.Frame();
-		}
-		return done();
-	}
 }

@@ -6,15 +6,9 @@ using Xunit;
 // button) and the category's 3x2 grid in ScMenuLevel with each level's progression state.
 public class PuzzleGridTests
 {
-	static GameObject Camera()
+	static void Camera()
 	{
-		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0, -3, -10);
-		Camera c = cam.AddComponent<Camera>();
-		c.orthographic = true;
-		c.orthographicSize = 8;
-		return cam;
+		TestKit.MainCamera(new Vector3(0, -3, -10), 8);
 	}
 
 	static GameObject ButtonPrefab()
@@ -44,13 +38,8 @@ public class PuzzleGridTests
 	public void CategoryListOpensTheGridWithTheLevelsStates()
 	{
 		GameMgr mgr = TestRun.Boot();
-		List<string> errors = new List<string>();
-		Application.logMessageReceived += (m, st, t) => { if (t == LogType.Exception) errors.Add(m + st); };
-		GameObject loader = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
-		GameObject shield = TestKit.Child(loader, "Bouclier");
-		shield.AddComponent<MeshRenderer>();
-		loader.AddComponent<Animation>();
-		loader.AddComponent<GOLoader>().m_Bouclier = shield;
+		List<string> errors = TestKit.WatchExceptions();
+		TestKit.LoadingCurtainPrefab();
 		foreach (string fx in new[] { "Puzzle/Fx/ComboVertical", "Puzzle/Fx/ComboHorizontal", "RecoNumber/Fx/Explosion" })
 			EngineHost.CreatePrefab(fx);
 		GameObject button = ButtonPrefab();
@@ -66,10 +55,7 @@ public class PuzzleGridTests
 		Assert.Equal(new[] { "Animals", "Shapes" }, System.Array.ConvertAll(cats, c => c.m_Category));
 
 		// A click on the Animals button: the loading scene, then the category's grid.
-		Input.SetMousePosition(UnityEngine.Camera.main.WorldToScreenPoint(cats[0].transform.position));
-		Input.SetMouseButton(0, true);
-		EngineHost.Frame();
-		Input.SetMouseButton(0, false);
+		TestKit.Click(cats[0].transform.position);
 		for (int i = 0; i < 600 && grid == null; i++) EngineHost.Frame();
 		EngineHost.RunFrames(2);
 		Assert.Equal("Animals", BT_ShowLevel.SelectedCategory);
@@ -92,6 +78,6 @@ public class PuzzleGridTests
 		Assert.Equal(LevelState.Open, states["Dog"]);
 		Assert.True(grid.m_ComboState[2, 0]);
 		Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("ComboHorizontal"));
-		Assert.True(errors.Count == 0, string.Join("\n", errors));
+		TestKit.NoExceptions(errors);
 	}
 }

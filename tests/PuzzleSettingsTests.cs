@@ -33,13 +33,8 @@ public class PuzzleSettingsTests
 	public void SettingsEditorChangesThePuzzleScPuzzleBuilds()
 	{
 		GameMgr mgr = TestRun.Boot();
-		List<string> errors = new List<string>();
-		Application.logMessageReceived += (m, st, t) => { if (t == LogType.Exception) errors.Add(m + st); };
-		GameObject loader = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
-		GameObject shield = TestKit.Child(loader, "Bouclier");
-		shield.AddComponent<MeshRenderer>();
-		loader.AddComponent<Animation>();
-		loader.AddComponent<GOLoader>().m_Bouclier = shield;
+		List<string> errors = TestKit.WatchExceptions();
+		TestKit.LoadingCurtainPrefab();
 		EngineHost.RegisterScene("ScLoading", () =>
 		{
 			GameObject cam = new GameObject("Main Camera");
@@ -52,12 +47,7 @@ public class PuzzleSettingsTests
 		EngineHost.RegisterScene("ScPuzzle", () => game = PuzzleScene.Place(true));
 
 		// The editor's scene: camera, picture list of the Shapes pictures, widgets, the screen.
-		GameObject camGo = new GameObject("Main Camera");
-		camGo.tag = "MainCamera";
-		Camera camera = camGo.AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = 10;
-		camGo.transform.position = new Vector3(0, 0, -10);
+		TestKit.MainCamera(new Vector3(0, 0, -10), 10);
 		GameObject root = new GameObject("ScPuzzleSettings");
 		root.SetActive(false);
 		UIPuzzleSelection sel = Widget<UIPuzzleSelection>("Selection", root.transform);
@@ -98,11 +88,7 @@ public class PuzzleSettingsTests
 
 		// The player picks the Line picture (a row of 4) and sets the largest piece to 2.
 		Renderer line = System.Array.Find(sel.GetComponentsInChildren<Renderer>(), r => r.material.mainTexture.name == "Line");
-		Input.SetMousePosition(camera.WorldToScreenPoint(line.transform.position));
-		Input.SetMouseButton(0, true);
-		EngineHost.Frame();
-		Input.SetMouseButton(0, false);
-		EngineHost.Frame();
+		TestKit.Click(line.transform.position);
 		Assert.Equal("Line", sel.m_Currenttext.name);
 		set.m_MaxSize.value = 2;
 		Assert.Equal("2 max", text.text);
@@ -117,6 +103,6 @@ public class PuzzleSettingsTests
 		Assert.Equal(new[] { 2, 2 }, pzl.LPieces.ConvertAll(p => p.Value).ToArray());
 		Assert.All(pzl.LPieces, p => Assert.Equal(PuzzlePiece.DisplayType.Face, p.GetDisplayType()));
 		Assert.Equal(2, TestKit.GetField<int>(game.Game.m_Tlbx, "m_ForcedValue"));
-		Assert.True(errors.Count == 0, string.Join("\n", errors));
+		TestKit.NoExceptions(errors);
 	}
 }

@@ -59,15 +59,15 @@ public class SceneChangeTests
 		Assert.Single(Object.FindObjectsOfType<LoadAnimRod>());
 
 		// The rods fall (fade in), then the loading scene comes, which loads the target.
-		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "ScLoading"));
+		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "ScLoading", 1000));
 		Assert.True(curtain != null);
 		Assert.Equal(200, curtain.GetComponentsInChildren<RodSprite>().Length);
-		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "ScRockYou"));
+		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "ScRockYou", 1000));
 		Assert.NotNull(GameObject.Find("RockYouStage"));
 		Assert.True(curtain != null);
 
 		// The rods leave (fade out) and the curtain is destroyed.
-		Assert.True(RunUntil(() => curtain == null));
+		Assert.True(RunUntil(() => curtain == null, 1000));
 		Assert.False(GOLoader.m_IsLoading);
 		EngineHost.RunFrames(10);
 		Assert.Equal("ScRockYou", SceneManager.GetActiveScene().name);

@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static ServerTestKit;
-using static TestKit;
 
 // The jobs that talk to the game's server (the stand-in in stubs/Server) and to the FTP hosts.
 public class ServerJobTests
@@ -35,13 +34,13 @@ public class ServerJobTests
 	{
 		GameObject go = Go("ErrorBox", parent);
 		GameObject text = Go("Text", go);
-		return Place<ErrorMessageBox>(go, e => { SetField(e, "m_Root", go); SetField(e, "m_Text", text.AddComponent<TextMesh>()); });
+		return Place<ErrorMessageBox>(go, e => { TestKit.SetField(e, "m_Root", go); TestKit.SetField(e, "m_Text", text.AddComponent<TextMesh>()); });
 	}
 
 	static Spinner Spin(GameObject parent)
 	{
 		GameObject go = Go("Spinner", parent);
-		return Place<Spinner>(go, s => { SetField(s, "m_BackGround", Go("Back", go, default(Vector3), false)); SetField(s, "m_Spinner", Go("Wheel", go, default(Vector3), false)); });
+		return Place<Spinner>(go, s => { TestKit.SetField(s, "m_BackGround", Go("Back", go, default(Vector3), false)); TestKit.SetField(s, "m_Spinner", Go("Wheel", go, default(Vector3), false)); });
 	}
 
 	static InputField Input(string name, GameObject parent)
@@ -69,7 +68,7 @@ public class ServerJobTests
 		BTIM_Login button = Place<BTIM_Login>(Button("Login", form, Vector3.zero), b =>
 		{
 			b.m_Email = email; b.m_PassWord = pass; b.m_ErrorMessage = box; b.m_Spin = spin;
-			SetField(b, "m_Render", Button("Render", b.gameObject, Vector3.zero));
+			TestKit.SetField(b, "m_Render", Button("Render", b.gameObject, Vector3.zero));
 		});
 		EngineHost.RunFrames(2);
 		menu.OpenLogin();
@@ -90,14 +89,14 @@ public class ServerJobTests
 			ErrorMessageBox box = button.m_ErrorMessage;
 
 			// Empty fields: the button is greyed and says so, no request.
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			Assert.Equal(TextMgr.Get("ErrorMessage.EmailOrPasswordEmpty"), Shown(box));
 
 			// A wrong password: the server answers 401, shown as the log-in failure message.
 			email.text = "parent@example.com";
 			pass.text = "wrong";
 			EngineHost.Frame();
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			RunUntil(() => box.IsShowing);
 			Assert.Equal(TextMgr.Get("ErrorMessage.LoginFailed"), Shown(box));
 			Assert.Equal("", mgr.m_AppInfoMgr.CurrentUserID);
@@ -105,7 +104,7 @@ public class ServerJobTests
 			// The right one: the user's uid reaches the app info manager and the menu goes on to the puzzle intro.
 			pass.text = "secret1";
 			EngineHost.Frame();
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			RunUntil(() => mgr.m_AppInfoMgr.CurrentUserID != "");
 			Assert.Equal("1", mgr.m_AppInfoMgr.CurrentUserID);
 			Assert.False(loginPanel.activeSelf);
@@ -141,8 +140,8 @@ public class ServerJobTests
 			reg = Place<BTIM_RegisterAccount>(registerGo, r =>
 			{
 				r.m_Email = email; r.m_Terms = terms; r.m_NewsLetter = news; r.m_ErrorMessage = box; r.m_MessageThankYou = thanks;
-				SetField(r, "m_Render", Button("Render", registerGo, Vector3.zero));
-				SetField(r, "m_spin", Spin(createPanel));
+				TestKit.SetField(r, "m_Render", Button("Render", registerGo, Vector3.zero));
+				TestKit.SetField(r, "m_spin", Spin(createPanel));
 			});
 			EngineHost.RunFrames(2);
 			menu.OpenProposeAccount();
@@ -151,26 +150,26 @@ public class ServerJobTests
 			// Terms not ticked: refused before any request.
 			email.text = "new@example.com";
 			EngineHost.Frame();
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			Assert.Equal(TextMgr.Get("ErrorMessage.AcceptTerms"), Shown(box));
 			Assert.Empty(kit.Server.Outbox);
 
 			// Terms ticked: an e-mail already registered, then a malformed one, are refused by the server's codes.
-			Click(terms.transform.position);
+			TestKit.Click(terms.transform.position);
 			Assert.True(terms.m_State);
 			kit.Server.AddAccount("taken@example.com", "pw");
 			email.text = "taken@example.com";
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			RunUntil(() => box.IsShowing);
 			Assert.Equal(TextMgr.Get("ErrorMessage.UseralreadyExists"), Shown(box));
 			email.text = "not-an-email";
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			RunUntil(() => box.IsShowing);
 			Assert.Equal(TextMgr.Get("ErrorMessage.InvalidEmail"), Shown(box));
 
 			// A new e-mail: it is registered, the password goes out by mail, the user is logged in.
 			email.text = "new@example.com";
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			RunUntil(() => kit.Server.Outbox.ContainsKey("new@example.com"));
 			RunUntil(() => thanks.activeSelf);
 			RunUntil(() => mgr.m_AppInfoMgr.CurrentUserID != "");
@@ -228,7 +227,7 @@ public class ServerJobTests
 			// The send-data button starts the same upload.
 			Place<BT_SendData>(Button("SendData", null, Vector3.zero));
 			EngineHost.Frame();
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			RunUntil(() => kit.Server.Knowledge.Count == 2);
 			Assert.Contains("\"user_id\":\"42\"", kit.Server.Knowledge[1]);
 			Assert.Empty(kit.Exceptions);
@@ -247,7 +246,7 @@ public class ServerJobTests
 			EngineHost.Frame();
 
 			// The test-crash button throws; the exception logged goes to the server with the game's identity.
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			Assert.Equal(new[] { "Test crash" }, kit.Exceptions.ConvertAll(e => e.Substring(e.IndexOf(':') + 2)));
 			RunUntil(() => kit.Server.CrashReports.Count == 1);
 			using (var doc = System.Text.Json.JsonDocument.Parse(kit.Server.CrashReports[0]))
@@ -262,7 +261,7 @@ public class ServerJobTests
 
 			// A second crash within 15 seconds is dropped; one after them, in the next scene, is sent.
 			EngineHost.RunSeconds(10f);
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			EngineHost.RunSeconds(1f);
 			System.Threading.Thread.Sleep(300);
 			EngineHost.Frame();
@@ -270,7 +269,7 @@ public class ServerJobTests
 			EngineHost.RegisterScene("ScIntro", () => { Camera(); Place<BT_TestCrash>(Button("TestCrash", null, Vector3.zero)); });
 			Application.LoadLevel("ScIntro");
 			EngineHost.RunSeconds(5f);
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			RunUntil(() => kit.Server.CrashReports.Count == 2);
 			Assert.Equal(3, kit.Exceptions.Count);
 		}
@@ -282,7 +281,7 @@ public class ServerJobTests
 		using (var kit = new ServerTestKit())
 		{
 			kit.Boot();
-			Place<CrashReporterScript>(Go("CrashReporter"), c => SetField(c, "appID", "numbers-app"));
+			Place<CrashReporterScript>(Go("CrashReporter"), c => TestKit.SetField(c, "appID", "numbers-app"));
 			EngineHost.Frame();
 			var runner = UnityEngine.Object.FindObjectOfType<UnityEngine.CrashLog.LoggingCoroutineRunner>();
 			Assert.Equal("1.0.0.1", runner.Version);
@@ -330,7 +329,7 @@ public class ServerJobTests
 			});
 			Place<StartDownloadFtpFiles>(Button("Download", null, Vector3.zero));
 			EngineHost.Frame();
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			RunUntil(() => mgr.m_LvlBk.GetNbrLevel() == before + 1);
 			string name = mgr.m_LvlBk.GetName(before);
 			Assert.EndsWith("/web/Runner/city_2.png", name);
@@ -375,7 +374,7 @@ public class ServerJobTests
 			button.m_Email.text = "parent@example.com";
 			button.m_PassWord.text = "secret1";
 			EngineHost.Frame();
-			Click(Vector3.zero);
+			TestKit.Click(Vector3.zero);
 			RunUntil(() => button.m_ErrorMessage.IsShowing);
 			Assert.Equal(TextMgr.Get("ErrorMessage.ConnectionServerFailed"), Shown(button.m_ErrorMessage));
 			Assert.True(loginPanel.activeSelf);

@@ -109,7 +109,7 @@ public class GooseTests
 		// Anchored to the screen's corner (the level's config gives the place).
 		tb.gameObject.AddComponent<GUIAnchor>().m_Cam = s.Cam.GetComponent<Camera>();
 		tb.F("m_ToolBoxName", "ToolBox").F("m_Roue", Sprite("Roue", tb.gameObject).gameObject);
-		Box(GameObject.Find("Roue") ?? ((GameObject)typeof(ToolBox).GetField("m_Roue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tb)), Vector3.one);
+		Box(GameObject.Find("Roue") ?? GetField<GameObject>(tb, "m_Roue"), Vector3.one);
 		GameObject bouchons = Go("Bouchons", tb.gameObject);
 		for (int i = 0; i < 4; i++) Go("Bouchon_" + i, bouchons);
 		BT_ToolBox_Specific pipe = Pipe("RodFaceUSpecific", tb.gameObject);

@@ -16,9 +16,7 @@ public static class PlatformScene
 	// A scene object: built inactive, fields set, then activated (Awake runs as a scene loads).
 	public static T Place<T>(string name, Action<T> fields = null, Transform parent = null) where T : Component
 	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		if (parent != null) go.transform.parent = parent;
+		GameObject go = TestKit.Place(name, Vector3.zero, parent);
 		T c = go.AddComponent<T>();
 		if (fields != null) fields(c);
 		go.SetActive(true);

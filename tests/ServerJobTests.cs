@@ -50,7 +50,7 @@ public class ServerJobTests
 
 	static string Shown(ErrorMessageBox box)
 	{
-		return ((TextMesh)typeof(ErrorMessageBox).GetField("m_Text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box)).text;
+		return TestKit.GetField<TextMesh>(box, "m_Text").text;
 	}
 
 	// The log-in panel of the market menu, opened as its button does, with the log-in button at the centre.

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static TestKit;
 using Xunit;
+using static TestKit;
 
 // What the menu tests place as their scenes would hold, and the player's taps. Not game code.
 public static class MenusHelp

@@ -125,16 +125,9 @@ public class PuzzleBonusTests
 			Vector2 p = letter.GetSplinePnt(i, ref c);
 			path.Add(klad.transform.position + new Vector3((p.x - 128f) * 3f / 130f * scale, (p.y - 158f) * -3f / 130f * scale, -2f));
 		}
-		Input.SetMousePosition(TestKit.ScreenOf(path[0]));
-		Input.SetMouseButton(0, true);
-		EngineHost.Frame();
-		foreach (Vector3 p in path)
-		{
-			Input.SetMousePosition(TestKit.ScreenOf(p));
-			EngineHost.Frame();
-		}
-		Input.SetMouseButton(0, false);
-		EngineHost.Frame();
+		TestKit.MouseDown(path[0]);
+		foreach (Vector3 p in path) TestKit.MouseMove(p);
+		TestKit.MouseUp();
 	}
 
 	// Sixteen pieces: a bonus sits on one, whose fill sends a star to fill another; after five or

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static TestKit;
 using UnityEngine.UI;
+using static TestKit;
 
 // What the runner and goose scenes hold (objects, inspector fields, prefabs), placed as the scene would
 // place them: built inactive, wired, then activated in the order their Start calls rely on.

@@ -6,8 +6,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
-using static TestKit;
 using Xunit;
+using static TestKit;
 
 // What the server jobs' tests share: the server stand-in and the FTP server on this machine, the settings that point
 // the game at them, and placing objects as a scene holds them.

@@ -57,7 +57,7 @@ public sealed class WorldsKit : IDisposable
 		return services;
 	}
 
-	// A rod: the prefab root holds the item, stretched to its value, with its shadow, fire and face.
+	// A rod: the prefab root holds the item (at local), stretched to its value, with its shadow, fire and face.
 	public static void BlockPrefab(string path, int n, Vector3 local = default(Vector3))
 	{
 		GameObject root = EngineHost.CreatePrefab(path);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static RunnerGooseKit;
+using static TestKit;
 
 // J30: the goose board (ScGoose): its CSV, the rungs, the tiles a number lands on, the goal.
 public class GooseTests
@@ -108,7 +109,7 @@ public class GooseTests
 		// Anchored to the screen's corner (the level's config gives the place).
 		tb.gameObject.AddComponent<GUIAnchor>().m_Cam = s.Cam.GetComponent<Camera>();
 		tb.F("m_ToolBoxName", "ToolBox").F("m_Roue", Sprite("Roue", tb.gameObject).gameObject);
-		Box(GameObject.Find("Roue") ?? ((GameObject)typeof(ToolBox).GetField("m_Roue", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tb)), Vector3.one);
+		Box(GameObject.Find("Roue") ?? GetField<GameObject>(tb, "m_Roue"), Vector3.one);
 		GameObject bouchons = Go("Bouchons", tb.gameObject);
 		for (int i = 0; i < 4; i++) Go("Bouchon_" + i, bouchons);
 		BT_ToolBox_Specific pipe = Pipe("RodFaceUSpecific", tb.gameObject);
@@ -152,8 +153,6 @@ public class GooseTests
 		SoundPrefab();
 		GameMgr mgr = GameMgr.m_Instance;
 		if (statuses != null) mgr.m_DataStorer.SetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Goose", statuses);
-		// A new run of the program: the rod factory caches the prefabs of the run it was made in.
-		typeof(NumFactory).GetField("m_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		List<string> errors = WatchExceptions();
 		Scene s = null;
 		EngineHost.RegisterScene("ScGoose", () => s = Build());

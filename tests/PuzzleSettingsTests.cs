@@ -33,13 +33,8 @@ public class PuzzleSettingsTests
 	public void SettingsEditorChangesThePuzzleScPuzzleBuilds()
 	{
 		GameMgr mgr = TestRun.Boot();
-		List<string> errors = new List<string>();
-		Application.logMessageReceived += (m, st, t) => { if (t == LogType.Exception) errors.Add(m + st); };
-		GameObject loader = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
-		GameObject shield = PuzzleScene.Child(loader, "Bouclier", Vector3.zero);
-		shield.AddComponent<MeshRenderer>();
-		loader.AddComponent<Animation>();
-		loader.AddComponent<GOLoader>().m_Bouclier = shield;
+		List<string> errors = TestKit.WatchExceptions();
+		TestKit.LoadingCurtainPrefab();
 		EngineHost.RegisterScene("ScLoading", () =>
 		{
 			GameObject cam = new GameObject("Main Camera");
@@ -52,27 +47,22 @@ public class PuzzleSettingsTests
 		EngineHost.RegisterScene("ScPuzzle", () => game = PuzzleScene.Place(true));
 
 		// The editor's scene: camera, picture list of the Shapes pictures, widgets, the screen.
-		GameObject camGo = new GameObject("Main Camera");
-		camGo.tag = "MainCamera";
-		Camera camera = camGo.AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = 10;
-		camGo.transform.position = new Vector3(0, 0, -10);
+		TestKit.MainCamera(new Vector3(0, 0, -10), 10);
 		GameObject root = new GameObject("ScPuzzleSettings");
 		root.SetActive(false);
 		UIPuzzleSelection sel = Widget<UIPuzzleSelection>("Selection", root.transform);
-		PuzzleScene.Set(sel, "m_Path", "Puzzle/Shapes");
-		PuzzleScene.Set(sel, "m_Scrollbar", Widget<Scrollbar>("Scroll", root.transform));
-		PuzzleScene.Set(sel, "m_Mat", new Material(Shader.Find("Sprites/Default")));
-		PuzzleScene.Set(sel, "m_Selector", new GameObject("Selector"));
+		TestKit.SetField(sel, "m_Path", "Puzzle/Shapes");
+		TestKit.SetField(sel, "m_Scrollbar", Widget<Scrollbar>("Scroll", root.transform));
+		TestKit.SetField(sel, "m_Mat", new Material(Shader.Find("Sprites/Default")));
+		TestKit.SetField(sel, "m_Selector", new GameObject("Selector"));
 		UItoolBoxConf[] tbx = new UItoolBoxConf[2];
 		for (int i = 0; i < 2; i++)
 		{
 			tbx[i] = Widget<UItoolBoxConf>("Tbx" + i, root.transform);
-			PuzzleScene.Set(tbx[i], "m_Namee", i == 0 ? "ToolBox" : "ToolBox2");
-			PuzzleScene.Set(tbx[i], "m_IsActive", Toggle("Active", root.transform, true));
-			PuzzleScene.Set(tbx[i], "m_IsRod", Toggle("Rod", root.transform, true));
-			PuzzleScene.Set(tbx[i], "m_ForceValue", Slider("Value", root.transform, i == 0 ? 2 : 1));
+			TestKit.SetField(tbx[i], "m_Namee", i == 0 ? "ToolBox" : "ToolBox2");
+			TestKit.SetField(tbx[i], "m_IsActive", Toggle("Active", root.transform, true));
+			TestKit.SetField(tbx[i], "m_IsRod", Toggle("Rod", root.transform, true));
+			TestKit.SetField(tbx[i], "m_ForceValue", Slider("Value", root.transform, i == 0 ? 2 : 1));
 		}
 		ScPuzzleSettings set = root.AddComponent<ScPuzzleSettings>();
 		set.m_Tbx1 = tbx[0];
@@ -86,10 +76,10 @@ public class PuzzleSettingsTests
 		set.m_CamFit = Toggle("CamFit", root.transform, true);
 		set.m_PzlSelec = sel;
 		UITextSlider label = Widget<UITextSlider>("MaxSizeLabel", root.transform);
-		PuzzleScene.Set(label, "m_Slider", set.m_MaxSize);
+		TestKit.SetField(label, "m_Slider", set.m_MaxSize);
 		Text text = Widget<Text>("Text", root.transform);
-		PuzzleScene.Set(label, "m_Text", text);
-		PuzzleScene.Set(label, "m_Sufix", " max");
+		TestKit.SetField(label, "m_Text", text);
+		TestKit.SetField(label, "m_Sufix", " max");
 		set.m_MaxSize.onValueChanged.AddListener(v => label.Refresh());
 		Button load = Widget<Button>("Load", root.transform);
 		load.onClick.AddListener(set.LoadPuzzle);
@@ -98,11 +88,7 @@ public class PuzzleSettingsTests
 
 		// The player picks the Line picture (a row of 4) and sets the largest piece to 2.
 		Renderer line = System.Array.Find(sel.GetComponentsInChildren<Renderer>(), r => r.material.mainTexture.name == "Line");
-		Input.SetMousePosition(camera.WorldToScreenPoint(line.transform.position));
-		Input.SetMouseButton(0, true);
-		EngineHost.Frame();
-		Input.SetMouseButton(0, false);
-		EngineHost.Frame();
+		TestKit.Click(line.transform.position);
 		Assert.Equal("Line", sel.m_Currenttext.name);
 		set.m_MaxSize.value = 2;
 		Assert.Equal("2 max", text.text);
@@ -116,7 +102,7 @@ public class PuzzleSettingsTests
 		Assert.Equal("Line", pzl.name);
 		Assert.Equal(new[] { 2, 2 }, pzl.LPieces.ConvertAll(p => p.Value).ToArray());
 		Assert.All(pzl.LPieces, p => Assert.Equal(PuzzlePiece.DisplayType.Face, p.GetDisplayType()));
-		Assert.Equal(2, PuzzleScene.Get<int>(game.Game.m_Tlbx, "m_ForcedValue"));
-		Assert.True(errors.Count == 0, string.Join("\n", errors));
+		Assert.Equal(2, TestKit.GetField<int>(game.Game.m_Tlbx, "m_ForcedValue"));
+		TestKit.NoExceptions(errors);
 	}
 }

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static PlatformScene;
+using static TestKit;
 
 public class SceneChangeTests
 {
@@ -21,9 +22,9 @@ public class SceneChangeTests
 		cam.transform.parent = prefab.transform;
 		prefab.AddComponent<Animation>();
 		LoadAnimRod loader = prefab.AddComponent<LoadAnimRod>();
-		Set(loader, "m_RodPrefab", rod);
-		Set(loader, "m_Background", back);
-		Set(loader, "m_Cam", cam.GetComponent<Camera>());
+		SetField(loader, "m_RodPrefab", rod);
+		SetField(loader, "m_Background", back);
+		SetField(loader, "m_Cam", cam.GetComponent<Camera>());
 	}
 
 	[Fact]
@@ -58,15 +59,15 @@ public class SceneChangeTests
 		Assert.Single(Object.FindObjectsOfType<LoadAnimRod>());
 
 		// The rods fall (fade in), then the loading scene comes, which loads the target.
-		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "ScLoading"));
+		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "ScLoading", 1000));
 		Assert.True(curtain != null);
 		Assert.Equal(200, curtain.GetComponentsInChildren<RodSprite>().Length);
-		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "ScRockYou"));
+		Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "ScRockYou", 1000));
 		Assert.NotNull(GameObject.Find("RockYouStage"));
 		Assert.True(curtain != null);
 
 		// The rods leave (fade out) and the curtain is destroyed.
-		Assert.True(RunUntil(() => curtain == null));
+		Assert.True(RunUntil(() => curtain == null, 1000));
 		Assert.False(GOLoader.m_IsLoading);
 		EngineHost.RunFrames(10);
 		Assert.Equal("ScRockYou", SceneManager.GetActiveScene().name);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Replays the series m_NbLoop times: the base series rewinds itself (StartAction) while passes
-/// remain.
+/// remain; with m_NbLoop 0 or less it loops forever.
 /// </summary>
 public class ActionLoop : ActionSerie{
     //Play this serie NOLoop times
@@ -22,7 +22,8 @@ public class ActionLoop : ActionSerie{
     }
 
     public override bool Update_LL(){
-        m_IsLooping = m_CurrentLoop + 1 < m_NbLoop;
+        // With m_NbLoop 0 or less this equality is never met, so it loops forever.
+        m_IsLooping = m_CurrentLoop + 1 != m_NbLoop;
         return base.Update_LL();
     }
 }

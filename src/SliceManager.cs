@@ -330,14 +330,14 @@ public class SliceManager : Touchable
 					snapScript[i].m_Block1.DestroyJoint_Down();
 					snapScript[i].m_Block1.UpdateNextAllowedSliceTime(Time.time + Act_EatBlock.td1);
 					snapScript[i].m_Block1.SetTimedKinematic(0.1f);
-					(snapScript[i].m_Block1 as BT_TetriBlock_Item)?.RefreshCollider(0, true);
+					((BT_TetriBlock_Item)snapScript[i].m_Block1).RefreshCollider(0, true);
 				}
 				if (snapScript[i].m_Block2)
 				{
 					snapScript[i].m_Block2.DestroyJoint_Up();
 					snapScript[i].m_Block2.UpdateNextAllowedSliceTime(Time.time + Act_EatBlock.td1);
 					snapScript[i].m_Block2.SetTimedKinematic(0.1f);
-					(snapScript[i].m_Block2 as BT_TetriBlock_Item)?.RefreshCollider(0, true);
+					((BT_TetriBlock_Item)snapScript[i].m_Block2).RefreshCollider(0, true);
 				}
 				isSliced = true;
 			}

@@ -35,7 +35,7 @@ public class TutoClicKeyboard : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// With no input style there is no keyboard to point at, so the action manager is not even
+		// With touch input there is no keyboard to point at, so the action manager is not even
 		// updated.
 		if(NewPerso.Instance.m_InputStyle == NewPerso.InputStyle.MultiTouch)
 			return;

@@ -190,6 +190,16 @@ public class ActionTests
 		wait.ToTheEnd();
 		EngineHost.Frame();
 		Assert.Equal(0, dir.m_ActionMgr.GetNbAction());
+
+		// A loop of no count plays its series on and on.
+		counter = new ActionCounter.Counter();
+		ActionLoop forever = new ActionLoop(0);
+		forever.AddAction(new ActionCounter(true, counter));
+		forever.AddAction(new ActionWait(0.1f));
+		dir.m_ActionMgr.Add(forever);
+		EngineHost.RunSeconds(1f);
+		Assert.InRange(counter.m_Value, 8, 11);
+		Assert.Equal(1, dir.m_ActionMgr.GetNbAction());
 		NoExceptions(exceptions);
 	}
 

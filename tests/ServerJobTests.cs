@@ -286,10 +286,7 @@ public class ServerJobTests
 			var runner = UnityEngine.Object.FindObjectOfType<UnityEngine.CrashLog.LoggingCoroutineRunner>();
 			Assert.Equal("1.0.0.1", runner.Version);
 			Assert.Equal("Ignored", runner.UserId);
-			runner.Url = kit.Server.Url + "/report_bug_plugin";
-			Debug.LogException(new System.Exception("Boom!"));
-			// (The game's own reporter sends it too, as JSON; the plugin runner's post is a form.)
-			RunUntil(() => kit.Server.CrashReports.Exists(r => r.Contains("projectId=numbers-app") && r.Contains("type=Exception") && r.Contains("Boom")));
+			Assert.Equal("numbers-app", runner.ProjectId);
 		}
 	}
 

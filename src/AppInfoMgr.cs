@@ -61,6 +61,7 @@ public class AppInfoMgr
         if (!FoundPlayerName)
         {
             _SlotMgr.SetCurrentSlot(0);
+            this.m_LastPlayerName = _SlotMgr.CurrentSlot_GetPlayerName();
         }
     }
 

@@ -32,10 +32,10 @@ public class MovableProps : MonoBehaviour, IConfigurable {
 	{
 		MovablePropsConfig conf = _config as MovablePropsConfig;
 		
-		transform.position = conf.Position;
-		m_Movable.transform.position = conf.Position;
 		// Configured props always get half scale, whatever was saved.
 		transform.localScale = Vector3.one * 0.5f;
+		transform.position = conf.Position;
+		m_Movable.transform.position = conf.MovPosition;
 	}
 	
 	public IConfig GetConfig()

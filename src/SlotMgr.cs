@@ -497,6 +497,7 @@ public class SlotMgr
             }
             m_LSlot[m_CurrentSlot].m_PlayerName = _Name;
             SaveData(m_CurrentSlot);
+            GameMgr.m_Instance.m_AppInfoMgr.SetLastPlayerName(_Name);
         }
     }
 

@@ -248,7 +248,6 @@ public class MarketTests
 		GameMgr mgr = Boot();
 		Scenes("ScIntroPuzzle");
 		EngineHost.RegisterScene("ScIntroMarket", MarketScene);
-		mgr.m_SlotMgr.SetCurrentSlot(0);
 		MainCamera();
 		Text info = null;
 		ScIntroScenario intro = Place<ScIntroScenario>("ScIntroScenario", Vector3.zero, i => SetField(i, "m_TextInfo", info = Go("Info").AddComponent<Text>()), null, false);

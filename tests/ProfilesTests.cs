@@ -213,7 +213,8 @@ public class ProfilesTests
 	[Fact]
 	public void InGamePlayerPanels()
 	{
-		GameMgr mgr = Boot();
+		string folder = TestRun.NewFolder();
+		GameMgr mgr = Boot(folder);
 		Scenes("ScIntroPuzzle");
 		SlotMgr slots = mgr.m_SlotMgr;
 		slots.SetCurrentSlot(0);
@@ -256,6 +257,12 @@ public class ProfilesTests
 		Assert.Equal("Ben", GameObject.Find("BubbleName").GetComponent<TextMesh>().text);
 		WaitScene("ScIntroPuzzle");
 		NoErrors();
+
+		// The next start picks Ben again, the player named after he was chosen.
+		EngineHost.Quit();
+		mgr = Boot(folder);
+		Assert.Equal(2, mgr.m_SlotMgr.GetCurrentPlayerIndex());
+		Assert.Equal("Ben", mgr.m_SlotMgr.CurrentSlot_GetPlayerName());
 	}
 
 	// Players kept in the older layout (one list under Slot_Infos) are moved to one key each, the
@@ -423,6 +430,14 @@ public class ProfilesTests
 		EngineHost.CreatePrefab("Prefab/Sun").AddComponent<Props>().m_UniqueInstance = true;
 		HatPrefab("AccessoiresNooms/Hat");
 		HatPrefab("Accessoires/Hat");
+		// A movable prop: the root and the part the player drags.
+		GameObject box = EngineHost.CreatePrefab("Prefab/Item/Box");
+		MovableProps boxProps = box.AddComponent<MovableProps>();
+		boxProps.m_RootObjectName = "World";
+		boxProps.m_Movable = Go("Part", box).AddComponent<MovableItem>();
+		boxProps.m_Movable.gameObject.AddComponent<BoxCollider>();
+		boxProps.m_Movable.gameObject.AddComponent<Rigidbody>().useGravity = false;
+		boxProps.m_Movable.m_Render = Go("Render", boxProps.m_Movable.gameObject);
 		GameObject world = Go("World");
 		GameObject shelf = Go("Shelf", world);
 		NumSceneDirectoryServices nsds = Place<NumSceneDirectoryServices>("NSDS", Vector3.zero, null, null, false);
@@ -430,17 +445,22 @@ public class ProfilesTests
 		Props sun = New<Props>("Prefab/Sun", null, new Vector3(0, 5, 0));
 		sun.name = "Sun";
 		Accessoire hat = New<Accessoire>("AccessoiresNooms/Hat", null, new Vector3(-2, 1, 0));
+		MovableProps moved = New<MovableProps>("Prefab/Item/Box", null, new Vector3(3, -2, 0));
 		EngineHost.Frame();
 		Assert.Same(world.transform, hat.transform.parent);
+		Drag(new Vector3(3, -2, 0), new Vector3(1, -3, 0), 4, true, 5);
+		Assert.True(moved.m_Movable.transform.position == new Vector3(1, -3, 0));
 
 		// The scene's configurables to JSON; the rock and hat go, the sun moves; all come back as they were.
 		ConfigSerializor ser = (ConfigSerializor)nsds.m_ConfigSerializorDesgin;
 		string json = ser.SerializeScene();
 		Object.DestroyImmediate(rock.gameObject);
 		Object.DestroyImmediate(hat.gameObject);
+		Object.DestroyImmediate(moved.gameObject);
 		sun.transform.position = new Vector3(9, 9, 0);
 		List<IConfigurable> back = ser.Populate(json);
-		Assert.Equal(3, back.Count);
+		Assert.Equal(4, back.Count);
+		Assert.True(Object.FindObjectOfType<MovableProps>().m_Movable.transform.position == new Vector3(1, -3, 0));
 		Props rock2 = Object.FindObjectsOfType<Props>().Single(p => p.name == "Rock");
 		Assert.Equal(new Vector3(1, 2, 0), rock2.transform.position);
 		Assert.Same(shelf.transform, rock2.transform.parent);

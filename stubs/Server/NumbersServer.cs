@@ -209,8 +209,8 @@ public class NumbersServer : IDisposable
 	{
 		using (var server = new NumbersServer(args.Length > 0 ? int.Parse(args[0]) : 8089))
 		{
-			Console.WriteLine("Server stand-in on " + server.Url + "; Enter stops it.");
-			Console.ReadLine();
+			Console.WriteLine("Server stand-in on " + server.Url + "; Ctrl+C stops it.");
+			Thread.Sleep(Timeout.Infinite);
 		}
 	}
 }

@@ -109,6 +109,32 @@ public class ServerJobTests
 			Assert.Equal("1", mgr.m_AppInfoMgr.CurrentUserID);
 			Assert.False(loginPanel.activeSelf);
 			RunUntil(() => SceneManager.GetActiveScene().name == "ScIntroPuzzle");
+
+			// Logged out (the unlog button brings the market intro back), another account logs in with its own uid;
+			// logged out again, the first account with a wrong password is refused.
+			kit.Server.AddAccount("child@example.com", "secret2");
+			EngineHost.RegisterScene("ScIntroMarket", Camera);
+			Func<string, string, ErrorMessageBox> relog = (mail, word) =>
+			{
+				RunUntil(() => SceneManager.GetActiveScene().name == "ScIntroPuzzle" && !ScLoading.IsLoading);
+				Place<BT_Unlog>(Button("Unlog", null, Vector3.zero));
+				EngineHost.Frame();
+				TestKit.Click(Vector3.zero);
+				RunUntil(() => SceneManager.GetActiveScene().name == "ScIntroMarket" && !ScLoading.IsLoading);
+				BTIM_Login again = LoginScene(out loginPanel);
+				again.m_Email.text = mail;
+				again.m_PassWord.text = word;
+				EngineHost.Frame();
+				TestKit.Click(Vector3.zero);
+				return again.m_ErrorMessage;
+			};
+			relog("child@example.com", "secret2");
+			RunUntil(() => mgr.m_AppInfoMgr.CurrentUserID != "");
+			Assert.Equal("2", mgr.m_AppInfoMgr.CurrentUserID);
+			box = relog("parent@example.com", "wrong");
+			RunUntil(() => box.IsShowing);
+			Assert.Equal(TextMgr.Get("ErrorMessage.LoginFailed"), Shown(box));
+			Assert.Equal("", mgr.m_AppInfoMgr.CurrentUserID);
 			Assert.Empty(kit.Exceptions);
 		}
 	}

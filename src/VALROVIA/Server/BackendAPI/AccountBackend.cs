@@ -41,6 +41,8 @@ namespace VALROVIA.Server.BackendAPI
         {
             // Each step waits for the previous one, so the client token exists before the user
             // token is requested.
+            // The user token of an earlier log-in is dropped, so the typed account is asked for.
+            m_AuthToken = null;
             return GetClientCredentialsPromise().Then(x => GetLoginPromise(email, password)).Then(y => GetUserInfoPromise());
         }
 
@@ -95,7 +97,6 @@ namespace VALROVIA.Server.BackendAPI
 
         Promise<AccessToken> GetLoginPromise(string email, string password)
         {
-            // The cached user token is reused even if a different email is supplied.
             if (IsValidUserCredentials())
             {
                 return PromiseFactory.StartNew(() => m_AuthToken);

@@ -367,6 +367,7 @@ public class ServerJobTests
 			// The knowledge report goes up by FTP: the plain report, then the gzip one holding the insights JSON.
 			mgr.m_AppInfoMgr.SetCurrentUserID("42");
 			mgr.m_SlotMgr.CurrentSlot_StartPuzzle();
+			mgr.m_SlotMgr.CurrentSlot_SetPlayerName("Lea");
 			BT_ListPuzzle.SaveStatusInputList(BT_ListPuzzle.LevelStatus.GameType.Puzzle, new System.Collections.Generic.List<BT_ListPuzzle.LevelStatus> { new BT_ListPuzzle.LevelStatus { m_Filename = "Pz01" } });
 			mgr.m_SlotMgr.SaveDataCurrentSlot();
 			new FTPSendKnowledgeData().SendData();
@@ -375,6 +376,11 @@ public class ServerJobTests
 			Assert.Equal(2, sent.Length);
 			Assert.Matches(@"42_\d{8}_\d{4}\.json$", sent[0]);
 			Assert.Equal(sent[0] + ".gz", sent[1]);
+			using (var doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(sent[0])))
+			{
+				Assert.Equal("Pz01", doc.RootElement.GetProperty("PlayerStatus")[0].GetProperty("Slot_0//LevelStatus")[0].GetProperty("m_Filename").GetString());
+				Assert.Equal("Lea", doc.RootElement.GetProperty("Slot_Infos")[0].GetProperty("m_PlayerName").GetString());
+			}
 			using (var gz = new System.IO.Compression.GZipStream(System.IO.File.OpenRead(sent[1]), System.IO.Compression.CompressionMode.Decompress))
 			using (var doc = System.Text.Json.JsonDocument.Parse(gz))
 				Assert.Equal("Pz01", doc.RootElement.GetProperty("profiles")[0].GetProperty("puzzles")[0].GetProperty("level_name").GetString());

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using VALROVIA.Persistence;
 
 namespace VALROVIA.Numbers.Insights
 {
@@ -9,9 +11,8 @@ namespace VALROVIA.Numbers.Insights
         }
 
         /// <summary>
-        /// Concatenates the raw stored status text for the four slots plus the stored "Slot_Infos"
-        /// text into one JSON-like document; stored values are inserted verbatim, so the result is
-        /// only valid JSON if they are.
+        /// Puts the four slots' level statuses, as JSON lists, and the stored "Slot_Infos0" to
+        /// "Slot_Infos3" texts into one JSON document; the slot infos are inserted verbatim.
         /// </summary>
         public string GenerateJsonForReport()
         {
@@ -25,7 +26,15 @@ namespace VALROVIA.Numbers.Insights
             for (int i = 0; i < 4; i++)
             {
                 string level = BT_ListPuzzle.GetStatusFileName(i);
-                string tmp = GameMgr.m_Instance.m_DataStorer.GetString(level, string.Empty);
+                // Statuses are stored per game type in BT_ListPuzzle's text form; they go in as one
+                // JSON list, as the key above held them before they were split.
+                List<BT_ListPuzzle.LevelStatus> all = new List<BT_ListPuzzle.LevelStatus>(), one = null;
+                foreach (BT_ListPuzzle.LevelStatus.GameType gt in Enum.GetValues(typeof(BT_ListPuzzle.LevelStatus.GameType)))
+                {
+                    BT_ListPuzzle.ReadText(GameMgr.m_Instance.m_DataStorer.GetString(level + "_" + gt, string.Empty), ref one);
+                    all.AddRange(one);
+                }
+                string tmp = new JsonSerializor().Serialize(all);
                 statusf = statusf + "{\"" + level + "\" : \n";
                 statusf += tmp;
                 // An empty stored status becomes an empty array so the key still has a value.
@@ -40,8 +49,9 @@ namespace VALROVIA.Numbers.Insights
             }
             statusf += "\n],\n";
 
-            statusf += "\"Slot_Infos\" : \n";
-            statusf += GameMgr.m_Instance.m_DataStorer.GetString("Slot_Infos", string.Empty);
+            statusf += "\"Slot_Infos\" : [\n";
+            for (int i = 0; i < 4; i++)
+                statusf += GameMgr.m_Instance.m_DataStorer.GetString("Slot_Infos" + i, "null") + (i < 3 ? ",\n" : "\n]");
 
             statusf += "\n}";
 

@@ -109,6 +109,32 @@ public class ServerJobTests
 			Assert.Equal("1", mgr.m_AppInfoMgr.CurrentUserID);
 			Assert.False(loginPanel.activeSelf);
 			RunUntil(() => SceneManager.GetActiveScene().name == "ScIntroPuzzle");
+
+			// Logged out (the unlog button brings the market intro back), another account logs in with its own uid;
+			// logged out again, the first account with a wrong password is refused.
+			kit.Server.AddAccount("child@example.com", "secret2");
+			EngineHost.RegisterScene("ScIntroMarket", Camera);
+			Func<string, string, ErrorMessageBox> relog = (mail, word) =>
+			{
+				RunUntil(() => SceneManager.GetActiveScene().name == "ScIntroPuzzle" && !ScLoading.IsLoading);
+				Place<BT_Unlog>(Button("Unlog", null, Vector3.zero));
+				EngineHost.Frame();
+				TestKit.Click(Vector3.zero);
+				RunUntil(() => SceneManager.GetActiveScene().name == "ScIntroMarket" && !ScLoading.IsLoading);
+				BTIM_Login again = LoginScene(out loginPanel);
+				again.m_Email.text = mail;
+				again.m_PassWord.text = word;
+				EngineHost.Frame();
+				TestKit.Click(Vector3.zero);
+				return again.m_ErrorMessage;
+			};
+			relog("child@example.com", "secret2");
+			RunUntil(() => mgr.m_AppInfoMgr.CurrentUserID != "");
+			Assert.Equal("2", mgr.m_AppInfoMgr.CurrentUserID);
+			box = relog("parent@example.com", "wrong");
+			RunUntil(() => box.IsShowing);
+			Assert.Equal(TextMgr.Get("ErrorMessage.LoginFailed"), Shown(box));
+			Assert.Equal("", mgr.m_AppInfoMgr.CurrentUserID);
 			Assert.Empty(kit.Exceptions);
 		}
 	}
@@ -338,6 +364,7 @@ public class ServerJobTests
 			// The knowledge report goes up by FTP: the plain report, then the gzip one holding the insights JSON.
 			mgr.m_AppInfoMgr.SetCurrentUserID("42");
 			mgr.m_SlotMgr.CurrentSlot_StartPuzzle();
+			mgr.m_SlotMgr.CurrentSlot_SetPlayerName("Lea");
 			BT_ListPuzzle.SaveStatusInputList(BT_ListPuzzle.LevelStatus.GameType.Puzzle, new System.Collections.Generic.List<BT_ListPuzzle.LevelStatus> { new BT_ListPuzzle.LevelStatus { m_Filename = "Pz01" } });
 			mgr.m_SlotMgr.SaveDataCurrentSlot();
 			new FTPSendKnowledgeData().SendData();
@@ -346,6 +373,11 @@ public class ServerJobTests
 			Assert.Equal(2, sent.Length);
 			Assert.Matches(@"42_\d{8}_\d{4}\.json$", sent[0]);
 			Assert.Equal(sent[0] + ".gz", sent[1]);
+			using (var doc = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(sent[0])))
+			{
+				Assert.Equal("Pz01", doc.RootElement.GetProperty("PlayerStatus")[0].GetProperty("Slot_0//LevelStatus")[0].GetProperty("m_Filename").GetString());
+				Assert.Equal("Lea", doc.RootElement.GetProperty("Slot_Infos")[0].GetProperty("m_PlayerName").GetString());
+			}
 			using (var gz = new System.IO.Compression.GZipStream(System.IO.File.OpenRead(sent[1]), System.IO.Compression.CompressionMode.Decompress))
 			using (var doc = System.Text.Json.JsonDocument.Parse(gz))
 				Assert.Equal("Pz01", doc.RootElement.GetProperty("profiles")[0].GetProperty("puzzles")[0].GetProperty("level_name").GetString());

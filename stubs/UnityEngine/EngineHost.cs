@@ -72,6 +72,7 @@ namespace UnityEngine
             Resources.Reset();
             Time.Reset();
             Input.Reset();
+            GUI.Reset();
             Screen.Reset();
 
             Application.ClearLogHandlers();
@@ -171,12 +172,13 @@ namespace UnityEngine
                 // 5. mouse messages
                 Input.DispatchMouseEvents();
 
-                // 6. Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines
+                // 6. Update, coroutines, Invoke, LateUpdate, OnGUI, end-of-frame coroutines
                 Lifecycle.StartPass();
                 Lifecycle.UpdatePass(Messages.Update);
                 Coroutines.RunUpdatePhase();
                 Invokes.RunPhase();
                 Lifecycle.UpdatePass(Messages.LateUpdate);
+                GUI.Pass();
                 Coroutines.RunEndOfFramePhase();
 
                 // 7. destroys, then a scene load

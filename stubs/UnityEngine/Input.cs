@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine API used by src: Input, Touch, TouchPhase, KeyCode. Not the engine.
-// The host feeds the devices (SetMousePosition, SetMouseButton, SetKey, SetTouches, SetAxis); the
-// player loop turns what was fed since the last frame into this frame's edges and touch phases
-// (BeginFrame) and sends the OnMouse* messages (DispatchMouseEvents).
+// The host feeds the devices (SetMousePosition, SetMouseButton, SetKey, TypeText, SetTouches,
+// SetAxis); the player loop turns what was fed since the last frame into this frame's edges, typed
+// characters and touch phases (BeginFrame) and sends the OnMouse* messages (DispatchMouseEvents).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -60,6 +60,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_KeysHeld = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysPressed = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysReleased = new HashSet<KeyCode>();
+        static string s_Typed = "";
         static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
         static Touch[] s_FedTouches = new Touch[0];
 
@@ -70,6 +71,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_KeysFrameHeld = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
+        static string s_FrameTyped = "";
         static Touch[] s_Touches = new Touch[0];
 
         // OnMouse* state: the object under the mouse last frame and the one the button went down on.
@@ -100,6 +102,12 @@ namespace UnityEngine
         {
             if (down && s_KeysHeld.Add(key)) s_KeysPressed.Add(key);
             if (!down && s_KeysHeld.Remove(key)) s_KeysReleased.Add(key);
+        }
+
+        // Host's part: characters typed on the keyboard ('\b' for backspace), in order.
+        public static void TypeText(string text)
+        {
+            s_Typed += text;
         }
 
         // Host's part: the fingers now on the screen, each by fingerId and position (the other
@@ -181,6 +189,12 @@ namespace UnityEngine
             set { s_MultiTouchEnabled = value; }
         }
 
+        // The characters typed since the last frame (what the GUI's text field with the focus takes).
+        internal static string TypedThisFrame
+        {
+            get { return s_FrameTyped; }
+        }
+
         static int MouseButtonOf(KeyCode key)
         {
             if (key >= KeyCode.Mouse0 && key <= KeyCode.Mouse2) return key - KeyCode.Mouse0;
@@ -189,7 +203,7 @@ namespace UnityEngine
 
         // ---- Player loop ----
 
-        // Called by EngineHost.Reset: nothing held, nothing fed, no touches, no axes.
+        // Called by EngineHost.Reset: nothing held, nothing fed or typed, no touches, no axes.
         internal static void Reset()
         {
             s_MousePosition = Vector3.zero;
@@ -204,6 +218,7 @@ namespace UnityEngine
             s_KeysFrameHeld.Clear();
             s_KeysDown.Clear();
             s_KeysUp.Clear();
+            s_Typed = s_FrameTyped = "";
             s_Axes.Clear();
             s_FedTouches = new Touch[0];
             s_Touches = new Touch[0];
@@ -233,6 +248,8 @@ namespace UnityEngine
             s_KeysFrameHeld.UnionWith(s_KeysHeld);
             s_KeysPressed.Clear();
             s_KeysReleased.Clear();
+            s_FrameTyped = s_Typed;
+            s_Typed = "";
 
             s_Touches = NextTouches(s_Touches, s_FedTouches);
         }

@@ -250,14 +250,15 @@ namespace UnityEngine
             }
         }
 
-        // Update, FixedUpdate or LateUpdate on every started, enabled, active behaviour that
-        // existed when the pass began.
+        // Update, FixedUpdate, LateUpdate or OnGUI on every started, enabled, active behaviour
+        // that existed when the pass began.
         internal static void UpdatePass(int message)
         {
             MonoBehaviour[] snapshot = s_Behaviours.ToArray();
             foreach (MonoBehaviour mb in snapshot)
             {
                 if (!mb.m_Started || !CanRun(mb)) continue;
+                if (message == Messages.OnGUI) GUI.BeginScript(mb);
                 Messages.CallLifecycle(mb, message);
             }
         }

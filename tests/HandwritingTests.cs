@@ -295,6 +295,40 @@ public class HandwritingTests
 		return GameObject.Find(name).GetComponent<TextMesh>().text;
 	}
 
+	// The tool's menu clicked on to its result view: the letter clicked in its toolbar is the model the sample is matched to.
+	[Fact]
+	public void HandwritingAnnotationToolbarChoosesTheLetter()
+	{
+		TestRun.Boot();
+		List<string> logged = WatchExceptions();
+		MainCamera(new Vector3(0, 0, -10), 7f);
+		string data = Path.Combine(EngineHost.RunFolder, "Data");
+		foreach (string dir in new[] { "RawData", "Error2" })
+			Directory.CreateDirectory(Path.Combine(data, dir));
+		KoRecognition reco = new KoRecognition();
+		reco.AnalyseLLPnt(Placed(Digit(3), 1.5f, new Vector2(1f, 2f)));
+		reco.SaveResultLocal("Error2", "a", 0);
+		foreach (string l in new[] { "BT_FileName", "BT_NameTarget", "BT_ReadibilityTarget", "BT_NameFound2", "BT_ScaleFound2", "BT_PercentFound2" })
+			Label(l, 0f);
+		foreach (string l in new[] { "Analyse", "Info", "SaveCorpus", "BT_Stats" })
+			Live(l, null, Vector3.zero);
+		GameObject current = Live("BT_Current", null, new Vector3(6f, 6f, 0f), typeof(BoxCollider), typeof(BT_KoAnalyse));
+		GameObject menu = Live("BT_Menu", null, new Vector3(6f, 4f, 0f), typeof(TextMesh), typeof(BoxCollider), typeof(BT_Menu));
+		EngineHost.RunFrames(2);
+		Click(menu.transform.position);
+		Click(menu.transform.position);
+		Click(current.transform.position);
+		Assert.Equal("Found= 3", Text("BT_NameFound2"));
+
+		// "All" is the toolbar's first cell, then one per letter.
+		List<KoLetterPto> letters = KoLetterBk.Inst.m_LLetter;
+		int seven = letters.FindIndex(l => l.m_Name == "7") + 1;
+		ClickGUI((seven + 0.5f) * Screen.width / (letters.Count + 1), 20f);
+		Click(current.transform.position);
+		Assert.Equal("Found= 7", Text("BT_NameFound2"));
+		NoExceptions(logged);
+	}
+
 	[Fact]
 	public void HandwritingAnnotationToolSavesAndReadsSamplesInAnyCulture()
 	{

@@ -180,6 +180,43 @@ public class ServerJobTests
 		}
 	}
 
+	// The QA screen (ScIntroAndroid, drawn by OnGUI): a child's name typed and OK clicked registers QA+<name>.
+	[Fact]
+	public void J13_Register_FromTheQAScreen()
+	{
+		using (var kit = new ServerTestKit())
+		{
+			GameMgr mgr = kit.Boot();
+			Camera();
+			RegisterLoading("ScIntroPuzzle");
+			Func<ScIntroAndroid> screen = () =>
+			{
+				GameObject root = Go("ScIntroAndroid");
+				ErrorMessageBox box = ErrorBox(root);
+				ScIntroAndroid s = Place<ScIntroAndroid>(root, i => i.m_ErrorMessage = box);
+				EngineHost.RunFrames(2);
+				// The name field clicked, its "toto" erased, a name typed, OK clicked.
+				TestKit.ClickGUI(20, 120);
+				UnityEngine.Input.TypeText("\b\b\b\bAnn Lee");
+				EngineHost.Frame();
+				TestKit.ClickGUI(70, 390);
+				return s;
+			};
+			screen();
+			RunUntil(() => kit.Server.Outbox.ContainsKey("QA+AnnLee@STUDIO.EXAMPLE"));
+			Assert.True(mgr.m_SlotMgr.CurrentSlot_IsOpen());
+			Assert.Equal("Ann Lee", mgr.m_SlotMgr.CurrentSlot_GetPlayerName());
+			RunUntil(() => SceneManager.GetActiveScene().name == "ScIntroPuzzle");
+
+			// The same name again: refused by the server, and the screen says so.
+			ScIntroAndroid again = screen();
+			RunUntil(() => again.m_ErrorMessage.IsShowing);
+			Assert.Equal(TextMgr.Get("ErrorMessage.UseralreadyExists"), Shown(again.m_ErrorMessage));
+			Assert.Equal("ERROR, please Check name: Ann Lee", TestKit.GetField<string>(again, "m_strError"));
+			Assert.Empty(kit.Exceptions);
+		}
+	}
+
 	[Fact]
 	public void J17_KnowledgeUpload_SlotCountsReachTheServer()
 	{

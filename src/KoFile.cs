@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
-using System.Globalization;
 
 public class KoFile
 {
@@ -85,7 +84,7 @@ public class KoFile
 					s+="(";
 					// The "#.0000" format omits the leading zero, so 0.5 becomes ".5000" and 0
 					// becomes ".0000"; float.Parse reads both back.
-					s+=m_LLPnt[i][j].x.ToString("#.0000", CultureInfo.InvariantCulture) + "," + m_LLPnt[i][j].y.ToString("#.0000", CultureInfo.InvariantCulture);
+					s+=m_LLPnt[i][j].x.ToString("#.0000") + "," + m_LLPnt[i][j].y.ToString("#.0000");
 					s+=")";
 				}
 				s+="\r\n";
@@ -95,9 +94,9 @@ public class KoFile
 			
 			s+=m_NameLetterFound+"\r\n";
 			
-			s+=m_ScaleLetterFound.ToString(CultureInfo.InvariantCulture)+"\r\n";
+			s+=m_ScaleLetterFound.ToString()+"\r\n";
 			
-			s+=m_TimeOfWriting.ToString(CultureInfo.InvariantCulture)+"\r\n";
+			s+=m_TimeOfWriting.ToString()+"\r\n";
 			
 			s+=m_NameLetterTarget+"\r\n";
 			s+=m_ReadabilityTarget.ToString()+"\r\n";
@@ -158,8 +157,8 @@ public class KoFile
 				{
 					string[] LPoint = LPnts[j].Split(CA3);
 					Vector2 P; P = new Vector2();
-					P.x = float.Parse(LPoint[1], CultureInfo.InvariantCulture);
-					P.y = float.Parse(LPoint[2], CultureInfo.InvariantCulture);
+					P.x = float.Parse(LPoint[1]);
+					P.y = float.Parse(LPoint[2]);
 					sum.x += P.x;
 					sum.y += P.y;
 					NbTotalPnt++;
@@ -175,11 +174,11 @@ public class KoFile
 			
 			m_NameLetterFound = LSrc[n++];
 			
-			m_ScaleLetterFound = float.Parse(LSrc[n++], CultureInfo.InvariantCulture);
+			m_ScaleLetterFound = float.Parse(LSrc[n++]);
 			
-			// Numbers and time are written and read in the invariant culture, so files move between
-			// machines of any culture.
-			m_TimeOfWriting =  System.DateTime.Parse(LSrc[n++], CultureInfo.InvariantCulture);
+			// Time is written and read with the current culture's format, so files move between
+			// cultures only if both agree.
+			m_TimeOfWriting =  System.DateTime.Parse(LSrc[n++]);
 			
 			if (StrVersion == "V1") {
 				m_NameLetterTarget = LSrc[n++];

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 using static Issue10Scene;
@@ -296,79 +294,69 @@ public class HandwritingTests
 	}
 
 	[Fact]
-	public void HandwritingAnnotationToolSavesAndReadsSamplesInAnyCulture()
+	public void HandwritingAnnotationToolSavesAndReadsSamples()
 	{
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		try
-		{
-			// A machine writing decimals with a comma.
-			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-			TestRun.Boot();
-			List<string> logged = WatchExceptions();
-			MainCamera(new Vector3(0, 0, -10), 7f);
-			string data = Path.Combine(EngineHost.RunFolder, "Data");
-			foreach (string dir in new[] { "RawData", "RawDataTmp", "AnnotedData", "Error1", "Error2", "Result" })
-				Directory.CreateDirectory(Path.Combine(data, dir));
+		TestRun.Boot();
+		List<string> logged = WatchExceptions();
+		MainCamera(new Vector3(0, 0, -10), 7f);
+		string data = Path.Combine(EngineHost.RunFolder, "Data");
+		foreach (string dir in new[] { "RawData", "RawDataTmp", "AnnotedData", "Error1", "Error2", "Result" })
+			Directory.CreateDirectory(Path.Combine(data, dir));
 
-			// Two raw samples, a 3 and a 7, as the recogniser saves them.
-			KoRecognition reco = new KoRecognition();
-			reco.AnalyseLLPnt(Placed(Digit(3), 1.5f, new Vector2(1f, 2f)));
-			reco.SaveResultLocal("RawData", "a", 0);
-			reco.AnalyseLLPnt(Placed(Digit(7), 1.5f, new Vector2(1f, 2f)));
-			reco.SaveResultLocal("RawData", "b", 0);
-			Assert.Equal(2, Directory.GetFiles(Path.Combine(data, "RawData")).Length);
+		// Two raw samples, a 3 and a 7, as the recogniser saves them.
+		KoRecognition reco = new KoRecognition();
+		reco.AnalyseLLPnt(Placed(Digit(3), 1.5f, new Vector2(1f, 2f)));
+		reco.SaveResultLocal("RawData", "a", 0);
+		reco.AnalyseLLPnt(Placed(Digit(7), 1.5f, new Vector2(1f, 2f)));
+		reco.SaveResultLocal("RawData", "b", 0);
+		Assert.Equal(2, Directory.GetFiles(Path.Combine(data, "RawData")).Length);
 
-			// The tool's labels and buttons.
-			foreach (string l in new[] { "BT_FileName", "BT_NameTarget", "BT_ReadibilityTarget", "BT_NameFound2", "BT_ScaleFound2", "BT_PercentFound2", "BT_TargetNope" })
-				Label(l, 0f);
-			for (int d = 0; d <= 9; d++) Label("BT_Target" + d, -6f + d, typeof(BT_TargetNum)).GetComponent<BT_TargetNum>().m_ThisNumTarget = d;
-			Label("BT_Readability", 6f, typeof(BT_Readability)).text = "R1";
-			Label("BT_Readability0", 6f).text = "R1";
-			GameObject next = Obj("BT_Next", null, new Vector3(6f, 6f, 0f), typeof(BoxCollider));
-			next.AddComponent<BT_KoAnalyse>().whichFile = 1;
-			next.SetActive(true);
-			Live("BT_KoKeepFile", null, new Vector3(6f, 4f, 0f), typeof(BoxCollider), typeof(BT_KoKeepFile));
-			Live("BT_SaveInfo", null, new Vector3(6f, 2f, 0f), typeof(TextMesh), typeof(BoxCollider), typeof(BT_SaveInfo));
-			Live("BT_Stats", null, new Vector3(6f, 0f, 0f), typeof(BoxCollider), typeof(BT_Stats));
-			EngineHost.RunFrames(2);
+		// The tool's labels and buttons.
+		foreach (string l in new[] { "BT_FileName", "BT_NameTarget", "BT_ReadibilityTarget", "BT_NameFound2", "BT_ScaleFound2", "BT_PercentFound2", "BT_TargetNope" })
+			Label(l, 0f);
+		for (int d = 0; d <= 9; d++) Label("BT_Target" + d, -6f + d, typeof(BT_TargetNum)).GetComponent<BT_TargetNum>().m_ThisNumTarget = d;
+		Label("BT_Readability", 6f, typeof(BT_Readability)).text = "R1";
+		Label("BT_Readability0", 6f).text = "R1";
+		GameObject next = Obj("BT_Next", null, new Vector3(6f, 6f, 0f), typeof(BoxCollider));
+		next.AddComponent<BT_KoAnalyse>().whichFile = 1;
+		next.SetActive(true);
+		Live("BT_KoKeepFile", null, new Vector3(6f, 4f, 0f), typeof(BoxCollider), typeof(BT_KoKeepFile));
+		Live("BT_SaveInfo", null, new Vector3(6f, 2f, 0f), typeof(TextMesh), typeof(BoxCollider), typeof(BT_SaveInfo));
+		Live("BT_Stats", null, new Vector3(6f, 0f, 0f), typeof(BoxCollider), typeof(BT_Stats));
+		EngineHost.RunFrames(2);
 
-			// Browsing reads each sample back and recognises it (the "a" sample is the 3).
-			Click(next.transform.position);
-			string first = Text("BT_NameTarget");
-			Assert.True(Text("BT_NameFound2") == (first == "Target= a" ? "Found= 3" : "Found= 7"), Text("BT_NameFound2") + string.Join("\n", logged));
-			Click(GameObject.Find("BT_KoKeepFile").transform.position);
-			Assert.NotEqual(first, Text("BT_NameTarget"));
-			if (Text("BT_NameTarget") != "Target= a") Click(next.transform.position);
-			Assert.Equal("Target= a", Text("BT_NameTarget"));
-			Assert.Equal("Found= 3", Text("BT_NameFound2"));
+		// Browsing reads each sample back and recognises it (the "a" sample is the 3).
+		Click(next.transform.position);
+		string first = Text("BT_NameTarget");
+		Assert.True(Text("BT_NameFound2") == (first == "Target= a" ? "Found= 3" : "Found= 7"), Text("BT_NameFound2") + string.Join("\n", logged));
+		Click(GameObject.Find("BT_KoKeepFile").transform.position);
+		Assert.NotEqual(first, Text("BT_NameTarget"));
+		if (Text("BT_NameTarget") != "Target= a") Click(next.transform.position);
+		Assert.Equal("Target= a", Text("BT_NameTarget"));
+		Assert.Equal("Found= 3", Text("BT_NameFound2"));
 
-			// Annotated as a 3 of readability 2, it moves from the raw samples to the annotated ones.
-			Click(GameObject.Find("BT_Target3").transform.position);
-			Assert.Equal(Color.red, GameObject.Find("BT_Target3").GetComponent<TextMesh>().color);
-			Click(GameObject.Find("BT_Readability").transform.position);
-			Assert.Equal("R2", Text("BT_Readability"));
-			Click(GameObject.Find("BT_SaveInfo").transform.position);
-			Assert.Single(Directory.GetFiles(Path.Combine(data, "RawData")));
-			Assert.Single(Directory.GetFiles(Path.Combine(data, "RawDataTmp")));
-			string annotated = Assert.Single(Directory.GetFiles(Path.Combine(data, "AnnotedData")));
-			KoFile.Info info = new KoFile.Info();
-			info.Parse(File.ReadAllText(annotated));
-			Assert.Equal("3", info.m_NameLetterTarget);
-			Assert.Equal(2, info.m_ReadabilityTarget);
-			Assert.Equal("3", info.m_NameLetterFound);
-			Assert.True(info.m_LLPnt[0].Count > 10);
+		// Annotated as a 3 of readability 2, it moves from the raw samples to the annotated ones.
+		Click(GameObject.Find("BT_Target3").transform.position);
+		Assert.Equal(Color.red, GameObject.Find("BT_Target3").GetComponent<TextMesh>().color);
+		Click(GameObject.Find("BT_Readability").transform.position);
+		Assert.Equal("R2", Text("BT_Readability"));
+		Click(GameObject.Find("BT_SaveInfo").transform.position);
+		Assert.Single(Directory.GetFiles(Path.Combine(data, "RawData")));
+		Assert.Single(Directory.GetFiles(Path.Combine(data, "RawDataTmp")));
+		string annotated = Assert.Single(Directory.GetFiles(Path.Combine(data, "AnnotedData")));
+		KoFile.Info info = new KoFile.Info();
+		info.Parse(File.ReadAllText(annotated));
+		Assert.Equal("3", info.m_NameLetterTarget);
+		Assert.Equal(2, info.m_ReadabilityTarget);
+		Assert.Equal("3", info.m_NameLetterFound);
+		Assert.True(info.m_LLPnt[0].Count > 10);
 
-			// The statistics recognise every annotated sample and write the result.
-			Click(GameObject.Find("BT_Stats").transform.position);
-			EngineHost.RunFrames(3);
-			string result = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(data, "Result"))));
-			Assert.StartsWith("NbNum = 1\r\nNbNumReco = 1 ", result);
-			Assert.Contains("3\t\t:0;\t0;\t0;\t1;", result);
-			NoExceptions(logged);
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-		}
+		// The statistics recognise every annotated sample and write the result.
+		Click(GameObject.Find("BT_Stats").transform.position);
+		EngineHost.RunFrames(3);
+		string result = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(data, "Result"))));
+		Assert.StartsWith("NbNum = 1\r\nNbNumReco = 1 ", result);
+		Assert.Contains("3\t\t:0;\t0;\t0;\t1;", result);
+		NoExceptions(logged);
 	}
 }

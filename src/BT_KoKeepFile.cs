@@ -51,12 +51,13 @@ public class BT_KoKeepFile : Touchable
         Debug.Log(ShortFilename);
 
 
-        string path = null;
+        string path = BT_KoAnalyse.m_KoFile.GetDir();
 
         Debug.Log(path);
 
         string NewFullFilename = path + "/Output/" + ShortFilename;
         Debug.Log(NewFullFilename);
+        KoFile.SaveTxtInFile(infoFile.ToString(), NewFullFilename);
 
         goText = GameObject.Find("BT_Next");
         BT_KoAnalyse koAnalyse = goText.GetComponent<BT_KoAnalyse>();

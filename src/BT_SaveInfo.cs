@@ -37,6 +37,8 @@ public class BT_SaveInfo : MonoBehaviour
         Debug.Log(newFilename);
 
         System.IO.File.Move(oldFilename, newFilename);
+        // It leaves the tool's list too; the index steps back so the next sample is the one that followed.
+        BT_KoAnalyse.m_KoFile.m_LFiles.RemoveAt(BT_KoAnalyse.CurrentFile--);
 
 
 

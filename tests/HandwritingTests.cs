@@ -294,13 +294,13 @@ public class HandwritingTests
 	}
 
 	[Fact]
-	public void HandwritingAnnotationToolSavesAndReadsSamples()
+	public void HandwritingAnnotationToolKeepsSavesAndReadsSamples()
 	{
 		TestRun.Boot();
 		List<string> logged = WatchExceptions();
 		MainCamera(new Vector3(0, 0, -10), 7f);
 		string data = Path.Combine(EngineHost.RunFolder, "Data");
-		foreach (string dir in new[] { "RawData", "RawDataTmp", "AnnotedData", "Error1", "Error2", "Result" })
+		foreach (string dir in new[] { "RawData", "RawDataTmp", "AnnotedData", "Error1", "Error2", "Result", "Output" })
 			Directory.CreateDirectory(Path.Combine(data, dir));
 
 		// Two raw samples, a 3 and a 7, as the recogniser saves them.
@@ -329,7 +329,15 @@ public class HandwritingTests
 		Click(next.transform.position);
 		string first = Text("BT_NameTarget");
 		Assert.True(Text("BT_NameFound2") == (first == "Target= a" ? "Found= 3" : "Found= 7"), Text("BT_NameFound2") + string.Join("\n", logged));
+		// Keep writes the viewed sample into Output, with the target and readability shown, and moves on.
 		Click(GameObject.Find("BT_KoKeepFile").transform.position);
+		string kept = Assert.Single(Directory.GetFiles(Path.Combine(data, "Output")));
+		Assert.True(File.Exists(Path.Combine(data, "RawData", Path.GetFileName(kept))));
+		KoFile.Info info = new KoFile.Info();
+		info.Parse(File.ReadAllText(kept));
+		Assert.Equal(first == "Target= a" ? "3" : "7", info.m_NameLetterFound);
+		Assert.Equal("0", info.m_NameLetterTarget);
+		Assert.Equal(1, info.m_ReadabilityTarget);
 		Assert.NotEqual(first, Text("BT_NameTarget"));
 		if (Text("BT_NameTarget") != "Target= a") Click(next.transform.position);
 		Assert.Equal("Target= a", Text("BT_NameTarget"));
@@ -344,12 +352,15 @@ public class HandwritingTests
 		Assert.Single(Directory.GetFiles(Path.Combine(data, "RawData")));
 		Assert.Single(Directory.GetFiles(Path.Combine(data, "RawDataTmp")));
 		string annotated = Assert.Single(Directory.GetFiles(Path.Combine(data, "AnnotedData")));
-		KoFile.Info info = new KoFile.Info();
 		info.Parse(File.ReadAllText(annotated));
 		Assert.Equal("3", info.m_NameLetterTarget);
 		Assert.Equal(2, info.m_ReadabilityTarget);
 		Assert.Equal("3", info.m_NameLetterFound);
 		Assert.True(info.m_LLPnt[0].Count > 10);
+		// Browsing goes on over the samples left.
+		Click(next.transform.position);
+		Click(next.transform.position);
+		Assert.Equal("Target= b", Text("BT_NameTarget"));
 
 		// The statistics recognise every annotated sample and write the result.
 		Click(GameObject.Find("BT_Stats").transform.position);

@@ -33,11 +33,11 @@ public class GoalBiggerZone : MonoBehaviour
     static public GoalBiggerZone Instance = null;
     public BT_Toolbox_Warp m_ToolBox;
     public List<GoalBiggerZoneStep> m_LStep = new List<GoalBiggerZoneStep>();
-    public int m_CurrentStep = 0;
+    public int m_CurrentStep = 1;
     public float lastNextTime = -1f;
     public float m_StartTime = -1f;
     public float duration = 2f;
-    public int m_TargetSize = 10;
+    public int m_TargetSize = 100;
 
     float startVal;
     float endVal;

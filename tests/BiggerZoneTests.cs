@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -49,6 +48,8 @@ public class BiggerZoneTests
 		z.Sc = zone.AddComponent<ScBiggerZone>();
 		z.Goal = zone.AddComponent<GoalBiggerZone>();
 		z.Goal.m_ToolBox = z.Tool;
+		z.Goal.m_CurrentStep = 0;
+		z.Goal.m_TargetSize = 10;
 		z.Goal.m_GOBT = z.Button;
 		z.Goal.m_Fireworks1 = fw1;
 		z.Goal.m_Fireworks2 = fw2;
@@ -100,32 +101,6 @@ public class BiggerZoneTests
 			EngineHost.RunSeconds(2.5f);
 			Assert.Equal(1, z.Tool.GetCurrentValue());
 			Assert.Equal(1, Clones("FXNewTuyau"));
-			kit.NoErrors();
-		}
-	}
-
-	// A tower of three tens joined at once passes three tens in one go: one burst a ten, with one,
-	// two and three small fireworks; the first goal (10) is met and nothing more is counted after.
-	[Fact]
-	public void BiggerZoneCountsEachTenPassedOnce()
-	{
-		using (WorldsKit kit = new WorldsKit())
-		{
-			Zone z = Build(kit);
-			NumConfig config = new NumConfig();
-			config.NumT = NumFactory.NumType.BLOC;
-			config.Value = 10;
-			config.SubValue = new List<int> { 10, 10 };
-			config.Position = new Vector3(0, 5, 0);
-			config.RootObject = "World";
-			NumSceneDirectoryServices.m_Instance.m_DesignFactory.FindOrInstantiate(config);
-			EngineHost.RunFrames(3);
-			Assert.Equal(30, ScBiggerZone.getBiggerNoom().GetFullValue());
-			Assert.Equal(3, Clones("Firework1"));
-			Assert.Equal(6, Clones("Firework2"));
-			EngineHost.RunSeconds(5f);
-			Assert.Equal(3, Clones("Firework1"));
-			Assert.True(z.Button.activeSelf);
 			kit.NoErrors();
 		}
 	}

@@ -70,5 +70,7 @@ public class BT_ZoomBiggerZone : MonoBehaviour
             ScBiggerZone.Instance.m_State = m_LastState;
 
         }
+        // The camera follows the new targets as after a growth.
+        ScBiggerZone.Instance.LastEatTime = Time.time;
     }
 }

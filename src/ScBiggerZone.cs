@@ -254,14 +254,15 @@ public class ScBiggerZone : MonoBehaviour
             {
                 __DampingFactor = prefix;
                 Vector3 _t = Camera.main.transform.position;
-                // Moves one tenth of the way to the target each frame, and only during the second
-                // after the last growth.
+                // Moves one tenth of the way to the targets each frame, and only during the second
+                // after the last growth or zoom click.
                 _t *= __DampingFactor - 1;
                 _t += m_TargetCamPos;
                 _t /= __DampingFactor;
 
                 if (_t != Camera.main.transform.position)
                     Camera.main.transform.position = _t;
+                Camera.main.orthographicSize = (Camera.main.orthographicSize * (__DampingFactor - 1) + m_TargetCamSize) / __DampingFactor;
             }
         }
     }

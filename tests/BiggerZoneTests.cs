@@ -104,4 +104,38 @@ public class BiggerZoneTests
 			kit.NoErrors();
 		}
 	}
+
+	// J36: a block of twenty lifts the camera; the zoom-out button frames the block (size and height
+	// 20/2 + 1.6), the zoom-in button brings back the default size and the lifted height (20 + 2.6 - 8).
+	[Fact]
+	public void BiggerZoneZoomButtonsMoveTheCamera()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			Zone z = Build(kit);
+			Camera cam = Camera.main;
+			GameObject[] zoom = new GameObject[2];
+			for (int i = 0; i < 2; i++)
+			{
+				zoom[i] = TestKit.Child(cam.gameObject, "BT_Zoom" + i, new Vector3(6f, -5f + 3f * i, 10f));
+				zoom[i].AddComponent<MeshRenderer>();
+				zoom[i].AddComponent<BoxCollider>();
+				zoom[i].AddComponent<BT_ZoomBiggerZone>().m_ZoomOffset = i == 0 ? -0.05f : 0.05f;
+			}
+			WorldsKit.Block(10, new Vector3(0, 5, 0), 10);
+			EngineHost.RunSeconds(1.5f);
+			Assert.Equal(14.6f, cam.transform.position.y, 0.05f);
+
+			WorldsKit.Click(zoom[0].transform.position);
+			EngineHost.RunSeconds(1.5f);
+			Assert.Equal(11.6f, cam.orthographicSize, 0.05f);
+			Assert.Equal(11.6f, cam.transform.position.y, 0.05f);
+
+			WorldsKit.Click(zoom[1].transform.position);
+			EngineHost.RunSeconds(1.5f);
+			Assert.Equal(8f, cam.orthographicSize, 0.05f);
+			Assert.Equal(14.6f, cam.transform.position.y, 0.05f);
+			kit.NoErrors();
+		}
+	}
 }

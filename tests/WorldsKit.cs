@@ -72,12 +72,14 @@ public sealed class WorldsKit : IDisposable
 		item.AddComponent<BT_TetriBlock_Item>().m_Value = n;
 	}
 
-	// A block as the level builders place one (LevelGenerator.CreateNum's config).
-	public static void Block(int value, Vector3 pos)
+	// A block as the level builders place one (LevelGenerator.CreateNum's config), with the rods joined
+	// on top of it if any.
+	public static void Block(int value, Vector3 pos, params int[] sub)
 	{
 		NumConfig config = new NumConfig();
 		config.NumT = NumFactory.NumType.BLOC;
 		config.Value = value;
+		config.SubValue = new List<int>(sub);
 		config.Position = pos;
 		config.RootObject = "World";
 		NumSceneDirectoryServices.m_Instance.m_DesignFactory.FindOrInstantiate(config);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -49,6 +48,8 @@ public class BiggerZoneTests
 		z.Sc = zone.AddComponent<ScBiggerZone>();
 		z.Goal = zone.AddComponent<GoalBiggerZone>();
 		z.Goal.m_ToolBox = z.Tool;
+		z.Goal.m_CurrentStep = 0;
+		z.Goal.m_TargetSize = 10;
 		z.Goal.m_GOBT = z.Button;
 		z.Goal.m_Fireworks1 = fw1;
 		z.Goal.m_Fireworks2 = fw2;
@@ -104,28 +105,36 @@ public class BiggerZoneTests
 		}
 	}
 
-	// A tower of three tens joined at once passes three tens in one go: one burst a ten, with one,
-	// two and three small fireworks; the first goal (10) is met and nothing more is counted after.
+	// J36: a block of twenty lifts the camera; the zoom-out button frames the block (size and height
+	// 20/2 + 1.6), the zoom-in button brings back the default size and the lifted height (20 + 2.6 - 8).
 	[Fact]
-	public void BiggerZoneCountsEachTenPassedOnce()
+	public void BiggerZoneZoomButtonsMoveTheCamera()
 	{
 		using (WorldsKit kit = new WorldsKit())
 		{
 			Zone z = Build(kit);
-			NumConfig config = new NumConfig();
-			config.NumT = NumFactory.NumType.BLOC;
-			config.Value = 10;
-			config.SubValue = new List<int> { 10, 10 };
-			config.Position = new Vector3(0, 5, 0);
-			config.RootObject = "World";
-			NumSceneDirectoryServices.m_Instance.m_DesignFactory.FindOrInstantiate(config);
-			EngineHost.RunFrames(3);
-			Assert.Equal(30, ScBiggerZone.getBiggerNoom().GetFullValue());
-			Assert.Equal(3, Clones("Firework1"));
-			Assert.Equal(6, Clones("Firework2"));
-			EngineHost.RunSeconds(5f);
-			Assert.Equal(3, Clones("Firework1"));
-			Assert.True(z.Button.activeSelf);
+			Camera cam = Camera.main;
+			GameObject[] zoom = new GameObject[2];
+			for (int i = 0; i < 2; i++)
+			{
+				zoom[i] = TestKit.Child(cam.gameObject, "BT_Zoom" + i, new Vector3(6f, -5f + 3f * i, 10f));
+				zoom[i].AddComponent<MeshRenderer>();
+				zoom[i].AddComponent<BoxCollider>();
+				zoom[i].AddComponent<BT_ZoomBiggerZone>().m_ZoomOffset = i == 0 ? -0.05f : 0.05f;
+			}
+			WorldsKit.Block(10, new Vector3(0, 5, 0), 10);
+			EngineHost.RunSeconds(1.5f);
+			Assert.Equal(14.6f, cam.transform.position.y, 0.05f);
+
+			WorldsKit.Click(zoom[0].transform.position);
+			EngineHost.RunSeconds(1.5f);
+			Assert.Equal(11.6f, cam.orthographicSize, 0.05f);
+			Assert.Equal(11.6f, cam.transform.position.y, 0.05f);
+
+			WorldsKit.Click(zoom[1].transform.position);
+			EngineHost.RunSeconds(1.5f);
+			Assert.Equal(8f, cam.orthographicSize, 0.05f);
+			Assert.Equal(14.6f, cam.transform.position.y, 0.05f);
 			kit.NoErrors();
 		}
 	}

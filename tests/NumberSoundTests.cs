@@ -50,24 +50,41 @@ public class NumberSoundTests
 		button.onClick.AddListener(say.SayNumber);
 		EngineHost.Frame();
 		Assert.Equal("12567", say.m_Input.text);
-		say.m_Input.text = "45390";
-		button.onClick.Invoke();
-		Assert.Equal(new[] { "45 LIAISON", "1000 MILLIER LIAISON", "300 LIAISON", "90 WIN" }, Spoken(5f));
+		List<string> Press(string text)
+		{
+			say.m_Input.text = text;
+			button.onClick.Invoke();
+			return Spoken(5f);
+		}
+		Assert.Equal(new[] { "300 LIAISON", "6 WIN" }, Press("306"));
+		Assert.Equal(new[] { "2000 LIAISON", "700 LIAISON", "18 WIN" }, Press("2718"));
+		Assert.Equal(new[] { "20 LIAISON", "1000 MILLIER LIAISON", "19 WIN" }, Press("20019"));
+		Assert.Empty(Press("12a"));
 
-		// The number sound bench speaks Belgian French: ninety is its own word there.
+		// The number sound bench speaks Belgian French: seventy is its own word there; then its sentences.
 		Object.Destroy(say.gameObject);
 		ScNbrSound bench = Place<ScNbrSound>("ScNbrSound");
 		InputField field = Place<InputField>("Number1");
 		field.onEndEdit.AddListener(s => bench.OnSetNumber(field));
+		InputField two = Place<InputField>("Number2");
 		EngineHost.Frame();
-		field.text = "45390";
+		field.text = "71";
 		field.onEndEdit.Invoke(field.text);
-		Assert.Equal(new[] { "45 LIAISON", "1000 MILLIER LIAISON", "300 LIAISON", "90 B WIN" }, Spoken(5f));
+		Assert.Equal(new[] { "71 B WIN" }, Spoken(5f));
+		field.text = "8";
+		field.onEndEdit.Invoke(field.text);
+		Spoken(2f);
+		two.text = "5";
+		bench.OnSetNumber2(two);
+		Assert.Equal(new[] { "8 LIAISON", "PLUS", "5 LIAISON", "13 WIN" }, Spoken(5f));
+		bench.OnButtonAgain();
+		Assert.Equal(new[] { "8 LIAISON", "MINUS", "5 LIAISON", "3 WIN" }, Spoken(5f));
 
-		// Chinese counts by ten thousands.
+		// Swedish; Chinese counts by ten thousands and says the zero of a skipped thousand.
+		NbrSoundMgr.StartLanguage(TextMgr.Language.Swedish, TextMgr.SubLanguage.None);
+		Assert.Equal(new[] { "1000 LIAISON", "100 LIAISON", "50 WIN" }, Say(1150, NbrSoundMgr.Option.WIN));
 		NbrSoundMgr.StartLanguage(TextMgr.Language.ChineseSimplified, TextMgr.SubLanguage.None);
-		NbrSoundMgr.PlayNumber(45390, NbrSoundMgr.Option.WIN);
-		Assert.Equal(new[] { "40000", "5000", "300", "90 WIN" }, Spoken(5f));
+		Assert.Equal(new[] { "20000 LIAISON", "0 LIAISON", "19 WIN" }, Say(20019, NbrSoundMgr.Option.WIN));
 		NoExceptions(exceptions);
 	}
 
@@ -82,7 +99,7 @@ public class NumberSoundTests
 		EngineHost.Frame();
 
 		// A sentence: every word but the last links on; the operator is a math clip; the result
-		// has no ending clip, so its plain clip is said.
+		// takes the bench's ending.
 		InputField one = Place<InputField>("Number1");
 		InputField two = Place<InputField>("Number2");
 		one.text = "7";
@@ -90,7 +107,7 @@ public class NumberSoundTests
 		Spoken(2f);
 		two.text = "3";
 		bench.OnSetNumber2(two);
-		Assert.Equal(new[] { "7 LIAISON", "PLUS", "3 LIAISON", "10" }, Spoken(5f));
+		Assert.Equal(new[] { "7 LIAISON", "PLUS", "3 LIAISON", "10 WIN" }, Spoken(5f));
 
 		// Swiss French has its own eighty and takes ninety from Belgian French; France has neither.
 		NbrSoundMgr.StartLanguage(TextMgr.Language.French, TextMgr.SubLanguage.Switzerland);
@@ -98,15 +115,15 @@ public class NumberSoundTests
 		Assert.Equal(new[] { "90 B" }, Say(90));
 		NbrSoundMgr.StartLanguage(TextMgr.Language.French, TextMgr.SubLanguage.None);
 		Assert.Equal(new[] { "90" }, Say(90));
-		// English has no linking ninety: the plain one is said at the end.
+		// Asked plain, English ends on the plain ninety.
 		NbrSoundMgr.StartLanguage(TextMgr.Language.English, TextMgr.SubLanguage.None);
 		Assert.Equal(new[] { "45 LIAISON", "1000 MILLIER LIAISON", "300 LIAISON", "90" }, Say(45390));
 
 		// Swedish says one hundred with its own word; Chinese says the zero of a skipped thousand.
 		NbrSoundMgr.StartLanguage(TextMgr.Language.Swedish, TextMgr.SubLanguage.None);
-		Assert.Equal(new[] { "100 CENTAINE", "50" }, Say(150));
+		Assert.Equal(new[] { "100 CENTAINE LIAISON", "50" }, Say(150));
 		NbrSoundMgr.StartLanguage(TextMgr.Language.ChineseSimplified, TextMgr.SubLanguage.None);
-		Assert.Equal(new[] { "10000", "0", "500" }, Say(10500));
+		Assert.Equal(new[] { "10000 LIAISON", "0 LIAISON", "500" }, Say(10500));
 
 		// A voice without listings says nothing, and the sentence still ends.
 		NbrSoundMgr.StartLanguage(TextMgr.Language.Spanish, TextMgr.SubLanguage.None);

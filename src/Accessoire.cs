@@ -190,13 +190,13 @@ public class Accessoire : Touchable, IConfigurable
 			case enumStickPoint.HEAD:
 				// The block's centre is half its value below a head accessory; StickToNumb does
 				// the reverse placement.
-				m_numb.transform.position = transform.position - new Vector3(0,m_numb.m_Value/2,0);
+				m_numb.transform.position = transform.position - new Vector3(0,m_numb.m_Value/2f,0);
 				break;
 			case enumStickPoint.CENTER:
 				m_numb.transform.position = transform.position;
 				break;
 			case enumStickPoint.FOOT:
-				m_numb.transform.position = transform.position + new Vector3(0,m_numb.m_Value/2,0);
+				m_numb.transform.position = transform.position + new Vector3(0,m_numb.m_Value/2f,0);
 				break;
 		}
 	}
@@ -206,13 +206,13 @@ public class Accessoire : Touchable, IConfigurable
 		switch (m_StickPoint)
 		{
 			case enumStickPoint.HEAD:
-				transform.position = m_numb.transform.position + new Vector3(0,m_numb.m_Value/2,0);
+				transform.position = m_numb.transform.position + new Vector3(0,m_numb.m_Value/2f,0);
 				break;
 			case enumStickPoint.CENTER:
 				transform.position = m_numb.transform.position;
 				break;
 			case enumStickPoint.FOOT:
-				transform.position = m_numb.transform.position - new Vector3(0,m_numb.m_Value/2,0);
+				transform.position = m_numb.transform.position - new Vector3(0,m_numb.m_Value/2f,0);
 				break;
 		}
 	}

@@ -84,27 +84,27 @@ public class AccessoryTests
 			PlaceBuildingManager();
 			NumberPlayScene.AccessoirePrefab("Accessoires/Bonnet01", false, Accessoire.enumStickPoint.HEAD);
 			NumberPlayScene.AccessoirePrefab("Accessoires/Car", true, Accessoire.enumStickPoint.FOOT);
-			BT_TetriBlock_Item four = NumFactory.Instance.Create<BT_TetriBlock_Item>(4, new Vector3(-6, 4, 0));
-			BT_TetriBlock_Item two = NumFactory.Instance.Create<BT_TetriBlock_Item>(2, new Vector3(6, 6, 0));
+			BT_TetriBlock_Item three = NumFactory.Instance.Create<BT_TetriBlock_Item>(3, new Vector3(-6, 4, 0));
+			BT_TetriBlock_Item five = NumFactory.Instance.Create<BT_TetriBlock_Item>(5, new Vector3(6, 6, 0));
 			Accessoire bonnet = Accessory(s, "Bonnet01", new Vector3(-2, 9, 0));
 			Accessoire car = Accessory(s, "Car", new Vector3(2, 0, 0));
 			EngineHost.RunFrames(3);
 
-			// The cap dropped on the four's head stays there when the four is moved.
-			s.Drag(bonnet.transform.position, four.transform.position + new Vector3(0, 1.8f, 0));
+			// The cap dropped on the three's head stays there when the three is moved.
+			s.Drag(bonnet.transform.position, three.transform.position + new Vector3(0, 1.3f, 0));
 			EngineHost.RunFrames(3);
-			s.Drag(four.transform.position, new Vector3(-9, 4, 0));
+			s.Drag(three.transform.position, new Vector3(-9, 4, 0));
 			EngineHost.RunFrames(2);
 			s.NoErrors();
-			Assert.Equal(four.transform.position + new Vector3(0, 2, 0), bonnet.transform.position);
+			Assert.Equal(three.transform.position + new Vector3(0, 1.5f, 0), bonnet.transform.position);
 
-			// The two dropped on the car rides it wherever the car is driven.
-			s.Drag(two.transform.position, car.transform.position + new Vector3(0, 0.8f, 0));
+			// The five dropped on the car rides it wherever the car is driven.
+			s.Drag(five.transform.position, car.transform.position + new Vector3(0, 2.3f, 0));
 			EngineHost.RunFrames(3);
 			s.Drag(car.transform.position + new Vector3(0, -0.4f, 0), new Vector3(6, -2, 0));
 			EngineHost.RunFrames(2);
 			s.NoErrors();
-			Assert.Equal(car.transform.position + new Vector3(0, 1, 0), two.transform.position);
+			Assert.Equal(car.transform.position + new Vector3(0, 2.5f, 0), five.transform.position);
 		}
 	}
 

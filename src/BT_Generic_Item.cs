@@ -668,7 +668,7 @@ public abstract class BT_Generic_Item : Touchable, IConfigurable
 				}
 			}
 		}
-		else
+		else if (m_KinematicEndTime == -1.0f)
 		{
 			NbFrameImmobile = 0;
 		}

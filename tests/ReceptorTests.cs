@@ -41,6 +41,11 @@ public class ReceptorTests
 			Assert.False(r5.IsValide());
 			Assert.False(bell.enabled);
 			Assert.False(groups.AllIsValid());
+			// Seated again after the three, the five stays seated beside it.
+			s.Drag(five.transform.position, r5.transform.position + new Vector3(0, 2.5f, 0));
+			EngineHost.RunSeconds(2);
+			s.NoErrors();
+			Assert.True(groups.AllIsValid());
 		}
 	}
 

@@ -14,7 +14,6 @@ public class SpaceManager : MonoBehaviour {
 	void Start () {
 		Instance = this;
 		InitTxt();
-		m_TouchMgr.ManualStart();
 		
 		Application.targetFrameRate = 60;
 		
@@ -53,7 +52,6 @@ public class SpaceManager : MonoBehaviour {
 	
 	void Update () {
 		ActiveGoodPart();
-		m_TouchMgr.ManualUpdate();
 		/* MANAGE ZOOM */
 		if (m_AskedZoomCoeff < 0)
 		{

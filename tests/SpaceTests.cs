@@ -149,4 +149,21 @@ public class SpaceTests
 			kit.NoErrors();
 		}
 	}
+
+	// J37: a drop in the space scene is handled once, as in a plain number scene: a 7 onto a 5 makes a 10 and a 2.
+	[Fact]
+	public void SpaceDropIsEatenOnce()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			Build(kit);
+			WorldsKit.Block(7, new Vector3(-2, 1, 0));
+			WorldsKit.Block(5, new Vector3(-7, 1, 0));
+			EngineHost.RunFrames(2);
+			TestKit.Drag(new Vector3(-2, 1, 0), WorldsKit.Blocks().Single(b => b.m_Value == 5).transform.position + new Vector3(0, 0.5f, 0), 8);
+			EngineHost.RunSeconds(4);
+			Assert.Equal(new[] { 2, 10 }, WorldsKit.Blocks().Select(b => b.m_Value).OrderBy(v => v));
+			kit.NoErrors();
+		}
+	}
 }

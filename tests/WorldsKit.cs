@@ -37,6 +37,7 @@ public sealed class WorldsKit : IDisposable
 	{
 		for (int pow = 1; pow <= 1000; pow *= 10)
 			for (int n = 1; n <= 10; n++) BlockPrefab("Prefab/Block/" + pow + "/Block" + n, n);
+		BlockPrefab("Prefab/Block/1/FakeBlock1", 1);
 		GameObject snap = EngineHost.CreatePrefab("Prefab/FXSnapPlusPrefab");
 		Child(snap, "Le0").AddComponent<SWF_Animation>();
 		snap.AddComponent<FXSnapScript>();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Runs the multi-touch manager for the puzzle menu.
+/// The puzzle menu's object; its touches are read by GameMgr's touch manager.
 /// </summary>
 public class MenuPuzzle : MonoBehaviour
 {
@@ -11,12 +11,10 @@ public class MenuPuzzle : MonoBehaviour
 
     private void Start()
     {
-        m_MultiTouchMgr2.ManualStart();
     }
 
     private void Update()
     {
-        m_MultiTouchMgr2.ManualUpdate();
     }
 
     #endregion

@@ -139,6 +139,7 @@ public class PuzzleScene
 		Menu = menuGo.AddComponent<MenuP>();
 		Menu.m_Tirette = Tirette;
 		Menu.m_Purse = Purse;
+		SetField(Menu, "m_MenuPuzzle", Obj("MenuPuzzle", Vector3.zero).AddComponent<MenuPuzzle>().gameObject);
 
 		// The category strip: one sprite with its label per category, 20 units apart.
 		GameObject stripParent = Obj("Strip", new Vector3(0, 9, MenuZ));

@@ -22,11 +22,6 @@ namespace UnityEngine
                 return true;
             return Animator.StringToHash(name) == m_Hash;
         }
-
-        public float normalizedTime
-        {
-            get { return m_NormalizedTime; }
-        }
     }
 
     public class Animator : Behaviour

@@ -8,7 +8,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
         Exception = 4
@@ -18,59 +17,17 @@ namespace UnityEngine
     {
         OSXEditor = 0,
         OSXPlayer = 1,
-        WindowsPlayer = 2,
         WindowsEditor = 7,
         IPhonePlayer = 8,
         Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
+        LinuxPlayer = 13
     }
 
     public enum SystemLanguage
     {
-        Afrikaans = 0,
-        Arabic = 1,
-        Basque = 2,
-        Belarusian = 3,
-        Bulgarian = 4,
-        Catalan = 5,
-        Chinese = 6,
-        Czech = 7,
-        Danish = 8,
-        Dutch = 9,
         English = 10,
-        Estonian = 11,
-        Faroese = 12,
-        Finnish = 13,
         French = 14,
-        German = 15,
-        Greek = 16,
-        Hebrew = 17,
-        Hungarian = 18,
-        Icelandic = 19,
-        Indonesian = 20,
-        Italian = 21,
-        Japanese = 22,
-        Korean = 23,
-        Latvian = 24,
-        Lithuanian = 25,
-        Norwegian = 26,
-        Polish = 27,
-        Portuguese = 28,
-        Romanian = 29,
-        Russian = 30,
-        SerboCroatian = 31,
-        Slovak = 32,
-        Slovenian = 33,
-        Spanish = 34,
-        Swedish = 35,
-        Thai = 36,
-        Turkish = 37,
-        Ukrainian = 38,
-        Vietnamese = 39,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42
+        German = 15
     }
 
     public sealed class Application
@@ -128,34 +85,15 @@ namespace UnityEngine
             SceneLoader.RequestLoad(name);
         }
 
-        public static void LoadLevel(int index)
-        {
-            SceneLoader.RequestLoad(SceneLoader.NameOf(index));
-        }
-
         public static AsyncOperation LoadLevelAsync(string levelName)
         {
             return SceneLoader.RequestLoadAsync(levelName);
         }
 
-        public static AsyncOperation LoadLevelAsync(int index)
-        {
-            return SceneLoader.RequestLoadAsync(SceneLoader.NameOf(index));
-        }
-
-        public static string loadedLevelName { get { return SceneLoader.s_ActiveName; } }
-
-        public static int loadedLevel { get { return SceneLoader.s_ActiveIndex; } }
-
         // True for the scenes the host registered.
         public static bool CanStreamedLevelBeLoaded(string levelName)
         {
             return SceneLoader.IsRegistered(levelName);
-        }
-
-        public static bool CanStreamedLevelBeLoaded(int levelIndex)
-        {
-            return SceneLoader.NameOf(levelIndex) != null;
         }
 
         // ---- the player ----
@@ -185,7 +123,5 @@ namespace UnityEngine
         }
 
         public static string dataPath { get { return s_DataPath; } }
-
-        public static string persistentDataPath { get { return s_PersistentDataPath; } }
     }
 }

@@ -48,15 +48,6 @@ namespace UnityEngine
                 && point.z >= lo.z && point.z <= hi.z;
         }
 
-        // Touching boxes intersect.
-        public bool Intersects(Bounds bounds)
-        {
-            Vector3 lo = min, hi = max, olo = bounds.min, ohi = bounds.max;
-            return lo.x <= ohi.x && hi.x >= olo.x
-                && lo.y <= ohi.y && hi.y >= olo.y
-                && lo.z <= ohi.z && hi.z >= olo.z;
-        }
-
         public void Encapsulate(Vector3 point)
         {
             SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
@@ -66,74 +57,6 @@ namespace UnityEngine
         {
             Encapsulate(bounds.center - bounds.extents);
             Encapsulate(bounds.center + bounds.extents);
-        }
-
-        // Grows the size (not the extents) by amount.
-        public void Expand(float amount)
-        {
-            amount *= 0.5f;
-            m_Extents += new Vector3(amount, amount, amount);
-        }
-
-        public void Expand(Vector3 amount)
-        {
-            m_Extents += amount * 0.5f;
-        }
-
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return new Vector3(Mathf.Clamp(point.x, lo.x, hi.x), Mathf.Clamp(point.y, lo.y, hi.y), Mathf.Clamp(point.z, lo.z, hi.z));
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
-        }
-
-        // Slab test. distance is where the ray enters the box; it is negative when the ray starts inside.
-        public bool IntersectRay(Ray ray, out float distance)
-        {
-            Vector3 o = ray.origin, d = ray.direction, lo = min, hi = max;
-            double tNear = double.NegativeInfinity, tFar = double.PositiveInfinity;
-            for (int i = 0; i < 3; i++)
-            {
-                double oi = i == 0 ? o.x : i == 1 ? o.y : o.z;
-                double di = i == 0 ? d.x : i == 1 ? d.y : d.z;
-                double loi = i == 0 ? lo.x : i == 1 ? lo.y : lo.z;
-                double hii = i == 0 ? hi.x : i == 1 ? hi.y : hi.z;
-                if (Math.Abs(di) < 1e-12)
-                {
-                    if (oi < loi || oi > hii)
-                    {
-                        distance = 0f;
-                        return false;
-                    }
-                    continue;
-                }
-                double t1 = (loi - oi) / di, t2 = (hii - oi) / di;
-                if (t1 > t2) { double tmp = t1; t1 = t2; t2 = tmp; }
-                if (t1 > tNear) tNear = t1;
-                if (t2 < tFar) tFar = t2;
-                if (tNear > tFar || tFar < 0.0)
-                {
-                    distance = 0f;
-                    return false;
-                }
-            }
-            distance = (float)(double.IsNegativeInfinity(tNear) ? 0.0 : tNear);
-            return true;
-        }
-
-        public static bool operator ==(Bounds a, Bounds b)
-        {
-            return a.center == b.center && a.extents == b.extents;
-        }
-
-        public static bool operator !=(Bounds a, Bounds b)
-        {
-            return !(a == b);
         }
 
         public bool Equals(Bounds other)

@@ -51,16 +51,6 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth
-        {
-            get { return (int)Math.Round(pixelRect.width); }
-        }
-
-        public int pixelHeight
-        {
-            get { return (int)Math.Round(pixelRect.height); }
-        }
-
         public float aspect
         {
             get

@@ -9,11 +9,6 @@ namespace UnityEngine
         public PhysicMaterial()
         {
         }
-
-        public PhysicMaterial(string name)
-        {
-            this.name = name;
-        }
     }
 
     public class Collider : Component
@@ -25,12 +20,6 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
 
         public PhysicMaterial material
-        {
-            get { return m_Material; }
-            set { m_Material = value; }
-        }
-
-        public PhysicMaterial sharedMaterial
         {
             get { return m_Material; }
             set { m_Material = value; }

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine API used by src: Component, Behaviour and SendMessageOptions.
 // Not the engine.
-using System;
-
 namespace UnityEngine
 {
     public enum SendMessageOptions
@@ -32,17 +30,11 @@ namespace UnityEngine
             set { m_GameObject.tag = value; }
         }
 
-        public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
-
         // Called by Instantiate on every copied component once all fields are copied, before
         // Awake. Engine components that need a fix-up after the copy override it.
         internal virtual void AfterClone()
         {
         }
-
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
@@ -50,29 +42,11 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-
-        public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-
-        public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-
-        public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Behaviour : Component

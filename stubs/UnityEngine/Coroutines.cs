@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine API used by src: coroutines and what they wait on
 // (YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate,
-// AsyncOperation), and MonoBehaviour.Invoke timers. Not the engine.
+// AsyncOperation). Not the engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -61,8 +61,6 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return m_IsDone; } }
-
-        public float progress { get { return m_Progress; } }
 
         public bool allowSceneActivation
         {
@@ -197,30 +195,10 @@ namespace UnityEngine
             }
         }
 
-        internal static void Stop(Coroutine c)
-        {
-            if (c.m_Done) return;
-            c.m_Done = true;
-            foreach (Coroutine other in s_All.ToArray())
-                if (other.m_Parent == c) Stop(other);
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (Coroutine c in s_All)
                 if (c.m_Owner == (object)owner) c.m_Done = true;
-        }
-
-        internal static void StopRoutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in s_All.ToArray())
-                if (c.m_Owner == (object)owner && c.m_Routine == routine) Stop(c);
-        }
-
-        internal static void StopNamed(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine c in s_All.ToArray())
-                if (c.m_Owner == (object)owner && c.m_MethodName == methodName) Stop(c);
         }
 
         static void RunPhase(Func<Coroutine, bool> ready)
@@ -278,75 +256,6 @@ namespace UnityEngine
             {
                 s_InEndOfFrame = false;
             }
-        }
-    }
-
-    internal static class Invokes
-    {
-        sealed class Entry
-        {
-            public MonoBehaviour Owner;
-            public string Method;
-            public double Time;
-            public float Rate;
-            public bool Cancelled;
-        }
-
-        static readonly List<Entry> s_All = new List<Entry>();
-
-        internal static void Reset()
-        {
-            s_All.Clear();
-        }
-
-        internal static void Add(MonoBehaviour owner, string method, float time, float rate)
-        {
-            if (Messages.WithoutParameters(owner.GetType(), method) == null)
-            {
-                Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + method + " couldn't be called.");
-                return;
-            }
-            s_All.Add(new Entry { Owner = owner, Method = method, Time = UnityEngine.Time.s_Time + time, Rate = rate });
-        }
-
-        internal static void CancelAll(MonoBehaviour owner)
-        {
-            foreach (Entry e in s_All)
-                if (e.Owner == (object)owner) e.Cancelled = true;
-        }
-
-        internal static void Cancel(MonoBehaviour owner, string method)
-        {
-            foreach (Entry e in s_All)
-                if (e.Owner == (object)owner && e.Method == method) e.Cancelled = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (Entry e in s_All)
-                if (!e.Cancelled && e.Owner == (object)owner && (method == null || e.Method == method)) return true;
-            return false;
-        }
-
-        // Calls those whose time came; a repeating one is put back for its next time.
-        internal static void RunPhase()
-        {
-            double now = UnityEngine.Time.s_Time;
-            foreach (Entry e in s_All.ToArray())
-            {
-                if (e.Cancelled || e.Owner.m_Destroyed) { e.Cancelled = true; continue; }
-                if (e.Time > now + UnityEngine.Time.Epsilon) continue;
-                if (e.Rate > 0f) e.Time += e.Rate;
-                else e.Cancelled = true;
-                MethodInfoCall(e);
-            }
-            s_All.RemoveAll(e => e.Cancelled);
-        }
-
-        static void MethodInfoCall(Entry e)
-        {
-            System.Reflection.MethodInfo mi = Messages.WithoutParameters(e.Owner.GetType(), e.Method);
-            if (mi != null) Messages.Invoke(e.Owner, mi, null);
         }
     }
 }

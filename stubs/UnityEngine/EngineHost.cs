@@ -67,7 +67,6 @@ namespace UnityEngine
             Object.s_PendingDestroy.Clear();
             Lifecycle.Reset();
             Coroutines.Reset();
-            Invokes.Reset();
             SceneLoader.Reset();
             Resources.Reset();
             Time.Reset();
@@ -171,11 +170,10 @@ namespace UnityEngine
                 // 5. mouse messages
                 Input.DispatchMouseEvents();
 
-                // 6. Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines
+                // 6. Update, coroutines, LateUpdate, end-of-frame coroutines
                 Lifecycle.StartPass();
                 Lifecycle.UpdatePass(Messages.Update);
                 Coroutines.RunUpdatePhase();
-                Invokes.RunPhase();
                 Lifecycle.UpdatePass(Messages.LateUpdate);
                 Coroutines.RunEndOfFramePhase();
 

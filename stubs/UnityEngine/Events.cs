@@ -23,18 +23,6 @@ namespace UnityEngine.Events
             m_Calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            if (m_Calls != null)
-                m_Calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            if (m_Calls != null)
-                m_Calls.Clear();
-        }
-
         public void Invoke()
         {
             if (m_Calls == null)
@@ -55,18 +43,6 @@ namespace UnityEngine.Events
             if (m_Calls == null)
                 m_Calls = new List<UnityAction<T0>>();
             m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            if (m_Calls != null)
-                m_Calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            if (m_Calls != null)
-                m_Calls.Clear();
         }
 
         public void Invoke(T0 arg0)

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine API used by src: GameObject (components, activation, find by
-// name/path/tag, messages) and GameObject.CreatePrimitive. Not the engine.
+// name/path, messages) and GameObject.CreatePrimitive. Not the engine.
 using System;
 using System.Collections.Generic;
 
@@ -11,7 +11,6 @@ namespace UnityEngine
         Capsule = 1,
         Cylinder = 2,
         Cube = 3,
-        Plane = 4,
         Quad = 5
     }
 
@@ -153,14 +152,6 @@ namespace UnityEngine
             return null;
         }
 
-        // By class name, as Unity matches it.
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-                if (c.GetType().Name == type) return c;
-            return null;
-        }
-
         public T GetComponent<T>()
         {
             foreach (Component c in m_Components)
@@ -230,45 +221,11 @@ namespace UnityEngine
             SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = Messages.SendToObject(this, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter)
-        {
-            BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        }
-
-        public void BroadcastMessage(string methodName, SendMessageOptions options)
-        {
-            BroadcastMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (GameObject go in Lifecycle.Subtree(this))
-                if (Messages.SendToObject(go, methodName, parameter)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
 
         // ---- finding ----
@@ -300,26 +257,6 @@ namespace UnityEngine
                 if (match) return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in ActiveLiveObjects())
-                if (go.m_Tag == tag) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in ActiveLiveObjects())
-                if (go.m_Tag == tag) found.Add(go);
-            return found.ToArray();
         }
 
         // ---- primitives ----

@@ -4,10 +4,7 @@ namespace UnityEngine
 {
     public enum FullScreenMovieControlMode
     {
-        Full = 0,
-        Minimal = 1,
-        CancelOnInput = 2,
-        Hidden = 3
+        Full = 0
     }
 
     public class Handheld

@@ -27,24 +27,12 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Return = 13,
         Escape = 27,
         Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52,
-        Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
-        A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105,
-        J = 106, K = 107, L = 108, M = 109, N = 110, O = 111, P = 112, Q = 113, R = 114,
-        S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
-        Keypad0 = 256, Keypad1 = 257, Keypad2 = 258, Keypad3 = 259, Keypad4 = 260,
-        Keypad5 = 261, Keypad6 = 262, Keypad7 = 263, Keypad8 = 264, Keypad9 = 265,
+        A = 97, Z = 122,
         UpArrow = 273,
         DownArrow = 274,
-        RightArrow = 275,
-        LeftArrow = 276,
         Mouse0 = 323,
-        Mouse1 = 324,
         Mouse2 = 325
     }
 
@@ -149,13 +137,6 @@ namespace UnityEngine
             int button = MouseButtonOf(key);
             if (button >= 0) return GetMouseButtonDown(button);
             return s_KeysDown.Contains(key);
-        }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            int button = MouseButtonOf(key);
-            if (button >= 0) return GetMouseButtonUp(button);
-            return s_KeysUp.Contains(key);
         }
 
         public static float GetAxis(string axisName)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine API used by src: LayerMask (layer names and masks). Not the engine.
+// Stand-in for the Unity engine API used by src: LayerMask (layer names). Not the engine.
 namespace UnityEngine
 {
     public struct LayerMask
@@ -23,50 +23,12 @@ namespace UnityEngine
             return names;
         }
 
-        int m_Mask;
-
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.m_Mask;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask;
-            mask.m_Mask = intVal;
-            return mask;
-        }
-
         public static int NameToLayer(string layerName)
         {
             if (layerName == null) return -1;
             for (int i = 0; i < s_Names.Length; ++i)
                 if (s_Names[i] == layerName) return i;
             return -1;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= s_Names.Length) return "";
-            return s_Names[layer] ?? "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            if (layerNames == null) return mask;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
         }
     }
 }

@@ -169,7 +169,6 @@ namespace UnityEngine
                     MonoBehaviour mb = c as MonoBehaviour;
                     if (mb == null) continue;
                     Coroutines.StopAll(mb);
-                    Invokes.CancelAll(mb);
                     if (mb.m_Awoken && !mb.m_DestroySent)
                     {
                         mb.m_DestroySent = true;
@@ -206,7 +205,6 @@ namespace UnityEngine
                     Messages.CallLifecycle(mb, Messages.OnDisable);
                 }
                 Coroutines.StopAll(mb);
-                Invokes.CancelAll(mb);
                 if (mb.m_Awoken && !mb.m_DestroySent)
                 {
                     mb.m_DestroySent = true;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine API used by src: MonoBehaviour (coroutines, Invoke). Not the
+// Stand-in for the Unity engine API used by src: MonoBehaviour (coroutines). Not the
 // engine.
 using System.Collections;
 using System.Reflection;
@@ -64,59 +64,6 @@ namespace UnityEngine
                 return null;
             }
             return Coroutines.Start(this, routine, methodName, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.StopRoutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.m_Owner == this) Coroutines.Stop(routine);
-        }
-
-        // Those started by this method name.
-        public void StopCoroutine(string methodName)
-        {
-            Coroutines.StopNamed(this, methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutines.StopAll(this);
-        }
-
-        // ---- Invoke ----
-
-        public void Invoke(string methodName, float time)
-        {
-            Invokes.Add(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Invokes.Add(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Invokes.CancelAll(this);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Invokes.Cancel(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Invokes.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Invokes.IsInvoking(this, methodName);
         }
     }
 }

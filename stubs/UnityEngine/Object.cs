@@ -45,8 +45,6 @@ namespace UnityEngine
 
         internal bool IsAlive { get { return !m_Destroyed; } }
 
-        public int GetInstanceID() { return m_InstanceID; }
-
         public override string ToString()
         {
             if (m_Destroyed) return "null";
@@ -141,11 +139,6 @@ namespace UnityEngine
         }
 
         // ---- instantiation ----
-
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
-        }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {

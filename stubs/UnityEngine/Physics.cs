@@ -21,16 +21,6 @@ namespace UnityEngine
         {
             get { return m_Collider; }
         }
-
-        public Transform transform
-        {
-            get { return m_Collider != null ? m_Collider.transform : null; }
-        }
-
-        public Rigidbody rigidbody
-        {
-            get { return m_Collider != null ? m_Collider.attachedRigidbody : null; }
-        }
     }
 
     public struct ContactPoint
@@ -61,11 +51,6 @@ namespace UnityEngine
         public GameObject gameObject
         {
             get { return m_Collider != null ? m_Collider.gameObject : null; }
-        }
-
-        public Transform transform
-        {
-            get { return m_Collider != null ? m_Collider.transform : null; }
         }
 
         public Vector3 relativeVelocity

@@ -82,29 +82,9 @@ namespace UnityEngine
             s_Dirty = true;
         }
 
-        public static void SetInt(string key, int value) { Set(key, value); }
-
-        public static void SetFloat(string key, float value) { Set(key, value); }
-
         public static void SetString(string key, string value) { Set(key, value ?? string.Empty); }
 
         // A key holding another type answers the default, as in the engine.
-        public static int GetInt(string key) { return GetInt(key, 0); }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            object v;
-            return s_Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-        }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object v;
-            return s_Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
-
         public static string GetString(string key) { return GetString(key, string.Empty); }
 
         public static string GetString(string key, string defaultValue)

@@ -22,27 +22,12 @@ namespace UnityEngine
 
         public float mass { get; set; } = 1f;
 
-        public float drag { get; set; }
-
-        public float angularDrag { get; set; } = 0.05f;
-
-        public bool freezeRotation { get; set; }
-
         public bool detectCollisions { get; set; } = true;
-
-        // Torque added is kept; the stand-in does not turn bodies.
-        Vector3 m_Torque;
 
         public Vector3 position
         {
             get { return transform.position; }
             set { transform.position = value; }
-        }
-
-        public Quaternion rotation
-        {
-            get { return transform.rotation; }
-            set { transform.rotation = value; }
         }
 
         // The force acts over the next physics step: velocity += force / mass * dt.
@@ -58,35 +43,9 @@ namespace UnityEngine
             AddForce(new Vector3(x, y, z));
         }
 
-        public void AddTorque(Vector3 torque)
-        {
-            m_Torque = m_Torque + torque;
-            m_Sleeping = false;
-        }
-
-        public void MovePosition(Vector3 position)
-        {
-            transform.position = position;
-        }
-
-        public void MoveRotation(Quaternion rot)
-        {
-            transform.rotation = rot;
-        }
-
-        public void Sleep()
-        {
-            m_Sleeping = true;
-        }
-
         public void WakeUp()
         {
             m_Sleeping = false;
-        }
-
-        public bool IsSleeping()
-        {
-            return m_Sleeping;
         }
 
         // One physics step (called by Physics.Step): gravity and added forces change the velocity,

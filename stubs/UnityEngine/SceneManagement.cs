@@ -38,11 +38,6 @@ namespace UnityEngine
             return name != null && s_Builders.ContainsKey(name);
         }
 
-        internal static string NameOf(int index)
-        {
-            return index >= 0 && index < s_Names.Count ? s_Names[index] : null;
-        }
-
         internal static void RequestLoad(string name)
         {
             s_Pending = name ?? string.Empty;
@@ -113,8 +108,6 @@ namespace UnityEngine.SceneManagement
         internal int m_BuildIndex;
 
         public string name { get { return m_Name; } }
-
-        public int buildIndex { get { return m_BuildIndex; } }
     }
 
     public class SceneManager
@@ -125,16 +118,6 @@ namespace UnityEngine.SceneManagement
             s.m_Name = SceneLoader.s_ActiveName;
             s.m_BuildIndex = SceneLoader.s_ActiveIndex;
             return s;
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            SceneLoader.RequestLoad(sceneName);
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            SceneLoader.RequestLoad(SceneLoader.NameOf(sceneBuildIndex));
         }
     }
 }

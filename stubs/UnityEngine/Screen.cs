@@ -4,13 +4,11 @@ namespace UnityEngine
 {
     public enum ScreenOrientation
     {
-        Unknown = 0,
         Portrait = 1,
         PortraitUpsideDown = 2,
         LandscapeLeft = 3,
         LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3
+        AutoRotation = 5
     }
 
     public sealed class Screen
@@ -26,12 +24,6 @@ namespace UnityEngine
         public static int width { get { return s_Width; } }
 
         public static int height { get { return s_Height; } }
-
-        public static bool fullScreen
-        {
-            get { return s_FullScreen; }
-            set { s_FullScreen = value; }
-        }
 
         // Host's part: the size of the game's screen in pixels.
         public static void SetResolution(int width, int height, bool fullscreen)

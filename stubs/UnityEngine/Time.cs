@@ -53,11 +53,5 @@ namespace UnityEngine
         // Simulated too: the unscaled time of the frames run so far, plus the time the app spent
         // in the background (EngineHost.Away), which only this clock counts, as in the engine.
         public static float realtimeSinceStartup { get { return (float)(s_UnscaledTime + s_AwayTime); } }
-
-        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
-
-        public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
-
-        public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
     }
 }

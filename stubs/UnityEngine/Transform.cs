@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine API used by src: Transform (hierarchy, local and world pose) and
-// RectTransform (a Transform with inert layout values). Not the engine.
+// RectTransform (a plain Transform). Not the engine.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,12 +38,6 @@ namespace UnityEngine
             set { m_LocalScale = value; }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return m_LocalRotation.eulerAngles; }
-            set { m_LocalRotation = Quaternion.Euler(value); }
-        }
-
         // ---- world pose ----
 
         public Vector3 position
@@ -72,20 +66,7 @@ namespace UnityEngine
 
         public Vector3 right { get { return rotation * Vector3.right; } }
 
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
         public Vector3 forward { get { return rotation * Vector3.forward; } }
-
-        public Matrix4x4 localToWorldMatrix
-        {
-            get
-            {
-                Matrix4x4 local = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
-                return m_Parent == null ? local : m_Parent.localToWorldMatrix * local;
-            }
-        }
-
-        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
         public Vector3 TransformPoint(Vector3 position)
         {
@@ -103,8 +84,6 @@ namespace UnityEngine
         static float Divide(float v, float s) { return s == 0f ? 0f : v / s; }
 
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
-        public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
 
         // ---- moves ----
 
@@ -131,11 +110,6 @@ namespace UnityEngine
             else rotation = q * rotation;
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
         {
             Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
@@ -146,28 +120,6 @@ namespace UnityEngine
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             position = point + q * (position - point);
             rotation = q * rotation;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            LookAt(target.position, worldUp);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            LookAt(worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-        {
-            Vector3 dir = worldPosition - position;
-            if (dir == Vector3.zero) return;
-            rotation = Quaternion.LookRotation(dir, worldUp);
         }
 
         // ---- hierarchy ----
@@ -225,31 +177,9 @@ namespace UnityEngine
             }
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.m_Parent != null) t = t.m_Parent;
-                return t;
-            }
-        }
-
         public int childCount { get { return m_Children.Count; } }
 
         public Transform GetChild(int index) { return m_Children[index]; }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent)
-                if (ReferenceEquals(t, parent)) return true;
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            while (m_Children.Count > 0) m_Children[m_Children.Count - 1].SetParent(null, true);
-        }
 
         // Direct children by name, path "a/b" going down one level per part.
         public Transform Find(string name)
@@ -297,19 +227,5 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        Vector2 m_AnchoredPosition;
-        Vector2 m_SizeDelta = new Vector2(100f, 100f);
-
-        public Vector2 anchoredPosition
-        {
-            get { return m_AnchoredPosition; }
-            set { m_AnchoredPosition = value; }
-        }
-
-        public Vector2 sizeDelta
-        {
-            get { return m_SizeDelta; }
-            set { m_SizeDelta = value; }
-        }
     }
 }

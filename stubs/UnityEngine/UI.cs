@@ -33,19 +33,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Selectable : MonoBehaviour
-    {
-        [SerializeField]
-        bool m_Interactable = true;
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-    }
-
-    public class Button : Selectable
+    public class Button : MonoBehaviour
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -62,7 +50,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : MonoBehaviour
     {
         [Serializable]
         public class ToggleEvent : UnityEvent<bool>
@@ -88,7 +76,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : MonoBehaviour
     {
         [Serializable]
         public class SliderEvent : UnityEvent<float>
@@ -108,12 +96,6 @@ namespace UnityEngine.UI
         {
             get { return m_OnValueChanged ?? (m_OnValueChanged = new SliderEvent()); }
             set { m_OnValueChanged = value; }
-        }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value); }
         }
 
         public float maxValue
@@ -138,7 +120,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
+    public class Scrollbar : MonoBehaviour
     {
         [Serializable]
         public class ScrollEvent : UnityEvent<float>
@@ -170,7 +152,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class InputField : Selectable
+    public class InputField : MonoBehaviour
     {
         [Serializable]
         public class SubmitEvent : UnityEvent<string>

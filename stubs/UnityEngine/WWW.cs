@@ -34,10 +34,6 @@ namespace UnityEngine
         {
         }
 
-        public WWW(string url, byte[] postData) : this(url, postData, null)
-        {
-        }
-
         // A POST when there is post data, else a GET.
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -136,8 +132,6 @@ namespace UnityEngine
             return e;
         }
 
-        public string url { get { return m_Url; } }
-
         public bool isDone { get { return m_IsDone; } }
 
         public string error { get { return m_IsDone ? m_Error : null; } }
@@ -201,22 +195,6 @@ namespace UnityEngine
         public void AddField(string fieldName, string value)
         {
             m_Fields.Add(new Field { Name = fieldName, Data = Encoding.UTF8.GetBytes(value ?? string.Empty) });
-        }
-
-        public void AddBinaryData(string fieldName, byte[] contents)
-        {
-            AddBinaryData(fieldName, contents, null, null);
-        }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName)
-        {
-            AddBinaryData(fieldName, contents, fileName, null);
-        }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-        {
-            m_Multipart = true;
-            m_Fields.Add(new Field { Name = fieldName, Data = contents, FileName = fileName ?? fieldName + ".dat", MimeType = mimeType ?? "application/octet-stream" });
         }
 
         // "a=1&b=2" (URL-encoded), or multipart/form-data once binary data was added.

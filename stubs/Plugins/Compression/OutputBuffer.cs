@@ -15,24 +15,6 @@ namespace Unity.IO.Compression
         private int m_BitCount;
 
         /// <summary>
-        /// Starts writing at the beginning of the given array (src never calls this; it is the
-        /// only way to give the buffer somewhere to write).
-        /// </summary>
-        public void UpdateBuffer(byte[] output)
-        {
-            m_Buffer = output;
-            m_Pos = 0;
-        }
-
-        /// <summary>
-        /// Bytes written to the array so far.
-        /// </summary>
-        public int BytesWritten
-        {
-            get { return m_Pos; }
-        }
-
-        /// <summary>
         /// Room left in the array, in bytes.
         /// </summary>
         public int FreeBytes

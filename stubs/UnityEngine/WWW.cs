@@ -180,13 +180,9 @@ namespace UnityEngine
         {
             public string Name;
             public byte[] Data;
-            public string FileName;
-            public string MimeType;
         }
 
         readonly List<Field> m_Fields = new List<Field>();
-        readonly string m_Boundary = "----" + Guid.NewGuid().ToString("N");
-        bool m_Multipart;
 
         public WWWForm()
         {
@@ -197,40 +193,18 @@ namespace UnityEngine
             m_Fields.Add(new Field { Name = fieldName, Data = Encoding.UTF8.GetBytes(value ?? string.Empty) });
         }
 
-        // "a=1&b=2" (URL-encoded), or multipart/form-data once binary data was added.
+        // "a=1&b=2" (URL-encoded).
         public byte[] data
         {
             get
             {
-                if (!m_Multipart)
+                StringBuilder sb = new StringBuilder();
+                foreach (Field f in m_Fields)
                 {
-                    StringBuilder sb = new StringBuilder();
-                    foreach (Field f in m_Fields)
-                    {
-                        if (sb.Length > 0) sb.Append('&');
-                        sb.Append(WWW.EscapeURL(f.Name)).Append('=').Append(WWW.EscapeURL(Encoding.UTF8.GetString(f.Data)));
-                    }
-                    return Encoding.UTF8.GetBytes(sb.ToString());
+                    if (sb.Length > 0) sb.Append('&');
+                    sb.Append(WWW.EscapeURL(f.Name)).Append('=').Append(WWW.EscapeURL(Encoding.UTF8.GetString(f.Data)));
                 }
-                using (MemoryStream ms = new MemoryStream())
-                {
-                    foreach (Field f in m_Fields)
-                    {
-                        StringBuilder head = new StringBuilder();
-                        head.Append("--").Append(m_Boundary).Append("\r\n");
-                        head.Append("Content-Disposition: form-data; name=\"").Append(f.Name).Append('"');
-                        if (f.FileName != null) head.Append("; filename=\"").Append(f.FileName).Append('"');
-                        head.Append("\r\n");
-                        head.Append("Content-Type: ").Append(f.MimeType ?? "text/plain; charset=utf-8").Append("\r\n\r\n");
-                        byte[] h = Encoding.UTF8.GetBytes(head.ToString());
-                        ms.Write(h, 0, h.Length);
-                        ms.Write(f.Data, 0, f.Data.Length);
-                        ms.Write(Encoding.ASCII.GetBytes("\r\n"), 0, 2);
-                    }
-                    byte[] end = Encoding.ASCII.GetBytes("--" + m_Boundary + "--\r\n");
-                    ms.Write(end, 0, end.Length);
-                    return ms.ToArray();
-                }
+                return Encoding.UTF8.GetBytes(sb.ToString());
             }
         }
 
@@ -239,7 +213,7 @@ namespace UnityEngine
             get
             {
                 Dictionary<string, string> h = new Dictionary<string, string>();
-                h["Content-Type"] = m_Multipart ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded";
+                h["Content-Type"] = "application/x-www-form-urlencoded";
                 return h;
             }
         }

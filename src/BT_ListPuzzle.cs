@@ -756,6 +756,8 @@ public partial class BT_ListPuzzle : MonoBehaviour
 						
 						ls.m_CurrentPrice = m_LShownCategorie[i].m_LOnePuzzle[j].m_Price;
 						ls.m_Filename = m_LShownCategorie[i].m_LOnePuzzle[j].m_Filename;
+						if (m_LShownCategorie[i].m_LOnePuzzle[j].m_LockLevel > 0)
+							ls.m_State = LevelStatus.State.Locked;
 
 						m_LStatus.Add(ls);
 						IsSomethingChanged = true;

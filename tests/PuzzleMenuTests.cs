@@ -64,14 +64,12 @@ public class PuzzleMenuTests
 
 public class PuzzleMenuRuleTests
 {
-	static string StatusKey(GameMgr mgr) { return mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle"; }
-
-	// A Locked level (Frog asks for one level won) stays shut until the player has won one.
+	// From the start, a level with a lock level (Frog asks for one level won) is Locked and stays
+	// shut until the player has won one.
 	[Fact]
 	public void LockedLevelStaysShutUntilItsLockLevelIsReached()
 	{
-		PuzzleScene s = PuzzleScene.Boot(false, mgr =>
-			mgr.m_DataStorer.SetString(StatusKey(mgr), "[{Frog,2,0,0,0,0,0}]"));
+		PuzzleScene s = PuzzleScene.Boot();
 		Assert.Equal(LevelStatus.State.Locked, s.List.GetStatus("Frog").m_State);
 		TestKit.Click(s.Tiles[4].transform.position);
 		EngineHost.RunSeconds(2f);

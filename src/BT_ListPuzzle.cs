@@ -805,6 +805,8 @@ public partial class BT_ListPuzzle : MonoBehaviour
 
 		for (int i = 0; i < m_LShownCategorie[m_CurrentCategorie].m_LOnePuzzle.Count; ++i)
 		{
+			if (m_LShownCategorie[m_CurrentCategorie].m_LOnePuzzle[i] == null)
+				continue;
 			LevelStatus ls = GetStatus(m_LShownCategorie[m_CurrentCategorie].m_LOnePuzzle[i].m_Filename);
 
 			if (ls.m_State == LevelStatus.State.Virgin && !ls.m_IsWIP && ls.m_CurrentPrice == 0)
@@ -893,6 +895,8 @@ public partial class BT_ListPuzzle : MonoBehaviour
 		List<LevelStatus> Lls = new List<LevelStatus>();
 		for (int i = 0; i < 9; ++i)
 		{
+			if (Cat.m_LOnePuzzle[i] == null)
+				continue;
 			LevelStatus Ls = GetStatus(Cat.m_LOnePuzzle[i].m_Filename);
 			Lls.Add(Ls);
 		}
@@ -981,8 +985,8 @@ public partial class BT_ListPuzzle : MonoBehaviour
 	{
 		for (int i = 0; i < 3; ++i)
 		{
-			string filename = m_LShownCategorie[m_CurrentCategorie].m_LOnePuzzle[i].m_Filename;
-			m_PZLLinkV[i].GetComponent<Renderer>().enabled = IsCompete(filename, false, true, false);
+			string filename = GetFinaleName(i);
+			m_PZLLinkV[i].GetComponent<Renderer>().enabled = filename != string.Empty && IsCompete(filename, false, true, false);
 
 			Color c = m_ParseCat.GetCurrentColor();
 			c.a = 0.5f;
@@ -992,8 +996,8 @@ public partial class BT_ListPuzzle : MonoBehaviour
 
 		for (int i = 0; i < 3; ++i)
 		{
-			string filename = m_LShownCategorie[m_CurrentCategorie].m_LOnePuzzle[i * 3].m_Filename;
-			m_PZLLinkH[i].GetComponent<Renderer>().enabled = IsCompete(filename, true, false, false);
+			string filename = GetFinaleName(i * 3);
+			m_PZLLinkH[i].GetComponent<Renderer>().enabled = filename != string.Empty && IsCompete(filename, true, false, false);
 
 			Color c = m_ParseCat.GetCurrentColor();
 			c.a = 0.5f;
@@ -1509,6 +1513,8 @@ public partial class BT_ListPuzzle : MonoBehaviour
 			IsComplete = true;
 			for (int i = 0; i < 9; ++i)
 			{
+				if (GetFinaleName(i) == string.Empty)
+					continue;
 				int iNbrStarI = GetStatus(GetFinaleName(i)).m_NbrStars;
 				if (FindObjectOfType<RunnerLevelGenerator>())
 				{

@@ -197,4 +197,22 @@ public class PuzzleRewardTests
 		Assert.Contains(s.Purse.m_NumberCoin + s.Game.m_CoinManager.m_LCoins.Count, new[] { 3, 6 });
 		s.NoErrors();
 	}
+
+	// A third star on the one level of a short category (its page padded with empty slots).
+	[Fact]
+	public void ThirdStarOnTheLevelOfAShortCategory()
+	{
+		PuzzleScene s = PuzzleGameTests.Boot(m =>
+		{
+			m.m_DataStorer.SetString(m.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle", "[{One,1,0,0,2,0,0}]");
+			m.m_SlotMgr.CurrentSlot_SetPuzzleMenu_CurrentCategory(2);
+		});
+		TestKit.Click(s.Tiles[0].transform.position);
+		EngineHost.RunSeconds(2f);
+		foreach (PuzzlePiece p in s.Game.m_Pzl.LPieces.ToArray()) PuzzleGameTests.DropBlock(s, p.Value, p.transform.position);
+		EngineHost.RunSeconds(12f);
+		Assert.Equal(3, s.List.GetStatus("One").m_NbrStars);
+		Assert.Equal(3, s.List.m_AStar[0].Count);
+		s.NoErrors();
+	}
 }

@@ -155,7 +155,15 @@ public class PuzzleCategoryTests
 		Assert.Equal(4, s.Purse.m_NumberCoin);
 		Assert.Equal(12, s.List.GetStatus("Bird").m_CurrentPrice);
 
-		s.List.m_CurrentCategorie = 2;
+		// The third category holds one level: its tile shows alone and opens.
+		TestKit.Click(s.Arrow.transform.position);
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal("Numbers", BT_ListPuzzle.GetCurrentCategorieName());
+		Assert.Single(System.Array.FindAll(s.Tiles, t => t.gameObject.activeSelf));
+		TestKit.Click(s.Tiles[0].transform.position);
+		Assert.Equal("One", BT_LaunchPuzzle.CurrentLevel);
+
+		s.List.m_CurrentCategorie = 3;
 		Assert.Equal("Categorie", BT_ListPuzzle.GetCurrentCategorieName());
 		s.NoErrors();
 	}

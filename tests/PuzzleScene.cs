@@ -146,7 +146,7 @@ public class PuzzleScene
 		Box(stripGo, new Vector3(2, 1, 1));
 		Cats = stripGo.AddComponent<BT_ParseCategories>();
 		SetField(Cats, "m_ListPuzzle", List);
-		for (int i = 0; i < 2; i++)
+		for (int i = 0; i < 3; i++)
 		{
 			GameObject sp = Child(stripGo, "Cat" + i, new Vector3(i * 20, 0, 0));
 			SpriteRenderer sr = sp.AddComponent<SpriteRenderer>();

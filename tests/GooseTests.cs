@@ -218,6 +218,11 @@ public class GooseTests
 		RunUntil(s, () => s.Menu.Purse.m_NumberCoin == purse + 3, 8f);
 		Assert.NotEqual(BT_Tirette.State.Down, s.Menu.Tirette.m_State);
 		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Down, 6f);
+
+		// A tap on the second level's tile opens it.
+		Tap(s.Menu.Tiles[1].transform.position);
+		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Up, 3f);
+		Assert.Equal("Goose02", s.Board.m_CurrentPto.m_Filename);
 	}
 
 	// Coins the player leaves on the board when lowering the curtain are gathered into the purse.

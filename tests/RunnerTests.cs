@@ -241,6 +241,11 @@ public class RunnerTests
 		// The gauge counts the stars in, then the curtain comes down over the level list.
 		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Down, 10f);
 		Assert.Equal(100f, s.Win.m_Jauge.m_Percent, 2);
+
+		// A tap on the second level's tile opens it.
+		Tap(s.Menu.Tiles[1].transform.position);
+		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Up, 3f);
+		Assert.Equal("RunnerLvl002", s.Gen.m_Current.m_TexLevel.name);
 	}
 
 	// The slot of a player who has done every level of the category but the last, and plays that one.

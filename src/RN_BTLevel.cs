@@ -20,6 +20,8 @@ public class RN_BTLevel : Touchable
 
         RN_Level l = GameMgr.m_Instance.m_LvlBk.GetLevel(m_Namee);
 
+        m_LvlGen.m_CurrentPto = BT_ListPuzzle.Inst.GetPto(l.m_TexLevel.name);
+        m_LvlGen.m_CurrentStatus = BT_ListPuzzle.Inst.GetStatus(l.m_TexLevel.name);
         m_LvlGen.Load(l);
         // Restart comes after Load so the character starts on the new level.
         m_Perso.Restart();

@@ -297,6 +297,9 @@ public class RunnerTests
 		MouseUp();
 		RunUntil(s, () => (zoom = Mathf.Max(zoom, Camera.main.orthographicSize)) > 0f && s.Perso.m_State == NewPerso.State.Win, 20f);
 		Assert.InRange(zoom, 4f, 20f);
+		// The win is recorded on the level played, and opens the level after it.
+		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Done, s.Menu.List.GetStatus("RunnerLvl002").m_State);
+		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Virgin, s.Menu.List.GetStatus("RunnerLvl003").m_State);
 	}
 
 	// A level fetched into the bank (as RN_LevelBk.DownloadFtpFiles fetches each .png of the level

@@ -64,14 +64,12 @@ public class PuzzleMenuTests
 
 public class PuzzleMenuRuleTests
 {
-	static string StatusKey(GameMgr mgr) { return mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle"; }
-
-	// A Locked level (Frog asks for one level won) stays shut until the player has won one.
+	// From the start, a level with a lock level (Frog asks for one level won) is Locked and stays
+	// shut until the player has won one.
 	[Fact]
 	public void LockedLevelStaysShutUntilItsLockLevelIsReached()
 	{
-		PuzzleScene s = PuzzleScene.Boot(false, mgr =>
-			mgr.m_DataStorer.SetString(StatusKey(mgr), "[{Frog,2,0,0,0,0,0}]"));
+		PuzzleScene s = PuzzleScene.Boot();
 		Assert.Equal(LevelStatus.State.Locked, s.List.GetStatus("Frog").m_State);
 		TestKit.Click(s.Tiles[4].transform.position);
 		EngineHost.RunSeconds(2f);
@@ -157,7 +155,15 @@ public class PuzzleCategoryTests
 		Assert.Equal(4, s.Purse.m_NumberCoin);
 		Assert.Equal(12, s.List.GetStatus("Bird").m_CurrentPrice);
 
-		s.List.m_CurrentCategorie = 2;
+		// The third category holds one level: its tile shows alone and opens.
+		TestKit.Click(s.Arrow.transform.position);
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal("Numbers", BT_ListPuzzle.GetCurrentCategorieName());
+		Assert.Single(System.Array.FindAll(s.Tiles, t => t.gameObject.activeSelf));
+		TestKit.Click(s.Tiles[0].transform.position);
+		Assert.Equal("One", BT_LaunchPuzzle.CurrentLevel);
+
+		s.List.m_CurrentCategorie = 3;
 		Assert.Equal("Categorie", BT_ListPuzzle.GetCurrentCategorieName());
 		s.NoErrors();
 	}

@@ -241,6 +241,11 @@ public class RunnerTests
 		// The gauge counts the stars in, then the curtain comes down over the level list.
 		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Down, 10f);
 		Assert.Equal(100f, s.Win.m_Jauge.m_Percent, 2);
+
+		// A tap on the second level's tile opens it.
+		Tap(s.Menu.Tiles[1].transform.position);
+		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Up, 3f);
+		Assert.Equal("RunnerLvl002", s.Gen.m_Current.m_TexLevel.name);
 	}
 
 	// The slot of a player who has done every level of the category but the last, and plays that one.
@@ -292,6 +297,9 @@ public class RunnerTests
 		MouseUp();
 		RunUntil(s, () => (zoom = Mathf.Max(zoom, Camera.main.orthographicSize)) > 0f && s.Perso.m_State == NewPerso.State.Win, 20f);
 		Assert.InRange(zoom, 4f, 20f);
+		// The win is recorded on the level played, and opens the level after it.
+		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Done, s.Menu.List.GetStatus("RunnerLvl002").m_State);
+		Assert.Equal(BT_ListPuzzle.LevelStatus.State.Virgin, s.Menu.List.GetStatus("RunnerLvl003").m_State);
 	}
 
 	// A level fetched into the bank (as RN_LevelBk.DownloadFtpFiles fetches each .png of the level

@@ -1507,7 +1507,7 @@ public partial class BT_ListPuzzle : MonoBehaviour
 		bool IsComplete = false;
 
 		// The whole-grid bonus fires only when this level reaches exactly three stars and all
-		// other eight already have three.
+		// other levels of the page already have three.
 		if (iNbrStar == 3)
 		{
 			IsComplete = true;

@@ -47,7 +47,6 @@ namespace UnityEngine
         static readonly bool[] s_ButtonReleased = new bool[ButtonCount];
         static readonly HashSet<KeyCode> s_KeysHeld = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysPressed = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_KeysReleased = new HashSet<KeyCode>();
         static string s_Typed = "";
         static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
         static Touch[] s_FedTouches = new Touch[0];
@@ -58,7 +57,6 @@ namespace UnityEngine
         static readonly bool[] s_ButtonFrameHeld = new bool[ButtonCount];
         static readonly HashSet<KeyCode> s_KeysFrameHeld = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
         static string s_FrameTyped = "";
         static Touch[] s_Touches = new Touch[0];
 
@@ -89,7 +87,7 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool down)
         {
             if (down && s_KeysHeld.Add(key)) s_KeysPressed.Add(key);
-            if (!down && s_KeysHeld.Remove(key)) s_KeysReleased.Add(key);
+            if (!down) s_KeysHeld.Remove(key);
         }
 
         // Host's part: characters typed on the keyboard ('\b' for backspace), in order.
@@ -195,10 +193,8 @@ namespace UnityEngine
             }
             s_KeysHeld.Clear();
             s_KeysPressed.Clear();
-            s_KeysReleased.Clear();
             s_KeysFrameHeld.Clear();
             s_KeysDown.Clear();
-            s_KeysUp.Clear();
             s_Typed = s_FrameTyped = "";
             s_Axes.Clear();
             s_FedTouches = new Touch[0];
@@ -223,12 +219,9 @@ namespace UnityEngine
 
             s_KeysDown.Clear();
             s_KeysDown.UnionWith(s_KeysPressed);
-            s_KeysUp.Clear();
-            s_KeysUp.UnionWith(s_KeysReleased);
             s_KeysFrameHeld.Clear();
             s_KeysFrameHeld.UnionWith(s_KeysHeld);
             s_KeysPressed.Clear();
-            s_KeysReleased.Clear();
             s_FrameTyped = s_Typed;
             s_Typed = "";
 

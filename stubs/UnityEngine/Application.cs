@@ -25,9 +25,25 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
+        Czech = 7,
+        Danish = 8,
+        Dutch = 9,
         English = 10,
+        Estonian = 11,
+        Finnish = 13,
         French = 14,
-        German = 15
+        German = 15,
+        Hungarian = 18,
+        Italian = 21,
+        Japanese = 22,
+        Korean = 23,
+        Lithuanian = 25,
+        Norwegian = 26,
+        Russian = 30,
+        Spanish = 34,
+        Swedish = 35,
+        ChineseSimplified = 40,
+        ChineseTraditional = 41
     }
 
     public sealed class Application

@@ -61,7 +61,7 @@ public class Accessoire : Touchable, IConfigurable
 			}
 			else
 			{
-				lastX = transform.position.x;
+				lastX = transform.localScale.x > 0.0f ? Mathf.Max( lastX, transform.position.x ) : Mathf.Min( lastX, transform.position.x );
 			}
 		}
 		else 

@@ -193,7 +193,14 @@ public class AccessoireNums : AccessoireBase, IConfigurable
         {
             m_Num = _col.gameObject.GetComponent<BT_Generic_Item>();
             m_EnableStick = NumIsValid(m_Num);
-            StickToNums(m_Num);
+            if (m_EnableStick)
+            {
+                StickToNums(m_Num);
+            }
+            else
+            {
+                m_Num = null;
+            }
         }
     }
 

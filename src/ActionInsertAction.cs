@@ -32,7 +32,8 @@ public class ActionInsertAction : ActionDelegate
         };
 
         EndActionEvent += delegate {
-            m_ActToCreate.EndAction();
+            if (m_ActToCreate != null)
+                m_ActToCreate.EndAction();
         };
 	}
 

@@ -19,8 +19,10 @@ public class ActionParallel : ActionBase
 
     public override void StartAction()
     {
+		NbFinishedAction = 0;
 		for(int a = 0;a < NbAction;a++)
         {
+			FinishedAction[a] = false;
 			AAction[a].StartAction();
 		}
     }

@@ -57,8 +57,8 @@ public class ActionPlaySound : ActionBase
 			m_StartTimeStamp = Time.time;
 			m_Started = true;
 		}
-        else if(m_SoundSource != null 
-			     && Time.time - m_StartTimeStamp >= m_SoundSource.clip.length) 
+        else if(m_Started && (m_SoundSource == null 
+			     || Time.time - m_StartTimeStamp >= m_SoundSource.clip.length)) 
 		
 		{
 			m_DoAction = false;

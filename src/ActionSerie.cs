@@ -42,9 +42,12 @@ public class ActionSerie : ActionBase
 	/// does not stop current action
 	public void RemoveLastAction()
 	{
-		// Only the count goes down; the list entry stays, so GetNbAction still includes it.
+		// The count and the list entry both go down.
 		if(NbAction > 0)
+		{
 			NbAction--;
+			AAction.RemoveAt(NbAction);
+		}
 		
 		if(CurrentAction >= NbAction)
 			CurrentAction = -1;

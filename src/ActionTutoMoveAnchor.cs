@@ -27,9 +27,8 @@ public class ActionTutoMoveAnchor : ActionTutobase
         m_SpeedFactor = _speedFactor;
         StartActionEvent += () =>
         {
-            // The start comes from transform.position while the interpolated value is written to
-            // the viewport anchor.
-            m_StartPos = _HandAnim.transform.position;
+            // The start comes from the viewport anchor, where the interpolated value is written.
+            m_StartPos = _HandAnim.GetComponent<GUIAnchor>().m_ViewportPosition;
             m_EndPos = _endPos;
             ComputeAction();
             m_ActIntV.StartAction();

@@ -30,8 +30,8 @@ public class AutoSaveScene : MonoBehaviour {
 
     void Start () 
 	{
-        // Hooked to the level-exit event so a last save happens on leaving. The handler is never
-        // removed in the code shown.
+        // Hooked to the level-exit event so a last save happens on leaving. The handler is
+        // removed in OnDestroy.
         ScLoading.m_OnLevelExit += SaveScene;
         m_SlotStorage = GameMgr.m_Instance.m_DataStorer;
         m_ConfigSerializor = new ConfigSerializor(new FactoryRPS());
@@ -55,6 +55,11 @@ public class AutoSaveScene : MonoBehaviour {
 	void Update () 
 	{
 		UpdateAutoSave();
+	}
+
+	void OnDestroy()
+	{
+		ScLoading.m_OnLevelExit -= SaveScene;
 	}
 
 	public void SaveScene()

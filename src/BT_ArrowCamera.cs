@@ -10,7 +10,7 @@ public class BT_ArrowCamera : Touchable
 	private ActionMgr m_ActionMgr = new ActionMgr();
 	public bool m_IsRightArrow = true;
 
-	float m_TimeOfLastAction = 0;
+	static float m_TimeOfLastAction = 0;
 
 	public static int m_NumberScreenOnLeft = 0;
 	public static int m_NumberScreenOnRight = 0;

@@ -8,6 +8,7 @@ public class BT_Back : Touchable
 {
 	float m_start = 0;
 	float m_duration = 1.0f;
+	bool m_GoodFired = false;
 
 	public Animator loadAnim;
 
@@ -79,7 +80,11 @@ public class BT_Back : Touchable
 				}
 				break;
 			case "Good":
-					LevelGenerator_Player.Instance.Next();
+					if (!m_GoodFired)
+					{
+						LevelGenerator_Player.Instance.Next();
+						m_GoodFired = true;
+					}
 					break;
 				default:
 					break;
@@ -105,6 +110,9 @@ public class BT_Back : Touchable
 			{
 				Camera.main.transform.position = m_UnZoom_CamInitPos;
 			}
+			break;
+		case "Good":
+			m_GoodFired = false;
 			break;
 		default:
 			break;

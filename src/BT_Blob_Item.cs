@@ -363,7 +363,7 @@ public class BT_Blob_Item : BT_Generic_Item {
 		BT_Generic_Item _BTDown = null;
 		CustomFixedJoint _FixedJoint =   GetComponent<CustomFixedJoint>();
 		
-		if(_FixedJoint)
+		if(_FixedJoint && _FixedJoint.connectedBody)
 		 _BTDown =   _FixedJoint.connectedBody.GetComponent<BT_Generic_Item>();
 		
 		List<BT_Generic_Item> _tab = new List<BT_Generic_Item>();

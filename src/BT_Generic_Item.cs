@@ -236,9 +236,10 @@ public abstract class BT_Generic_Item : Touchable, IConfigurable
 		// The shadow is moved under World so it does not follow the item's rotation or joints.
 		// Destroy removes it on its own for that reason.
 		shadow = this.transform.FindChild("Shadow");
-		shadow.transform.parent = GameObject.Find("World").transform;
+		if (shadow != null)
+			shadow.transform.parent = GameObject.Find("World").transform;
 
-		if (this is BT_TetriBlock_Item)
+		if (this is BT_TetriBlock_Item && shadow != null)
 		{
 			// Tetri block shadows are narrowed to three quarters of their width.
 			Vector3 vScale = shadow.transform.localScale;
@@ -401,7 +402,7 @@ public abstract class BT_Generic_Item : Touchable, IConfigurable
 	{
 		BT_Generic_Item _Item = null;
 		CustomFixedJoint _JoinData = GetComponent<CustomFixedJoint>();
-		if( _JoinData!=null)
+		if( _JoinData!=null && _JoinData.connectedBody != null)
 		{
 			_Item = _JoinData.connectedBody.GetComponent<BT_Generic_Item>();
 		}
@@ -857,7 +858,7 @@ public abstract class BT_Generic_Item : Touchable, IConfigurable
 					{
 						// Of two colliding balls, only the one released most recently triggers the
 						// slice, so a single contact does not explode twice.
-						if (otherball.m_LastHoldRelease <= thisball.m_LastHoldRelease)
+						if (otherball.m_LastHoldRelease < thisball.m_LastHoldRelease || (otherball.m_LastHoldRelease == thisball.m_LastHoldRelease && otherball.GetInstanceID() < thisball.GetInstanceID()))
 						{
 							BT_Generic_Item otheritem = other.GetComponent<Rigidbody>().GetComponent<BT_Generic_Item>();
 							if (otheritem != null)

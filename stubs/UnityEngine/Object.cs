@@ -60,6 +60,8 @@ namespace UnityEngine
 
         public override int GetHashCode() { return m_InstanceID; }
 
+        public int GetInstanceID() { return m_InstanceID; }
+
         static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
 
         public static bool operator ==(Object x, Object y)

@@ -72,9 +72,9 @@ public class BT_Tirette : Touchable
 
     public void SetState(State _st)
     {
-        // Down is only accepted from Up; a request from any moving state or from Coin is ignored,
-        // so a curtain already on its way is not restarted.
-        if (_st == State.Down && m_State != State.Up)
+        // Down is ignored while the curtain is already down or going down, so a curtain already
+        // on its way is not restarted.
+        if (_st == State.Down && (m_State == State.Down || m_State == State.GoingDown))
             return;
 
         bool wSetState = true;

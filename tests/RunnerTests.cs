@@ -367,6 +367,8 @@ public class RunnerTests
 
 	static void RaiseCurtain(Scene s)
 	{
+		// The runner covers its first level 0.15 s after the start; the player raises the curtain after that.
+		EngineHost.RunSeconds(0.2f);
 		Tap(s.Menu.Tirette.transform.position);
 		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Up, 3f);
 	}

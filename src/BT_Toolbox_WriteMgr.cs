@@ -111,7 +111,6 @@ public class BT_Toolbox_WriteMgr : MonoBehaviour
 			{
 				if( find_a_num )
 				{
-					find_a_num = false;
 					break;
 				}
 			}

@@ -31,7 +31,7 @@ public static class BoundsExtension
             _result &= _bd.Contains(new Vector3(_bd2.center.x - _bd2.size.x / 2, _bd.center.y, _bd.center.z));
             if (_previous && _previous != _result)
             {
-                float _ecart = (_bd2.center.x - _bd2.size.x / 2) - (_bd.center.x - _bd.size.x / 2);
+                float _ecart = (_bd.center.x - _bd.size.x / 2) - (_bd2.center.x - _bd2.size.x / 2);
                 _return = Mathf.Min(_return, 1.0f - _ecart / (_bd2.size.x / 2));
             }
         }
@@ -49,7 +49,7 @@ public static class BoundsExtension
             _result &= _bd.Contains(new Vector3(_bd.center.x, _bd2.center.y - _bd2.size.y / 2, _bd.center.z));
             if (_previous && _previous != _result)
             {
-                float _ecart = (_bd2.center.y - _bd2.size.y / 2) - (_bd.center.y - _bd.size.y / 2);
+                float _ecart = (_bd.center.y - _bd.size.y / 2) - (_bd2.center.y - _bd2.size.y / 2);
                 _return = Mathf.Min(_return, 1.0f - _ecart / (_bd2.size.y / 2));
             }
         }
@@ -66,7 +66,7 @@ public static class BoundsExtension
             _result &= _bd.Contains(new Vector3(_bd.center.x, _bd.center.y, _bd2.center.z - _bd2.size.z / 2));
             if (_previous && _previous != _result)
             {
-                float _ecart = (_bd2.center.z - _bd2.size.z / 2) - (_bd.center.z - _bd.size.z / 2);
+                float _ecart = (_bd.center.z - _bd.size.z / 2) - (_bd2.center.z - _bd2.size.z / 2);
                 _return = Mathf.Min(_return, 1.0f - _ecart / (_bd2.size.z / 2));
             }
         }

@@ -37,8 +37,9 @@ public class CamScreenShooter : MonoBehaviour
 		_tex.ReadPixels(new Rect(0, 0, m_Cam.targetTexture.width, m_Cam.targetTexture.height), 0, 0);
 		_tex.Apply();
 		RenderTexture.active = _buffer;
-		// The render texture is not released here, so each call creates a new one.
+		// Each call creates a new render texture, which is destroyed once the pixels are read.
 		m_Cam.targetTexture = null;
+		Destroy(_renderTexture);
 		m_Txt = _tex;
 		return _tex;
 	}

@@ -313,7 +313,7 @@ public class BT_RestartPlayer : Touchable
 		Instance = this;
 	}
 	
-	private void OnEnabled(){
+	private void OnEnable(){
 		m_hasBeenDestroyed = false;
 	}
 	

@@ -38,8 +38,8 @@ public class Dragable_Item : Touchable
                 // The accessoire may adjust the position after the offset is applied.
                 p2 = m_Accessoire.AdaptPositionToMouse(p2);
             }
-            p2.x = m_BlocAxis_X ? p2.x : p2.x ;
-            p2.y = m_BlocAxis_Y ? p2.y : p2.y ;
+            p2.x = m_BlocAxis_X ? this.transform.position.x : p2.x ;
+            p2.y = m_BlocAxis_Y ? this.transform.position.y : p2.y ;
 
             this.transform.position = p2;
         }

@@ -95,6 +95,8 @@ public class Dragon : MonoBehaviour
 
     private bool m_IsHungry = true;
 
+    private bool m_IdleMouthOpened = false;
+
     [SerializeField]
     private float m_HungryTime = 10;
 
@@ -178,13 +180,18 @@ public class Dragon : MonoBehaviour
 		}
 		if( m_Animator.GetBool("Fatigue") == false )
 		{
-			// While awake and idle with an unfinished request, the mouth is forced open again each
-			// frame. Clearing BoucheOuverte first makes DragonOpenMouth replay the bubble pop.
-			if( m_Animator.GetCurrentAnimatorStateInfo(0).IsName("Idle") == true && m_RequestDsiplayer != null && m_RequestDsiplayer.IsComplete() == false )
+			// While awake and idle with an unfinished request, the mouth is forced open again once
+			// each time Idle is entered. Clearing BoucheOuverte first makes DragonOpenMouth replay the bubble pop.
+			if( m_Animator.GetCurrentAnimatorStateInfo(0).IsName("Idle") == true && m_IdleMouthOpened == false && m_RequestDsiplayer != null && m_RequestDsiplayer.IsComplete() == false )
 			{
 				m_Animator.SetBool("BoucheOuverte", false);
 				DragonOpenMouth(m_MouthSize);
+				m_IdleMouthOpened = true;
 			}
+		}
+		if( m_Animator.GetCurrentAnimatorStateInfo(0).IsName("Idle") == false )
+		{
+			m_IdleMouthOpened = false;
 		}
 
         // Once the request is fully satisfied, the displayer is destroyed and the requested total
@@ -301,6 +308,10 @@ public class Dragon : MonoBehaviour
 
     public void TriggerExit(Collider _col)
     {
+        if( m_CurrentTouchable != null && _col.GetComponent<Touchable>() != m_CurrentTouchable )
+        {
+            return;
+        }
         if( m_CurrentTouchable != null && _col.gameObject.IsTypeOf<Touchable>() )
         {
             Touchable l_tch = _col.GetComponent<Touchable>();
@@ -914,7 +925,7 @@ public class DragonQueue : MonoBehaviour
 
     private void LateUpdate()
     {
-        if( m_Rire != null && m_Animator.GetBool("Chatouiller") == false )
+        if( m_Rire != null && m_Animator.GetBool("ChatouillerQueue") == false )
         {
             Destroy(m_Rire.gameObject);
         }

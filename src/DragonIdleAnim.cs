@@ -5,13 +5,15 @@ public class DragonIdleAnim : MonoBehaviour {
     public float frequence = 4;
     
     
+    private Vector3 basePosition;
+
 	void Start () {
+        basePosition = transform.localPosition;
 	    
 	}
 	
 	void LateUpdate () {
-        // Adds a sine offset each frame without resetting, so the position drifts by the running
-        // sum.
-        transform.localPosition += new Vector3(0, Amplitude*Mathf.Sin(Time.time*frequence), 0);
+        // Applies a sine offset to the base position each frame, so the position oscillates around it.
+        transform.localPosition = basePosition + new Vector3(0, Amplitude*Mathf.Sin(Time.time*frequence), 0);
 	}
 }

@@ -42,6 +42,7 @@ public class Fake10 : MonoBehaviour {
             transform.position = Vector3.Lerp(StartPos, newPos, dt);
         }
         else {
+            if (AudioS != null) Destroy(AudioS.gameObject);
             Destroy(gameObject);
         }
 

@@ -123,10 +123,15 @@ public class FlagStrechScript : Touchable
 	/// </summary>
 	void OnMouseUp()
 	{
+		// A press that OnMouseDown refused (no item on the receptor) started no drag.
+		if (!isHold)
+			return;
 		isHold = false;
-		m_LastBlobCreated.GetComponentInChildren<Rigidbody>().useGravity = true;
-		m_LastBlobCreated.GetComponentInChildren<Rigidbody>().isKinematic = false;
-		m_LastBlobCreated.transform.position += new Vector3(0, 0, 2);
+		if (m_LastBlobCreated != null) {
+			m_LastBlobCreated.GetComponentInChildren<Rigidbody>().useGravity = true;
+			m_LastBlobCreated.GetComponentInChildren<Rigidbody>().isKinematic = false;
+			m_LastBlobCreated.transform.position += new Vector3(0, 0, 2);
+		}
 
 		transform.position = m_StartPos;
 		Vector3 temp = m_StartPosLoop;

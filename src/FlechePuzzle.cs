@@ -54,6 +54,7 @@ public class FlechePuzzle : Touchable
         lExtremPt.y = m_Direction.y >= 0.0f ? lBound.max.y : lBound.min.y;
         lExtremPt.x = m_Direction.x >= 0.0f ? lBound.max.x : lBound.min.x;
 
+        Vector3 farPt = lExtremPt;
         var extPtInViewPort = Camera.main.WorldToViewportPoint(lExtremPt);
         bool bPtOutY = !(extPtInViewPort.y >= 0.0f && extPtInViewPort.y <= 1.0f);
         bool bPtOutX = !(extPtInViewPort.x >= 0.0f && extPtInViewPort.x <= 1.0f);
@@ -75,11 +76,6 @@ public class FlechePuzzle : Touchable
         if (distFromMargeX < effectiveStep.x * m_Direction.x) {
             effectiveStep.x = Mathf.Abs(distFromMargeX);
         }
-        // Once the scroll would reveal the far edge, this arrow hides after moving. Touching it
-        // has already re-enabled the opposite arrow.
-        bNeedDisableFleche = (bPtOutX && m_Direction.x != 0.0f) || (bPtOutY && m_Direction.y != 0.0f);
-
-
         if (bPtOutX) {
             pzlPos.x += (-m_Direction.x * effectiveStep.x);
         } 
@@ -89,6 +85,12 @@ public class FlechePuzzle : Touchable
 
         pzlPos.y = Mathf.Min(m_PzlStartPos.y, pzlPos.y);
         pzlPos.x = Mathf.Min(m_PzlStartPos.x, pzlPos.x);
+
+        // Once this scroll reveals the far edge, this arrow hides after moving. Touching it
+        // has already re-enabled the opposite arrow.
+        Vector3 farAfter = Camera.main.WorldToViewportPoint(farPt + (pzlPos - m_Puzzle.transform.position));
+        bNeedDisableFleche = (m_Direction.x != 0.0f && (m_Direction.x > 0.0f ? farAfter.x <= 1.0f : farAfter.x >= 0.0f))
+            || (m_Direction.y != 0.0f && (m_Direction.y > 0.0f ? farAfter.y <= 1.0f : farAfter.y >= 0.0f));
 
         var temp2d = new Vector2();
         ActionInterpolateVec ActI = new ActionInterpolateVec(InterpolateFct.Equations.ExpoEaseIn, m_Puzzle.transform.position, pzlPos, 0.25f);

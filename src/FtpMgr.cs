@@ -97,6 +97,8 @@ public class FtpMgr : MonoBehaviour {
             result.Append("\n");
             line = sr.ReadLine();
         }
+        sr.Close();
+        response.Close();
 
         if (result.Length > 0)
         {
@@ -124,8 +126,8 @@ public class FtpMgr : MonoBehaviour {
 	    FtpWebRequest request = (FtpWebRequest)WebRequest.Create(path);
 	    request.Method = WebRequestMethods.Ftp.DownloadFile;
 	
-	    // This request uses literal credentials instead of m_User and m_PassWord.
-	    request.Credentials = new NetworkCredential("YOUR_FTP_USER", "YOUR_FTP_PASSWORD");
+	    // This request uses the configured m_User and m_PassWord.
+	    request.Credentials = new NetworkCredential(m_User, m_PassWord);
 	    FtpWebResponse response = (FtpWebResponse)request.GetResponse();
 	
 	    Stream responseStream = response.GetResponseStream();

@@ -112,7 +112,7 @@ public static class IConfigExtensions
                 catch
                 {
                     Debug.LogWarning("Config " + myType.ToString() + " : " + attrib + " property type is " + myPropInfo.PropertyType.ToString() 
-                        + ", cannot convert into " + val.GetType().ToString());
+                        + ", cannot convert into " + (val == null ? "null" : val.GetType().ToString()));
                 }
             }
         }

@@ -84,7 +84,7 @@ public class KoFile
 					s+="(";
 					// The "#.0000" format omits the leading zero, so 0.5 becomes ".5000" and 0
 					// becomes ".0000"; float.Parse reads both back.
-					s+=m_LLPnt[i][j].x.ToString("#.0000") + "," + m_LLPnt[i][j].y.ToString("#.0000");
+					s+=m_LLPnt[i][j].x.ToString("#.0000", System.Globalization.CultureInfo.InvariantCulture) + "," + m_LLPnt[i][j].y.ToString("#.0000", System.Globalization.CultureInfo.InvariantCulture);
 					s+=")";
 				}
 				s+="\r\n";
@@ -157,8 +157,8 @@ public class KoFile
 				{
 					string[] LPoint = LPnts[j].Split(CA3);
 					Vector2 P; P = new Vector2();
-					P.x = float.Parse(LPoint[1]);
-					P.y = float.Parse(LPoint[2]);
+					P.x = float.Parse(LPoint[1], System.Globalization.CultureInfo.InvariantCulture);
+					P.y = float.Parse(LPoint[2], System.Globalization.CultureInfo.InvariantCulture);
 					sum.x += P.x;
 					sum.y += P.y;
 					NbTotalPnt++;

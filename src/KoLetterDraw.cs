@@ -222,13 +222,14 @@ public class KoLetterDraw {
 	}
 
 	public void Concat(KoLetterDraw _KLD, Vector2 _Decal) {
+		bool wasEmpty = m_LStroke.Count == 0;
 		for (int i = 0; i < _KLD.m_LStroke.Count; i++) {
 			// Inserting at 0..n-1 puts the added letter's strokes before the existing ones. Since
 			// digits are concatenated from the units upward, the leftmost digit ends up drawn
 			// first.
 			m_LStroke.Insert(i, _KLD.m_LStroke [i].Copy (_Decal));
 		}
-		m_NbLetter += _KLD.m_NbLetter;
+		m_NbLetter = wasEmpty ? _KLD.m_NbLetter : m_NbLetter + _KLD.m_NbLetter;
 	}
 
 	public int GetNbLetter() {

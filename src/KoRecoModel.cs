@@ -135,11 +135,10 @@ public class KoRecoModel
                    Counter++;
                    if (Counter == 1){ P1 = _Line.P1;  P2 = _Line.P2; }
                    else {
-                       // This is divided by |P2-P1| once, not squared, so it is a projected length
-                       // and not a 0..1 fraction; the <0 and >1 tests below compare it against
-                       // that.
-                       float Percent2 = Vector2.Dot( _Line.P1 - P1, P2 - P1 ) / (P2 - P1).magnitude;
-                       float Percent1 = Vector2.Dot( _Line.P2 - P1, P2 - P1 ) / (P2 - P1).magnitude;
+                       // Divided by |P2-P1| squared, so it is a 0..1 fraction along the line; the
+                       // <0 and >1 tests below compare it against that.
+                       float Percent2 = Vector2.Dot( _Line.P1 - P1, P2 - P1 ) / (P2 - P1).sqrMagnitude;
+                       float Percent1 = Vector2.Dot( _Line.P2 - P1, P2 - P1 ) / (P2 - P1).sqrMagnitude;
                        if (Percent2 < Percent1){
                            if (Percent2 < 0) P1 = _Line.P1;
                            if (Percent1 > 1) P2 = _Line.P2;
@@ -185,8 +184,8 @@ public class KoRecoModel
                 Hypot H = _LHypot[Index];
                 // Like ComputeGlobalLine, only extends the candidate's ends and never shrinks
                 // them; the drawn stroke's direction decides which endpoint extends which end.
-                float Percent2 = Vector2.Dot( _Line.P1 - H.P1, H.P2 - H.P1 ) / (H.P2 - H.P1).magnitude;
-                float Percent1 = Vector2.Dot( _Line.P2 - H.P1, H.P2 - H.P1 ) / (H.P2 - H.P1).magnitude;
+                float Percent2 = Vector2.Dot( _Line.P1 - H.P1, H.P2 - H.P1 ) / (H.P2 - H.P1).sqrMagnitude;
+                float Percent1 = Vector2.Dot( _Line.P2 - H.P1, H.P2 - H.P1 ) / (H.P2 - H.P1).sqrMagnitude;
                 if (Percent2 < Percent1){
                    if (Percent2 < 0) H.P1 = _Line.P1;
                    if (Percent1 > 1) H.P2 = _Line.P2;

@@ -2224,7 +2224,7 @@ public partial class LevelGenerator
 		                                                                      .SetAttributes("Position", new Vector3 (7, rY), "NeededNumb", 5, "TenPow", 0, "ShowShadow", false));
 		
 		GameObject prefab;
-		for (int i = 0; i < 6; i++) {
+		for (int i = 0; i < 5; i++) {
 			prefab = (GameObject)Resources.Load ("Prefab/Item/blubV0" + UnityEngine.Random.Range (1, 10) + "_Props");
 			GameObject.Instantiate (prefab, new Vector3(UnityEngine.Random.Range (0f, 5f), UnityEngine.Random.Range (10f, 14f), 0), Quaternion.identity);
 		}

@@ -26,9 +26,9 @@ public class MovableItem : Touchable {
 		
 		if (_isHold)
 		{
-			// Follows the pointer at the grab offset, keeping z fixed; positions feed the throw
+			// Follows its own touch at the grab offset, keeping z fixed; positions feed the throw
 			// speed.
-			transform.position = new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x + _holdOffset.x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y + _holdOffset.y , m_Zoffset);
+			transform.position = new Vector3(Camera.main.ScreenToWorldPoint(GetMyTouchPosition()).x + _holdOffset.x, Camera.main.ScreenToWorldPoint(GetMyTouchPosition()).y + _holdOffset.y , m_Zoffset);
 			m_InertiaCalculator.Add(transform.position);
 			
 		}

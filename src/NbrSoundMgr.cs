@@ -346,7 +346,8 @@ public class NbrSoundMgr
 		{
 			if(m_LComplexNumber[ix].m_ID == IDNumber)
 			{
-				m_LComplexNumber[ix].m_AudioSource.Stop();
+				if(m_LComplexNumber[ix].m_AudioSource != null)
+					m_LComplexNumber[ix].m_AudioSource.Stop();
 				m_LComplexNumber.RemoveAt(ix);
 				break;
 			}
@@ -357,7 +358,8 @@ public class NbrSoundMgr
 	{
 		for(int ix = 0 ; ix < m_LComplexNumber.Count ; ++ix)
 		{
-			m_LComplexNumber[ix].m_AudioSource.Stop();
+			if(m_LComplexNumber[ix].m_AudioSource != null)
+				m_LComplexNumber[ix].m_AudioSource.Stop();
 		}
 
 		m_LComplexNumber.Clear();
@@ -521,7 +523,7 @@ public class NbrSoundMgr
 			NumberInfo info = new NumberInfo(hundred.ToString(), ((_value%100) == 0)? Option.BASE : Option.LIAISON);
 			LResult.Add(info);
 		}
-		else if(hundred == 0 && _value >= 1000 && mil != 0)
+		else if(hundred == 0 && _value >= 1000 && mil != 0 && (_value%100) != 0)
 		{
 			// Same zero rule for a skipped hundreds digit: 1050 gives "1000", "0", "50".
 			LResult.Add(new NumberInfo("0", Option.LIAISON));

@@ -274,7 +274,7 @@ public class NumFactory : IFactory<IConfigurable>
                 {
                     for (int j = 0; j < Lint[i] * Mathf.Pow(10, i - 1); j++)
                     {
-                        LstTRZ.Add(Create_Teriblock_LLL(10, 0, _Pos));
+                        LstTRZ.Add(Create_Teriblock_LLL(10, 0, _Pos + new Vector3(0, (yPrev + 1) * 10, 0)));
                         yPrev++;
                     }
                 }

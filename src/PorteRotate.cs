@@ -53,6 +53,7 @@ public class PorteRotate : Touchable
 
     void TransformNum(Touchable _btNum)
     {
+        if (_btNum.GetComponent<AccessoireStone>() == null) return;
         // Toggles between 0 and -90 degrees; any angle other than exactly 0 goes back to 0.
         if (_btNum.transform.rotation.eulerAngles.z == 0)
         {

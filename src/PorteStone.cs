@@ -93,6 +93,7 @@ public class PorteStone : Touchable
         // Only rods can be turned back into blocks.
         if (!_itemSource.name.Contains("Rod")) return;
         Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        mousePos.z = 0;
         int val = GetValue(_itemSource);
         int pow = GetPow(_itemSource);
         // A stone rod of 7 gives 7 × 10 = 70.

@@ -70,13 +70,13 @@ public partial class ScPreSchool : ScBase, IConfigurable
     #region IConfigurable Implementation
     public bool CanConfig(IConfig _conf)
     {
-        return _conf is IConfig;
+        return _conf is PreSchoolConfig;
     }
 
     public void Configure(IConfig _config)
     {
         // Assumes a PreSchoolConfig; any other IConfig gives null here and the next line throws,
-        // even though CanConfig accepts every IConfig.
+        // so CanConfig accepts only a PreSchoolConfig.
         var pConfig = (_config as PreSchoolConfig);
         m_ZoomState = pConfig.Zoom;
         SetZoom(m_ZoomState);

@@ -174,9 +174,12 @@ public class ProgressionDisplayer : MonoBehaviour, IConfigurable {
 
   public void Configure(IConfig _config)
   {
-    // Clears the old list first, then replaces it with the configured one, so any other holder of
-    // the old list sees it emptied.
-    m_LSlot.Clear();
+    // Replaces the list with the configured one, which may be the live list itself, and removes
+    // the old shelf items.
+    for (int i = 0; i < m_LBTProgression.Count; i++)
+    {
+      if (m_LBTProgression[i] != null) Destroy(m_LBTProgression[i].gameObject);
+    }
     m_LBTProgression.Clear();
     m_LSlot = (_config as ProgressionDisplayerConfig).LState;
     SetSlot();

@@ -42,8 +42,12 @@ public class Props : MonoBehaviour , IConfigurable
         if (conf.RootObject != string.Empty)
         {
             m_RootObjName = conf.RootObject;
-            // A non-empty parent name must match an existing object.
-            gameObject.transform.parent = GameObject.Find(conf.RootObject).transform;
+            // Attaches to the named parent when an object of that name exists.
+            GameObject root = GameObject.Find(conf.RootObject);
+            if (root != null)
+            {
+                gameObject.transform.parent = root.transform;
+            }
         }
         gameObject.name = conf.PrefabName;
         gameObject.transform.position = conf.Position;

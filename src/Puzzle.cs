@@ -354,7 +354,7 @@ public class Puzzle : MonoBehaviour, IConfigurable
             else if (m_CurrentPzp != null)
             {
                 // On remet l'item a sa rotation correct.
-                if (m_CurrentNum != null)
+                if (m_CurrentNum is BT_TetriBlock_Item)
                 {
                     ((BT_TetriBlock_Item)m_CurrentNum).InitRotInterpol(0f, false);
                 }
@@ -451,7 +451,10 @@ public class Puzzle : MonoBehaviour, IConfigurable
             RlEat m_condEat = m_CurrentNum.m_RlMgr.m_Current as RlEat;
 
             // On remet l'item a sa rotation correct.
-            ((BT_TetriBlock_Item)m_CurrentNum).InitRotInterpol(0f, true);
+            if (m_CurrentNum is BT_TetriBlock_Item)
+            {
+                ((BT_TetriBlock_Item)m_CurrentNum).InitRotInterpol(0f, true);
+            }
 
             // Si l'Item PRIS est valide dans la pièce courante.
             // On remplie la pièce.			
@@ -740,8 +743,11 @@ public class Puzzle : MonoBehaviour, IConfigurable
             }
 
             act.AddAction(actCnt);
+        }
 
-            // Ajout de l'action dans la liste.
+        // Ajout de l'action dans la liste.
+        if (tmp.Count > 0)
+        {
             actLL.AddAction(act);
         }
         return actLL;

@@ -114,7 +114,7 @@ public class PuzzlePieceArea : PuzzlePiece {
 
         // The test uses the world point against the world-aligned collider bounds, so rotation is
         // not taken into account.
-        return b.Contains(_pt);
+        return b.Contains(new Vector3(_pt.x, _pt.y, b.center.z));
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -49,11 +50,13 @@ public class RN_Level
 
     public void LoadData_LL(string _rowData)
     {
-        // Only these three lists are cleared, so bonus, nums and m_LConf entries from an earlier
-        // load stay.
+        // All lists are cleared, so no entries from an earlier load stay.
         m_LWallConf.Clear();
         m_LWindConf.Clear();
         m_LPlatformConf.Clear();
+        m_LBonusConf.Clear();
+        m_LNumsConf.Clear();
+        m_LConf.Clear();
 
         string str = _rowData;
 
@@ -274,6 +277,8 @@ public class RN_Level
         m_LWallConf.Clear();
         m_LWindConf.Clear();
         m_LPlatformConf.Clear();
+        m_LBonusConf.Clear();
+        m_LConf.Clear();
         // Resetting here keeps the count from adding up across reloads.
         m_MaxBonus = 0;
         m_LevelBottom = _LevelBottom;
@@ -344,11 +349,11 @@ public class RN_Level
     private RN_WallConfig ComputeWallConf_LL(List<string> _dt)
     {
         RN_WallConfig wallconf = new RN_WallConfig();
-        wallconf.m_PosX = float.Parse(_dt[0]);
-        wallconf.m_PosY = float.Parse(_dt[2]);
+        wallconf.m_PosX = float.Parse(_dt[0], CultureInfo.InvariantCulture);
+        wallconf.m_PosY = float.Parse(_dt[2], CultureInfo.InvariantCulture);
         // Shifted down 1 to match the i - 1 convention of texture walls.
         wallconf.m_PosY -= 1f;
-        wallconf.m_Height = float.Parse(_dt[3]);
+        wallconf.m_Height = float.Parse(_dt[3], CultureInfo.InvariantCulture);
 
         m_LWallConf.Add(wallconf);
 
@@ -358,9 +363,9 @@ public class RN_Level
     private RN_WindowsConfig ComputeWindConf_LL(List<string> _dt)
     {
         RN_WindowsConfig Windconf = new RN_WindowsConfig();
-        Windconf.m_PosX = float.Parse(_dt[0]);
-        Windconf.m_PosY = float.Parse(_dt[2]);
-        Windconf.m_Height = float.Parse(_dt[3]);
+        Windconf.m_PosX = float.Parse(_dt[0], CultureInfo.InvariantCulture);
+        Windconf.m_PosY = float.Parse(_dt[2], CultureInfo.InvariantCulture);
+        Windconf.m_Height = float.Parse(_dt[3], CultureInfo.InvariantCulture);
 
         Windconf.m_Type = EnumParse<RN_Windows.WindowsType>(_dt[4].ToString());
 
@@ -372,8 +377,8 @@ public class RN_Level
     private RN_StarsConfig ComputeBonusConf_LL(List<string> _dt)
     {
         RN_StarsConfig itemconf = new RN_StarsConfig();
-        itemconf.m_PosX = float.Parse(_dt[0]);
-        itemconf.m_PosY = float.Parse(_dt[2]);
+        itemconf.m_PosX = float.Parse(_dt[0], CultureInfo.InvariantCulture);
+        itemconf.m_PosY = float.Parse(_dt[2], CultureInfo.InvariantCulture);
 
         m_LBonusConf.Add(itemconf);
         return itemconf;
@@ -384,7 +389,7 @@ public class RN_Level
     {
         RodConfig rodconf = new RodConfig();
         // Rods sit half a unit up and at z 0.5.
-        rodconf.Position = new Vector3(float.Parse(_dt[0]), float.Parse(_dt[2]) + 0.5f, 0.5f);
+        rodconf.Position = new Vector3(float.Parse(_dt[0], CultureInfo.InvariantCulture), float.Parse(_dt[2], CultureInfo.InvariantCulture) + 0.5f, 0.5f);
         rodconf.Value = int.Parse(_dt[3]);
 
         rodconf.SquareHead = false;
@@ -396,9 +401,9 @@ public class RN_Level
     private RN_PlatformConfig ComputePlatformConf_LL(List<string> _dt)
     {
         RN_PlatformConfig platformconf = new RN_PlatformConfig();
-        platformconf.m_PosX = float.Parse(_dt[0]);
-        platformconf.m_PosY = float.Parse(_dt[2]);
-        platformconf.m_Lenght = float.Parse(_dt[3]);
+        platformconf.m_PosX = float.Parse(_dt[0], CultureInfo.InvariantCulture);
+        platformconf.m_PosY = float.Parse(_dt[2], CultureInfo.InvariantCulture);
+        platformconf.m_Lenght = float.Parse(_dt[3], CultureInfo.InvariantCulture);
 
         m_LPlatformConf.Add(platformconf);
 

@@ -98,6 +98,8 @@ public class ReceptorScript : ReceptorBase {
 			// The sound plays only when the loop is not already playing.
 			if( !m_FireworkLoop.isPlaying ) {
 				SoundMgr.PlaySound( "Sound/receptorOK", transform.position, 0.4f );
+				m_Firework.Play();
+				m_FireworkLoop.Play();
 
 			}
 		} else {

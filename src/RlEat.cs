@@ -269,6 +269,7 @@ public class RlEat : RlDragNDrop
 		// During the one eats one tutorial the target number is shown at double scale until the
 		// eating animation has started.
 		if(!EatingAnimationLaunched
+			&& m_Selected != null
 			&& TutoOneEatOne.Instance != null)
 		{
 			m_Selected.GetComponentInChildren<SWF_Numb>().m_Scale = 2.0f;
@@ -379,7 +380,7 @@ public class RlEat : RlDragNDrop
 			BT_TetriBlock_Item curTetri = lFilterX[i] as BT_TetriBlock_Item;
 			
 			//Test if Loop
-			if(_eatBlockI.ChainContains(curTetri) || _eatBlockI == curTetri)
+			if(_eatBlockI != null && (_eatBlockI.ChainContains(curTetri) || _eatBlockI == curTetri))
 			{
 				continue;
 			}
@@ -389,7 +390,7 @@ public class RlEat : RlDragNDrop
 			curTetri.GetComponent<Rigidbody>().position += new Vector3(0,0.01f,0);
 			curTetri.GetComponent<Rigidbody>().isKinematic = false;
 
-			int val = m_Transform.GetComponent<BT_TetriBlock_Item>().GetFullValue();
+			int val = m_Transform.GetComponent<BT_Generic_Item>().GetFullValue();
 
 			float force = 250.0f * Mathf.Pow(val,0.537f);
 			

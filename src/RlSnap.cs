@@ -77,8 +77,9 @@ public class RlSnap: RlDragNDrop
         BT_Generic_Item tempitm = m_LastInChain.transform.GetComponent<BT_Generic_Item>();
         if (tempitm.ChainContains(m_Selected))
         {
-            // Returning here skips ManualEnd, so the looping spark sound and the FX_Snap object
-            // stay in place.
+            // ManualEnd still runs before returning, so the looping spark sound and the FX_Snap
+            // object are cleared.
+            ManualEnd ();
             return;
         }
 

@@ -127,7 +127,7 @@ public class RocketScript : MonoBehaviour {
 
             // Approximate speed in units per second, used below as the minimum zoom late in the
             // flight.
-            float speed = 0.5f * Mathf.Abs(r * m_Distance - v.y) / Time.deltaTime;
+            float speed = 0.5f * Mathf.Abs(r * m_Distance - (v.y - inity)) / Time.deltaTime;
 
 
 

@@ -61,11 +61,10 @@ public class RodSprite : MonoBehaviour, IConfigurable {
     void SetValue(int _val) {
         // Values below 1 become 1.
         m_Value = Mathf.Max(1,_val);
-        if(m_Rod10SpriteRenderer == null) {
-            return;
+        if(m_Rod10SpriteRenderer != null) {
+            // The extra ten rod is shown only for raw values above 10.
+            m_Rod10SpriteRenderer.gameObject.SetActive(_val > 10 ? true : false);
         }
-        // The extra ten rod is shown only for raw values above 10.
-        m_Rod10SpriteRenderer.gameObject.SetActive(_val > 10 ? true : false);
 
         // Picks the sprite for the last digit, for example 13 uses index 2 and 10 uses index 9.
         var valClamp = ((m_Value -1) % 10);
@@ -161,6 +160,7 @@ public class RodSprite : MonoBehaviour, IConfigurable {
             Value = m_Value,
             TenPow = m_TenPow,
             Alpha = m_Alpha,
+            SquareHead = m_SquareHead,
         };
     }
     #endregion

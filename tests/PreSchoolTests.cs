@@ -28,6 +28,9 @@ public class PreSchoolTests
 			GameObject pow = Part(rod, "Pow", Vector3.zero, typeof(SpriteRenderer));
 			RodSprite sprite = rod.AddComponent<RodSprite>();
 			SetField(sprite, "m_PowSpriteRenderer", pow.GetComponent<SpriteRenderer>());
+			SetField(sprite, "m_RodSpriteRenderer", rod.AddComponent<SpriteRenderer>());
+			SetField(sprite, "m_LRodSprite", new List<Sprite>(new Sprite[10]));
+			SetField(sprite, "m_LRodSprite2", new List<Sprite>(new Sprite[10]));
 			SetField(sprite, "m_LColor", new List<Color>(new Color[10]));
 			SetField(sprite, "m_LPowSprite", new List<Sprite> { Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero) });
 		}

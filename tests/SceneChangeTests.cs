@@ -11,7 +11,14 @@ public class SceneChangeTests
 	internal static void CurtainPrefab()
 	{
 		GameObject rod = EngineHost.CreatePrefab("Prefab/Load/Rod");
-		rod.AddComponent<RodSprite>();
+		RodSprite sprite = rod.AddComponent<RodSprite>();
+		SetField(sprite, "m_RodSpriteRenderer", rod.AddComponent<SpriteRenderer>());
+		GameObject pow = new GameObject("Pow");
+		pow.transform.parent = rod.transform;
+		SetField(sprite, "m_PowSpriteRenderer", pow.AddComponent<SpriteRenderer>());
+		SetField(sprite, "m_LRodSprite", new List<Sprite>(new Sprite[10]));
+		SetField(sprite, "m_LRodSprite2", new List<Sprite>(new Sprite[10]));
+		SetField(sprite, "m_LColor", new List<Color>(new Color[10]));
 
 		GameObject prefab = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
 		GameObject back = new GameObject("Background");

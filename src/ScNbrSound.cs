@@ -48,6 +48,10 @@ public class ScNbrSound : MonoBehaviour
 	{
 		List<string> LString = new List<string>();
 		
+		// Division by zero has no result, so that press moves on to the next operation.
+		if(m_Operation == Operation.DIVIDED && m_Number2 == 0)
+			m_Operation = Operation.PLUS;
+		
 		Debug.Log("Num1= " + m_Number1 + "   Num2= " + m_Number2);
 		LString.Add(m_Number1.ToString());
 		// The operation name, e.g. "PLUS", must have a Math clip of the same name.

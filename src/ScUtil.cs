@@ -24,6 +24,7 @@ public class ScUtil  {
 			Screen.autorotateToLandscapeRight      = Array.IndexOf(_Orientations, ScreenOrientation.LandscapeRight) > -1;
 			Screen.autorotateToPortrait            = Array.IndexOf(_Orientations, ScreenOrientation.Portrait) > -1;
 			Screen.autorotateToPortraitUpsideDown  = Array.IndexOf(_Orientations, ScreenOrientation.PortraitUpsideDown) > -1;
+			Screen.orientation = ScreenOrientation.AutoRotation;
 		}
 		else if (_Orientations.Length == 1)
 		{

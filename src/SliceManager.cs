@@ -452,6 +452,7 @@ public class SliceManager : Touchable
 				if (LastStart + 1 < Time.time)
 				{
 					Vector2 PosJoin = ballscript[i].transform.position;
+					if (ballscript[i].m_Ball1 == null) continue;
 					int maxTenPow = ballscript[i].m_Ball1.m_TenPow;
 					List<BT_Generic_Item> allItemsInTower = ballscript[i].m_Ball1.GetItmList();
 					allItemsInTower.Add(ballscript[i].m_Ball1);
@@ -586,8 +587,9 @@ public class SliceManager : Touchable
 			//ça c'est le cut des numbers
 			foreach(BT_Blob_Item _item in LScript)
 			{
-				// With each blob, every blob in the scene is checked again, but the split always
-				// uses tempscript from the outer loop.
+				// With each blob, only that same blob is checked, and the split uses tempscript
+				// from the outer loop.
+				if (_item != tempscript) continue;
 				int column = _item.GetSlicedColumn();
 				//puis on teste si le blob participe bien à une coupe et on agit si c'est le cas
 				//c'est à ici qu'on fait naitre un numb et un blob
@@ -727,7 +729,7 @@ public class SliceManager : Touchable
 		Vector3 moveFrom = Center + a;
 		
 		// Inverse a
-		if (Vector3.Distance(moveFrom, b1.transform.position) < Vector3.Distance(moveFrom, b2.transform.position))
+		if (b1 && b2 && Vector3.Distance(moveFrom, b1.transform.position) < Vector3.Distance(moveFrom, b2.transform.position))
 		{
 			a *= -1;
 		}

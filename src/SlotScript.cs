@@ -18,9 +18,8 @@ public class SlotScript : MonoBehaviour
 		}
 		
 		Vector3 p = this.transform.position;
-		// The search starts from the distance to World's own position, so a child farther away
-		// than that is never picked and n stays 0.
-		float Dist = Vector3.Distance(p, world.transform.position);
+		// The search starts from an unbounded distance, so the nearest child is always picked.
+		float Dist = float.MaxValue;
 		int n = 0;
 		
 		// On calcul la distance à vol d'oiseau entre le FloorSlot au tablier et les zones magnétiques

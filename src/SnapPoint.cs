@@ -27,9 +27,8 @@ public class SnapPoint : MonoBehaviour
 		}
 
 		Vector3 p = this.transform.position;
-		// A child is chosen only if it is closer than World's own origin; otherwise n stays at
-		// index 0.
-		float Dist = Vector3.Distance(p, world.transform.position);
+		// The nearest child is chosen; it is kept only if it lies within snapping distance.
+		float Dist = float.MaxValue;
 		int n = 0;
 		
 		// On calcul la distance à vol d'oiseau entre le FloorSlot au tablier et les zones magnétiques

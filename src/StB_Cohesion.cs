@@ -16,7 +16,12 @@ public class StB_Cohesion : StB_NeighborHooddBase
 			m_Target += ValidNeighbors[i].m_Position;
 		}
 		
-		// With no neighbours this divides by zero, so the target becomes NaN.
+		// With no neighbours there is no target, so no cohesion force applies.
+		if( ValidNeighbors.Count == 0 )
+		{
+			m_Force = Vector3.zero;
+			return m_Force;
+		}
 		m_Target /= ValidNeighbors.Count;
 		
 		m_DesiredVelocity = (m_Target - m_Vehicle.m_Position).normalized * m_Vehicle.m_MaxSpeed;

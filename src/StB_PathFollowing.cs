@@ -11,6 +11,9 @@ public class StB_PathFollowing : StB_Arrival
 	public List<Vector3>				m_LPath = new List<Vector3>();
 	
 	public float	m_DstTargetValidation = 1.0f;
+	
+	private bool	m_PathDone;
+	private float	m_DoneWeight;
 
 	// Use this for initialization
 	void Start ()
@@ -67,6 +70,11 @@ public class StB_PathFollowing : StB_Arrival
 			else
 			{
 				// At the last point, weight 0 switches this behaviour off in the vehicle's loop.
+				if( !m_PathDone )
+				{
+					m_DoneWeight = m_Weight;
+					m_PathDone = true;
+				}
 				m_Weight = 0.0f;
 			}
 		}
@@ -78,6 +86,12 @@ public class StB_PathFollowing : StB_Arrival
 		m_TPath = null;
 		
 		m_LTPath = _LGo;
+		
+		if( m_PathDone )
+		{
+			m_Weight = m_DoneWeight;
+			m_PathDone = false;
+		}
 		
 		Init();
 	}

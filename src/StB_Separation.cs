@@ -24,6 +24,12 @@ public class StB_Separation : StB_NeighborHooddBase
 			m_DesiredVelocity += diff;
 		}
 		
+		if( ValidNeighbors.Count == 0 )
+		{
+			m_Force = Vector3.zero;
+			return m_Force;
+		}
+		
 		m_DesiredVelocity = m_DesiredVelocity.normalized * m_Vehicle.m_MaxSpeed;
 		
 		m_Force = m_DesiredVelocity - m_Vehicle.Velocity;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class StVehicleBase : MonoBehaviour 
 {
 	/// <summary>
-	/// Shared by every vehicle; a vehicle is added in Start and never removed.
+	/// Shared by every vehicle; a vehicle is added in Start and removed in OnDestroy.
 	/// </summary>
 	static public List<StVehicleBase>		m_LNeighbors	= new List<StVehicleBase>();
 	
@@ -42,6 +42,11 @@ public class StVehicleBase : MonoBehaviour
 	void Start () 
 	{
 		m_LNeighbors.Add( this );
+	}
+	
+	void OnDestroy()
+	{
+		m_LNeighbors.Remove( this );
 	}
 	
 	// Update is called once per frame

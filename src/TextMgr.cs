@@ -174,6 +174,7 @@ public class TextMgr
         if( textAsset == null || textAsset.text == null )
         {
             UnityEngine.Debug.LogError( "No text found for resource: " + resourceName );
+            return new Dictionary<string, string>();
         }
 
         return TranslationParser.parse( textAsset.text );

@@ -13,6 +13,8 @@ public class TutoWrite : MonoBehaviour
 
     private float m_Timer = 2.0f;
 
+    private bool m_Exploding = false;
+
 	// Use this for initialization
 
 	void Start () 
@@ -34,9 +36,9 @@ public class TutoWrite : MonoBehaviour
         {
             if (m_ActMgr.GetNbAction() > 0)
             {
-                // A hint in progress is cut short once no touch is active, and the idle clock
+                // A hint in progress is cut short once a touch is active, and the idle clock
                 // restarts.
-                if (GameMgr.m_Instance.m_TouchMgr.CurrentState == MultiTouchMgr2.TouchState.None)
+                if (GameMgr.m_Instance.m_TouchMgr.CurrentState != MultiTouchMgr2.TouchState.None)
                 {
                     m_ActMgr.Clear();
                     ActionSerie AS = new ActionSerie();
@@ -59,11 +61,12 @@ public class TutoWrite : MonoBehaviour
                 }
             }      
         }
-        else if (m_KLAD.CurrentState == KoLetterAreaDraw.State.Explosion)
+        else if (m_KLAD.CurrentState == KoLetterAreaDraw.State.Explosion && !m_Exploding)
         {
             // Explosion clears the hand and then destroys this component from inside the last
             // action.
             m_ActMgr.Clear();
+            m_Exploding = true;
             ActionSerie AS = new ActionSerie();
             AS.AddAction(new ActionTutoAD(m_Hand, false));
             ActionDelegate AD = new ActionDelegate();
@@ -92,9 +95,9 @@ public class TutoWrite : MonoBehaviour
         AS.AddAction(new ActionTutoAD(m_Hand, true));
         AS.AddAction(new ActionTutoClicDownUp(m_Hand, true));
         AS.AddAction(new ActionWait(0.3f));
-        // Points are used in pairs as move segments; the loop stops before the last two points, so
-        // an odd count or a count under 3 adds no moves.
-        for (int i = 0; i < points.Count - 2; i += 2)
+        // Points are used in pairs as move segments; a trailing unpaired point or a count under 2
+        // adds no move.
+        for (int i = 0; i < points.Count - 1; i += 2)
         {
             AS.AddAction(new ActionTutoMove(m_Hand, points[i], points[i + 1], 3.0f));
         }

@@ -133,6 +133,12 @@ public class VortexTool : MonoBehaviour {
 
   void EatNumber(BT_Generic_Item _Itm)
   {
+    if (m_CurrentAnim != null)
+    {
+      CreateBox();
+      Destroy(m_CurrentAnim.gameObject);
+      m_CurrentAnim = null;
+    }
     // The request list holds only the most recently eaten chain's config until the reward is
     // computed.
     m_LRequestConfig.Clear();

@@ -48,6 +48,8 @@ public class RlDragNDrop : RlBase {
 
         // When the count is 0 this returns 0, and with names off it yields reaction 00.
         int rn = UnityEngine.Random.Range( 0, pcount );
+        if( pcount == 0 )
+            return GetReacFileName( WhichNoom, 0 );
         if( rn < ANumberReac[ WhichNoom ] )
             return GetReacFileName( WhichNoom, ( rn + 1 ) );
         return lPartnerName[ rn - ANumberReac[ WhichNoom ] ] ;

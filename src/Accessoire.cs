@@ -81,7 +81,7 @@ public class Accessoire : Touchable, IConfigurable
 			DeactivatePhysics();
 
 			// position
-			transform.position = new Vector3( Camera.main.ScreenToWorldPoint( Input.mousePosition ).x + _holdOffset.x , Camera.main.ScreenToWorldPoint( Input.mousePosition ).y  + _holdOffset.y, 0.0f );
+			transform.position = new Vector3( Camera.main.ScreenToWorldPoint( GetMyTouchPosition() ).x + _holdOffset.x , Camera.main.ScreenToWorldPoint( GetMyTouchPosition() ).y  + _holdOffset.y, 0.0f );
 
 			StickNumb();
 			// Samples of the dragged positions give the throw speed on release.

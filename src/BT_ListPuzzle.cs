@@ -466,7 +466,7 @@ public partial class BT_ListPuzzle : MonoBehaviour
 		sb.Append(",");
 		sb.Append(ls.m_NbrStars);
 		sb.Append(",");
-		sb.Append(ls.m_TimeCount);
+		sb.Append(ls.m_TimeCount.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		sb.Append(",");
 		sb.Append((int)ls.m_GameType);
 		sb.Append("}");
@@ -508,10 +508,9 @@ public partial class BT_ListPuzzle : MonoBehaviour
 			Ls.m_IsWIP = TabRes[j++] == "1";
 			Ls.m_CurrentPrice = int.Parse(TabRes[j++]);
 			Ls.m_NbrStars = int.Parse(TabRes[j++]);
-			// float.Parse uses the current culture, while WriteText appends the float the same
-			// way, so a save written under one decimal separator and read under another will not
-			// parse back as written.
-			Ls.m_TimeCount = float.Parse(TabRes[j++]);
+			// Written and read with the invariant culture, so a decimal comma never splits the
+			// field.
+			Ls.m_TimeCount = float.Parse(TabRes[j++], System.Globalization.CultureInfo.InvariantCulture);
 			Ls.m_GameType = (LevelStatus.GameType)(int.Parse(TabRes[j++]));
 			Lls.Add(Ls);
 		}

@@ -109,9 +109,6 @@ public class PuzzlePieceArea : PuzzlePiece {
     {
         Bounds b = GetComponent<Collider>().bounds;
 
-        Vector3 _Pt_local = transform.InverseTransformPoint(_pt);
-        _Pt_local.z = b.center.z;
-
         // The test uses the world point against the world-aligned collider bounds, so rotation is
         // not taken into account.
         return b.Contains(new Vector3(_pt.x, _pt.y, b.center.z));

@@ -67,8 +67,8 @@ public class MenuP : MonoBehaviour
                     m_Tirette.SetState(BT_Tirette.State.Coin);
 
         ActionDelegate WaitTiretaUp = new ActionDelegate();
-        // Returning false on every step leaves this action running, and it keeps refreshing the
-        // timestamp; the coin step after it starts only if the series moves on.
+        // Returning false ends this action after its first step, which refreshes the timestamp;
+        // the coin step after it then starts.
         WaitTiretaUp.DoActionEvent += () =>
         {
             m_TimeStamp = Time.time;

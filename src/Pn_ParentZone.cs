@@ -25,8 +25,8 @@ public class Pn_ParentZone : MonoBehaviour {
 		// Only the last Pn_ParentZone to start is kept in Instance.
 		Instance = this;
 
-		// Scales x and y relative to a 4:3 screen. At 4:3 the scale is 1.0, and at 16:9 it is
-		// about 1.78.
+		// Scales x and y relative to a 4:3 screen held upright (768x1024), where the scale is 1.0;
+		// on a 9:16 portrait screen it is 0.75.
 		float scale = 1.3333334f * (float)Screen.width / (float)Screen.height;
 		
 		Vector3 newscale = transform.localScale;

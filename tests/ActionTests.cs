@@ -161,6 +161,19 @@ public class ActionTests
 		Assert.Equal(5, counter.m_Value);
 		Assert.True(sound.m_SoundSource == null);
 
+		// A sound whose source is destroyed while it plays ends there; its series moves on.
+		sound = ActionPlaySound.CreatePlaySoundDefault("Sound/INTRO_Clic");
+		serie = new ActionSerie();
+		serie.AddAction(sound);
+		serie.AddAction(new ActionCounter(3, counter));
+		dir.m_ActionMgr.Add(serie);
+		EngineHost.RunSeconds(0.3f);
+		Assert.Equal(5, counter.m_Value);
+		UnityEngine.Object.Destroy(sound.m_SoundSource.gameObject);
+		EngineHost.RunFrames(3);
+		Assert.Equal(3, counter.m_Value);
+		Assert.Equal(0, dir.m_ActionMgr.GetNbAction());
+
 		// Ending everything at once: the running delegate's hooks still fire, the waiting
 		// interpolation jumps to its end value.
 		List<string> hooks = new List<string>();

@@ -108,6 +108,17 @@ public class NumberSoundTests
 		two.text = "3";
 		bench.OnSetNumber2(two);
 		Assert.Equal(new[] { "7 LIAISON", "PLUS", "3 LIAISON", "10 WIN" }, Spoken(5f));
+		// With a second number of 0, the division's turn says the next operation instead, and the
+		// presses after it go on round.
+		two.text = "0";
+		bench.OnSetNumber2(two);
+		Assert.Equal(new[] { "7 LIAISON", "MINUS", "0 LIAISON", "7 WIN" }, Spoken(5f));
+		bench.OnButtonAgain();
+		Assert.Equal(new[] { "7 LIAISON", "MULTIPLIED", "0 LIAISON", "0 WIN" }, Spoken(5f));
+		bench.OnButtonAgain();
+		Assert.Equal(new[] { "7 LIAISON", "PLUS", "0 LIAISON", "7 WIN" }, Spoken(5f));
+		bench.OnButtonAgain();
+		Assert.Equal(new[] { "7 LIAISON", "MINUS", "0 LIAISON", "7 WIN" }, Spoken(5f));
 
 		// Swiss French has its own eighty and takes ninety from Belgian French; France has neither.
 		NbrSoundMgr.StartLanguage(TextMgr.Language.French, TextMgr.SubLanguage.Switzerland);
@@ -124,6 +135,8 @@ public class NumberSoundTests
 		Assert.Equal(new[] { "100 CENTAINE LIAISON", "50" }, Say(150));
 		NbrSoundMgr.StartLanguage(TextMgr.Language.ChineseSimplified, TextMgr.SubLanguage.None);
 		Assert.Equal(new[] { "10000 LIAISON", "0 LIAISON", "500" }, Say(10500));
+		// A round thousand ends on its thousands word.
+		Assert.Equal(new[] { "10000 LIAISON", "4000" }, Say(14000));
 
 		// A voice without listings says nothing, and the sentence still ends.
 		NbrSoundMgr.StartLanguage(TextMgr.Language.Spanish, TextMgr.SubLanguage.None);

@@ -63,6 +63,21 @@ public class GateTests
 	}
 
 	[Fact]
+	public void RotateGateLeavesAHeldRodAsItIs()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			NumberPlayScene.PlaceTrigger<PorteRotate>("PorteRotate", new Vector3(0, 4, 0), new Vector3(2, 10, 20));
+			BT_TetriBlock_Item five = NumFactory.Instance.Create<BT_TetriBlock_Item>(5, new Vector3(-6, 4, 0));
+			EngineHost.RunFrames(3);
+			s.Drag(five.transform.position, new Vector3(6, 4, 0), 12);
+			EngineHost.RunFrames(2);
+			s.NoErrors();
+			Assert.Equal(0f, five.transform.rotation.eulerAngles.z);
+		}
+	}
+
+	[Fact]
 	public void OsmoseTurnsSeatedRodsIntoOneBallOfTheirSum()
 	{
 		using (NumberPlayScene s = new NumberPlayScene())

@@ -6,7 +6,7 @@ public class LevelCatalogueTests
 {
 	// The template scene: the number scene with the scroll bounds, the camera's zoom child, the level
 	// player, and the rod receptor prefab the builders place.
-	static void Register(WorldsKit kit)
+	static void Register(WorldsKit kit, System.Action more = null)
 	{
 		kit.Loading();
 		GameObject rcpt = EngineHost.CreatePrefab("Receptor/ReceptorRod");
@@ -20,6 +20,7 @@ public class LevelCatalogueTests
 			GameObject player = TestKit.Place("LevelGenerator_Player", Vector3.zero);
 			player.AddComponent<LevelGenerator_Player>();
 			player.SetActive(true);
+			more?.Invoke();
 		});
 		EngineHost.RegisterScene("ScMenuProf", () => TestKit.MainCamera(Vector3.zero, 10f));
 	}
@@ -51,6 +52,44 @@ public class LevelCatalogueTests
 			Assert.Equal(lg.GetNbItems(), lg.Index);
 			Assert.Equal("ScMenuProf", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 			Assert.Empty(WorldsKit.Blocks());
+			kit.NoErrors();
+
+			// Holding the "Good" button for many frames goes on by one level only.
+			lg.Index = tuto;
+			Application.LoadLevel("ScTest_Template");
+			EngineHost.RunFrames(3);
+			GameObject good = TestKit.Place("Good", new Vector3(-4, 9, 0));
+			good.AddComponent<BoxCollider>();
+			good.AddComponent<MeshRenderer>();
+			good.AddComponent<BT_Back>();
+			good.SetActive(true);
+			EngineHost.RunFrames(1);
+			TestKit.Click(good.transform.position, 10);
+			Assert.Equal(tuto + 1, lg.Index);
+			kit.NoErrors();
+		}
+	}
+
+	// The green-stone counting level drops as many green stones as its receptor asks for.
+	[Fact]
+	public void CountingLevelDropsTheGreenStonesItsReceptorNeeds()
+	{
+		using (WorldsKit kit = new WorldsKit())
+		{
+			Register(kit, () =>
+			{
+				ToolboxTests.PlaceToolBox("ToolBoxLeft");
+				TestKit.Place("GUI_Text", Vector3.zero).AddComponent<TextMesh>().gameObject.SetActive(true);
+			});
+			for (int i = 1; i < 10; i++)
+				foreach (string c in new[] { "V", "B" }) EngineHost.CreatePrefab("Prefab/Item/blub" + c + "0" + i + "_Props");
+			LevelGenerator lg = LevelGenerator.Instance;
+			lg.Index = Enumerable.Range(0, lg.GetNbItems()).First(i => lg.IsItemALevel(i) && lg.GetItemName(i) == "Lvl_CardinalityWithoutCountingTool");
+			Application.LoadLevel("ScTest_Template");
+			EngineHost.RunFrames(3);
+			ReceptorBase r = Object.FindObjectsOfType<ReceptorBase>().Single();
+			int green = Object.FindObjectsOfType<GameObject>().Count(g => g.name.StartsWith("blubV0"));
+			Assert.Equal(TestKit.GetField<int>(r, "m_NeededNumb"), green);
 			kit.NoErrors();
 		}
 	}

@@ -87,7 +87,7 @@ public class ToolboxTests
 
 	// The toolbox as a level holds it: a slot for each tool, the wheel, the plugs, and the
 	// "specific" faces with their heads.
-	static ToolBox PlaceToolBox(string name, params ToolBox.ToolBoxType[] tools)
+	internal static ToolBox PlaceToolBox(string name, params ToolBox.ToolBoxType[] tools)
 	{
 		GameObject go = TestKit.Place(name, new Vector3(-8, 8, 0));
 		ToolBox box = go.AddComponent<ToolBox>();

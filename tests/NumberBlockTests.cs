@@ -96,6 +96,23 @@ public class NumberBlockTests
 	}
 
 	[Fact]
+	public void BallEatsABallWithABlockAboveIt()
+	{
+		using (NumberPlayScene s = new NumberPlayScene())
+		{
+			BT_Ball_Item three = NumFactory.Instance.Create<BT_Ball_Item>(3, new Vector3(-5, 4, 0));
+			BT_Ball_Item four = NumFactory.Instance.Create<BT_Ball_Item>(4, new Vector3(4, 4, 0));
+			EngineHost.RunFrames(3);
+			// A rod floats over the spot where the held ball eats: it is knocked up, the meal goes on.
+			NumFactory.Instance.Create<BT_TetriBlock_Item>(2, three.transform.position + new Vector3(0, 5, 0));
+			s.Drag(four.transform.position, three.transform.position);
+			EngineHost.RunSeconds(3f);
+			s.NoErrors();
+			Assert.Equal(new[] { "7e0" }, s.Pieces<BT_Ball_Item>().Select(b => b.m_Value + "e" + b.m_TenPow));
+		}
+	}
+
+	[Fact]
 	public void BlockDroppedOnTopOfAnotherChainsToIt()
 	{
 		using (NumberPlayScene s = new NumberPlayScene())

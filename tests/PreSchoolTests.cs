@@ -29,8 +29,8 @@ public class PreSchoolTests
 			RodSprite sprite = rod.AddComponent<RodSprite>();
 			SetField(sprite, "m_PowSpriteRenderer", pow.GetComponent<SpriteRenderer>());
 			SetField(sprite, "m_RodSpriteRenderer", rod.AddComponent<SpriteRenderer>());
-			SetField(sprite, "m_LRodSprite", new List<Sprite>(new Sprite[10]));
-			SetField(sprite, "m_LRodSprite2", new List<Sprite>(new Sprite[10]));
+			SetField(sprite, "m_LRodSprite", RunnerGooseKit.List(10, i => Sprite.Create(null, new Rect(), Vector2.zero)));
+			SetField(sprite, "m_LRodSprite2", RunnerGooseKit.List(10, i => Sprite.Create(null, new Rect(), Vector2.zero)));
 			SetField(sprite, "m_LColor", new List<Color>(new Color[10]));
 			SetField(sprite, "m_LPowSprite", new List<Sprite> { Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero) });
 		}
@@ -178,6 +178,7 @@ public class PreSchoolTests
 		Assert.Equal(new[] { 1 }, Request.GetLConf().ConvertAll(c => ((NumConfig)c).FullValue).ToArray());
 		RodSprite shown = Assert.Single(GetField<GameObject>(Request, "m_Content").GetComponentsInChildren<RodSprite>());
 		Assert.Equal(1, shown.Value);
+		Assert.Same(GetField<List<Sprite>>(shown, "m_LRodSprite2")[0], GetField<SpriteRenderer>(shown, "m_RodSpriteRenderer").sprite);
 		Assert.Equal(2, GetField<int>(m_Dragon, "m_MouthSize"));
 		Assert.True(m_Anim.GetBool("Nourrir"));
 		Assert.Equal(0, m_Dragon.GetCurrentTutorStep());
@@ -228,6 +229,9 @@ public class PreSchoolTests
 		EngineHost.RunFrames(2);
 		Assert.NotNull(Request);
 		Assert.Equal(0, m_Dragon.GetCurrentTutorStep());
+		// Staying in Idle, the request bubble pops up to full size once.
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(Vector3.one, Request.transform.localScale);
 
 		// Fed again, the dragon has had two rounds: a gift box drops with the reward.
 		MouseMove(Mouth, 15);
@@ -318,6 +322,9 @@ public class PreSchoolTests
 		services.m_Factory.FindOrInstantiate(new ProgressionDisplayerConfig { LState = state });
 		Assert.Same(state, ((ProgressionDisplayerConfig)ProgressionDisplayer.Instance.GetConfig()).LState);
 		Assert.Equal(2, ProgressionDisplayer.Instance.m_LBTProgression.Count);
+		// The shelf shows only the restored items, the old ones are gone.
+		EngineHost.Frame();
+		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<BT_Inventory_Item>().Length);
 		NoExceptions(m_Logged);
 	}
 }

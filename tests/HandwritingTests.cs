@@ -88,11 +88,9 @@ public class HandwritingTests
 
 	// ---- J33: written digits become numbers ----
 
-	[Fact]
-	public void HandwritingEachWrittenDigitBecomesBallsOfItsNumber()
+	// The writing toolbox: the panels side by side, 7 units apart and centred on x 0 (panel i numbered i), and their manager.
+	static List<BT_Toolbox_Write> WriteScene(int panels)
 	{
-		TestRun.Boot();
-		List<string> logged = WatchExceptions();
 		SoundPrefab();
 		for (int n = 1; n <= 9; n++)
 		{
@@ -109,18 +107,33 @@ public class HandwritingTests
 		Particles("ParticleWrite", write.transform);
 		Live("AllParticle", write.transform, Vector3.zero);
 
-		GameObject panelGo = Obj("Pannel0", null, new Vector3(0f, 0f, 1f), typeof(BoxCollider));
-		panelGo.GetComponent<BoxCollider>().size = new Vector3(6f, 6f, 1f);
-		BT_Toolbox_Write panel = panelGo.AddComponent<BT_Toolbox_Write>();
-		panel.m_NumText = Live("Num", panelGo.transform, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>();
-		panelGo.SetActive(true);
+		List<BT_Toolbox_Write> boxes = new List<BT_Toolbox_Write>();
+		for (int i = 0; i < panels; i++)
+		{
+			GameObject panelGo = Obj("Pannel" + i, null, new Vector3(7f * i - 3.5f * (panels - 1), 0f, 1f), typeof(BoxCollider));
+			panelGo.GetComponent<BoxCollider>().size = new Vector3(6f, 6f, 1f);
+			BT_Toolbox_Write panel = panelGo.AddComponent<BT_Toolbox_Write>();
+			panel.m_NumPannel = i;
+			panel.m_NumText = Live("Num", panelGo.transform, Vector3.zero, typeof(TextMesh)).GetComponent<TextMesh>();
+			panelGo.SetActive(true);
+			boxes.Add(panel);
+		}
 		GameObject mgrGo = Obj("WriteMgr", null, new Vector3(0f, 5f, 0f));
 		BT_Toolbox_WriteMgr mgr = mgrGo.AddComponent<BT_Toolbox_WriteMgr>();
-		mgr.m_LWriteBox = new List<BT_Toolbox_Write> { panel };
+		mgr.m_LWriteBox = new List<BT_Toolbox_Write>(boxes);
 		mgr.m_Particle1Base = Particles("Fx1", null);
 		mgr.m_Particle2Base = Particles("Fx2", null);
 		mgrGo.SetActive(true);
 		EngineHost.RunFrames(3);
+		return boxes;
+	}
+
+	[Fact]
+	public void HandwritingEachWrittenDigitBecomesBallsOfItsNumber()
+	{
+		TestRun.Boot();
+		List<string> logged = WatchExceptions();
+		BT_Toolbox_Write panel = WriteScene(1)[0];
 
 		for (int d = 1; d <= 9; d++)
 		{
@@ -149,6 +162,23 @@ public class HandwritingTests
 		// A 0 is read too (it drops no ball; voicing it needs the spoken numbers' listings).
 		Write(Placed(Digit(0), 2f, new Vector2(0f, -1.5f)));
 		Assert.Equal(0, panel.GetNumFound());
+		NoExceptions(logged);
+	}
+
+	// With two panels, a digit written on the first in digit order (the highest numbered) while the other
+	// stays empty is the number: its ball drops.
+	[Fact]
+	public void HandwritingADigitBeforeAnEmptyPanelBecomesItsBall()
+	{
+		TestRun.Boot();
+		List<string> logged = WatchExceptions();
+		List<BT_Toolbox_Write> panels = WriteScene(2);
+		Write(Placed(Digit(3), 2f, (Vector2)panels[1].transform.position + new Vector2(0f, -1.5f)));
+		Assert.Equal(3, panels[1].GetNumFound());
+		Assert.Equal(-1, panels[0].GetNumFound());
+		EngineHost.RunSeconds(1.1f);
+		Assert.NotNull(GameObject.Find("Ball_3(Clone)"));
+		Assert.Equal(-1, panels[1].GetNumFound());
 		NoExceptions(logged);
 	}
 
@@ -218,6 +248,12 @@ public class HandwritingTests
 		Assert.True(RunUntil(() => m_Area.CurrentState == KoLetterAreaDraw.State.Finger, 500));
 		List<Vector3> path = m_Area.GetLPnt();
 		Assert.True(path.Count > 10);
+
+		// Left idle past two seconds, the hint hand appears and presses to drag along the digit; it is not hidden.
+		Animator hand = GameObject.Find("DrawArea/Hand").GetComponent<Animator>();
+		EngineHost.RunSeconds(2.5f);
+		Assert.True(hand.GetBool("Drag"));
+		Assert.False(hand.GetBool("Disparition"));
 
 		// A stroke away from the digit does not trace it.
 		MouseDown(path[0] + new Vector3(-6f, 3f, 0f));

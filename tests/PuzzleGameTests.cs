@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using LevelStatus = BT_ListPuzzle.LevelStatus;
@@ -49,6 +50,8 @@ public class PuzzleGameTests
 		Assert.True(pzl.LPieces[0].IsFilled);
 		Assert.False(pzl.Finished);
 		Assert.Equal(1, ((KnowledgeArrayI)mgr.m_SlotMgr.CurrentSlot_GetKnowledge("FillSlotValue")).GetData()[4]);
+		// The win is saved on a device whose culture has a decimal comma.
+		using var frFR = new Culture("fr-FR");
 		DropBlock(s, 1, pzl.LPieces[1].transform.position);
 		Assert.True(pzl.LPieces[1].IsFilled);
 		Assert.True(pzl.Finished);
@@ -64,6 +67,13 @@ public class PuzzleGameTests
 		Assert.Equal(1, cat.m_NbrStars);
 		Assert.Equal(1, mgr.m_SlotMgr.CurrentSlot_GetNbPuzzleWon());
 		Assert.Contains("{Cat,1,0,0,1,", mgr.m_DataStorer.GetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle", ""));
+		// Read back, the saved level keeps its fractional play time (counted up to the win) and its game type.
+		List<LevelStatus> read = new List<LevelStatus>();
+		BT_ListPuzzle.ReadText(mgr.m_DataStorer.GetString(mgr.m_SlotMgr.GetCurrentPlayerPath() + "/LevelStatus_Puzzle", ""), ref read);
+		LevelStatus catRead = read.Find(l => l.m_Filename == "Cat");
+		Assert.InRange(catRead.m_TimeCount, 1f, cat.m_TimeCount);
+		Assert.NotEqual(0f, catRead.m_TimeCount % 1f);
+		Assert.Equal(LevelStatus.GameType.Puzzle, catRead.m_GameType);
 		// The first star pays the level's gain (10); bonus coins (one time in three) drop later
 		// and wait for the player's taps.
 		Assert.True(s.Purse.m_NumberCoin >= 10);
@@ -73,6 +83,14 @@ public class PuzzleGameTests
 		Assert.Single(s.List.m_AStar[0]);
 		Assert.Equal(LevelStatus.State.Virgin, s.List.GetStatus("Frog").m_State);
 		s.NoErrors();
+	}
+
+	// Sets the current culture until disposed.
+	sealed class Culture : System.IDisposable
+	{
+		readonly CultureInfo m_Was = CultureInfo.CurrentCulture;
+		public Culture(string name) { CultureInfo.CurrentCulture = new CultureInfo(name); }
+		public void Dispose() { CultureInfo.CurrentCulture = m_Was; }
 	}
 }
 
@@ -210,6 +228,13 @@ public class PuzzleRewardTests
 		TestKit.Click(s.Tiles[0].transform.position);
 		EngineHost.RunSeconds(2f);
 		foreach (PuzzlePiece p in s.Game.m_Pzl.LPieces.ToArray()) PuzzleGameTests.DropBlock(s, p.Value, p.transform.position);
+		// A tap on the curtain in the coin view lowers it all the way at once (it does not rise first).
+		EngineHost.RunSeconds(1.5f);
+		Assert.Equal(BT_Tirette.State.Coin, s.Tirette.m_State);
+		TestKit.Click(s.Tirette.transform.position);
+		Assert.Equal(BT_Tirette.State.GoingDown, s.Tirette.m_State);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal(BT_Tirette.State.Down, s.Tirette.m_State);
 		EngineHost.RunSeconds(12f);
 		Assert.Equal(3, s.List.GetStatus("One").m_NbrStars);
 		Assert.Equal(3, s.List.m_AStar[0].Count);

@@ -12,7 +12,7 @@ public class ActionTests
 	static float CubicOut(float t, float b, float c, float d) { t = t / d - 1; return c * (t * t * t + 1) + b; }
 
 	[Fact]
-	public void J4_SerieParallelWaitLoopReachEachValueAlongItsCurveOnTheSceneActionMgr()
+	public void SerieParallelWaitLoopReachEachValueAlongItsCurveOnTheSceneActionMgr()
 	{
 		TestRun.Boot();
 		List<string> exceptions = WatchExceptions();
@@ -91,7 +91,7 @@ public class ActionTests
 	}
 
 	[Fact]
-	public void J4_TutorialHandAppearsMovesToItsTargetClicksAndGoes()
+	public void TutorialHandAppearsMovesToItsTargetClicksAndGoes()
 	{
 		TestRun.Boot();
 		List<string> exceptions = WatchExceptions();

@@ -19,7 +19,7 @@ public class AnalyticsTests
 	static string Design(int i) { return (string)GA_Design.Events[i][0]; }
 
 	[Fact]
-	public void J18_SceneEnteredLevelWonAndCoinPurchaseReachGameAnalytics()
+	public void SceneEnteredLevelWonAndCoinPurchaseReachGameAnalytics()
 	{
 		TestRun.Boot();
 		List<string> exceptions = WatchExceptions();

@@ -3,7 +3,7 @@ using Xunit;
 using static MenusHelp;
 using static TestKit;
 
-// J11 app info and sessions.
+// App info and sessions.
 public class AppInfoTests
 {
 	[Fact]

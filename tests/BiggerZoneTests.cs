@@ -63,7 +63,7 @@ public class BiggerZoneTests
 		return Object.FindObjectsOfType<MeshRenderer>().Count(r => r.gameObject.name == name + "(Clone)");
 	}
 
-	// J36: a block of ten reaches the first goal: one firework per ten passed, graduations up to its
+	// A block of ten reaches the first goal: one firework per ten passed, graduations up to its
 	// head, then the next-step button; a click on it gives the next step (goal 100) and its toolbox refill.
 	[Fact]
 	public void BiggerZoneFirstTenGivesItsFireworkAndTheNextStep()
@@ -105,7 +105,7 @@ public class BiggerZoneTests
 		}
 	}
 
-	// J36: a block of twenty lifts the camera; the zoom-out button frames the block (size and height
+	// A block of twenty lifts the camera; the zoom-out button frames the block (size and height
 	// 20/2 + 1.6), the zoom-in button brings back the default size and the lifted height (20 + 2.6 - 8).
 	[Fact]
 	public void BiggerZoneZoomButtonsMoveTheCamera()

@@ -4,7 +4,7 @@ using Xunit;
 using static RunnerGooseKit;
 using static TestKit;
 
-// J30: the goose board (ScGoose): its CSV, the rungs, the tiles a number lands on, the goal.
+// The goose board (ScGoose): its CSV, the rungs, the tiles a number lands on, the goal.
 public class GooseTests
 {
 	class Scene

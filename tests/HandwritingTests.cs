@@ -6,7 +6,7 @@ using Xunit;
 using static Issue10Scene;
 using static TestKit;
 
-// J33: digits written with the mouse, traced over a model, edited, and annotated as samples.
+// Digits written with the mouse, traced over a model, edited, and annotated as samples.
 public class HandwritingTests
 {
 	// ---- digits drawn as strokes: about 1.5 units high, from their bottom middle ----
@@ -86,7 +86,7 @@ public class HandwritingTests
 		return Live(name, parent, parent != null ? parent.position : Vector3.zero, typeof(ParticleSystem));
 	}
 
-	// ---- J33: written digits become numbers ----
+	// ---- Written digits become numbers ----
 
 	// The writing toolbox: the panels side by side, 7 units apart and centred on x 0 (panel i numbered i), and their manager.
 	static List<BT_Toolbox_Write> WriteScene(int panels)
@@ -182,7 +182,7 @@ public class HandwritingTests
 		NoExceptions(logged);
 	}
 
-	// ---- J33: tracing a digit's model, and editing its lines (ScDrawNumber) ----
+	// ---- Tracing a digit's model, and editing its lines (ScDrawNumber) ----
 
 	ScDrawNumber m_Draw;
 	KoLetterAreaDraw m_Area;
@@ -315,7 +315,7 @@ public class HandwritingTests
 		NoExceptions(logged);
 	}
 
-	// ---- J33: the annotation tool's sample files ----
+	// ---- The annotation tool's sample files ----
 
 	static TextMesh Label(string name, float y, params Type[] components)
 	{

@@ -23,7 +23,7 @@ public class InputTests
 	}
 
 	[Fact]
-	public void J3_MouseAndTwoFingersReachTheTouchableUnderThemAndBlockInputStopsIt()
+	public void MouseAndTwoFingersReachTheTouchableUnderThemAndBlockInputStopsIt()
 	{
 		GameMgr mgr = TestRun.Boot();
 		List<string> exceptions = WatchExceptions();

@@ -64,7 +64,7 @@ public class IntroTests
 		return s;
 	}
 
-	// J39: a new player goes through the intro steps in order: the hint hand comes for the first noom,
+	// A new player goes through the intro steps in order: the hint hand comes for the first noom,
 	// the steps wait for the blocks they ask for, the toolbox comes in, and at the end the tutorial is
 	// marked done and the nooms dance.
 	[Fact]

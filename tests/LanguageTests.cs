@@ -14,7 +14,7 @@ public class LanguageTests
 	}
 
 	[Fact]
-	public void J5_LanguageButtonsChangeLanguageAndRegionLabelsFollowAndARestartReadsThemBack()
+	public void LanguageButtonsChangeLanguageAndRegionLabelsFollowAndARestartReadsThemBack()
 	{
 		string folder = TestRun.NewFolder();
 		TestRun.Boot(folder);

@@ -25,7 +25,7 @@ public class LevelCatalogueTests
 		EngineHost.RegisterScene("ScMenuProf", () => TestKit.MainCamera(Vector3.zero, 10f));
 	}
 
-	// J34: the catalogue's level chosen in the menu is built in the template scene (its receptor and
+	// The catalogue's level chosen in the menu is built in the template scene (its receptor and
 	// its block) and recorded as the last played; Next after the last entry reloads the template past the
 	// end, which builds nothing and asks for the menu.
 	[Fact]
@@ -131,7 +131,7 @@ public class LevelCatalogueTests
 		EngineHost.RegisterScene("ScNumbers_Pyramid_2", () => TestKit.MainCamera(Vector3.zero, 10f));
 	}
 
-	// J34: a wave sends an anti-3 forward; a wrong number dropped on it is burnt, the 3 cancels it and
+	// A wave sends an anti-3 forward; a wrong number dropped on it is burnt, the 3 cancels it and
 	// leaves a star; the room then opens its exit, and once the star is taken the camera slides out once
 	// and the next room of the branch opens.
 	[Fact]

@@ -61,7 +61,7 @@ public class MapTests
 		EngineHost.RunSeconds(4f);
 	}
 
-	// J35: a zone's first room is built from the map (a block, the gate back, the rock out of the way,
+	// A zone's first room is built from the map (a block, the gate back, the rock out of the way,
 	// the exit open); the hub button moves the cursor on, saves the room and goes to the world map.
 	// A sub-scene keeps what the player left in it and gives it back on the next visit.
 	[Fact]

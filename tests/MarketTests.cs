@@ -6,7 +6,7 @@ using Xunit;
 using static MenusHelp;
 using static TestKit;
 
-// J14 market intro without an account, J15 parent gate, J16 parents' corner and store.
+// Market intro without an account, parent gate, parents' corner and store.
 public class MarketTests
 {
 	// The hold gate as its prefab holds it: a panel to hold (collider, renderer, touchable), in front.

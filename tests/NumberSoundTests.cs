@@ -37,7 +37,7 @@ public class NumberSoundTests
 	}
 
 	[Fact]
-	public void J7_SayNumberAndTheSoundBenchSplitANumberIntoTheClipsOfTheirLanguage()
+	public void SayNumberAndTheSoundBenchSplitANumberIntoTheClipsOfTheirLanguage()
 	{
 		TestRun.Boot();
 		List<string> exceptions = WatchExceptions();

@@ -5,7 +5,7 @@ using Xunit;
 using static Issue10Scene;
 using static TestKit;
 
-// J32: the practice addition game, from its hub to the end of a level, played with the mouse.
+// The practice addition game, from its hub to the end of a level, played with the mouse.
 public class PracticeTests
 {
 	Practice m_Practice;

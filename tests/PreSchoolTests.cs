@@ -5,7 +5,7 @@ using Xunit;
 using static Issue10Scene;
 using static TestKit;
 
-// J31: the dragon pre-school, as its scene holds it, fed number rods with the mouse.
+// The dragon pre-school, as its scene holds it, fed number rods with the mouse.
 public class PreSchoolTests
 {
 	ScPreSchool m_School;

@@ -6,7 +6,7 @@ using Xunit;
 using static MenusHelp;
 using static TestKit;
 
-// J8 player profiles, J9 save slots, J10 scene save and restore by configs.
+// Player profiles, save slots, scene save and restore by configs.
 public class ProfilesTests
 {
 	// The profile screen as its scene holds it: the first player button (label child, BT_ChoosePlayer),

@@ -5,7 +5,7 @@ using Xunit;
 using static RunnerGooseKit;
 using static TestKit;
 
-// J29: the runner scene (ScRunnerMain), its levels read from the level images, the run, the win.
+// The runner scene (ScRunnerMain), its levels read from the level images, the run, the win.
 public class RunnerTests
 {
 	class Scene

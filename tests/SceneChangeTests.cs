@@ -35,7 +35,7 @@ public class SceneChangeTests
 	}
 
 	[Fact]
-	public void J2_LoadLevelFadesInSwitchesThroughScLoadingToTheTargetAndFadesOut()
+	public void LoadLevelFadesInSwitchesThroughScLoadingToTheTargetAndFadesOut()
 	{
 		TestRun.Boot();
 		List<string> exceptions = WatchExceptions();

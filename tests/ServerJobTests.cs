@@ -77,7 +77,7 @@ public class ServerJobTests
 	}
 
 	[Fact]
-	public void J12_LogIn_WithTypedEmailAndPassword()
+	public void LogIn_WithTypedEmailAndPassword()
 	{
 		using (var kit = new ServerTestKit())
 		{
@@ -140,7 +140,7 @@ public class ServerJobTests
 	}
 
 	[Fact]
-	public void J13_Register_WithTermsTicked()
+	public void Register_WithTermsTicked()
 	{
 		using (var kit = new ServerTestKit())
 		{
@@ -208,7 +208,7 @@ public class ServerJobTests
 
 	// The QA screen (ScIntroAndroid, drawn by OnGUI): a child's name typed and OK clicked registers QA+<name>.
 	[Fact]
-	public void J13_Register_FromTheQAScreen()
+	public void Register_FromTheQAScreen()
 	{
 		using (var kit = new ServerTestKit())
 		{
@@ -244,7 +244,7 @@ public class ServerJobTests
 	}
 
 	[Fact]
-	public void J17_KnowledgeUpload_SlotCountsReachTheServer()
+	public void KnowledgeUpload_SlotCountsReachTheServer()
 	{
 		using (var kit = new ServerTestKit())
 		{
@@ -298,7 +298,7 @@ public class ServerJobTests
 	}
 
 	[Fact]
-	public void J19_CrashReport_OneReportPerFifteenSeconds()
+	public void CrashReport_OneReportPerFifteenSeconds()
 	{
 		using (var kit = new ServerTestKit())
 		{
@@ -339,7 +339,7 @@ public class ServerJobTests
 	}
 
 	[Fact]
-	public void J19_CrashReporterScript_HandsLogsToThePluginRunner()
+	public void CrashReporterScript_HandsLogsToThePluginRunner()
 	{
 		using (var kit = new ServerTestKit())
 		{
@@ -357,7 +357,7 @@ public class ServerJobTests
 	const string LevelPng = "iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAYAAACddGYaAAAAFElEQVR42mP4z8AAQmDAwADmQDAAoHkK9pQ/PTUAAAAASUVORK5CYII=";
 
 	[Fact]
-	public void J20_Ftp_ListDownloadUploadAndNumsPhp()
+	public void Ftp_ListDownloadUploadAndNumsPhp()
 	{
 		using (var kit = new ServerTestKit())
 		{

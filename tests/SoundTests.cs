@@ -19,7 +19,7 @@ public class SoundTests
 	}
 
 	[Fact]
-	public void J6_DraggingTheMusicSliderSetsSavesAndPlaysTheVolumeAndItOpensThereAgain()
+	public void DraggingTheMusicSliderSetsSavesAndPlaysTheVolumeAndItOpensThereAgain()
 	{
 		string folder = TestRun.NewFolder();
 		TestRun.Boot(folder);

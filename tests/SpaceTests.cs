@@ -80,7 +80,7 @@ public class SpaceTests
 		return s;
 	}
 
-	// J37: in flight mode the wheel zooms the number line and its labels step by powers of ten; a block
+	// In flight mode the wheel zooms the number line and its labels step by powers of ten; a block
 	// of 7 paid to the rocket flies it to 7, where a goal planet at 7 is reached; a click brings it
 	// back down, where it drops the 7 again.
 	[Fact]
@@ -150,7 +150,7 @@ public class SpaceTests
 		}
 	}
 
-	// J37: a drop in the space scene is handled once, as in a plain number scene: a 7 onto a 5 makes a 10 and a 2.
+	// A drop in the space scene is handled once, as in a plain number scene: a 7 onto a 5 makes a 10 and a 2.
 	[Fact]
 	public void SpaceDropIsEatenOnce()
 	{

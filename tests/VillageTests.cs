@@ -16,7 +16,7 @@ public class VillageTests
 		return p;
 	}
 
-	// J38: four stars carried one by one onto the balcony shop pay its price; the last one makes the
+	// Four stars carried one by one onto the balcony shop pay its price; the last one makes the
 	// shop give its brick and set its price again.
 	[Fact]
 	public void StarsCarriedToTheBalconyShopBuyItsBrick()
@@ -58,7 +58,7 @@ public class VillageTests
 		}
 	}
 
-	// J38: a building placed by the level builder shows its first level and asks its next price; two
+	// A building placed by the level builder shows its first level and asks its next price; two
 	// stars carried onto it pay the upgrade: the next level shows, with a firework, and the next price.
 	[Fact]
 	public void StarsCarriedToABuildingUpgradeIt()
@@ -116,7 +116,7 @@ public class VillageTests
 		}
 	}
 
-	// J38: a generator counts down its duration, then fills its slot with a star (the counter hides
+	// A generator counts down its duration, then fills its slot with a star (the counter hides
 	// while the slot is full); the star carried away empties the slot and the count starts again.
 	[Fact]
 	public void GeneratorProducesAStarEachTimeItsSlotIsEmptied()

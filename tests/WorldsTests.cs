@@ -5,7 +5,7 @@ using Xunit;
 
 public class WorldsTests
 {
-	// J40: the number, ball, door, electro and test sprites load their movie on the LWF stand-in and
+	// The number, ball, door, electro and test sprites load their movie on the LWF stand-in and
 	// go to the frames their state asks for.
 	[Fact]
 	public void AnimatedSpritesGoToTheFramesTheirStateAsksFor()

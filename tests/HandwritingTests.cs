@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
-using static Issue10Scene;
+using static LessonScene;
 using static TestKit;
 
 // Digits written with the mouse, traced over a model, edited, and annotated as samples.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static Issue10Scene;
+using static LessonScene;
 using static TestKit;
 
 // The practice addition game, from its hub to the end of a level, played with the mouse.

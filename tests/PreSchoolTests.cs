@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
-using static Issue10Scene;
+using static LessonScene;
 using static TestKit;
 
 // The dragon pre-school, as its scene holds it, fed number rods with the mouse.

@@ -3,7 +3,7 @@ using UnityEngine;
 using static TestKit;
 
 // Scene building and player input shared by the pre-school, practice and handwriting tests.
-public static class Issue10Scene
+public static class LessonScene
 {
 	// An object as a scene holds it: placed inactive, its components added and set, then activated.
 	public static GameObject Obj(string name, Transform parent, Vector3 pos, params Type[] components)

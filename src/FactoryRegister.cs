@@ -1,49 +1,76 @@
-using UnityEngine;
+using System;
+using System.Collections.Generic;
 
-// Declare the factory
-public class FactoryRDisplayHead : FactoryRegister<GameObject>
+public class FactoryRegister<U>
 {
-	public FactoryRDisplayHead()
-	{
-		// Head displays are the shared "RodSquare" prefab, not FacotryHeadDisplay.
-		RegisterFactory(typeof(NumConfig), new FactoryPrefabGo("RodSquare"));
-	}
-}
+    private Dictionary<Type, IFactory<U>> m_DFactories = new Dictionary<Type, IFactory<U>>();
 
-// Declare the factory
-public class FactoryRDisplayMini : FactoryRegister<GameObject>
-{
-	public FactoryRDisplayMini()
-	{
-		RegisterFactory(typeof(NumConfig), new FactoryMiniRodDisplay());
-	}
-}
+    public FactoryRegister()
+    { }
 
-// Declare the factory
-public class FactoryRDisplayWrite : FactoryRegister<GameObject>
-{
-	public FactoryRDisplayWrite()
-	{
-		// Each register maps NumConfig to one factory, picked by config type.
-		RegisterFactory(typeof(NumConfig), new FactoryWriteDispay());
-	}
-}
+    public void RegisterFactory(Type _t, IFactory<U> _factory)
+    {
+        if (!m_DFactories.ContainsKey(_t))
+            m_DFactories.Add(_t, _factory);
+    }
 
-// Declare the factory for the full Green Rod
-public class FactoryRDisplayFullRod : FactoryRegister<GameObject>
-{
-	public FactoryRDisplayFullRod()
-	{
-		// Full rods use the "Rod" prefab directly rather than FactoryFullRodDisplay.
-		RegisterFactory(typeof(NumConfig), new FactoryPrefabGo("Rod"));
-	}
-}
+    /// <summary>
+    /// Forwards the call to the corresponding factory according to the type of the IConfig
+    /// </summary>
+    public U FindOrInstantiate(IConfig _config)
+    {
+        U o = default(U);
 
-// Declare the factory
-public class FactoryRDisplayOsmose : FactoryRegister<GameObject>
-{
-	public FactoryRDisplayOsmose()
-	{
-		RegisterFactory(typeof(NumConfig), new FactoryPrefabGo("Osmose"));
-	}
+        Type t = _config.GetType();
+        IFactory<U> v = GetFactoty(t);
+
+        if (v != null)
+            o = v.FindOrInstantiate(_config);
+
+
+        return o;
+    }
+
+    /// <summary>
+    /// Find or instantiate an object and configure it from the given IConfig
+    /// </summary>
+    public T FindOrInstantiate<T>(IConfig _config) where T : U
+    {
+        T o = default(T);
+
+        U o1 = FindOrInstantiate(_config);
+
+        if (o1 != null && o1 is T)
+            o = (T)o1;
+
+        return o;
+    }
+
+    private IFactory<U> GetFactoty(Type _type)
+    {
+        IFactory<U> v = null;
+
+        foreach (Type key in m_DFactories.Keys)
+        {
+            if (_type == key)
+            {
+                v = m_DFactories[key];
+                break;
+            }
+        }
+
+        if (v == null)
+        {
+            foreach (Type key in m_DFactories.Keys)
+            {
+                if (_type == key || _type.IsSubclassOf(key))
+                {
+                    v = m_DFactories[key];
+                    break;
+                }
+            }
+        }
+
+        return v;
+    }
 }

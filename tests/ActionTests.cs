@@ -12,7 +12,7 @@ public class ActionTests
 	static float CubicOut(float t, float b, float c, float d) { t = t / d - 1; return c * (t * t * t + 1) + b; }
 
 	[Fact]
-	public void J4_SerieParallelWaitLoopReachEachValueAlongItsCurveOnTheSceneActionMgr()
+	public void SerieParallelWaitLoopReachEachValueAlongItsCurveOnTheSceneActionMgr()
 	{
 		TestRun.Boot();
 		List<string> exceptions = WatchExceptions();
@@ -91,7 +91,7 @@ public class ActionTests
 	}
 
 	[Fact]
-	public void J4_TutorialHandAppearsMovesToItsTargetClicksAndGoes()
+	public void TutorialHandAppearsMovesToItsTargetClicksAndGoes()
 	{
 		TestRun.Boot();
 		List<string> exceptions = WatchExceptions();
@@ -160,6 +160,19 @@ public class ActionTests
 		EngineHost.RunSeconds(0.6f);
 		Assert.Equal(5, counter.m_Value);
 		Assert.True(sound.m_SoundSource == null);
+
+		// A sound whose source is destroyed while it plays ends there; its series moves on.
+		sound = ActionPlaySound.CreatePlaySoundDefault("Sound/INTRO_Clic");
+		serie = new ActionSerie();
+		serie.AddAction(sound);
+		serie.AddAction(new ActionCounter(3, counter));
+		dir.m_ActionMgr.Add(serie);
+		EngineHost.RunSeconds(0.3f);
+		Assert.Equal(5, counter.m_Value);
+		UnityEngine.Object.Destroy(sound.m_SoundSource.gameObject);
+		EngineHost.RunFrames(3);
+		Assert.Equal(3, counter.m_Value);
+		Assert.Equal(0, dir.m_ActionMgr.GetNbAction());
 
 		// Ending everything at once: the running delegate's hooks still fire, the waiting
 		// interpolation jumps to its end value.

@@ -5,7 +5,7 @@ using Xunit;
 using static RunnerGooseKit;
 using static TestKit;
 
-// J29: the runner scene (ScRunnerMain), its levels read from the level images, the run, the win.
+// The runner scene (ScRunnerMain), its levels read from the level images, the run, the win.
 public class RunnerTests
 {
 	class Scene
@@ -37,7 +37,8 @@ public class RunnerTests
 			Box(p, new Vector3(0.8f, 0.8f, 1), true);
 			Go("stars", p).AddComponent<MeshRenderer>();
 			GameObject rod = Go("Rod", p), rootB = Go("RootB", p);
-			p.AddComponent<RN_Stars>().F("m_RootB", rootB).F("m_Txt", Text("Txt", p)).F("m_RdSprt", rod.AddComponent<RodSprite>().F("m_RodSpriteRenderer", Sprite("RodSprite", rod)).F("m_PowSpriteRenderer", Sprite("Pow", rod)))
+			p.AddComponent<RN_Stars>().F("m_RootB", rootB).F("m_Txt", Text("Txt", p)).F("m_RdSprt", rod.AddComponent<RodSprite>().F("m_RodSpriteRenderer", Sprite("RodSprite", rod)).F("m_PowSpriteRenderer", Sprite("Pow", rod))
+				.F("m_LRodSprite", List(10, i => (Sprite)null)).F("m_LRodSprite2", List(10, i => (Sprite)null)).F("m_LColor", List(10, i => Color.white)))
 				.F("m_Particle", Go("Particle", p)).F("m_Arr", rootB.AddComponent<StB_Arrival>());
 		});
 		Prefab("Prefab/RN_Coin", p =>
@@ -367,6 +368,8 @@ public class RunnerTests
 
 	static void RaiseCurtain(Scene s)
 	{
+		// The runner covers its first level 0.15 s after the start; the player raises the curtain after that.
+		EngineHost.RunSeconds(0.2f);
 		Tap(s.Menu.Tirette.transform.position);
 		RunUntil(s, () => s.Menu.Tirette.m_State == BT_Tirette.State.Up, 3f);
 	}

@@ -25,13 +25,7 @@ public class PreSchoolTests
 		foreach (string name in new[] { "Rod", "RodSquare", "Osmose" })
 		{
 			GameObject rod = EngineHost.CreatePrefab("Prefab/" + name);
-			GameObject pow = Part(rod, "Pow", Vector3.zero, typeof(SpriteRenderer));
-			RodSprite sprite = rod.AddComponent<RodSprite>();
-			SetField(sprite, "m_PowSpriteRenderer", pow.GetComponent<SpriteRenderer>());
-			SetField(sprite, "m_RodSpriteRenderer", rod.AddComponent<SpriteRenderer>());
-			SetField(sprite, "m_LRodSprite", RunnerGooseKit.List(10, i => Sprite.Create(null, new Rect(), Vector2.zero)));
-			SetField(sprite, "m_LRodSprite2", RunnerGooseKit.List(10, i => Sprite.Create(null, new Rect(), Vector2.zero)));
-			SetField(sprite, "m_LColor", new List<Color>(new Color[10]));
+			RodSprite sprite = RodPicture(rod);
 			SetField(sprite, "m_LPowSprite", new List<Sprite> { Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero), Sprite.Create(null, new Rect(), Vector2.zero) });
 		}
 

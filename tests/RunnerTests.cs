@@ -37,8 +37,7 @@ public class RunnerTests
 			Box(p, new Vector3(0.8f, 0.8f, 1), true);
 			Go("stars", p).AddComponent<MeshRenderer>();
 			GameObject rod = Go("Rod", p), rootB = Go("RootB", p);
-			p.AddComponent<RN_Stars>().F("m_RootB", rootB).F("m_Txt", Text("Txt", p)).F("m_RdSprt", rod.AddComponent<RodSprite>().F("m_RodSpriteRenderer", Sprite("RodSprite", rod)).F("m_PowSpriteRenderer", Sprite("Pow", rod))
-				.F("m_LRodSprite", List(10, i => (Sprite)null)).F("m_LRodSprite2", List(10, i => (Sprite)null)).F("m_LColor", List(10, i => Color.white)))
+			p.AddComponent<RN_Stars>().F("m_RootB", rootB).F("m_Txt", Text("Txt", p)).F("m_RdSprt", RodPicture(rod))
 				.F("m_Particle", Go("Particle", p)).F("m_Arr", rootB.AddComponent<StB_Arrival>());
 		});
 		Prefab("Prefab/RN_Coin", p =>

@@ -11,14 +11,7 @@ public class SceneChangeTests
 	internal static void CurtainPrefab()
 	{
 		GameObject rod = EngineHost.CreatePrefab("Prefab/Load/Rod");
-		RodSprite sprite = rod.AddComponent<RodSprite>();
-		SetField(sprite, "m_RodSpriteRenderer", rod.AddComponent<SpriteRenderer>());
-		GameObject pow = new GameObject("Pow");
-		pow.transform.parent = rod.transform;
-		SetField(sprite, "m_PowSpriteRenderer", pow.AddComponent<SpriteRenderer>());
-		SetField(sprite, "m_LRodSprite", new List<Sprite>(new Sprite[10]));
-		SetField(sprite, "m_LRodSprite2", new List<Sprite>(new Sprite[10]));
-		SetField(sprite, "m_LColor", new List<Color>(new Color[10]));
+		RodPicture(rod);
 
 		GameObject prefab = EngineHost.CreatePrefab("Prefab/LoadAnimRod");
 		GameObject back = new GameObject("Background");

@@ -308,17 +308,15 @@ public class Dragon : MonoBehaviour
 
     public void TriggerExit(Collider _col)
     {
-        if( m_CurrentTouchable != null && _col.GetComponent<Touchable>() != m_CurrentTouchable )
+        if( m_CurrentTouchable != null )
         {
-            return;
-        }
-        if( m_CurrentTouchable != null && _col.gameObject.IsTypeOf<Touchable>() )
-        {
+            // Another piece leaving the mouth leaves the held one as it is.
             Touchable l_tch = _col.GetComponent<Touchable>();
-            if( l_tch == m_CurrentTouchable)
+            if( l_tch != m_CurrentTouchable)
             {
-                m_CurrentTouchable = null;
+                return;
             }
+            m_CurrentTouchable = null;
         }
 
         if( m_Crying != null )

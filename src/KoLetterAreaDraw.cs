@@ -311,10 +311,10 @@ public class KoLetterAreaDraw : Touchable {
 
 		ShowParticleExplosion (false);
 
-		// scaleFactor is 1 for a 4:3 screen with orthographicSize 7. Example: on 16:9 with
-		// orthographicSize 7, ratio = 3/4*16/9 ≈ 1.33. The collider and the finger tolerance scale
-		// by the same factor.
-		float ratio = 3.0f / 4.0f * Screen.width / Screen.height;
+		// scaleFactor is 1 for a 4:3 screen held upright (768x1024) with orthographicSize 7. Example:
+		// on a 9:16 portrait screen with orthographicSize 7, ratio = 4/3*9/16 = 0.75. The collider and
+		// the finger tolerance scale by the same factor.
+		float ratio = 4.0f / 3.0f * Screen.width / Screen.height;
 		scaleFactor = Camera.main.orthographicSize / 7.0f * ratio;
 
 		BoxCollider colid = gameObject.GetComponent<BoxCollider>();
@@ -429,7 +429,7 @@ public class KoLetterAreaDraw : Touchable {
 			PO += transform.position;
 			float Dist = MathUtil.DistPntSegment(PO, m_LastMousePos, _Where);
 			// Hit tolerance is m_DistToFinger world units scaled by the screen factor. Example:
-			// 0.65 * 1.33 ≈ 0.87 on 16:9.
+			// 0.65 * 0.75 ≈ 0.49 on a 9:16 portrait screen.
 			if(Dist < m_DistToFinger*scaleFactor) {
 				WillBreak = true;
 				m_Finger_CurrentPoint++;

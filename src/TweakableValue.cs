@@ -32,8 +32,8 @@ public class TweakableValue : MonoBehaviour {
 	}
 	void Update()
 	{
-		// Throws on an empty list. A negative index is wrapped into range, as in GetValue.
-		tm.text = m_ValueList[(currentindex % m_ValueList.Count + m_ValueList.Count) % m_ValueList.Count].ToString();
+		// Throws on an empty list. GetValue wraps a negative index into range.
+		tm.text = GetValue().ToString();
 	}
 
 	public float GetValue()

@@ -10,13 +10,16 @@ public class Act_PlopBlock : ActionBase
     float TimeTo;
     float m_DurationTime;
     Vector3 VOri = Vector3.zero;
-    public Act_PlopBlock(GameObject bti)
+    public Act_PlopBlock(GameObject bti, float duration)
     {
         m_bti = bti;
+        m_DurationTime = duration;
     }
     public override void StartAction()
     {
         base.StartAction();
+        TimeFrom = Time.time;
+        TimeTo = TimeFrom + m_DurationTime;
     }
     public override bool FixedUpdate_LL()
     {

@@ -89,13 +89,13 @@ public class Basket
                 //Dans le cas d'un accessoir
                 if (tmpLContent[i] is Accessoire)
                 {
-                    MonoBehaviour.DontDestroyOnLoad(tmpLContent[i].gameObject);
                     tmpLContent[i].transform.parent = null;
+                    MonoBehaviour.DontDestroyOnLoad(tmpLContent[i].gameObject);
                 }
                 else
                 {
-                    MonoBehaviour.DontDestroyOnLoad(tmpLContent[i].transform.parent.gameObject);
                     tmpLContent[i].transform.parent.parent = null;
+                    MonoBehaviour.DontDestroyOnLoad(tmpLContent[i].transform.parent.gameObject);
                 }
 
                 tmpLContent[i].gameObject.SetActive(false);

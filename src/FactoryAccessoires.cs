@@ -19,7 +19,7 @@ public class FactoryAccessoires : IFactory<IConfigurable>
   /// <summary>
   /// The default folder is used when no subdirectory is given.
   /// </summary>
-  private string m_SubDir = "AccessoiresNooms";
+  private string m_SubDir = "Accessoires";
 
     /// <summary>
     /// Always creates a new object and never looks for an existing one. A config that is not an

@@ -428,7 +428,6 @@ public class ProfilesTests
 		MainCamera();
 		EngineHost.CreatePrefab("Prefab/Rock").AddComponent<Props>();
 		EngineHost.CreatePrefab("Prefab/Sun").AddComponent<Props>().m_UniqueInstance = true;
-		HatPrefab("AccessoiresNooms/Hat");
 		HatPrefab("Accessoires/Hat");
 		// A movable prop: the root and the part the player drags.
 		GameObject box = EngineHost.CreatePrefab("Prefab/Item/Box");
@@ -444,7 +443,7 @@ public class ProfilesTests
 		Props rock = New<Props>("Prefab/Rock", shelf, new Vector3(1, 2, 0));
 		Props sun = New<Props>("Prefab/Sun", null, new Vector3(0, 5, 0));
 		sun.name = "Sun";
-		Accessoire hat = New<Accessoire>("AccessoiresNooms/Hat", null, new Vector3(-2, 1, 0));
+		Accessoire hat = New<Accessoire>("Accessoires/Hat", null, new Vector3(-2, 1, 0));
 		MovableProps moved = New<MovableProps>("Prefab/Item/Box", null, new Vector3(3, -2, 0));
 		EngineHost.Frame();
 		Assert.Same(world.transform, hat.transform.parent);

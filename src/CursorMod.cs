@@ -377,12 +377,8 @@ public class BubbleChild : MonoBehaviour
 		m_Tch.m_TouchUp += DragUp;
 		m_Tch.m_TouchDown += TouchDown;
 
-		// Gated bubbles get no direct click handler. DragUp opens the age gate and passes Clicked
-		// as its callback.
-		if(! UseAgeGate)
-		{
-			m_Tch.m_ClickedUp += Clicked;
-		}
+		// DragUp runs Clicked on a release that moved no more than 0.5; on gated bubbles it opens
+		// the age gate and passes Clicked as its callback.
 		
 		ComputeLink();
 		UpdateLink();

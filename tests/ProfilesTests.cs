@@ -149,7 +149,7 @@ public class ProfilesTests
 		NoErrors();
 	}
 
-	// The in-game player panels: the bubble menu (its bubbles only covered or not), the window of
+	// The in-game player panels: the bubble menu (its profile bubble opens the players), the window of
 	// the four players, the edit window (name, OK, restart with its confirmation).
 	static OnePlayerChoice[] PlayerPanels()
 	{
@@ -158,12 +158,15 @@ public class ProfilesTests
 		menuGo.SetActive(false);
 		MenuBubble menu = menuGo.AddComponent<MenuBubble>();
 		GameObject bubbles = Go("Bubbles", menuGo);
-		bubbles.SetActive(false);
+		int x = -5;
 		foreach (string f in new[] { "m_BblPuzzle", "m_BblBiggerZ", "m_BblProfil", "m_BblParents", "m_BblRunner", "m_BblGoose" })
 		{
-			BubbleChild b = Go(f, bubbles).AddComponent<BubbleChild>();
+			BubbleChild b = Go(f, bubbles, new Vector3(x += 2, 4, 0)).AddComponent<BubbleChild>();
+			b.gameObject.AddComponent<BoxCollider>();
+			SetField(b, "m_Tch", b.gameObject.AddComponent<Touchable>());
 			SetField(b, "m_Cache", Go("Cache", b.gameObject));
 			SetField(menu, f, b);
+			menu.m_LBubble.Add(b);
 		}
 		TextMesh bubbleName = Go("BubbleName", menuGo).AddComponent<TextMesh>();
 		SetField(menu, "m_PlayerName", bubbleName);
@@ -204,6 +207,7 @@ public class ProfilesTests
 				SetField(c, "m_MenuB", menu);
 			}, choose);
 		}
+		SetField(menu.m_LBubble[2], "m_WinToOpen1", choose);
 		Place<BT_EditPlayer>("Edit0", new Vector3(-3, 0, 0), b => b.m_PlayerChoice = choices[0], choose);
 		Place<Pn_PlayerChoice>("Players", Vector3.zero, p => SetField(p, "m_APlayerChoice", choices), choose, false);
 		EngineHost.Frame();
@@ -224,10 +228,16 @@ public class ProfilesTests
 		slots.CurrentSlot_SetPlayerBirth(1, 2019);
 		OnePlayerChoice[] choices = PlayerPanels();
 
+		// A tap on the grown profile bubble opens the four players, entered once.
+		GameAnalyticsSDK.Events.GA_Design.Events.Clear();
+		EngineHost.RunSeconds(0.6f);
+		Tap(GameObject.Find("m_BblProfil"));
+		GameObject choose = choices[0].transform.parent.gameObject;
+		Assert.True(choose.activeSelf);
+		Assert.Single(GameAnalyticsSDK.Events.GA_Design.Events, e => ((string)e[0]).EndsWith("MenuEnter:ChoosePlayer"));
+
 		// The four players: Ann shown, the others offered to create. Ann edited, restarted (name and
 		// birth kept, progress gone), then OK goes back to the intro.
-		GameObject choose = choices[0].transform.parent.gameObject;
-		choose.SetActive(true);
 		Assert.Equal("Ann", choices[0].transform.Find("Label").GetComponent<TextMesh>().text);
 		Assert.True(choices[1].transform.Find("Create").gameObject.activeSelf);
 		Tap(GameObject.Find("Edit0"));

@@ -239,6 +239,12 @@ public class ServerJobTests
 			RunUntil(() => again.m_ErrorMessage.IsShowing);
 			Assert.Equal(TextMgr.Get("ErrorMessage.UseralreadyExists"), Shown(again.m_ErrorMessage));
 			Assert.Equal("ERROR, please Check name: Ann Lee", TestKit.GetField<string>(again, "m_strError"));
+
+			// The server gone once the client is known: the register call that cannot connect says so.
+			TestKit.GetField<System.Net.HttpListener>(kit.Server, "m_Listener").Stop();
+			ScIntroAndroid down = screen();
+			RunUntil(() => down.m_ErrorMessage.IsShowing);
+			Assert.Equal(TextMgr.Get("ErrorMessage.ConnectionServerFailed"), Shown(down.m_ErrorMessage));
 			Assert.Empty(kit.Exceptions);
 		}
 	}

@@ -168,6 +168,10 @@ namespace VALROVIA.Server.BackendAPI
                         {
                             return Promise.Reject<AccessToken>(AsRegisterErrorCode(re));
                         }
+                        catch (HttpStatusException he)
+                        {
+                            return Promise.Reject<AccessToken>(AsGetClientCredentialsErrorCode(he));
+                        }
                     });
         }
 

@@ -28,7 +28,7 @@ public class ActionInsertAction : ActionDelegate
                 m_Started = true;
                 m_ActToCreate.StartAction();
             }
-            return m_ActToCreate.Update_LL();
+            return m_ActToCreate != null && m_ActToCreate.Update_LL();
         };
 
         EndActionEvent += delegate {
@@ -48,6 +48,8 @@ public class ActionInsertAction : ActionDelegate
             m_ActToCreate = m_Func();
         }
         m_ActToCreate.Abort();
+        // Dropped once aborted, so the do and end hooks that the base abort fires leave it alone.
+        m_ActToCreate = null;
         base.Abort();
     }
 	#endregion

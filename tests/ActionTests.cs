@@ -195,6 +195,18 @@ public class ActionTests
 		Assert.Equal(10f, x);
 		Assert.Equal(0, dir.m_ActionMgr.GetNbAction());
 
+		// An inserted action cut short ends its inner one once, at its end value.
+		List<float> pushed = new List<float>();
+		ActionInterpolate inner = null;
+		ActionInsertAction insert = new ActionInsertAction(() => inner = new ActionInterpolate(InterpolateFct.Equations.Linear, 0, 10, 2f, () => pushed.Add(inner.GetValue())));
+		dir.m_ActionMgr.Add(insert);
+		EngineHost.RunFrames(3);
+		pushed.Clear();
+		insert.Abort();
+		Assert.Equal(new[] { 10f }, pushed);
+		EngineHost.Frame();
+		Assert.Equal(0, dir.m_ActionMgr.GetNbAction());
+
 		// A long wait told to end ends on its next update.
 		ActionWait wait = new ActionWait(100f);
 		dir.m_ActionMgr.Add(wait);

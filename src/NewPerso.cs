@@ -544,7 +544,7 @@ public class NewPerso : MonoBehaviour {
 		
 			m_hasJustJumped = false;
 
-			// 0 means no jump is being timed; the timer is reset when the fall starts.
+			// 0 means no jump is being timed; the timer is reset when a jump or the fall starts.
 			if(m_DurationOfANewJump==0) 
 				m_DurationOfANewJump=Time.time;
 
@@ -944,6 +944,7 @@ public class NewPerso : MonoBehaviour {
 	{
 		m_State = State.Jump;
 		m_hasJustJumped = true;
+		m_DurationOfANewJump = 0;
 		if(_DoJumpAnim)
 		{
 			m_JumpAnim.m_IsAlive=true;

@@ -337,7 +337,7 @@ public class RunnerTests
 		Assert.Equal(5f, s.Slider.value);
 	}
 
-	// Hard difficulty: the speed doubles the medium one; running into the wall throws the character
+	// Hard difficulty: the speed doubles the medium one; a jump or a run into the wall throws the character
 	// back; a win with half the stars earns none, unlocks nothing and offers a replay.
 	[Fact]
 	public void RunnerHardRunWithHalfTheStarsEarnsNoStarAndUnlocksNothing()
@@ -345,16 +345,24 @@ public class RunnerTests
 		Scene s = Load(slot: () => GameMgr.m_Instance.m_SlotMgr.CurrentSlot_SetRunner_CurrentDifficulty(2));
 		RaiseCurtain(s);
 		Assert.Equal(10f, s.Slider.value);
+		// One finger does not clear the wall: that jump is thrown back.
+		RunUntil(s, () => s.Perso.transform.position.x > 12.5f, 20f);
+		MouseDown(s.Keyboard.transform.GetChild(0).position);
+		RunUntil(s, () => s.Perso.m_State == NewPerso.State.GoBack, 5f);
+		MouseUp();
+		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Run, 5f);
 		RunUntil(s, () => s.Perso.m_State == NewPerso.State.GoBack, 20f);
 		float hit = s.Perso.transform.position.x;
 		Assert.InRange(hit, 14f, 15.5f);
 		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Run, 5f);
 		Assert.InRange(s.Perso.transform.position.x, hit - 3.5f, hit - 2.5f);
 
-		// Two fingers clear the wall but not the star above it.
+		// Two fingers clear the wall but not the star above it; let go, the new jump still hangs a moment.
 		MouseDown(s.Keyboard.transform.GetChild(1).position);
 		RunUntil(s, () => s.Perso.transform.position.x > 17.5f, 10f);
 		MouseUp();
+		Frames(5);
+		Assert.Equal(NewPerso.State.Jump, s.Perso.m_State);
 		RunUntil(s, () => s.Perso.m_State == NewPerso.State.Win, 20f);
 		Assert.Equal(1, s.Perso.GetBonus());
 		BT_ListPuzzle.LevelStatus st = s.Menu.List.GetStatus("RunnerLvl001");

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 
@@ -160,9 +161,9 @@ public class BT_KoAnalyse : MonoBehaviour
                     m_WhichLetter = GUI.Toolbar(new Rect(0f, 0f, Screen.width, 40f), m_WhichLetter, m_ALetterChoice);
 
 
-                    string strScale = m_WhichScale.ToString();
+                    string strScale = m_WhichScale.ToString(CultureInfo.InvariantCulture);
 
-                    // The trailing '.' keeps the field editable as a decimal; float.Parse accepts
+                    // The trailing '.' keeps the field editable as a decimal; float.TryParse accepts
                     // "2." as 2.
                     if (!strScale.Contains("."))
                     {
@@ -172,8 +173,8 @@ public class BT_KoAnalyse : MonoBehaviour
                     strScale = GUI.TextField(new Rect(Screen.width - 100, 40, 100, 40), strScale);
 
 
-                    // Non-numeric text typed in these fields throws from Parse.
-                    m_WhichScale = float.Parse(strScale);
+                    // Text that does not parse, e.g. a cleared field, sets the value to 0.
+                    float.TryParse(strScale, NumberStyles.Float, CultureInfo.InvariantCulture, out m_WhichScale);
 
 
 
@@ -181,7 +182,7 @@ public class BT_KoAnalyse : MonoBehaviour
 
                     strSmooth = GUI.TextField(new Rect(Screen.width - 100, 5 * 20, 100, 40), strSmooth);
 
-                    m_WhichSmooth = int.Parse(strSmooth);
+                    int.TryParse(strSmooth, out m_WhichSmooth);
                 }
             }
         }

@@ -360,6 +360,14 @@ public class HandwritingTests
 		ClickGUI((seven + 0.5f) * Screen.width / (letters.Count + 1), 20f);
 		Click(current.transform.position);
 		Assert.Equal("Found= 7", Text("BT_NameFound2"));
+
+		// Its scale and smooth fields: drawn under a decimal comma, and the smooth one cleared to be typed anew.
+		using (new PuzzleGameTests.Culture("fr-FR")) EngineHost.Frame();
+		ClickGUI(Screen.width - 50f, 120f);
+		Input.TypeText("\b");
+		EngineHost.Frame();
+		Input.TypeText("5");
+		EngineHost.Frame();
 		NoExceptions(logged);
 	}
 

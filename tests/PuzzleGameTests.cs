@@ -86,7 +86,7 @@ public class PuzzleGameTests
 	}
 
 	// Sets the current culture until disposed.
-	sealed class Culture : System.IDisposable
+	internal sealed class Culture : System.IDisposable
 	{
 		readonly CultureInfo m_Was = CultureInfo.CurrentCulture;
 		public Culture(string name) { CultureInfo.CurrentCulture = new CultureInfo(name); }

@@ -137,10 +137,11 @@ namespace UnityEngine
         {
             GameObject go = target as GameObject;
             if ((object)go == null && target is Component) go = ((Component)target).gameObject;
+            if ((object)go == null) return;
             // As in the engine, only a root object is kept; a child is left to its root.
-            if ((object)go != null && go.m_Transform.m_Parent != null)
+            if (go.m_Transform.m_Parent != null)
                 Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-            else if ((object)go != null) go.m_DontDestroyOnLoad = true;
+            else go.m_DontDestroyOnLoad = true;
         }
 
         // ---- instantiation ----
